@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class FighterTalk : MonoBehaviour {
+
+    public FighterTalk()
+	{
+	}
+
+	// Use this for initialization
+	void Start ()
+    {
+        // Main-game scripts are paused while the dialog is open; if the dialog fails to open, this
+        // object removes itself straight away.
+        bool isCreateSucee = DiaLogView.Create(new System.Action(OnFighterTalkFinish));
+
+        print("dlv:" + isCreateSucee);
+
+        if (isCreateSucee)
+        {
+            GameTool.DisableMonoScriptByTag("InMainGame");
+        }
+        else {
+            Destroy(gameObject);
+        }
+	}
+
+    /// <summary>
+    /// Callback for the end of the dialog; turns the main game back on.
+    /// </summary>
+    private void OnFighterTalkFinish(){
+        GameTool.EnableMonoScriptByTag("InMainGame");
+        Destroy(gameObject);
+    }
+}

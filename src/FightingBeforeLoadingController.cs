@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the pre-battle loading panel for the given fighting type.
+/// </summary>
+public class FightingBeforeLoadingController : BaseController {
+
+    public new FightingBeforeLoadingView view;
+
+	public FightingBeforeLoadingController(FightingType fightingType)
+    {
+        GameObject instantiate = UIManager.instance.ShowPanel("Loading/Prefab_FightingBefore", "001");
+
+        view = instantiate.GetComponent<FightingBeforeLoadingView>();
+        view.controller = this;
+
+        view.Init(fightingType);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MenuNode : MonoBehaviour
+{
+    public string sceneName;
+}

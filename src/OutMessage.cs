@@ -1,0 +1,34 @@
+/// <summary>
+/// 发送请求时使用，防止各种封装问题，可能某个发送线程读线程改变了某个发送队列，导致消息体被篡改，无法正常读取
+/// </summary>
+public class OutMessage
+{
+	public Route route;
+	
+	public RemoteHandler h;
+
+    public string remoteFuncName;
+
+    /// <summary>
+    /// 实际消息
+    /// </summary>
+    public object[] obj;
+	/// <summary>
+	/// 构建消息索引
+	/// </summary>
+	public int msgId;
+
+
+    public OutMessage(RemoteHandler h,string remoteFuncName , object[] obj)
+	{
+        this.h = h;
+        this.remoteFuncName = remoteFuncName;
+        this.obj = obj;
+
+
+        // Records the function name on the handler, so that the name is still known when a retry
+        // or an error report comes back.
+        h.remoteFuncName = remoteFuncName;
+	}
+	
+}

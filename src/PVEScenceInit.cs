@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Builds a story stage from Global.CURR_SECTIONDATA: a chest-opening step/time stage, or a
+/// real-time battle when the condition has a pveSequence.
+/// </summary>
+public class PVEScenceInit : SceneInit
+{
+    void Start()
+    {
+        StageUserFighterInfo userFighterInfo = null;
+        StageCondition Stage_Condition = null;
+
+        Stage_Condition = Global.CURR_SECTIONDATA.stageCondition;
+        userFighterInfo = Global.CURR_SECTIONDATA.stageUserFighterInfo;
+
+        ItemsData itemsData = new ItemsData(userFighterInfo.buff, userFighterInfo.item);
+
+        List<ControlBase> controlData = new List<ControlBase>();
+        controlData.Add(new ControlGameSkill());
+
+        controlData.Add(new ControlTouchBomb());
+        controlData.Add(new ControlBigShot());
+        controlData.Add(new ControlPowerBotton());
+        controlData.Add(new ControlMoveStar());
+
+
+
+        // The grid is 7 by 7.
+        StarsData starData = new StarsData(7, 7, Stage_Condition.starTypeScore, null);
+
+        if (Stage_Condition.placedStars != null)
+        {
+            List<Location> list = new List<Location>();
+            for (int i = 0; i < Stage_Condition.placedStars.Count; i++)
+            {
+                SingleGridData info = Stage_Condition.placedStars[i];
+                // Only preset colours with an enum value below 1100 are placed, and each is moved
+                // down to a 0-based star type by subtracting 1000, e.g. 1003 becomes 3.
+                if (info.starColorType != StarColorType.None)
+                {
+                    int starType = Convert.ToInt32(info.starColorType);
+                    if (starType < 1100)
+                    {
+                        starType = starType - 1000;
+                        Location location = new Location(info.col,info.row, starType);
+                        list.Add(location);
+                    }
+                }
+            }
+            if (list.Count > 0)
+            {
+                StarsInitAdvance starsInitAdvance = new StarsInitAdvance(7, Stage_Condition.starTypeScore, list);
+                starData.initByAdvance = starsInitAdvance.GetResult();
+            }
+        }
+        
+        // Items change Stage_Condition itself, so the extra moves or time end up in the shared
+        // section data that the stage reads.
+        for (int i = 0; i < userFighterInfo.item.Count; i++)
+        {
+            var item = userFighterInfo.item[i];
+            if (item.type == ItemType.perfect)
+            {
+                starData.PerfectOpen();
+            }
+            if (item.type == ItemType.add_step)
+            {
+                var plus = item.effectValue;
+                // effectValue is cut to an int, so a fraction is dropped, e.g. 2.7 extra moves
+                // adds 2.
+                Stage_Condition.totalMoves = Stage_Condition.totalMoves + (int)plus;
+            }
+            if (item.type == ItemType.add_time)
+            {
+                var plus = item.effectValue;
+                Stage_Condition.time += (int)plus;
+            }
+        }
+
+        var stageName = "stageStepTimeNew";
+        if (Stage_Condition.pveSequence != null)
+            stageName = "stagePVENew";
+
+
+        GameObject stage = null;
+
+        if (stageName == "stageStepTimeNew")
+        {
+            // 张开者
+            GameObject goRabbit = null;
+            GameTool.LoadPrefabAsGameObject(ref goRabbit, userFighterInfo.fighterInfo.head.ToString(), null);
+            PVEFighter pveFighter = goRabbit.AddComponent<PVEFighter>();
+
+            // 宝箱
+            GameObject goTreasure = null;
+            GameTool.LoadPrefabAsGameObject(ref goTreasure, "treasure"+Stage_Condition.targetIdx, null);
+
+            PVETarget pveTarget = goTreasure.AddComponent<PVETarget>();
+
+            string animationName = "nor";
+            // condiType 2, 3 and 4 choose the ice, chain and fall chest animations and matching
+            // backgrounds; any other value uses "nor" with the score background.
+            switch (Stage_Condition.condiType)
+            {
+                case 2:
+                    animationName = "ice";
+                    break;
+                case 3:
+                    animationName = "chain";
+                    break;
+                case 4:
+                    animationName = "fall";
+                    break;
+            }
+            pveTarget.condiName = animationName;
+
+            GameTool.LoadPrefabAsGameObject(ref stage, stageName, null);
+            StageStepTime ease = stage.GetComponent<StageStepTime>();
+
+            ease.sceneInit = this;
+            ease.controlData = controlData;
+            ease.stageCondition = Stage_Condition;
+            ease.itemsData = itemsData;
+            ease.starsData = starData;
+
+            ease.pveFighter = pveFighter;
+            ease.target = pveTarget;
+            ease.achievement = Stage_Condition.achievement;
+
+            // The fighter and the chest both read the stage in Start, so their stage must be set
+            // in this same frame.
+            pveFighter.stage = ease;
+            pveTarget.stage = ease;
+
+            ease.hintHelp = true;
+
+            // Every stage type is moved to y = -30.
+            ease.transform.position = new Vector3(0, -30, 0);
+
+            int bgType = Stage_Condition.condiType;
+            ease.bgType = StageBgType.bgScore;
+            switch (bgType)
+            {
+                case 2:
+                    ease.bgType = StageBgType.bgIce;
+                    break;
+                case 3:
+                    ease.bgType = StageBgType.bgChain;
+                    break;
+                case 4:
+                    ease.bgType = StageBgType.bgFall;
+                    break;
+            }
+        }
+        else {
+            GameTool.LoadPrefabAsGameObject(ref stage, stageName, null);
+            StagePVERealTime ease = stage.GetComponent<StagePVERealTime>();
+
+            ease.sceneInit = this;
+            ease.controlData = controlData;
+            ease.stageCondition = Stage_Condition;
+            ease.itemsData = itemsData;
+            ease.starsData = starData;
+            ease.achievement = Stage_Condition.achievement;
+
+            GameObject goHumenFighter = null;
+            GameTool.LoadPrefabAsGameObject(ref goHumenFighter, userFighterInfo.fighterInfo.head.ToString(), null);
+            RealTimeHumenFighter humanFighter = goHumenFighter.AddComponent<RealTimeHumenFighter>();
+            humanFighter.fighterInfo = userFighterInfo.fighterInfo;
+            humanFighter.stage = ease;
+
+            GameObject goAiFighter = null;
+            GameTool.LoadPrefabAsGameObject(ref goAiFighter, Stage_Condition.pveSequence.head.ToString(), null);
+            RealTimeAiFighterPVE fighter = goAiFighter.AddComponent<RealTimeAiFighterPVE>();
+            fighter.fighterInfo = Stage_Condition.pveSequence;
+            fighter.stage = ease;
+
+
+            ease.humenFighter = humanFighter;
+            ease.aiFighter = fighter;
+
+            ease.transform.position = new Vector3(0, -30, 0);
+
+            ease.bgType = StageBgType.bgPVP;
+            
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Builds a versus battle from Global.pvpData on a 7x7 grid with 6 star types.
+/// </summary>
+public class PVPScenceInit : SceneInit
+{
+    void Start()
+    {
+        var pvpData = Global.pvpData;
+
+        UserFighterInfo userInfo = pvpData.userInfo;
+        StageAiFighterInfo aiInfo = pvpData.aiInfo;
+
+        List<float> rateGrid = pvpData.rateGrid;
+        List<float> rateItem = pvpData.rateItem;
+
+        // userInfo.stageUserFighterInfo has to exist, because its buffs and items are read here.
+        ItemsData itemsData = new ItemsData(userInfo.stageUserFighterInfo.buff, userInfo.stageUserFighterInfo.item);
+        
+
+        List<ControlBase> controlData = new List<ControlBase>();
+        controlData.Add(new ControlTouchBomb());
+        controlData.Add(new ControlBigShot());
+        controlData.Add(new ControlPowerBotton());
+        controlData.Add(new ControlMoveStar());
+
+        StarsData starData = new StarsData(7, 7, 6, null);
+
+        GameObject stage = null;
+        GameTool.LoadPrefabAsGameObject(ref stage, "stagePVPNew", null);
+
+        StagePVPRealTime ease = stage.GetComponent<StagePVPRealTime>();
+        ease.controlData = controlData;
+        ease.itemsData = itemsData;
+        ease.starsData = starData;
+        ease.hintHelp = true;
+
+        ease.pvpData = pvpData;
+        ease.achievement = pvpData.achievementRun;
+        GameObject goHumenFighter = null;
+
+        GameTool.LoadPrefabAsGameObject(ref goHumenFighter, userInfo.fighterName.ToString(), null);
+        RealTimeHumenFighter humanFighter = goHumenFighter.AddComponent<RealTimeHumenFighter>();
+        humanFighter.fighterInfo = userInfo.stageUserFighterInfo.fighterInfo;
+
+        GameObject goAiFighter = null;
+        GameTool.LoadPrefabAsGameObject(ref goAiFighter, aiInfo.fighterName.ToString(), null);
+        RealTimeAiFighterPVP fighter = goAiFighter.AddComponent<RealTimeAiFighterPVP>();
+        fighter.rateItem = aiInfo.rateItem;
+        fighter.rateGrid = aiInfo.rateGrid;
+        fighter.aiLevel = aiInfo.level;
+        fighter.amplification = aiInfo.amplification;
+
+        fighter.fighterInfo = aiInfo.fighterInfo;
+
+        ease.aiFighter = fighter;
+        ease.humenFighter = humanFighter;
+
+        // Both fighters point at the same stage object, and it holds references to both of them.
+        fighter.stage = ease;
+        humanFighter.stage = ease;
+
+        ease.transform.position = new Vector3(0, -30, 0);
+
+        ease.bgType = StageBgType.bgPVP;
+        ease.sceneInit = this;
+    }
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// Flies to the target fighter's x/y and poisons it once it is destroyed.
+/// </summary>
+public class PoisonItemFly : FlyItem
+{
+    public Fighter tarFighter;
+
+    public float poisonHurtValue = 0;
+
+    public int poisonTimes = 3;
+
+    Vector3 v3Target;
+
+    public override void Start()
+    {
+        v3Target = gameObject.transform.position;
+        v3Target.x = tarFighter.transform.position.x;
+        v3Target.y = tarFighter.transform.position.y;
+
+        iTween.MoveTo(gameObject, iTween.Hash("easeType", iTween.EaseType.spring,
+                                                "position", v3Target, "time", flyTime));
+
+        Init();
+    }
+
+    /// <summary>
+    /// OnDestroy carries out the poison effect, so destroying the item by any route applies
+    /// poisonTimes hits of poisonHurtValue.
+    /// </summary>
+    void OnDestroy()
+    {
+        tarFighter.MakePoison(poisonTimes, poisonHurtValue);
+
+        GameObject goPower = null;
+        GameTool.LoadPrefabAsGameObject(ref goPower, "absorb", null);
+        goPower.transform.localScale *= 2;
+
+        Vector3 position = goPower.transform.position;
+        position.x = tarFighter.hpBar.transform.position.x;
+        position.y = tarFighter.hpBar.transform.position.y;
+        // The absorb effect goes 20 in front of the HP bar.
+        position.z = tarFighter.hpBar.transform.position.z - 20;
+
+        goPower.transform.position = position;
+
+        RemoveFromList();
+        Destroy(gameObject);
+    }
+
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class RealTimeAiFighter : Fighter
+{
+
+    public float aiLevel = 5f;
+    public float attackFreq = 5f;
+    public float itemFreq = 333f;
+
+    public void MakeAttack(float time)
+    {
+        // Random.Range(1, 100) gives 1 to 99, so values 1 to 69 (69 of 99, about 70%) make a
+        // weapon attack.
+        int randType = Random.Range(1, 100);
+        if (randType < 70)
+        {
+            MakeWeaponAttack(time);
+        }
+        else
+        {
+            AddAttackNormal(time);
+        }
+        
+    }
+
+
+
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// 星星消失时的方式
+/// </summary>
+public enum RemoveEffect
+{
+    /// <summary>
+    /// The only member has value 0, so every default RemoveEffect equals blast.
+    /// </summary>
+    blast // 爆炸
+}

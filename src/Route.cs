@@ -1,0 +1,165 @@
+using System;
+using System.Net.Sockets;
+using System.Threading;
+
+/// <summary>
+/// 对外接口，路由信息
+/// </summary>
+public class Route
+{
+	public string ip;
+	public int port;
+
+	private UnitySocket conn;
+	public Thread receiver = null;
+	
+	public static string gameIp = "192.168.50.161";
+	public static int gamePort = 8601;
+
+	private static Route Game = new Route(gameIp, gamePort);
+
+	private ReceiveThread rt = null;
+
+
+	/// <summary>
+	/// The first successful connect only marks the connection; later reconnects also trigger the
+	/// automatic re-login.
+	/// </summary>
+	private bool firstTime = true;
+
+	public Route(string ip, int port)
+	{
+		this.ip = ip;
+		this.port = port;
+	}
+	
+	public UnitySocket GetConnection()
+	{
+		if(conn != null)
+		{
+			string ss = conn.ToString ()+conn.IsConnect ();
+
+		}
+		if (conn!=null )
+		{
+            //如果断开，可能标记了状态-但其实还没有连着
+            if (conn.IsConnect())
+            {
+                return conn;
+            }
+            
+            //连接是有的，但是收线程挂了或者断开了
+		}
+		 
+		conn = new UnitySocket(ip,port);
+		if(conn.IsConnect())
+		{
+			if(firstTime)
+			{
+				//初始化时，控制收线程启动
+				firstTime = false;
+				conn.isReconnected = true;
+
+			}
+			else
+			{
+				Log.w("Create Now Connect Success, reconn="+conn.isReconnected);
+				//接收线程已经启动
+				if(!conn.isReconnected)
+				{
+					conn.isReconnected = true;
+					AfterReconnected();
+				}
+				
+			}
+			
+			return conn;
+		}
+		else
+		{
+			// The receive loop catches this and retries after one second.
+			throw new Exception("connection failed");
+		}
+
+
+	}
+	
+	/// <summary>
+	/// Logs in again with the stored token after a reconnect; with no model or no token it does
+	/// nothing.
+	/// </summary>
+	public void AfterReconnected(){
+		AccountModel accountMode = AccountModel.getModelForThread ();
+		if(accountMode == null){
+			Log.w("AccountModel.getModelForThread  is null   return  ");
+			return;
+		}
+		if(accountMode.token != null){
+			Log.w("Do Login auto ");
+			ReqLogin req = new ReqLogin();
+            req.FastEnterGame(AutoLoginRet, accountMode.serverId, accountMode.accountId, accountMode.token, accountMode.username, "ios", "imei", Global.terminal, "terminalDetail");
+        }
+	}
+	
+	public void AutoLoginRet(Int32 s, Int64 t, Player p)
+	{
+		Log.w("Do send player update");
+	}
+	
+	public void StartReceive()
+	{
+
+		//创建一个线程用来接收服务器请求 
+		rt = new ReceiveThread ();
+		rt.route = this;
+		receiver = new Thread (new ThreadStart(rt.run));
+		//接收线程无阻塞为进程退出
+		receiver.IsBackground = true;
+		receiver.Start ();
+	}
+
+	public void EndReceive(){
+		if(receiver != null){
+			// The flag stops the loop, and Interrupt breaks the thread out of Sleep or a blocking
+			// wait.
+			rt.interrupt = true;
+			receiver.Interrupt();
+			receiver = null;
+		}
+	}
+
+	public void Disconnect()
+	{
+		EndReceive ();
+		if(this.conn != null)
+		{
+			if (this.conn.es != null)
+			{
+				if(this.conn.es.Connected)
+				{
+					try
+					{
+						this.conn.es.Disconnect (true);
+					}
+					catch (Exception)
+					{
+					}
+					this.conn.es = null;
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Replaces the shared route; earlier Route references keep the old address.
+	/// </summary>
+	public static Route ReloadDefault(string gameIp,int gamePort)
+	{
+		Game = new Route (gameIp, gamePort);
+		return Game;
+	}
+	
+	public static Route GetDefault(){
+		return Game;
+	}
+}

@@ -1,0 +1,18 @@
+/// <summary>
+/// Same shape as SectionModel, but it can only be built with all three values.
+/// </summary>
+public class SectionStar
+{
+    public TinySectionDefine tinySectionDefine;
+
+    public int star;
+
+    public int floor;
+
+    public SectionStar(TinySectionDefine ts, int star, int floor)
+    {
+        this.tinySectionDefine = ts;
+        this.star = star;
+        this.floor = floor;
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// 一个线程队列，用来发送消息
+/// </summary>
+public class SendThread 
+{
+	private static BlockQueue<Message> list = new BlockQueue<Message>();
+
+	public static void AddMsg(Message m)
+	{
+		list.Push (m);
+	}
+
+	public void run ()
+	{
+		while(true)
+		{
+			// Blocks until a message is available.
+			Message m = list.Peak ();//会挂起
+
+            try
+            {
+                Connector.getConnection (m.route).Send (m);
+            }
+            catch (Exception)
+            {
+                // Waits one second before the next attempt, so that a down server does not cause a
+                // tight retry loop.
+                System.Threading.Thread.Sleep(1 * 1000);
+                m.rr++;
+                // A failed message is queued once more, at the back. A second failure reports the
+                // connection failure to its handler and drops the handler.
+                if (m.rr < 2)
+                {
+                    SendThread.AddMsg(m);
+                }
+                else
+                {
+
+					RemoteHandler handle = null;
+					NetWorkDictionary.handlerMap.TryGetValue (m.msgId, out handle);
+					if (handle != null)
+					{
+						handle.SendConnectionFailed(m);
+						NetWorkDictionary.handlerMap.Remove (m.msgId);
+					}
+					
+                }
+                Log.e ("connecting failed");
+            }
+			
+
+		}
+
+	}
+}

@@ -1,0 +1,8 @@
+public enum TextGameOverType
+{
+    /// <summary>
+    /// win is 0 and therefore the default outcome.
+    /// </summary>
+    win,
+    lose
+}

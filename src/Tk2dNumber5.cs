@@ -1,0 +1,65 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Six-sprite digit counter; the input is clamped to 0..9999 before the digits are split.
+/// </summary>
+public class Tk2dNumber5 : MonoBehaviour
+{
+    public List<tk2dSprite> numSps;
+    public int number;
+
+    private void Start()
+    {
+        SetNumber(this.number);
+    }
+
+    public void SetNumber(int num)
+    {
+        if (num < 0)
+        {
+            num = 0;
+        }
+        else if (num > 9999)
+        {
+            num = 9999;
+        }
+
+        // The sprites take digits from largest to smallest place. For example, 1234 gives 0, 0, 1,
+        // 2, 3, 4.
+        int wan = num / 100000;
+        int qian = num / 10000%10;
+        int bai = num / 1000%10;
+        int shi = num / 100%10;
+        int ge = num / 10%10;
+        int fen = num %10;
+
+        string tempSpriteName = string.Empty;
+        // Each name's last character is swapped for the digit, so every sprite name must end in a
+        // single digit.
+        tempSpriteName = numSps[0].CurrentSprite.name;
+        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + wan.ToString();
+        this.numSps[0].SetSprite(tempSpriteName);
+
+        tempSpriteName = numSps[1].CurrentSprite.name;
+        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + qian.ToString();
+        this.numSps[1].SetSprite(tempSpriteName);
+
+        tempSpriteName = numSps[2].CurrentSprite.name;
+        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + bai.ToString();
+        this.numSps[2].SetSprite(tempSpriteName);
+
+        tempSpriteName = numSps[3].CurrentSprite.name;
+        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + shi.ToString();
+        this.numSps[3].SetSprite(tempSpriteName);
+
+        tempSpriteName = numSps[4].CurrentSprite.name;
+        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + ge.ToString();
+        this.numSps[4].SetSprite(tempSpriteName);
+
+
+        tempSpriteName = numSps[5].CurrentSprite.name;
+        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + fen.ToString();
+        this.numSps[5].SetSprite(tempSpriteName);
+    }
+}

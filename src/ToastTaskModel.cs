@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ToastTaskModel {
+	public string content;
+	public string title;
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Opens the achievements panel and links the view back to this controller.
+/// </summary>
+public class UIAchievementControl : BaseController
+{
+    public UIAchievementControl()
+    {
+    }
+
+    public override void DoInit()
+    {
+        GameObject gameObject = UIManager.instance.ShowPanel("Achievement/Prefab_Achievements", "001");
+        this.view = gameObject.GetComponent<UIAchievementView>();
+        this.view.controller = this;
+        this.view.InitView();
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using System.Security.Cryptography;
+
+
+public class UIDefeatPVPControl : BaseController
+{
+	override public void DoInit()
+	{
+		GameObject sectionObj = UIManager.instance.ShowPanel ("Defeat/Prefab_DefeatPVP", "001");
+		view = sectionObj.GetComponent<UIDefeatPVPView>();
+		view.controller = this;
+		view.InitView();
+	}
+
+	//入场
+	public void In()
+	{
+	}
+	
+	
+	
+	
+	
+	
+	
+	
+	
+	
+	
+}

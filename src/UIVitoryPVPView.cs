@@ -1,0 +1,174 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+public class UIVitoryPVPView : BaseView
+{
+    public GameObject winObj;
+    public GameObject loseObj;
+    public UITexture texture;
+    public UISprite winHead;
+    public UISprite loseHead;
+    public UILabel lblWinName;
+    public UILabel lblLoseName;
+    public UILabel lblWinRank;
+    public UILabel lblLoseRank;
+    public GameObject spineAnimation;
+    public GameObject mainObj;
+
+    private TweenAlpha alpha;
+    private TweenPosition winTweenPosition;
+    private TweenPosition loseTweenPosition;
+    private bool flag;
+    private PlayerData winData;
+    private PlayerData loseData;
+
+    PVPResultData resultData = Global.pvpResultData;
+
+    GameObject tempMask;
+    GameObject tempLoad;
+
+    bool isCanClick = false;
+
+    AchievementInStage achievement;
+    bool isSuccess = true;
+
+    string achievementStr = String.Empty;
+    List<int> tempBlockerIdList = new List<int>();
+    List<int> tempItemList = new List<int>();
+
+    void Start()
+    {
+        Jump.PlaySoundByType(1, gameObject, false);
+        var obj = Resources.Load("PrefabLight/Moudle/Word/Prefab_Animation_word") as GameObject;
+        var _obj = NGUITools.AddChild(UIManager.getGameObject(), obj);
+        WordAnimation _word = _obj.transform.FindChild("word").GetComponent<WordAnimation>();
+        _word.type = 2;
+        _word.vitoryPVPView = this;
+    }
+
+    public void In()
+    {
+        Jump.ShowLoadAndMask(gameObject, ref tempMask, ref tempLoad);
+        mainObj.SetActive(true);
+        ShowResult();
+    }
+
+    public override void InitView()
+    {
+        if (Global.GameEndCapture != null)
+        {
+            texture.mainTexture = Global.GameEndCapture;
+            texture.color = new Color(0.3f, 0.3f, 0.3f, 1);
+        }
+        Global.GameEndCapture = null;
+    }
+
+    public void PositionFinish()
+    {
+
+    }
+
+    // 确定按钮做点击监听
+    void SureBtnClick(GameObject obj)
+    {
+        if (isCanClick == false)
+        {
+            return;
+        }
+        obj.GetComponent<BoxCollider>().enabled = false;
+        Jump.PlaySoundByType(1, gameObject, true);
+        UIManager.instance.ToMoudle(typeof(ListController).ToString(),null);
+    }
+
+    // 显示玩家和对手信息
+    void ShowContent()
+    {
+        if (resultData.PlayerDataArray[0].score > resultData.PlayerDataArray[1].score)
+        {
+            loseData = resultData.PlayerDataArray[0];
+            winData = resultData.PlayerDataArray[1];
+        }
+        else
+        {
+            loseData = resultData.PlayerDataArray[1];
+            winData = resultData.PlayerDataArray[0];
+        }
+        winHead.spriteName = Jump.GetHeadById(winData.headId);
+        lblWinName.text = winData.name;
+        lblWinRank.text = winData.score + String.Empty;
+
+        loseHead.spriteName = Jump.GetHeadById(loseData.headId);
+        lblLoseName.text = loseData.name;
+        lblLoseRank.text = loseData.score + String.Empty;
+    }
+
+    //结算
+    void ShowResult()
+    {
+        Jump.bombNum = 0;
+        achievement = Global.pvpData.achievementInStage;
+        Jump.AchievementHandler(achievement, ref achievementStr, tempItemList, tempBlockerIdList);
+
+        //战斗结束  计时秒数
+        var span = DateTime.Now - Global.RECORDTIME;
+        isSuccess = Global.pvpResultData.IsSelf;
+
+        int headShot = isSuccess ? 1 : 0;
+        int exactShot = isSuccess ? 1 : 0;
+        string check = Jump.Md5(Global.BattleId + String.Empty +
+            span.Seconds +
+            String.Empty + isSuccess.ToString().ToLower()
+            + String.Empty + headShot +
+            String.Empty + exactShot +
+            String.Empty);
+
+        var req = new ReqPVP();
+        req.Finish(PVPFinish, Global.BattleId, span.Seconds,
+            isSuccess, headShot, exactShot, achievementStr,
+            achievement.bestCombo, Jump.bombNum, check);
+    }
+
+    void PVPFinish(PVPBattleAward award)
+    {
+        isCanClick = true;
+        tempMask.SetActive(false);
+        tempLoad.SetActive(false);
+
+        Global.getGold = award.ag;
+        Global.pvpResultData.PlayerDataArray = new PlayerData[2];
+
+        PlayerData playerData_1 = new PlayerData(Global.pvpData.playerInfo.head, award.score,
+            Global.pvpData.playerInfo.name);
+        PlayerData playerData_2 = new PlayerData(Global.pvpData.enemyInfo.enHead,
+            award.enScore, Global.pvpData.enemyInfo.enName);
+
+        Global.pvpResultData.PlayerDataArray[1] = playerData_2;
+        Global.pvpResultData.PlayerDataArray[0] = playerData_1;
+       
+        Init();
+        try
+        {
+            SectionData.ReSet();
+        }
+        catch (Exception)
+        {
+        	
+        }
+    }
+
+    void Init()
+    {
+        spineAnimation.SetActive(true);
+        Global.isRefreshOpponentList = true;
+        ShowContent();
+        //获取组件
+        winObj.SetActive(true);
+        loseObj.SetActive(true);
+
+        winTweenPosition = winObj.GetComponent<TweenPosition>();
+        winTweenPosition.enabled = true;
+        loseTweenPosition = loseObj.GetComponent<TweenPosition>();
+        loseTweenPosition.enabled = true;
+    }
+}

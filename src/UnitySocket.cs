@@ -1,0 +1,126 @@
+using System.Net.Sockets;
+using System.Net;
+using System;
+using ConsoleApplication1;
+
+/// <summary>
+/// One blocking TCP connection; every reply packet starts with a 4-byte length that counts itself.
+/// </summary>
+public class UnitySocket
+{
+
+    public Socket socket;
+
+    IPEndPoint ep;
+
+    public bool isClosed = false;
+
+    /// <summary>
+    /// Connects in the constructor; any parse or connect failure comes out as
+    /// ServerConnectionException.
+    /// </summary>
+    public UnitySocket(string m_ip, int m_port)
+    {
+        socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        try
+        {
+            IPAddress ip = IPAddress.Parse(m_ip);
+            ep = new IPEndPoint(ip, m_port);
+            socket.Connect(ep);
+        }
+        catch (Exception)
+        {
+            throw new ServerConnectionException();
+        }
+    }
+    /// <summary>
+    /// Connection errors are only logged here, so after Reconnect the caller must check IsConnect.
+    /// </summary>
+    private void DoConnect()
+    {
+        try
+        {
+            socket.Connect(ep);
+        }
+        catch (Exception e)
+        {
+            Log.e(e.ToString());
+        }
+    }
+	
+	public void Reconnect()
+	{
+        socket.Disconnect(true);
+        DoConnect();
+	}
+
+    public void Send(Message msg)
+    {
+        byte[] data = msg.Format();
+        Log.d("SEND:");
+        Log.dl(data);
+        socket.Send(data);
+    }
+
+    /// <summary>
+    /// Sets socket to null, so after Close only IsConnect can be called without a
+    /// NullReferenceException.
+    /// </summary>
+    public void Close()
+    {
+        socket.Close(0);
+        socket = null;
+    }
+
+    public bool IsConnect()
+    {
+        return socket != null && socket.Connected;
+    }
+
+    /// <summary>
+    /// Reads one whole packet and returns its body without the length prefix.
+    /// </summary>
+    public ReceiveMsg ReadAll()
+    {
+        int length = ReceiveInt();
+        // A length of 0 is taken as a broken connection.
+        if (length == 0)
+        {
+            throw new SocketConnectionReadException();
+        }
+        Log.w("totallength:" + length);
+        // A length of 4 MiB or more cannot be skipped safely, so the connection is reset before
+        // the throw.
+        if (length >= 4 * 1024 * 1024)
+        {
+            Reconnect();//进行重连，否则读流错乱
+            throw new MinaPackageSizeException();
+        }
+        // The length counts its own 4 bytes; a value of 20 leaves a 16-byte body.
+        length -= 4;
+
+        byte[] receiveArr = new byte[length];
+
+        int i = socket.Receive(receiveArr, length, SocketFlags.None);
+        // Receive may return fewer bytes than asked for, so this loops until the whole body is in.
+        while (i < length)
+        {
+            i += socket.Receive(receiveArr, i, length - i, SocketFlags.None);
+        }
+		
+        return new ReceiveMsg(receiveArr);
+    }
+
+    /// <summary>
+    /// Reads the 4-byte length prefix in a single Receive call, which can return fewer than 4
+    /// bytes.
+    /// </summary>
+    private int ReceiveInt()
+    {
+        byte[] receiveArr = new byte[4];
+        socket.Receive(receiveArr);
+
+        int a = TypeConvert.getInt(receiveArr, false);
+        return a;
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Opens the bonus chest window; back runs when the window closes after a claim.
+/// </summary>
+public class WinTaskRewardController : BaseController 
+{
+    public WinTaskRewardController(Action back)
+    {
+        GameObject instantiate = UIManager.instance.ShowPanel("Task/Prefab_WinTaskReward", "001");
+
+        view = instantiate.GetComponent<WinTaskRewardView>();
+        
+        view.controller = this;
+        view.InitView();
+        // Set after InitView, so winBack is still unset while InitView runs.
+        instantiate.GetComponent<WinTaskRewardView>().winBack = back;
+    }
+}

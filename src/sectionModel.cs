@@ -1,0 +1,22 @@
+/// <summary>
+/// Stage entry with the star count and floor for one TinySectionDefine.
+/// </summary>
+public class SectionModel
+{
+    public TinySectionDefine tinySectionDefine;
+
+    public int star;
+
+    public int floor;
+
+    public SectionModel()
+    {
+    }
+
+    public SectionModel(TinySectionDefine tin, int star, int floor)
+    {
+        this.tinySectionDefine = tin;
+        this.star = star;
+        this.floor = floor;
+    }
+}

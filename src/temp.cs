@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members; constructing it has no effect.
+/// </summary>
+public class temp {
+
+	public temp()
+	{
+
+
+	}
+}

@@ -4,14 +4,14 @@ using System.Collections.Generic;
 // 战斗人物---PVE的战斗AI
 public class AIFighter : Fighter
 {
-    public List<AiEventStruct> _AiEventStruct;//PVE的技能
+    public List<AiEventStruct> aiEvents;//PVE的技能
 
-    public List<AiPutBlockStruct> _AiPutBlockStruct;//PVE的战场机关
+    public List<AiPutBlockStruct> aiPutBlockEvent;//PVE的战场机关
 
     //pvp独有
-    public List<Item> listItem;
+    public List<Item> directUseItems;
 
-    public AiFighterAmplification _AiFighterAmplification;
+    public AiFighterAmplification restraintInfo;
 
     /// <summary>
     /// Empty by default; AIFighterPve overrides it to choose an attack on each call.

@@ -12,12 +12,12 @@ public class AIFighterData : FighterDataBase
     public AIFighterData(FighterBaseInfo fighterInfo, Stage stage)
         : base(fighterInfo, stage)
     {
-        // LoadPrefabAsGameObject fills gameObject by ref, so it must run before AddComponent
+        // LoadPrefabAsGameObject fills goFighter by ref, so it must run before AddComponent
         // attaches the AI to it.
-        GameTool.LoadPrefabAsGameObject(ref gameObject, fighterInfo.prefab.ToString(), null);
+        GameTool.LoadPrefabAsGameObject(ref goFighter, fighterInfo.fighterName.ToString(), null);
         // This path sets only fighterInfo and stage; the skill, trap, item and boost fields stay
         // unset.
-        _AIFighter = gameObject.AddComponent<AIFighterPve>();
+        _AIFighter = goFighter.AddComponent<AIFighterPve>();
 
         _AIFighter.fighterInfo = fighterInfo;
         _AIFighter.stage = stage;
@@ -25,22 +25,22 @@ public class AIFighterData : FighterDataBase
     }
 
     public AIFighterData(StageAiFighterInfo stageAiFighterInfo, Stage stage)
-        : base(stageAiFighterInfo.fighterInfo, stage)
+        : base(stageAiFighterInfo.fighterBaseInfo, stage)
     {
-        Debug.Log("stageAiFighterInfo.fighterInfo:" + stageAiFighterInfo.fighterInfo);
-        Debug.Log("stageAiFighterInfo.fighterInfo.name:" + stageAiFighterInfo.fighterInfo.prefab);
+        Debug.Log("stageAiFighterInfo.fighterInfo:" + stageAiFighterInfo.fighterBaseInfo);
+        Debug.Log("stageAiFighterInfo.fighterInfo.name:" + stageAiFighterInfo.fighterBaseInfo.fighterName);
 
-        GameTool.LoadPrefabAsGameObject(ref gameObject, stageAiFighterInfo.fighterInfo.prefab.ToString(), null);
+        GameTool.LoadPrefabAsGameObject(ref goFighter, stageAiFighterInfo.fighterBaseInfo.fighterName.ToString(), null);
         // This path attaches AIFighterPvp and also hands over items, skills, traps and boosts from
         // the stage entry.
-        _AIFighter = gameObject.AddComponent<AIFighterPvp>();
+        _AIFighter = goFighter.AddComponent<AIFighterPvp>();
 
-        _AIFighter.fighterInfo = stageAiFighterInfo.fighterInfo;
-        _AIFighter._AiFighterAmplification = stageAiFighterInfo._AiFighterAmplification;
+        _AIFighter.fighterInfo = stageAiFighterInfo.fighterBaseInfo;
+        _AIFighter.restraintInfo = stageAiFighterInfo.aiFighterAmplification;
         _AIFighter.stage = stage;
-        _AIFighter.listItem = stageAiFighterInfo.listItem;
-        _AIFighter._AiEventStruct = stageAiFighterInfo._AiEventStruct;
-        _AIFighter._AiPutBlockStruct = stageAiFighterInfo._AiPutBlockStruct;
+        _AIFighter.directUseItems = stageAiFighterInfo.aIItem;
+        _AIFighter.aiEvents = stageAiFighterInfo.aIEvents;
+        _AIFighter.aiPutBlockEvent = stageAiFighterInfo.aIPutBlocks;
     }
 
 }

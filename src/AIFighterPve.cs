@@ -22,12 +22,12 @@ public class AIFighterPve : AIFighter
         // a normal attack.
         if (powerBar.valueCurr >= powerBar.valueMax)//绝招
         {
-            float amount = fighterInfo.attackBigShotFrequency;
+            float amount = fighterInfo.attack2;
             AddAttackBigShot(amount);
         }
         else
         {
-            float amount = fighterInfo.attackNormalFrequency;
+            float amount = fighterInfo.attack1;
             AddAttackNormal(amount);
         }
     }

@@ -264,7 +264,7 @@ public class AIFighterPvp : AIFighter
 		timeDelay.OnTimeUpEvent -= new TimeDelay.EventHandle(OnGlowOver);
 		// Integer Range excludes 50, so the multiplier is 100 to 149 percent; e.g. attack 10 at
 		// rate 1 gives 10 to 14.9.
-		float value = fighterInfo.attack*restraintInfo.normalAttackRate*(100 + UnityEngine.Random.Range(0, 50))/100;
+		float value = fighterInfo.attack1*restraintInfo.normalAttackRate*(100 + UnityEngine.Random.Range(0, 50))/100;
 		AddAttackNormal(value);
 	}
 
@@ -342,7 +342,7 @@ public class AIFighterPvp : AIFighter
 		if(currAction.attackType == AttackType.bigShot)
 		{
 			// A big shot deals 95 to 104 percent of crit attack.
-			float value = fighterInfo.critAttack*restraintInfo.bigShotRate*(95 + UnityEngine.Random.Range(0, 10))/100;
+			float value = fighterInfo.attack2*restraintInfo.bigShotRate*(95 + UnityEngine.Random.Range(0, 10))/100;
 			AddAttackBigShot(value);
 			return ;
 		}
@@ -378,7 +378,7 @@ public class AIFighterPvp : AIFighter
 		else if(currAction.attackType == AttackType.normal)
 		{
 			// This is the same 100 to 149 percent roll as OnGlowOver.
-			float value = fighterInfo.attack*restraintInfo.normalAttackRate*(100 + UnityEngine.Random.Range(0, 50))/100;
+			float value = fighterInfo.attack1*restraintInfo.normalAttackRate*(100 + UnityEngine.Random.Range(0, 50))/100;
 			AddAttackNormal(value);
 			return ;
 		}

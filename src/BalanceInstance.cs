@@ -63,7 +63,7 @@ public class BalanceInstance
         this.ShowPersonByName();
         this.labelPoint.text = this.getPoints + string.Empty;
         // On the last PVE level there is no next stage, so the retry/next button is hidden.
-        if (this.balanceType == BalanceType.PVE && this.isLastLevel == true)
+        if (this.balanceType == BalanceType.PVESuccess && this.isLastLevel == true)
         {
             this.restartChallengeOrNextObj.SetActive(false);
         }

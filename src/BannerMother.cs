@@ -55,7 +55,7 @@ public class BannerMother : MonoBehaviour
     //初始化
     private void InitStarLevel()
     {
-        this.bStarLevel.levelScore = this.stageCondi.conStarLevel;
+        this.bStarLevel.levelScore = this.stageCondi.starscoreList;
     }
 
     //增加步数
@@ -79,10 +79,10 @@ public class BannerMother : MonoBehaviour
     private void InitStep()
     {
         //如果有这个条件
-        if (this.stageCondi.intConditionStep > -1)
+        if (this.stageCondi.step > -1)
         {
             //设置步数相关
-            this.bStep.SetNumber(this.stageCondi.intConditionStep);
+            this.bStep.SetNumber(this.stageCondi.step);
             //监听步数用光
             this.bStep.OnStepIsOver += this.OnStepIsOver;
             bLastTipType = LastTipType.AddStep;
@@ -100,10 +100,10 @@ public class BannerMother : MonoBehaviour
     private void InitTimer()
     {
         //如果有这个条件
-        if (this.stageCondi.intConditionTime > -1)
+        if (this.stageCondi.second > -1)
         {
             //设置计时相关
-            this.bTimer.SetTime(this.stageCondi.intConditionTime);
+            this.bTimer.SetTime(this.stageCondi.second);
             //监听计时结束
             this.bTimer.OnTimeOver += this.OnTimeIsOver;
             bLastTipType = LastTipType.AddTime;
@@ -215,31 +215,31 @@ public class BannerMother : MonoBehaviour
         ConditionType type = ConditionType.none;
         int number = 0;
         // When several goals are set, the last one wins, so fall beats chain and chain beats ice.
-        if (this.stageCondi.conditionIce > -1)
+        if (this.stageCondi.ice > -1)
         {
             type = ConditionType.ice;
-            number = this.stageCondi.conditionIce;
+            number = this.stageCondi.ice;
         }
-        if (this.stageCondi.conditionChain > -1)
+        if (this.stageCondi.iron > -1)
         {
             type = ConditionType.chain;
-            number = this.stageCondi.conditionChain;
+            number = this.stageCondi.iron;
         }
-        if (this.stageCondi.intConditionFall > -1)
+        if (this.stageCondi.pickupBomb > -1)
         {
             type = ConditionType.fall;
-            number = this.stageCondi.intConditionFall;
+            number = this.stageCondi.pickupBomb;
         }
 
         //如果有设置复活条件
-        if (this.stageCondi.intConditionRelive != null)
+        if (this.stageCondi.npcFighter != null)
         {
             this.isNpcDie = false;
             bLastTipType = LastTipType.Relive;
         }
 
         //如果存在得分条件，需要达到分数
-        if (this.stageCondi.intConditionScore > -1)
+        if (this.stageCondi.score > -1)
         {
             isScorePassed = false;
         }
@@ -263,12 +263,12 @@ public class BannerMother : MonoBehaviour
     //检视设置是否仅仅有得分设置
     private void CheckIsOnlyScoreContion()
     {
-        if (this.stageCondi.intConditionScore > 0)
+        if (this.stageCondi.score > 0)
         {
             if (
-            this.stageCondi.conditionIce < 0 && this.stageCondi.conditionChain < 0 && this.stageCondi.intConditionFall < 0 &&
+            this.stageCondi.ice < 0 && this.stageCondi.iron < 0 && this.stageCondi.pickupBomb < 0 &&
             //复活
-            this.stageCondi.intConditionRelive == null)
+            this.stageCondi.npcFighter == null)
             {
                 this.isOnScoreCondi = true;
             }
@@ -278,14 +278,14 @@ public class BannerMother : MonoBehaviour
     //找到得分条件，初始化成功需要的分数
     private void InitScore()
     {
-        if (this.stageCondi.intConditionScore > -1)
+        if (this.stageCondi.score > -1)
         {
             if (this.tk2dGoalScore != null)
             {
-                this.tk2dGoalScore.number = this.stageCondi.intConditionScore;
+                this.tk2dGoalScore.number = this.stageCondi.score;
             }
 
-            this.bScore.scoreNeed = this.stageCondi.intConditionScore;
+            this.bScore.scoreNeed = this.stageCondi.score;
             this.bScore.OnScorePass += this.OnScorePass;
         }
         else

@@ -22,4 +22,10 @@ public class BizException : Complex
 		code = rm.ReceiveInt();
 		info = rm.ReceiveString();
 	}
+
+	public override void Write(Message msg)
+	{
+		msg.Send(code);
+		msg.Send(info);
+	}
 }

@@ -9,7 +9,7 @@ public class DefeatPvPAnimation : SpineSortOrder
 		playerinfo.transform.localPosition = new Vector3(-118,54, 0);
 		try
 		{
-			PlayerData p = Global.pvpResultData.playerdatas[1];
+			PlayerData p = Global.pvpResultData.playerDatas[1];
 			UILabel name = playerinfo.transform.FindChild("name").GetComponent<UILabel>();
 			name.text = p.name;
 			  name.depth  = 100;

@@ -202,14 +202,14 @@ public class Fighter : MonoBehaviour {
 
     public virtual void SetHp()
     {
-        hpBar.valueCurr = fighterInfo.he;
-        hpBar.valueMax = fighterInfo.he;
+        hpBar.valueCurr = fighterInfo.hp;
+        hpBar.valueMax = fighterInfo.hp;
     }
 
     public void MakeWeaponAttack(float value)
     {
         GameObject go = null;
-        GameTool.LoadPrefabAsGameObject(ref go, fighterInfo.hd + "Weapon");
+        GameTool.LoadPrefabAsGameObject(ref go, fighterInfo.fighterName + "Weapon");
         go.transform.position = pTalk.transform.position+new Vector3(0,0,enemy.transform.position.z-30);
         WeaponItemFly wif = go.AddComponent<WeaponItemFly>();
         wif.tarFighter = enemy;
@@ -683,7 +683,7 @@ public class Fighter : MonoBehaviour {
     }
 
     private void AddSound(string soundName) {
-        string fighterId = fighterInfo.hd.ToString();
+        string fighterId = fighterInfo.fighterName.ToString();
         // ken shares ryu's sound files.
         if (fighterId == "ken")
         {

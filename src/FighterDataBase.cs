@@ -6,7 +6,7 @@ using UnityEngine;
 public class FighterDataBase {
 
     public FighterBaseInfo fighterIfo;
-    public GameObject fighter;
+    public GameObject goFighter;
     public Stage stage;
 
     public FighterDataBase(FighterBaseInfo fi, Stage sr)

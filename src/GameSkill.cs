@@ -67,14 +67,14 @@ public class GameSkill : MonoBehaviour {
                 // Values from 1 to 4 inclusive, because Random.Range with ints excludes its upper
                 // bound.
                 int tmpType = Random.Range(1, 5);
-                stage.starsData.starTypes[row][col] = tmpType;
+                stage.starsData.data[row][col] = tmpType;
             }
         }
 
         for (int i = 0; i < stage.fallStarList.Count; i++) {
             Star star = stage.fallStarList[i];
             // Pieces still falling are marked 99 in the type data.
-            stage.starsData.starTypes[star.row][star.col] = 99;
+            stage.starsData.data[star.row][star.col] = 99;
         }
 
         stage.fallStarList.Clear();
@@ -125,7 +125,7 @@ public class GameSkill : MonoBehaviour {
         // Buying diamonds at a positive count retries the skill straight away, and the game
         // resumes either way.
         if(buyCount >0){
-        stage.stageCondition.计数 += buyCount;
+        stage.stageCondition.diamond += buyCount;
         Excute();
         }
         GameTool.EnableMonoScriptByTag("InMainGame");
@@ -137,7 +137,7 @@ public class GameSkill : MonoBehaviour {
     }
 
     private bool IsDiamondEnough() {
-        return stage.stageCondition.计数 >= price.number;
+        return stage.stageCondition.diamond >= price.number;
     }
 
 
@@ -160,7 +160,7 @@ public class GameSkill : MonoBehaviour {
                 // Bought in game: the diamonds are spent locally first, and the server request's
                 // reply is ignored.
                 ownCount.ChangeNumber(-1);
-                stage.stageCondition.计数 -= price.number;
+                stage.stageCondition.diamond -= price.number;
                 Global.DiamondUsedInGame += price.number;
 
                 ReqMall reqMall = new ReqMall();

@@ -160,7 +160,7 @@ public class GameTool : MonoBehaviour
         myGameObject.name = prefabName;
     }
 
-    public static void LoadPrefabAsGameObject(ref GameObject myGameObject, string prefabName, Transform trParant)
+    public static void LoadPrefabAsGameObject(ref GameObject myGameObject, string prefabName, Transform trParant = null)
     {
         LoadPrefabAsGameObject(ref myGameObject, Vector3.zero, prefabName, trParant);
     }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Loads the prefab named by hd into ff and adds a HumenFighter that it fills in.
+/// Loads the prefab named by fighterName into goFighter and adds a HumenFighter that it fills in.
 /// </summary>
 public class HumenFighterData : FighterDataBase
 {
@@ -10,9 +10,9 @@ public class HumenFighterData : FighterDataBase
     public HumenFighterData(FighterBaseInfo fighterBaseInfo, Stage stage)
         : base(fighterBaseInfo, stage)
     {
-        GameTool.LoadPrefabAsGameObject(ref ff, fighterBaseInfo.hd.ToString(), null);
+        GameTool.LoadPrefabAsGameObject(ref goFighter, fighterBaseInfo.fighterName.ToString(), null);
 
-        fighter = ff.AddComponent<HumenFighter>();
+        fighter = goFighter.AddComponent<HumenFighter>();
         fighter.fighterInfo = fighterBaseInfo;
         fighter.stage = stage;
 

@@ -55,7 +55,7 @@ public class Jump : MonoBehaviour
   
 		try {
 			SectionData sectionData = Global.CURR_SECTIONDATA;
-            var Points = sectionData.stageCondition.starScores;
+            var Points = sectionData.stageCondition.starscoreList;
             for (int i = 0; i < Points.Count; i++) {
                 if (score >= Points[i]) {
                     result = i + 1;
@@ -120,13 +120,13 @@ public class Jump : MonoBehaviour
     private void PVPFinish(PVPBattleAward award)
     {
         Global.getGold = award.gold;
-        Global.pvpResultData.players = new PlayerData[2];
-        PlayerData myself = new PlayerData(Global.pvpData.self.head, award.selfScore, Global.pvpData.self.name);
-        PlayerData enemy = new PlayerData(Global.pvpData.enemy.head, award.enemyScore, Global.pvpData.enemy.name);
+        Global.pvpResultData.playerDatas = new PlayerData[2];
+        PlayerData myself = new PlayerData(Global.pvpData.userFighterInfo.head, award.selfScore, Global.pvpData.userFighterInfo.name);
+        PlayerData enemy = new PlayerData(Global.pvpData.stageAiFighterInfo.head, award.enemyScore, Global.pvpData.stageAiFighterInfo.name);
 
         // Index 0 is the player and index 1 the opponent.
-        Global.pvpResultData.players[1] = enemy;
-        Global.pvpResultData.players[0] = myself;
+        Global.pvpResultData.playerDatas[1] = enemy;
+        Global.pvpResultData.playerDatas[0] = myself;
 
         if (isSuccess)
         {

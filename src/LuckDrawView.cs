@@ -48,9 +48,9 @@ public class LuckDrawView : MonoBehaviour
     public void LuckDraw()
     {
         SetIsEnabled(false);
-        // The first press moves from NULL to DRAWING; a second press after a result returns to the
+        // The first press moves from BEFORE_DRAW to DRAWING; a second press after a result returns to the
         // dice sprites before drawing again.
-        if (luckDrawState == LuckDrawState.NULL)
+        if (luckDrawState == LuckDrawState.BEFORE_DRAW)
         {
             luckDrawState = LuckDrawState.DRAWING;
         }
@@ -70,7 +70,7 @@ public class LuckDrawView : MonoBehaviour
     }
     public void CancelOrOk()
     {
-        if (luckDrawState == LuckDrawState.NULL)
+        if (luckDrawState == LuckDrawState.BEFORE_DRAW)
         {
             luckDrawCon.onBack = null;
             Back();

@@ -30,7 +30,7 @@ public class PVEFighter : MonoBehaviour
 
         goRwPos = GameObject.Find("rwPos");
 
-        target = stage.target;
+        target = stage.TARGET;
     }
 
     public void AddAttackNormal(float time)

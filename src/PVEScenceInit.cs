@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Builds a story stage from Global.CURR_SECTIONDATA: a chest-opening step/time stage, or a
-/// real-time battle when the condition has a pveSequence.
+/// real-time battle when the condition has an npcFighter.
 /// </summary>
 public class PVEScenceInit : SceneInit
 {
@@ -16,7 +16,7 @@ public class PVEScenceInit : SceneInit
         Stage_Condition = Global.CURR_SECTIONDATA.stageCondition;
         userFighterInfo = Global.CURR_SECTIONDATA.stageUserFighterInfo;
 
-        ItemsData itemsData = new ItemsData(userFighterInfo.buff, userFighterInfo.item);
+        ItemsData itemsData = new ItemsData(userFighterInfo.defaultSkill, userFighterInfo.userBuySkill);
 
         List<ControlBase> controlData = new List<ControlBase>();
         controlData.Add(new ControlGameSkill());
@@ -29,17 +29,17 @@ public class PVEScenceInit : SceneInit
 
 
         // The grid is 7 by 7.
-        StarsData starData = new StarsData(7, 7, Stage_Condition.starTypeScore, null);
+        StarsData starData = new StarsData(7, 7, Stage_Condition.color, null);
 
-        if (Stage_Condition.placedStars != null)
+        if (Stage_Condition.gridDateList != null)
         {
             List<Location> list = new List<Location>();
-            for (int i = 0; i < Stage_Condition.placedStars.Count; i++)
+            for (int i = 0; i < Stage_Condition.gridDateList.Count; i++)
             {
-                SingleGridData info = Stage_Condition.placedStars[i];
+                SingleGridData info = Stage_Condition.gridDateList[i];
                 // Only preset colours with an enum value below 1100 are placed, and each is moved
                 // down to a 0-based star type by subtracting 1000, e.g. 1003 becomes 3.
-                if (info.starColorType != StarColorType.None)
+                if (info.starColorType != StarColorType.none)
                 {
                     int starType = Convert.ToInt32(info.starColorType);
                     if (starType < 1100)
@@ -52,16 +52,16 @@ public class PVEScenceInit : SceneInit
             }
             if (list.Count > 0)
             {
-                StarsInitAdvance starsInitAdvance = new StarsInitAdvance(7, Stage_Condition.starTypeScore, list);
-                starData.initByAdvance = starsInitAdvance.GetResult();
+                StarsInitAdvance starsInitAdvance = new StarsInitAdvance(7, Stage_Condition.color, list);
+                starData.data = starsInitAdvance.GetResult();
             }
         }
         
         // Items change Stage_Condition itself, so the extra moves or time end up in the shared
         // section data that the stage reads.
-        for (int i = 0; i < userFighterInfo.item.Count; i++)
+        for (int i = 0; i < userFighterInfo.userBuySkill.Count; i++)
         {
-            var item = userFighterInfo.item[i];
+            var item = userFighterInfo.userBuySkill[i];
             if (item.type == ItemType.perfect)
             {
                 starData.PerfectOpen();
@@ -71,17 +71,17 @@ public class PVEScenceInit : SceneInit
                 var plus = item.effectValue;
                 // effectValue is cut to an int, so a fraction is dropped, e.g. 2.7 extra moves
                 // adds 2.
-                Stage_Condition.totalMoves = Stage_Condition.totalMoves + (int)plus;
+                Stage_Condition.step = Stage_Condition.step + (int)plus;
             }
             if (item.type == ItemType.add_time)
             {
                 var plus = item.effectValue;
-                Stage_Condition.time += (int)plus;
+                Stage_Condition.second += (int)plus;
             }
         }
 
         var stageName = "stageStepTimeNew";
-        if (Stage_Condition.pveSequence != null)
+        if (Stage_Condition.npcFighter != null)
             stageName = "stagePVENew";
 
 
@@ -91,19 +91,19 @@ public class PVEScenceInit : SceneInit
         {
             // 张开者
             GameObject goRabbit = null;
-            GameTool.LoadPrefabAsGameObject(ref goRabbit, userFighterInfo.fighterInfo.head.ToString(), null);
+            GameTool.LoadPrefabAsGameObject(ref goRabbit, userFighterInfo.userFighterInfo.fighterName.ToString(), null);
             PVEFighter pveFighter = goRabbit.AddComponent<PVEFighter>();
 
             // 宝箱
             GameObject goTreasure = null;
-            GameTool.LoadPrefabAsGameObject(ref goTreasure, "treasure"+Stage_Condition.targetIdx, null);
+            GameTool.LoadPrefabAsGameObject(ref goTreasure, "treasure"+Stage_Condition.boxId, null);
 
             PVETarget pveTarget = goTreasure.AddComponent<PVETarget>();
 
             string animationName = "nor";
-            // condiType 2, 3 and 4 choose the ice, chain and fall chest animations and matching
+            // doorType 2, 3 and 4 choose the ice, chain and fall chest animations and matching
             // backgrounds; any other value uses "nor" with the score background.
-            switch (Stage_Condition.condiType)
+            switch (Stage_Condition.doorType)
             {
                 case 2:
                     animationName = "ice";
@@ -126,9 +126,9 @@ public class PVEScenceInit : SceneInit
             ease.itemsData = itemsData;
             ease.starsData = starData;
 
-            ease.pveFighter = pveFighter;
-            ease.target = pveTarget;
-            ease.achievement = Stage_Condition.achievement;
+            ease.FIGHTER_HUMEN = pveFighter;
+            ease.TARGET = pveTarget;
+            ease.achievement = Stage_Condition.achievementInStage;
 
             // The fighter and the chest both read the stage in Start, so their stage must be set
             // in this same frame.
@@ -140,7 +140,7 @@ public class PVEScenceInit : SceneInit
             // Every stage type is moved to y = -30.
             ease.transform.position = new Vector3(0, -30, 0);
 
-            int bgType = Stage_Condition.condiType;
+            int bgType = Stage_Condition.doorType;
             ease.bgType = StageBgType.bgScore;
             switch (bgType)
             {
@@ -164,23 +164,23 @@ public class PVEScenceInit : SceneInit
             ease.stageCondition = Stage_Condition;
             ease.itemsData = itemsData;
             ease.starsData = starData;
-            ease.achievement = Stage_Condition.achievement;
+            ease.achievement = Stage_Condition.achievementInStage;
 
             GameObject goHumenFighter = null;
-            GameTool.LoadPrefabAsGameObject(ref goHumenFighter, userFighterInfo.fighterInfo.head.ToString(), null);
+            GameTool.LoadPrefabAsGameObject(ref goHumenFighter, userFighterInfo.userFighterInfo.fighterName.ToString(), null);
             RealTimeHumenFighter humanFighter = goHumenFighter.AddComponent<RealTimeHumenFighter>();
-            humanFighter.fighterInfo = userFighterInfo.fighterInfo;
+            humanFighter.fighterInfo = userFighterInfo.userFighterInfo;
             humanFighter.stage = ease;
 
             GameObject goAiFighter = null;
-            GameTool.LoadPrefabAsGameObject(ref goAiFighter, Stage_Condition.pveSequence.head.ToString(), null);
+            GameTool.LoadPrefabAsGameObject(ref goAiFighter, Stage_Condition.npcFighter.fighterName.ToString(), null);
             RealTimeAiFighterPVE fighter = goAiFighter.AddComponent<RealTimeAiFighterPVE>();
-            fighter.fighterInfo = Stage_Condition.pveSequence;
+            fighter.fighterInfo = Stage_Condition.npcFighter;
             fighter.stage = ease;
 
 
-            ease.humenFighter = humanFighter;
-            ease.aiFighter = fighter;
+            ease.FIGHTER_HUMEN = humanFighter;
+            ease.FIGHTER_AI = fighter;
 
             ease.transform.position = new Vector3(0, -30, 0);
 

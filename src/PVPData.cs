@@ -51,7 +51,7 @@ public class PVPData {
 		
 		pvpData.userFighterInfo.level = Global.USER_DATA.level;
 		
-		pvpData.userFighterInfo.fighterName = (FighterName)(int)System.Enum.Parse(typeof(FighterName),System.Convert.ToString(Global.CURR_STAGEUSERFIGHTERNFO.fighterName));
+		pvpData.userFighterInfo.fighterName = (FighterName)(int)System.Enum.Parse(typeof(FighterName),System.Convert.ToString(Global.CURR_STAGEUSERFIGHTERNFO.fighterId));
 		
 		pvpData.userFighterInfo.stageUserFighterInfo = Global.CURR_STAGEUSERFIGHTERNFO;
 		
@@ -72,7 +72,7 @@ public class PVPData {
 	/// Call after SetGlobalPVPData, because it writes into Global.pvpData.
 	/// </summary>
 	public static void SetPVPPlayerSkill(List<int> userList) {
-		Global.pvpData.userFighterInfo.stageUserFighterInfo.skillItems = SectionData.SwitchPVPListSkill (userList);
+		Global.pvpData.userFighterInfo.stageUserFighterInfo.userBuySkill = SectionData.SwitchPVPListSkill (userList);
 	}
 
 
@@ -149,8 +149,8 @@ public class PVPData {
 		if (Global.playerExtra != null ) {
 
 			foreach(FighterInfo info in Global.SYS_CONFIG.fighterInfos){
-				if(info.fighterId == fighterId && info.level == level){
-					return new FighterBaseInfo(){attribute = info.attr,gold = info.gold,diamond = info.diamond,fighterName  = (FighterName)(int)System.Enum.Parse(typeof(FighterName),System.Convert.ToString(info.fighterId))};
+				if(info.fighterId == fighterId && info.fighterLevel == level){
+					return new FighterBaseInfo(){attack1 = info.attack,hp = info.hp,attack2 = info.att2,fighterName  = (FighterName)(int)System.Enum.Parse(typeof(FighterName),System.Convert.ToString(info.fighterId))};
 				}
 			}
 		}

@@ -11,22 +11,22 @@ public class PVPRealTimeScenceInit : MonoBehaviour
     {
         var pvpData = new PVPData();
 
-        pvpData.userInfo = new UserFighterInfo();
-        pvpData.userInfo.head = 1;
-        pvpData.userInfo.name = "fuck";
-        pvpData.userInfo.level = 15;
+        pvpData.userFighterInfo = new UserFighterInfo();
+        pvpData.userFighterInfo.head = 1;
+        pvpData.userFighterInfo.name = "fuck";
+        pvpData.userFighterInfo.level = 15;
 
-        pvpData.aiInfo = new StageAiFighterInfo();
-        pvpData.aiInfo.head = 3;
-        pvpData.aiInfo.name = "me";
-        pvpData.aiInfo.power = 20;
+        pvpData.stageAiFighterInfo = new StageAiFighterInfo();
+        pvpData.stageAiFighterInfo.head = 3;
+        pvpData.stageAiFighterInfo.name = "me";
+        pvpData.stageAiFighterInfo.level = 20;
 
-        pvpData.achievementRun = new AchievementInStage();
+        pvpData.achievementInStage = new AchievementInStage();
                 
-        pvpData.rateItem = new List<float>();
+        pvpData.blockDamage = new List<float>();
         // Fills 999999 rate entries, every one of them 1.
         for (int i = 0; i < 999999; ++i)
-            pvpData.rateItem.Add(1);
+            pvpData.blockDamage.Add(1);
 
 
         var userFighterInfo = new UserFighterInfo();
@@ -34,24 +34,24 @@ public class PVPRealTimeScenceInit : MonoBehaviour
         // fighterInfo fields are assigned right after StageUserFighterInfo is created, so its
         // constructor has to create fighterInfo.
         userFighterInfo.stageUserFighterInfo = new StageUserFighterInfo();
-        userFighterInfo.stageUserFighterInfo.fighterInfo.hp = 10000;
-        userFighterInfo.stageUserFighterInfo.fighterInfo.damage = 3000f;
-        userFighterInfo.stageUserFighterInfo.fighterInfo.head = FighterName.chunli;
+        userFighterInfo.stageUserFighterInfo.userFighterInfo.hp = 10000;
+        userFighterInfo.stageUserFighterInfo.userFighterInfo.attack1 = 3000f;
+        userFighterInfo.stageUserFighterInfo.userFighterInfo.fighterName = FighterName.chunli;
         userFighterInfo.name = FighterName.chunli.ToString();
 
         var aiPvpFighterInfo = new StageAiFighterInfo();
         aiPvpFighterInfo.fighterName = FighterName.felicia;
         aiPvpFighterInfo.name = FighterName.felicia.ToString();
-        aiPvpFighterInfo.fighterInfo = new FighterBaseInfo();
-        aiPvpFighterInfo.fighterInfo.head = FighterName.felicia;
-        aiPvpFighterInfo.fighterInfo.hp = 100000;
-        aiPvpFighterInfo.fighterInfo.damage = 3000f;
-        aiPvpFighterInfo.amplification = new AiFighterAmplification();
-        aiPvpFighterInfo.amplification.normalAttackRate = 2;
-        aiPvpFighterInfo.amplification.hpRate = 10;
+        aiPvpFighterInfo.fighterBaseInfo = new FighterBaseInfo();
+        aiPvpFighterInfo.fighterBaseInfo.fighterName = FighterName.felicia;
+        aiPvpFighterInfo.fighterBaseInfo.hp = 100000;
+        aiPvpFighterInfo.fighterBaseInfo.attack1 = 3000f;
+        aiPvpFighterInfo.aiFighterAmplification = new AiFighterAmplification();
+        aiPvpFighterInfo.aiFighterAmplification.normalAttackRate = 2;
+        aiPvpFighterInfo.aiFighterAmplification.hpRate = 10;
         
-        List<float> rateStar = pvpData.rateGrid;
-        List<float> rateItem = pvpData.rateItem;
+        List<float> rateStar = pvpData.blockScore;
+        List<float> rateItem = pvpData.blockDamage;
 
         var itemsData = new ItemsData(null, null);
 
@@ -73,28 +73,29 @@ public class PVPRealTimeScenceInit : MonoBehaviour
         ease.hintHelp = true;
         
         ease.pvpData = pvpData;
-        ease.achievement = pvpData.achievementRun;
+        ease.achievement = pvpData.achievementInStage;
         
 
 
         GameObject goHumenFighter = null;
         GameTool.LoadPrefabAsGameObject(ref goHumenFighter, userFighterInfo.fighterName.ToString(), null);
         RealTimeHumenFighter humanFighter = goHumenFighter.AddComponent<RealTimeHumenFighter>();
-        humanFighter.fighterInfo = userFighterInfo.stageUserFighterInfo.fighterInfo;
+        humanFighter.fighterInfo = userFighterInfo.stageUserFighterInfo.userFighterInfo;
         
         GameObject goAiFighter = null;
         GameTool.LoadPrefabAsGameObject(ref goAiFighter, aiPvpFighterInfo.fighterName.ToString(), null);
         RealTimeAiFighterPVP fighter = goAiFighter.AddComponent<RealTimeAiFighterPVP>();
         // The AI's rates and level come from aiPvpFighterInfo, and those were never set here.
-        fighter.rateItem = aiPvpFighterInfo.rateItem;
-        fighter.rateGrid = aiPvpFighterInfo.rateGrid;
+        fighter.visibleUseItemStack = aiPvpFighterInfo.aIItem;
+        fighter.aiEnventStack = aiPvpFighterInfo.aIEvents;
+        fighter.aiPutBlockStack = aiPvpFighterInfo.aIPutBlocks;
         fighter.aiLevel = aiPvpFighterInfo.level;
-        fighter.amplification = aiPvpFighterInfo.amplification;
+        fighter.aiFighterAmplification = aiPvpFighterInfo.aiFighterAmplification;
 
-        fighter.fighterInfo = aiPvpFighterInfo.fighterInfo;
+        fighter.fighterInfo = aiPvpFighterInfo.fighterBaseInfo;
 
-        ease.aiFighter = fighter;
-        ease.humenFighter = humanFighter;
+        ease.FIGHTER_AI = fighter;
+        ease.FIGHTER_HUMEN = humanFighter;
 
         fighter.stage = ease;
         humanFighter.stage = ease;

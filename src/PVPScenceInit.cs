@@ -10,14 +10,14 @@ public class PVPScenceInit : SceneInit
     {
         var pvpData = Global.pvpData;
 
-        UserFighterInfo userInfo = pvpData.userInfo;
-        StageAiFighterInfo aiInfo = pvpData.aiInfo;
+        UserFighterInfo userInfo = pvpData.userFighterInfo;
+        StageAiFighterInfo aiInfo = pvpData.stageAiFighterInfo;
 
-        List<float> rateGrid = pvpData.rateGrid;
-        List<float> rateItem = pvpData.rateItem;
+        List<float> rateGrid = pvpData.blockScore;
+        List<float> rateItem = pvpData.blockDamage;
 
         // userInfo.stageUserFighterInfo has to exist, because its buffs and items are read here.
-        ItemsData itemsData = new ItemsData(userInfo.stageUserFighterInfo.buff, userInfo.stageUserFighterInfo.item);
+        ItemsData itemsData = new ItemsData(userInfo.stageUserFighterInfo.defaultSkill, userInfo.stageUserFighterInfo.userBuySkill);
         
 
         List<ControlBase> controlData = new List<ControlBase>();
@@ -38,25 +38,26 @@ public class PVPScenceInit : SceneInit
         ease.hintHelp = true;
 
         ease.pvpData = pvpData;
-        ease.achievement = pvpData.achievementRun;
+        ease.achievement = pvpData.achievementInStage;
         GameObject goHumenFighter = null;
 
         GameTool.LoadPrefabAsGameObject(ref goHumenFighter, userInfo.fighterName.ToString(), null);
         RealTimeHumenFighter humanFighter = goHumenFighter.AddComponent<RealTimeHumenFighter>();
-        humanFighter.fighterInfo = userInfo.stageUserFighterInfo.fighterInfo;
+        humanFighter.fighterInfo = userInfo.stageUserFighterInfo.userFighterInfo;
 
         GameObject goAiFighter = null;
         GameTool.LoadPrefabAsGameObject(ref goAiFighter, aiInfo.fighterName.ToString(), null);
         RealTimeAiFighterPVP fighter = goAiFighter.AddComponent<RealTimeAiFighterPVP>();
-        fighter.rateItem = aiInfo.rateItem;
-        fighter.rateGrid = aiInfo.rateGrid;
+        fighter.visibleUseItemStack = aiInfo.aIItem;
+        fighter.aiEnventStack = aiInfo.aIEvents;
+        fighter.aiPutBlockStack = aiInfo.aIPutBlocks;
         fighter.aiLevel = aiInfo.level;
-        fighter.amplification = aiInfo.amplification;
+        fighter.aiFighterAmplification = aiInfo.aiFighterAmplification;
 
-        fighter.fighterInfo = aiInfo.fighterInfo;
+        fighter.fighterInfo = aiInfo.fighterBaseInfo;
 
-        ease.aiFighter = fighter;
-        ease.humenFighter = humanFighter;
+        ease.FIGHTER_AI = fighter;
+        ease.FIGHTER_HUMEN = humanFighter;
 
         // Both fighters point at the same stage object, and it holds references to both of them.
         fighter.stage = ease;

@@ -89,7 +89,7 @@ public class PagePause : MonoBehaviour
 
         
 
-        achievementRun = (Global.Stage_Type == Global.Stage_TypePVE ? Global.CURR_SECTIONDATA.stageCondition.achievement : Global.pvpData.achievementRun);
+        achievementRun = (Global.Stage_Type == Global.Stage_TypePVE ? Global.CURR_SECTIONDATA.stageCondition.achievementInStage : Global.pvpData.achievementInStage);
         // TimeSpan.Seconds is only the seconds part (0-59), so a 2 min 5 s match sends 5.
         TimeSpan oneMatch = DateTime.Now - Global.RECORDTIME;
         int specialScore = 0;

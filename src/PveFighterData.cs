@@ -23,7 +23,7 @@ public class PveFighterData : FighterDataBase
 
         // goFighter belongs to the base class, and it is filled in here before the component is
         // added.
-        GameTool.LoadPrefabAsGameObject(ref goFighter, fighterBaseInfo.head.ToString(), null);
+        GameTool.LoadPrefabAsGameObject(ref goFighter, fighterBaseInfo.fighterName.ToString(), null);
         fighter = goFighter.AddComponent<PVEFighter>();
         fighter.stage = stage;
     }

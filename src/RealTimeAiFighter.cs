@@ -4,8 +4,9 @@ public class RealTimeAiFighter : Fighter
 {
 
     public float aiLevel = 5f;
-    public float attackFreq = 5f;
-    public float itemFreq = 333f;
+    public float attackPeroid = 5f;
+    public float attackPeroidCountDown = 5f;
+    public float powerBarSpeed = 333f;
 
     public void MakeAttack(float time)
     {

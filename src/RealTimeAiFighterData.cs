@@ -9,20 +9,21 @@ public class RealTimeAiFighterData : FighterDataBase
     public RealTimeAiFighterPVP fighter;
 
     public RealTimeAiFighterData(StageAiFighterInfo stageAiFighterInfo, StagePVPRealTime stage)
-        : base(stageAiFighterInfo.fighterInfo, stage)
+        : base(stageAiFighterInfo.fighterBaseInfo, stage)
     {
-        GameTool.LoadPrefabAsGameObject(ref goFighter, stageAiFighterInfo.fighterInfo.head.ToString(), null);
+        GameTool.LoadPrefabAsGameObject(ref goFighter, stageAiFighterInfo.fighterBaseInfo.fighterName.ToString(), null);
         fighter = goFighter.AddComponent<RealTimeAiFighterPVP>();
         // fighterInfo, amplification, rates and level are all set here in the constructor, and
         // Start runs later, so the fighter can read them when it starts.
-        fighter.fighterInfo = stageAiFighterInfo.fighterInfo;
+        fighter.fighterInfo = stageAiFighterInfo.fighterBaseInfo;
 
-        fighter.amplification = stageAiFighterInfo.amplification;
+        fighter.aiFighterAmplification = stageAiFighterInfo.aiFighterAmplification;
 
         fighter.stage = stage;
 
-        fighter.rateItem = stageAiFighterInfo.rateItem;
-        fighter.rateGrid = stageAiFighterInfo.rateGrid;
+        fighter.visibleUseItemStack = stageAiFighterInfo.aIItem;
+        fighter.aiEnventStack = stageAiFighterInfo.aIEvents;
+        fighter.aiPutBlockStack = stageAiFighterInfo.aIPutBlocks;
 
         fighter.aiLevel = stageAiFighterInfo.level;
     }

@@ -10,7 +10,7 @@ public class RealTimeAiFighterPVE : RealTimeAiFighter
 
         // Checks run in order: a dead skeleton stops everything, then dizziness skips the frame,
         // then the fighter's own live flag.
-        if (!thisSkeleton.isLive)
+        if (!this.isLive)
             return;
         CheckDizzPoison();
         if (IsOnDizz())
@@ -25,14 +25,14 @@ public class RealTimeAiFighterPVE : RealTimeAiFighter
         // restarts, so both never fire in the same frame.
         if (powerBar.valueCurr >= powerBar.valueMax)
         {
-            AddAttackBigShot(fighterInfo.attackBigShot);   
+            AddAttackBigShot(fighterInfo.attack2);   
             isCanAttack = true;
             attackPeroidCountDown = attackPeroid;
         }
         if (attackPeroidCountDown < 0)
         {
             attackPeroidCountDown = attackPeroid;
-            MakeAttack(fighterInfo.attackNormal);
+            MakeAttack(fighterInfo.attack1);
             isCanAttack = true;
         }
         InBaseUpdate();

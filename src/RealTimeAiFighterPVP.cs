@@ -15,8 +15,8 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
 
     public override void SetHp()
     {
-        hpBar.valueCurr = fighterInfo.attackHp * aiFighterAmplification.hpRate;
-        hpBar.valueMax = fighterInfo.attackHp * aiFighterAmplification.hpRate;
+        hpBar.valueCurr = fighterInfo.hp * aiFighterAmplification.hpRate;
+        hpBar.valueMax = fighterInfo.hp * aiFighterAmplification.hpRate;
     }
 
     public override void OnAttackOver()
@@ -329,7 +329,7 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
         timeDelay.OnTimeUpEvent -= OnGlowOver;
 
         // Example: attackNormal 10 with rate 2 and a roll of 25 gives 10*2*125/100 = 25.
-        float damageLow = fighterInfo.attackNormal * aiFighterAmplification.normalAttackRate * (100 + Random.Range(0, 50)) / 100f;
+        float damageLow = fighterInfo.attack1 * aiFighterAmplification.normalAttackRate * (100 + Random.Range(0, 50)) / 100f;
 
         MakeAttack(damageLow);
 
@@ -424,7 +424,7 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
         {
             // Finishing damage is scaled by 95-104%, e.g. attackBigShot 100 at rate 1 with a roll
             // of 5 gives 100.
-            float minDamage = fighterInfo.attackBigShot * aiFighterAmplification.bigShotRate * (95 + Random.Range(0, 10)) / 100f;
+            float minDamage = fighterInfo.attack2 * aiFighterAmplification.bigShotRate * (95 + Random.Range(0, 10)) / 100f;
             AddAttackBigShot(minDamage);
             return;
         }
@@ -467,7 +467,7 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
 
         if (currAction.attackType == AttackType.normal)
         {
-            float damageNormal = fighterInfo.attackNormal * aiFighterAmplification.normalAttackRate * (100 + Random.Range(0, 50)) / 100f;
+            float damageNormal = fighterInfo.attack1 * aiFighterAmplification.normalAttackRate * (100 + Random.Range(0, 50)) / 100f;
             MakeAttack(damageNormal);
             return;
         }
@@ -481,7 +481,7 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
     public override void Update()
     {
 
-        if (!thisSkeleton.isLive)
+        if (!this.isLive)
             return;
         CheckDizzPoison();
 

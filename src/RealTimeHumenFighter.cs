@@ -7,7 +7,7 @@ public class RealTimeHumenFighter : Fighter
     /// </summary>
     public void WeaponAttack(float minDamage)//受到的攻击
     {
-        if (!thisSkeleton.isLive)
+        if (!this.isLive)
             return;
 
         if (IsOnDizz())
@@ -19,7 +19,7 @@ public class RealTimeHumenFighter : Fighter
     
     public void AttackNormal(float value)//受到的攻击
     {
-        if (!thisSkeleton.isLive)
+        if (!this.isLive)
             return;
 
         if (IsOnDizz())
@@ -36,7 +36,7 @@ public class RealTimeHumenFighter : Fighter
     /// </summary>
     public void BigShot(float bigShotValue)//英雄的大招
     {
-        if (!thisSkeleton.isLive)
+        if (!this.isLive)
             return;
 
         if (IsOnDizz())
@@ -73,8 +73,8 @@ public class RealTimeHumenFighter : Fighter
     /// </summary>
     public void Relive()
     {
-        thisSkeleton.ChangeAnimation("adle", true);
-        thisSkeleton.isWin = false;
+        this.ChangeAnimation("adle", true);
+        this.isWin = false;
         ChangeAnimation("adle", true);
         
         AddHp(hpBar.valueMax, true);

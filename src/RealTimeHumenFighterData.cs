@@ -9,8 +9,8 @@ public class RealTimeHumenFighterData : FighterDataBase
     /// </summary>
     public RealTimeHumenFighterData(FighterBaseInfo fighterBaseInfo, StagePVPRealTime stagePVPRealTime):base(fighterBaseInfo,  stagePVPRealTime)
     {
-        GameTool.LoadPrefabAsGameObject(ref goSel, fighterBaseInfo.heroId.ToString());
-        realTimeHumenFighter = goSel.AddComponent<RealTimeHumenFighter>();
+        GameTool.LoadPrefabAsGameObject(ref goFighter, fighterBaseInfo.fighterName.ToString());
+        realTimeHumenFighter = goFighter.AddComponent<RealTimeHumenFighter>();
         realTimeHumenFighter.fighterInfo = fighterBaseInfo;
         realTimeHumenFighter.stage = stagePVPRealTime;
     }

@@ -4,7 +4,8 @@
 public enum RemoveEffect
 {
     /// <summary>
-    /// The only member has value 0, so every default RemoveEffect equals blast.
+    /// blast has value 0, so every default RemoveEffect equals blast.
     /// </summary>
-    blast // 爆炸
+    blast, // 爆炸
+    none
 }

@@ -133,18 +133,18 @@ public class Route
 		EndReceive ();
 		if(this.conn != null)
 		{
-			if (this.conn.es != null)
+			if (this.conn.socket != null)
 			{
-				if(this.conn.es.Connected)
+				if(this.conn.socket.Connected)
 				{
 					try
 					{
-						this.conn.es.Disconnect (true);
+						this.conn.socket.Disconnect (true);
 					}
 					catch (Exception)
 					{
 					}
-					this.conn.es = null;
+					this.conn.socket = null;
 				}
 			}
 		}

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Spine;
 using System.Linq;
-using Protocol;
 using System.Collections.Generic;
 
 /// <summary>

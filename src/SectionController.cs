@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using Protocol;
 using UnityEngine;
 
 public class SectionController : BaseController

@@ -132,14 +132,14 @@ public class SectionData
                 {
                     StageUserFighterInfo temp = new StageUserFighterInfo();
                     temp.fighterId = f.fighterId;
-                    temp.userFighterInfo.attack1 = f.att1;
+                    temp.userFighterInfo.attack1 = f.attack;
                     temp.userFighterInfo.hp = f.hp;
                     temp.userFighterInfo.attack2 = f.att2;
                     // Enum.Parse throws if the fighter id has no FighterName member.
                     temp.userFighterInfo.fighterName = (FighterName)Enum.Parse(typeof(FighterName), Convert.ToString(f.fighterId));
-                    temp.defaultSkill.Add(GetSkillType(f.skill1));
-                    temp.defaultSkill.Add(GetSkillType(f.skill2));
-                    temp.defaultSkill.Add(GetSkillType(f.skill3));
+                    temp.defaultSkill.Add(GetSkillType(f.normalSkill));
+                    temp.defaultSkill.Add(GetSkillType(f.criticalSkill));
+                    temp.defaultSkill.Add(GetSkillType(f.suckSkill));
                     return temp;
                 }
             }
@@ -547,6 +547,7 @@ public class StageUserFighterInfo
     public FighterBaseInfo userFighterInfo; //角色的基本属性
     public List<Item> defaultSkill; //角色默认技能列表
     public List<Item> userBuySkill; //购买的技能列表
+    public int friendId;
 
     /// <summary>
     /// 角色默认数据

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 
 using LitJson;
 
-using HttpAction;
 
 
 
@@ -150,7 +149,7 @@ public class ShopTest : MonoBehaviour
 
     {
 
-        new AchievementController().DoInit();
+        new UIAchievementControl().DoInit();
 
     }
 

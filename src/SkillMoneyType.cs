@@ -1,6 +1,6 @@
 public enum SkillMoneyType {
     /// <summary>
-    /// gold 0 and diamond 1, the same layout as moneyType's coin and diamond.
+    /// gold 0 and diamond 1.
     /// </summary>
     gold,
     diamond

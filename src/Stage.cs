@@ -289,9 +289,9 @@ public class Stage : MonoBehaviour {
 		uplayerAnimations = new List<UpLayerAnimation>();
 		
 		fallStarList = new List<Star>();
-		m_width = starsData.Width;
-		m_height = starsData.Height;
-		_starType = starsData.StarType;
+		m_width = starsData.col;
+		m_height = starsData.row;
+		_starType = starsData.rankId;
 		
 		flyItems = new List<GameObject>();
 		
@@ -459,14 +459,14 @@ public class Stage : MonoBehaviour {
 				false
 				, null);
 			
-			if (textGameOverType == TextGameOverType.Victory)
+			if (textGameOverType == TextGameOverType.win)
 			{
-				pvpResultData.result = true;
+				pvpResultData.isSuccess = true;
 			}
 			
 			else
 			{
-				pvpResultData.result = false;
+				pvpResultData.isSuccess = false;
 			}
 			
 			Global.pvpResultData = pvpResultData;
@@ -478,7 +478,7 @@ public class Stage : MonoBehaviour {
 			Capture.CaptureScreen(Camera.main);
 			
 			
-			if(Global.pvpResultData.result)
+			if(Global.pvpResultData.isSuccess)
 			{
 				UIManager.instance.TurnNextMoudle( new UIVitoryPVPControl(),
 					typeof(UIVitoryPVPControl).ToString());
@@ -527,7 +527,7 @@ public class Stage : MonoBehaviour {
 			
 			try
 			{
-				AddScore(stageCondition.gt[BlockerType.ice.ToString()]);
+				AddScore(stageCondition.blockSingle[BlockerType.ice.ToString()]);
 			}
 			catch(Exception E)
 			{
@@ -713,7 +713,7 @@ public class Stage : MonoBehaviour {
 		animating = true;
 		hintTimeCurr = hintTimeMax;
 		isRefill = true;
-		starsData.Refresh(starsData.StarType);
+		starsData.Refresh(starsData.rankId);
 		
 		for(int i =0 ;i <fallStarList.Count ;i++)
 		{
@@ -928,7 +928,7 @@ public class Stage : MonoBehaviour {
 	{
 		for(int i = 0; i < sList.Count; i++)
 		{
-			if(sList[i].GetWillItem() != ItemType.null_type)
+			if(sList[i].GetWillItem() != ItemType.none)
 			{
 				return true;
 			}
@@ -982,18 +982,18 @@ public class Stage : MonoBehaviour {
 	public virtual int GetRemoveScore(int num, int starNum)
 	{
 		int score ;
-		score = (int)(num * stageCondition.multiplierStep[starNum]);
+		score = (int)(num * stageCondition.blockScore[starNum]);
 		
 		return score;
 	}
 	
 	public virtual void AddForceFillStarInfo(ref StarType type)
 	{
-		if (stageCondition.forceFill != null)
+		if (stageCondition.forceFillStarInfo != null)
 		{
-			for (int i = 0; i < stageCondition.forceFill.Count; i++)
+			for (int i = 0; i < stageCondition.forceFillStarInfo.Count; i++)
 			{
-				ForceFillStar forceFill = stageCondition.forceFill[i];
+				ForceFillStar forceFill = stageCondition.forceFillStarInfo[i];
 				if (forceFill.fillIndex == fillIndex)
 				{
 					if (forceFill.type != StarType.normal)
@@ -1002,7 +1002,7 @@ public class Stage : MonoBehaviour {
 					}
 					
 					
-					stageCondition.forceFill.RemoveAt(i);
+					stageCondition.forceFillStarInfo.RemoveAt(i);
 					break;
 				}
 			}
@@ -1011,16 +1011,16 @@ public class Stage : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Applies blockers, fall stars and items from stageCondition.gridInfoTemp. The ItemInfo
+	/// Applies blockers, fall stars and items from stageCondition.gridDateList. The ItemInfo
 	/// component is used only as a carrier and destroyed once AddItem has taken it.
 	/// </summary>
 	public virtual void AddGridInfo()
 	{
-		if (stageCondition.gridInfoTemp != null)
+		if (stageCondition.gridDateList != null)
 		{
-			for(int i = 0; i < stageCondition.gridInfoTemp.Count; i ++)
+			for(int i = 0; i < stageCondition.gridDateList.Count; i ++)
 			{
-				SingleGridData data = stageCondition.gridInfoTemp[i];
+				SingleGridData data = stageCondition.gridDateList[i];
 				if (data.blockerType == BlockerType.chain)
 				{
 					stars[data.row][data.col].AddChain();
@@ -1043,7 +1043,7 @@ public class Stage : MonoBehaviour {
 				}
 				
 				
-				if(data.item.type != ItemType.null_type)
+				if(data.item.type != ItemType.none)
 				{
 					ItemInfo itemInfo = this.gameObject.AddComponent<ItemInfo>();
 					itemInfo.type = data.item.type;
@@ -1061,7 +1061,7 @@ public class Stage : MonoBehaviour {
 	
 	/// <summary>
 	/// Applies each star's pending action. The nth normal removal in one pass scores 100 times
-	/// multiplierStep[n], with n capped at 48, so multiplierStep needs at least 49 entries. Stars
+	/// blockScore[n], with n capped at 48, so blockScore needs at least 49 entries. Stars
 	/// under a chain, ice or iron give 0. forceRemove clears the grid cell before the star is
 	/// destroyed.
 	/// </summary>
@@ -1533,14 +1533,14 @@ public class Stage : MonoBehaviour {
 			// showing.
 			int curScore = combo == null ? 0 : combo.number;
 			
-			// 5 is kept for PVP real-time stages. Other stages read stageCondition.minMatch, and
+			// 5 is kept for PVP real-time stages. Other stages read stageCondition.difficulty, and
 			// any exception keeps the 5.
 			int minMatch = 5;
 			if (this.GetType() != typeof(StagePVPRealTime))
 			{
 				try
 				{
-				minMatch = stageCondition.minMatch;
+				minMatch = stageCondition.difficulty;
 				}
 				catch(Exception E)
 				{

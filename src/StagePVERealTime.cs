@@ -55,12 +55,12 @@ public class StagePVERealTime
 		// removeCount picks the multiplier row and is clamped to the last entry. For example, with
 		// 5 entries and 9 removals, row 4 is used.
 		int nWeaponRank = removeCount;
-		if (nWeaponRank >= stageCondition.gs.Count)
+		if (nWeaponRank >= stageCondition.blockDamage.Count)
 		{
-			nWeaponRank = stageCondition.gs.Count-1;
+			nWeaponRank = stageCondition.blockDamage.Count-1;
 		}
 		
-		var dAttack = FIGHTER_HUMEN.fighterInfo.ࢳ * stageCondition.gs[nWeaponRank];
+		var dAttack = FIGHTER_HUMEN.fighterInfo.attack1 * stageCondition.blockDamage[nWeaponRank];
 		// Ranks 0 to 3 use the weapon attack and higher ranks use the normal attack.
 		if (nWeaponRank <= 3)
 		{
@@ -136,25 +136,25 @@ public class StagePVERealTime
 	{
 		// The score is rounded to the nearest integer. For example, 3 removed at a rate of 1.5
 		// gives 4.5 + 0.5, which truncates to 5.
-		return (int)(count * stageCondition.ࠅ[index] + 0.5f); 
+		return (int)(count * stageCondition.blockScore[index] + 0.5f); 
 	}
 	
 	public override void AddForceFillStarInfo(ref StarType starType)
     {
-		if (stageCondition.ࡡ != null)
+		if (stageCondition.forceFillStarInfo != null)
 		{
-        	for (int i = 0; i < stageCondition.ࡡ.Count; ++i)
+        	for (int i = 0; i < stageCondition.forceFillStarInfo.Count; ++i)
         	{
-        	    ForceFillStar ff = stageCondition.ࡡ[i];
+        	    ForceFillStar ff = stageCondition.forceFillStarInfo[i];
         	    if (ff.fillIndex == fillIndex)
         	    {
-        	        if (ff.type != StarType.none)
+        	        if (ff.type != StarType.normal)
         	        {
         	            starType = ff.type;
         	        }
         	        // Each forced fill is consumed once. Only the first entry matching fillIndex
         	        // is applied and then removed, and the loop stops after it.
-        	        stageCondition.ࡡ.RemoveAt(i);
+        	        stageCondition.forceFillStarInfo.RemoveAt(i);
         	        break;
         	    }
         	}
@@ -164,11 +164,11 @@ public class StagePVERealTime
 	public override void AddGridInfo()
 	{
 	    //add face
-	    if (stageCondition.gp != null)
+	    if (stageCondition.gridDateList != null)
 	    {
-	        for (int i = 0; i < stageCondition.gp.Count; ++i)
+	        for (int i = 0; i < stageCondition.gridDateList.Count; ++i)
 	        {
-	            SingleGridData gd = stageCondition.gp[i];
+	            SingleGridData gd = stageCondition.gridDateList[i];
 	            
 	            if (gd.blockerType == BlockerType.chain)
 	            {
@@ -188,7 +188,7 @@ public class StagePVERealTime
 	                stars[gd.row][gd.col].BecomeFallStar();
 	                fallStarList.Add(stars[gd.row][gd.col]);
 	            }
-	            if (gd.item.type != ItemKind.none)
+	            if (gd.item.type != ItemType.none)
 	            {
 	                ItemInfo item = gameObject.AddComponent<ItemInfo>();
 	                item.type = gd.item.type;

@@ -65,11 +65,11 @@ public class StagePVPRealTime : Stage
 		isRealTimeStage = true;
 		
 		//load halo
-		GameTool.LoadPrefabAsGameObject(ref haloL, FIGHTER_HUMEN.fighterInfo.hd + "_halo",FIGHTER_HUMEN.transform.parent);
+		GameTool.LoadPrefabAsGameObject(ref haloL, FIGHTER_HUMEN.fighterInfo.fighterName + "_halo",FIGHTER_HUMEN.transform.parent);
 		haloL.transform.localPosition = Vector3.zero;
 		haloL.transform.localScale = new Vector3(1,1,1);
 		
-		GameTool.LoadPrefabAsGameObject(ref haloR, FIGHTER_AI.fighterInfo.hd + "_halo",FIGHTER_AI.transform.parent);
+		GameTool.LoadPrefabAsGameObject(ref haloR, FIGHTER_AI.fighterInfo.fighterName + "_halo",FIGHTER_AI.transform.parent);
 		haloR.transform.localPosition = Vector3.zero;
 		haloR.transform.localScale = new Vector3(1,1,1);
 		
@@ -151,15 +151,15 @@ public class StagePVPRealTime : Stage
 		rUserInfo.gameObject.SetActive(true);
 		
     	//player info
-    	lUserInfo.headId = pvpData.ࡁ.head;
-    	lUserInfo.usrName = pvpData.ࡁ.name;
-    	lUserInfo.Level = pvpData.ࡁ.level;
+    	lUserInfo.headId = pvpData.userFighterInfo.head;
+    	lUserInfo.usrName = pvpData.userFighterInfo.name;
+    	lUserInfo.Level = pvpData.userFighterInfo.level;
     	lUserInfo.Init();
     	
     	//enemy info
-    	rUserInfo.headId = pvpData.ࡩ.gd;
-    	rUserInfo.usrName = pvpData.ࡩ.ge;
-    	rUserInfo.Level = pvpData.ࡩ.gf;
+    	rUserInfo.headId = pvpData.stageAiFighterInfo.head;
+    	rUserInfo.usrName = pvpData.stageAiFighterInfo.name;
+    	rUserInfo.Level = pvpData.stageAiFighterInfo.level;
     	rUserInfo.Init();
 		
 	}
@@ -175,7 +175,7 @@ public class StagePVPRealTime : Stage
 		{
 			fighter.Lose();
 			FIGHTER_HUMEN.Win();
-            resultType = TextGameOverType.win;
+            textGameOverType = TextGameOverType.win;
 			if (GetType() == typeof(StagePVERealTime))
             {
                 banner.NpcDie();
@@ -186,7 +186,7 @@ public class StagePVPRealTime : Stage
 		{    
 			fighter.Win();
 			FIGHTER_HUMEN.Lose();
-			resultType = TextGameOverType.lose;
+			textGameOverType = TextGameOverType.lose;
             if (GetType() == typeof(StagePVERealTime))
             {
                 banner.MyFighterDie();
@@ -208,13 +208,13 @@ public class StagePVPRealTime : Stage
 	{
         timedelay.OnTimeUpEvent -= OnWaitForResult;
         // Only a PVE loss offers a paid revive. All other outcomes end the game directly.
-        if (GetType() == typeof(StagePVERealTime) && resultType == TextGameOverType.lose)
+        if (GetType() == typeof(StagePVERealTime) && textGameOverType == TextGameOverType.lose)
         {
             lastTipView = LastTipView.Create(LastTipType.Relive);
             lastTipView.buySuccess += OnLastTipViewResult;
         }
         else
-            GameOver(resultType);
+            GameOver(textGameOverType);
 	}
     private void OnLastTipViewResult(bool isBuySuccess)
     {
@@ -226,7 +226,7 @@ public class StagePVPRealTime : Stage
             currPhase = GamePhase.Gaming;
             situ = GameSitu.check;
         } else {
-            GameOver(resultType);
+            GameOver(textGameOverType);
         }
     }
     void Relive()
@@ -316,12 +316,12 @@ public class StagePVPRealTime : Stage
 	public virtual void MakeNormalAttack()
 	{
 		int nWeaponRank = removeCount;
-		if (nWeaponRank >= pvpData.ࣁ.Count)
+		if (nWeaponRank >= pvpData.blockDamage.Count)
 		{
-			nWeaponRank = pvpData.ࣁ.Count-1;
+			nWeaponRank = pvpData.blockDamage.Count-1;
 		}
 		
-		var dAttack = FIGHTER_HUMEN.fighterInfo.ࢳ * pvpData.ࣁ[nWeaponRank];
+		var dAttack = FIGHTER_HUMEN.fighterInfo.attack1 * pvpData.blockDamage[nWeaponRank];
 		if (nWeaponRank <= 3)
 		{
 			FIGHTER_HUMEN.WeaponAttack(dAttack);
@@ -334,7 +334,7 @@ public class StagePVPRealTime : Stage
 	
 	public virtual void MakeBigShot()
 	{
-		FIGHTER_HUMEN.BigShot(FIGHTER_HUMEN.fighterInfo.hf);
+		FIGHTER_HUMEN.BigShot(FIGHTER_HUMEN.fighterInfo.attack2);
 	}
 	
 	public void OnControl()

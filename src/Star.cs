@@ -416,7 +416,7 @@ public class Star : MonoBehaviour
 			try{
 				// Not every stage lists a score for chains; a missing key throws and adds no
 				// score.
-				stage.AddScore(stage.stageCondition.gt[BlockerType.chain.ToString()]);
+				stage.AddScore(stage.stageCondition.blockSingle[BlockerType.chain.ToString()]);
 			}catch{
 			}
 		}
@@ -582,7 +582,7 @@ public class Star : MonoBehaviour
 				try{
 					// Stages with no score for this item throw on lookup; that is caught and adds
 					// nothing.
-					stage.AddScore(stage.stageCondition.gt[itemInfo.type.ToString()]);
+					stage.AddScore(stage.stageCondition.blockSingle[itemInfo.type.ToString()]);
 				}catch{
 				}
 			}

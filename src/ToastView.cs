@@ -61,7 +61,7 @@ public class ToastView : MonoBehaviour {
 	}
 	
 	Vector3 getMoveDistant (ToastDirection direction) {
-		if (direction == ToastDirection.TOP) {
+		if (direction == ToastDirection.up) {
 			return getPos(direction)+ new Vector3(0, -space, 0);
 		} else {
 			return getPos(direction) + new Vector3(0, space, 0);
@@ -71,10 +71,10 @@ public class ToastView : MonoBehaviour {
 	
 	/// <summary>
 	/// height is never assigned here, so it stays 0 and the toast is centred on the edge. For a
-	/// 1280-pixel screen, TOP starts at y=640 and moves to 590.
+	/// 1280-pixel screen, up starts at y=640 and moves to 590.
 	/// </summary>
 	Vector3 getPos (ToastDirection direction) {
-		if (direction == ToastDirection.TOP) {
+		if (direction == ToastDirection.up) {
 			return new Vector3(0,Screen.height/2 - height/2,0);
 		} else {
 			return new Vector3(0,-Screen.height/2 + height/2,0);

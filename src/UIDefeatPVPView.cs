@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using System.Security.Cryptography;
 using System.Collections.Generic;
 
@@ -43,7 +41,7 @@ public class UIDefeatPVPView : BaseView
 		GameObject wordobj = Resources.Load("PrefabLight/Moudle/Word/Prefab_Animation_word") as GameObject;
 		GameObject instance = NGUITools.AddChild(UIManager.getGameObject(), wordobj);
 		WordAnimation wordanimation = instance.transform.FindChild("word").GetComponent<WordAnimation>();
-		wordanimation.type = WordType.DefeatPVP;
+		wordanimation.type = 1;
 		wordanimation.defeatPVPView = this;
 	}
 	
@@ -108,13 +106,13 @@ public class UIDefeatPVPView : BaseView
 	void ShowResult()
 	{
 		Jump.bombNum = 0;
-		achievement = Global.pvpData.achievement;
+		achievement = Global.pvpData.achievementInStage;
 		Jump.AchievementHandler(achievement, ref achievementStr, tempItemList, tempBlockerIdList);
 
 		Debug.Log("send is:" + achievementStr);
 		//-------------------向服务器发包
 		TimeSpan ts = DateTime.Now - Global.RECORDTIME;
-		isSuccess = Global.pvpResultData.flag;
+		isSuccess = Global.pvpResultData.isSuccess;
 		
 		int battleStar = isSuccess ? 1 : 0;
 		int battleScore = isSuccess ? 1 : 0;
@@ -126,17 +124,17 @@ public class UIDefeatPVPView : BaseView
 		model = UISkillForPvPView.model;
 		if (model != null)
 		{
-			lbName.text=model.nickName.Length>6?model.nickName.Substring(0,6):model.nickName;
+			lbName.text=model.opp_name.Length>6?model.opp_name.Substring(0,6):model.opp_name;
 			
 			lbRank.text=Global.CURR_RANKING.currRank.ToString();//对手的排名
-			spHead.spriteName="picture_"+model.headId;//对手的头像
+			spHead.spriteName="picture_"+model.opp_head;//对手的头像
 		}
 		else
 		{
 			Debug.Log("--------------model is null");
 		}
 		itemSkills = new List<ViewSKillItemV1>();
-		List<UISkillItem> skillitems = UISkillItem.getItemsByIDsForPvP(model.battleSkill);
+		List<UISkillItem> skillitems = UISkillItem.getItemsByIDsForPvP(model.mySkillList);
 		for (int i = 0; i < 3; i++)
 		{
 			GameObject skillItemObj = NGUITools.AddChild(gameObject, SkillItem);
@@ -200,11 +198,11 @@ public class UIDefeatPVPView : BaseView
 		tempLoad.SetActive(false);
 		isCanClick = true;
 		Global.getGold = award.gold;
-		Global.pvpResultData.playerdatas = new PlayerData[2];
-		PlayerData data1 = new PlayerData(Global.pvpData.battleFiter.head, award.battleScore, Global.pvpData.battleFiter.name);
-		PlayerData data2 = new PlayerData(Global.pvpData.defFiter.defHead, award.defScore, Global.pvpData.defFiter.defName);
-		Global.pvpResultData.playerdatas[1] = data2;
-		Global.pvpResultData.playerdatas[0] = data1;
+		Global.pvpResultData.playerDatas = new PlayerData[2];
+		PlayerData data1 = new PlayerData(Global.pvpData.userFighterInfo.head, award.selfScore, Global.pvpData.userFighterInfo.name);
+		PlayerData data2 = new PlayerData(Global.pvpData.stageAiFighterInfo.head, award.enemyScore, Global.pvpData.stageAiFighterInfo.name);
+		Global.pvpResultData.playerDatas[1] = data2;
+		Global.pvpResultData.playerDatas[0] = data1;
 		
 		animation.SetActive(true);
 		try 
@@ -239,7 +237,7 @@ public class UIDefeatPVPView : BaseView
 		Invoke ("codeDownOver", 1.0f);
 		int frientid = Global.CURR_STAGEUSERFIGHTERNFO.friendId;
 		ReqPVP req = new ReqPVP();
-		req.Start(StartBack, model.userId,TotalGoldPrice, TotalDiamodPrice,strSkillNames);
+		req.Start(StartBack, model.opp_id,TotalGoldPrice, TotalDiamodPrice,strSkillNames);
 	}
 	
 	void codeDownOver(){

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using System.Security.Cryptography;
 
 public class UIDefeatView : BaseView {
@@ -53,7 +51,7 @@ public class UIDefeatView : BaseView {
 		GameObject wordobj = Resources.Load("PrefabLight/Moudle/Word/Prefab_Animation_word") as GameObject;
 		GameObject instance = NGUITools.AddChild(UIManager.getGameObject(), wordobj);
 		WordAnimation wordanimation = instance.transform.FindChild("word").GetComponent<WordAnimation>();
-		wordanimation.type = WordType.Defeat;
+		wordanimation.type = 4;
 		wordanimation.defeatView = this;
 	}
 
@@ -114,7 +112,7 @@ public class UIDefeatView : BaseView {
 
 	void ShowResult() {
 		Jump.bombNum = 0;
-		achievement = Global.CURR_SECTIONDATA.stageCondition.achievement;
+		achievement = Global.CURR_SECTIONDATA.stageCondition.achievementInStage;
 		Jump.AchievementHandler(achievement, ref achievementStr, tempItemList, tempBlockerIdList);
 		//-------------------向服务器发包
 		ReqBattle battleReq = new ReqBattle();
@@ -137,7 +135,7 @@ public class UIDefeatView : BaseView {
 		List<int> skills = new List<int>();
 		string sign = Jump.Md5 (Global.BattleId + "" + ts.Seconds + "" + isSuccess.ToString ().ToLower () + "" + curSta + "" + score + "" + skills.Count + frozenNum + "" + bubbleBobNum);
 		Debug.Log ("-------"+Global.CURR_SECTIONDATA.defaultSkill.Count);
-		if((Global.CURR_SECTIONDATA.sectionType & (int)SectionType.immortalChalleng) == 0) {
+		if((Global.CURR_SECTIONDATA.sectionType & SectionDefine.TYPE_FIGHT) == 0) {
 			roleSkills = new List<int>();
 			for (int i = 6; i < 9 ; i++)
 			{

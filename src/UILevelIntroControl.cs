@@ -49,9 +49,9 @@ public class UILevelIntroControl : BaseController
         {
         }
         
-        // Order is ice, cage, bird, vase, fighter, and ShowInfoByContent relies on these
+        // Order is score, ice, chain (iron), fall (pickupBomb), fighter, and ShowInfoByContent relies on these
         // positions.
-        string stageStr = stage.targetIce + "," + stage.targetCage + "," + stage.targetBird + "," + stage.targetVase + "," + fighterId;
+        string stageStr = stage.score + "," + stage.ice + "," + stage.iron + "," + stage.pickupBomb + "," + fighterId;
 
         str = ShowInfoByContent(stageStr);
         return str;
@@ -71,8 +71,8 @@ public class UILevelIntroControl : BaseController
             {
                 if (i == 0)
                 {
-                    // The first value (ice) is shown as a score goal with type 4, and the second
-                    // (cage) as ice with type 0; the mapping is shifted by one.
+                    // The first value (score) is shown as a score goal with type 4, and the second
+                    // (ice) as ice with type 0.
                     str = ShowString(4, num);
                 }
                 else if (i == 1)

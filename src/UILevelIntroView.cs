@@ -133,7 +133,7 @@ public class UILevelIntroView : BaseView
             }
             // Field order matters: ShowInfoByContent reads position 0 as score, 1 ice, 2 chain, 3
             // fall, 4 npc id. For example "1000,-1,-1,-1,0" gives a score goal only.
-            string condition = data.score + "," + data.ice + ',' + data.chain + "," + data.fall + "," + npcId;
+            string condition = data.score + "," + data.ice + ',' + data.iron + "," + data.pickupBomb + "," + npcId;
 
 
             int unlockStar = Global.CURR_SECTION_DEFINE.unlockStar;

@@ -106,7 +106,7 @@ public class UIManager : MonoBehaviour {
 	}
 	
 	// 退回到最上层的界面
-	public static void TurnBackScene(string name,object obj) {
+	public static void TurnBackScene(string name,object obj = null) {
 		// Only records the target. It is consumed by InitUIList after the next scene starts.
 		nextSceneName = name;
 		nextSceneObject = obj;
@@ -178,11 +178,11 @@ public class UIManager : MonoBehaviour {
 		
 		// A new panel always covers the screen beneath. Anything else is opened as a window only
 		// when the current screen is itself a panel.
-		if (nextMoudle.type == EnumControllerType.newpanel) {
+		if (nextMoudle.type == MoudleType.moulde) {
 			return NextMoudleForNewMoudle(nextMoudle);
 		} else {
 
-			if(getCurUIController().type == EnumControllerType.newpanel){
+			if(getCurUIController().type == MoudleType.moulde){
 				return NextMoudleForNewWin(nextMoudle);
 			} else {
 				return NextMoudleForNewMoudle(nextMoudle);
@@ -236,7 +236,7 @@ public class UIManager : MonoBehaviour {
 	}
 	
 	//回退到指定页面,并没有销毁掉其他页面
-	public BaseController ToMoudle(string controllerName, object obj) {
+	public BaseController ToMoudle(string controllerName, object obj = null) {
 		if (!CheckCurIsMainGame ())
 			return null;
 

@@ -37,13 +37,13 @@ public class UIRoleModel
 
         foreach (FighterInfo fi in Global.SYS_CONFIG.fighterInfos)
         {
-            if (fi.fighterId == id && fi.level == level)
+            if (fi.fighterId == id && fi.fighterLevel == level)
             {
                 model.roleInfo = getRoleInfo(id);
                 model.id = fi.fighterId;
-                model.atk = fi.fighterATK;
+                model.atk = fi.attack;
                 model.def = fi.fighterDEF;
-                model.hp = fi.fighterHP;
+                model.hp = fi.hp;
                 model.skill.Add(UISkillItem.getItemByID(fi.normalSkill, true));
                 model.skill.Add(UISkillItem.getItemByID(fi.criticalSkill, true));
                 model.skill.Add(UISkillItem.getItemByID(fi.suckSkill, true));

@@ -44,17 +44,17 @@ public class UISkillForPvPView : BaseView {
         lbTotalDiamondPrice.text = "0";
         strSkillNames = string.Empty;
 
-        lbMyName.text = model.Myname.Length > 6 ? model.Myname.Substring(0, 6) : model.Myname;
-        lbMyLV.text = model.Mylevel.ToString();
-        spMyHead.spriteName = "picture_" + model.Myresource;
-        lbEnName.text = model.Enname.Length > 6 ? model.Enname.Substring(0, 6) : model.Enname;
-        lbEnLV.text = model.Enlevel.ToString() ;
-        spEnHead.spriteName = "picture_" + model.Enresource;
+        lbMyName.text = model.my_name.Length > 6 ? model.my_name.Substring(0, 6) : model.my_name;
+        lbMyLV.text = model.my_level.ToString();
+        spMyHead.spriteName = "picture_" + model.my_head;
+        lbEnName.text = model.opp_name.Length > 6 ? model.opp_name.Substring(0, 6) : model.opp_name;
+        lbEnLV.text = model.opp_level.ToString() ;
+        spEnHead.spriteName = "picture_" + model.opp_head;
 
         itemSkills = new List<ViewSKillItemV1>();
         // Exactly three slots are built, so Myskills must hold at least 3 ids; an id of -1 gives a
         // null item to InitView.
-        List<UISkillItem> Items = UISkillItem.getItemsByIDsForPvP(model.Myskills);
+        List<UISkillItem> Items = UISkillItem.getItemsByIDsForPvP(model.mySkillList);
         for (int i = 0; i < 3; i++)
         {
             GameObject go = NGUITools.AddChild(this.gameObject,SkillItem);
@@ -163,10 +163,10 @@ public class UISkillForPvPView : BaseView {
         Invoke("codeDownOver", 1);
         
         goMask.SetActive(true);
-        int roleId = Global.CURR_STAGEUSERFIGHTERNFO.roleId;
+        int roleId = Global.CURR_STAGEUSERFIGHTERNFO.fighterId;
 
         ReqPVP reqPVP = new ReqPVP();
-        reqPVP.Start(StartBack, model.EnId, TotalGoldPrice, TotalDiamodPrice, strSkillNames);
+        reqPVP.Start(StartBack, model.opp_id, TotalGoldPrice, TotalDiamodPrice, strSkillNames);
     }
     private void codeDownOver()
     {
@@ -178,16 +178,16 @@ public class UISkillForPvPView : BaseView {
         Debug.Log("ah.initView(startPos, targetPos, goAnimationHeart, 3, back);");
         goAnimationHeart.gameObject.SetActive(false);
         //数据请求
-        int roleId = Global.CURR_STAGEUSERFIGHTERNFO.roleId;
+        int roleId = Global.CURR_STAGEUSERFIGHTERNFO.fighterId;
         Debug.Log("--roleId--" + roleId);
-        Debug.Log("--model.EnId--" + model.EnId);
+        Debug.Log("--model.EnId--" + model.opp_id);
         Debug.Log("--TotalGoldPrice--" + TotalGoldPrice);
         Debug.Log("--TotalDiamodPrice--" + TotalDiamodPrice);
         Debug.Log("--strSkillNames--" + strSkillNames);
         
         
         ReqPVP reqPVP = new ReqPVP();
-        reqPVP.Start(StartBack, model.EnId, TotalGoldPrice, TotalDiamodPrice, strSkillNames);
+        reqPVP.Start(StartBack, model.opp_id, TotalGoldPrice, TotalDiamodPrice, strSkillNames);
 
         
     }

@@ -160,7 +160,7 @@ public class UISkillSelectV1View : BaseView
                 skillDatas.Add(skillDatas[i]);
             }
         }
-        Global.USER_DATA.CURR_MY_FIGHTERDATA.fu = skillDatas;
+        Global.USER_DATA.CURR_MY_FIGHTERDATA.skillList = skillDatas;
 
         UnityEngine.Debug.Log("==="+skillDatas.Count);
     }
@@ -175,7 +175,7 @@ public class UISkillSelectV1View : BaseView
     {
         if (item.state == SkillItemState.open)
         {
-            if (item.priceType == UnitPrice.gold)
+            if (item.priceType == SkillPriceType.pve)
             {
                 TotalGoldPrice -= item.gold;
                 TotalDiamodPrice -= item.diamond;
@@ -188,7 +188,7 @@ public class UISkillSelectV1View : BaseView
         }
         if (item.state == SkillItemState.select)
         {
-            if (item.priceType == UnitPrice.gold)
+            if (item.priceType == SkillPriceType.pve)
             {
                 TotalGoldPrice += item.gold;
                 TotalDiamodPrice += item.diamond;
@@ -312,7 +312,7 @@ public class UISkillSelectV1View : BaseView
 
         // The mask stays up while the request is pending; nothing here hides it.
         goMask.SetActive(true);
-        int gold = Global.CURR_STAGEUSERFIGHTERNFO.gj;
+        int gold = Global.CURR_STAGEUSERFIGHTERNFO.friendId;
         ReqBattle r = new ReqBattle();
         r.Start(StartBack, Global.CURR_SECTIONDATA.chapterId,Global.CURR_SECTIONDATA.sectionId, gold,
             this.TotalGoldPrice, this.TotalDiamodPrice, this.strSkillNames);

@@ -138,12 +138,12 @@ public class UITaskItemView : MonoBehaviour
 
         // Chooses the button sprite; the block below chooses frame, icon and background for the
         // same status.
-        if (mission.status == (int)TaskState.NoReachTaskTarge)
+        if (mission.status == (int)TaskState.notFinish)
         {
             spBtnState.spriteName = "btn_go";
             //完成任务
         }
-        else if (mission.status == (int)TaskState.InRewardsCanGet)
+        else if (mission.status == (int)TaskState.Finish)
         {
             spBtnState.spriteName = "btn_get";
             //领取
@@ -154,7 +154,7 @@ public class UITaskItemView : MonoBehaviour
             //已领取
         }
 
-        if (mission.status == (int)TaskState.InRewardsCanGet)
+        if (mission.status == (int)TaskState.Finish)
         {
             spFrame.gameObject.SetActive(true);
             spIcon.spriteName = "achieve";
@@ -231,11 +231,11 @@ public class UITaskItemView : MonoBehaviour
         btnState = true;
 
         // Missions already claimed take no action, but they still start the cooldown.
-        if (mission.status == (int)TaskState.InRewardsCanGet)
+        if (mission.status == (int)TaskState.Finish)
         {
             EventGetReward();
         }
-        else if (mission.status == (int)TaskState.NoReachTaskTarge)
+        else if (mission.status == (int)TaskState.notFinish)
         {
             EventGoToFinsihTask();
         }

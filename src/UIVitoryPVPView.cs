@@ -84,15 +84,15 @@ public class UIVitoryPVPView : BaseView
     // 显示玩家和对手信息
     void ShowContent()
     {
-        if (resultData.PlayerDataArray[0].score > resultData.PlayerDataArray[1].score)
+        if (resultData.playerDatas[0].score > resultData.playerDatas[1].score)
         {
-            loseData = resultData.PlayerDataArray[0];
-            winData = resultData.PlayerDataArray[1];
+            loseData = resultData.playerDatas[0];
+            winData = resultData.playerDatas[1];
         }
         else
         {
-            loseData = resultData.PlayerDataArray[1];
-            winData = resultData.PlayerDataArray[0];
+            loseData = resultData.playerDatas[1];
+            winData = resultData.playerDatas[0];
         }
         winHead.spriteName = Jump.GetHeadById(winData.headId);
         lblWinName.text = winData.name;
@@ -112,7 +112,7 @@ public class UIVitoryPVPView : BaseView
 
         //战斗结束  计时秒数
         var span = DateTime.Now - Global.RECORDTIME;
-        isSuccess = Global.pvpResultData.IsSelf;
+        isSuccess = Global.pvpResultData.isSuccess;
 
         int headShot = isSuccess ? 1 : 0;
         int exactShot = isSuccess ? 1 : 0;
@@ -135,16 +135,16 @@ public class UIVitoryPVPView : BaseView
         tempMask.SetActive(false);
         tempLoad.SetActive(false);
 
-        Global.getGold = award.ag;
-        Global.pvpResultData.PlayerDataArray = new PlayerData[2];
+        Global.getGold = award.gold;
+        Global.pvpResultData.playerDatas = new PlayerData[2];
 
-        PlayerData playerData_1 = new PlayerData(Global.pvpData.playerInfo.head, award.score,
-            Global.pvpData.playerInfo.name);
-        PlayerData playerData_2 = new PlayerData(Global.pvpData.enemyInfo.enHead,
-            award.enScore, Global.pvpData.enemyInfo.enName);
+        PlayerData playerData_1 = new PlayerData(Global.pvpData.userFighterInfo.head, award.selfScore,
+            Global.pvpData.userFighterInfo.name);
+        PlayerData playerData_2 = new PlayerData(Global.pvpData.stageAiFighterInfo.head,
+            award.enemyScore, Global.pvpData.stageAiFighterInfo.name);
 
-        Global.pvpResultData.PlayerDataArray[1] = playerData_2;
-        Global.pvpResultData.PlayerDataArray[0] = playerData_1;
+        Global.pvpResultData.playerDatas[1] = playerData_2;
+        Global.pvpResultData.playerDatas[0] = playerData_1;
        
         Init();
         try

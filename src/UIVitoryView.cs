@@ -429,7 +429,7 @@ public class UIVitoryView : BaseView
         // Starting fill ratio for the bar; for example, exp 30 out of a maximum of 120 gives 0.25.
         Global.beforeProgress = (float)Global.USER_DATA.exp / (float)Global.USER_DATA.levelMaxExp;
 
-        achievement = Global.CURR_SECTIONDATA.stageCondition.gu;
+        achievement = Global.CURR_SECTIONDATA.stageCondition.achievementInStage;
         Jump.AchievementHandler(achievement, ref achievementStr, tempItemList, tempBlockerIdList);
         ReqBattle rb = new ReqBattle();
 

@@ -16,6 +16,11 @@ public class UnitySocket
     public bool isClosed = false;
 
     /// <summary>
+    /// Set by Route once this connection has been taken in use (and, after the first, re-logged in).
+    /// </summary>
+    public bool isReconnected = false;
+
+    /// <summary>
     /// Connects in the constructor; any parse or connect failure comes out as
     /// ServerConnectionException.
     /// </summary>

@@ -184,7 +184,7 @@ public class ExitPos : Complex
     }
 }
 /// <summary>
-/// Read order is fighterId, columns, rows, specId; columns comes before rows.
+/// Read order is fighterId, columns, rows, specId, gold, diamond; columns comes before rows.
 /// </summary>
 public class FighterConst : Complex
 {
@@ -192,6 +192,8 @@ public class FighterConst : Complex
     public int columns;
     public int rows;
     public int specId;
+    public int gold;
+    public int diamond;
     public FighterConst()
     {
 
@@ -203,6 +205,8 @@ public class FighterConst : Complex
         // rows comes after columns here, the reverse of ExitPos and SingleGrid.
         rows = rm.ReceiveInt();
         specId = rm.ReceiveInt();
+        gold = rm.ReceiveInt();
+        diamond = rm.ReceiveInt();
     }
     public override void Write(Message msg)
     {
@@ -210,6 +214,8 @@ public class FighterConst : Complex
         msg.Send(columns);
         msg.Send(rows);
         msg.Send(specId);
+        msg.Send(gold);
+        msg.Send(diamond);
     }
 }
 public class FighterInfo : Complex
@@ -222,6 +228,11 @@ public class FighterInfo : Complex
     public int levelMaxExp;
     public int score;
     public int levelScore;
+    public int att2;
+    public int fighterDEF;
+    public int normalSkill;
+    public int criticalSkill;
+    public int suckSkill;
     public FighterInfo()
     {
 
@@ -236,6 +247,11 @@ public class FighterInfo : Complex
         levelMaxExp = rm.ReceiveInt();
         score = rm.ReceiveInt();
         levelScore = rm.ReceiveInt();
+        att2 = rm.ReceiveInt();
+        fighterDEF = rm.ReceiveInt();
+        normalSkill = rm.ReceiveInt();
+        criticalSkill = rm.ReceiveInt();
+        suckSkill = rm.ReceiveInt();
     }
     public override void Write(Message msg)
     {
@@ -247,6 +263,11 @@ public class FighterInfo : Complex
         msg.Send(levelMaxExp);
         msg.Send(score);
         msg.Send(levelScore);
+        msg.Send(att2);
+        msg.Send(fighterDEF);
+        msg.Send(normalSkill);
+        msg.Send(criticalSkill);
+        msg.Send(suckSkill);
     }
 }
 /// <summary>
@@ -644,7 +665,7 @@ public class OrderInfo : Complex
     }
 }
 /// <summary>
-/// Two bools come after the four ints.
+/// Two bools come after the four ints, then the two scores.
 /// </summary>
 public class PVPBattleAward : Complex
 {
@@ -654,6 +675,8 @@ public class PVPBattleAward : Complex
     public int level;
     public bool isWin;
     public bool isFirst;
+    public int selfScore;
+    public int enemyScore;
     public PVPBattleAward()
     {
 
@@ -666,6 +689,8 @@ public class PVPBattleAward : Complex
         level = rm.ReceiveInt();
         isWin = rm.ReceiveBool();
         isFirst = rm.ReceiveBool();
+        selfScore = rm.ReceiveInt();
+        enemyScore = rm.ReceiveInt();
     }
     public override void Write(Message msg)
     {
@@ -675,6 +700,8 @@ public class PVPBattleAward : Complex
         msg.Send(level);
         msg.Send(isWin);
         msg.Send(isFirst);
+        msg.Send(selfScore);
+        msg.Send(enemyScore);
     }
 }
 /// <summary>

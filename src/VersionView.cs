@@ -1,5 +1,4 @@
 using UnityEngine;
-using UICampaignType;
 
 /// <summary>
 /// Holds the version label; it has no behaviour of its own.

@@ -43,11 +43,11 @@ public class ViewRoleItem : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only stop, open and select update the sprites; any other state leaves them unchanged.
+	/// Only locked, open and select update the sprites; any other state leaves them unchanged.
 	/// </summary>
 	public void changeItemState(RoleData model) {
 		spIcon.spriteName = model.iconName;
-		if (model.state == RoleItemState.stop ) {
+		if (model.state == RoleItemState.locked ) {
 			spLight.gameObject.SetActive(false);
 			spIGray.gameObject.SetActive(true);
 			spLock.gameObject.SetActive(true);
@@ -72,7 +72,7 @@ public class ViewRoleItem : MonoBehaviour {
 	/// new state.
 	/// </summary>
 	private void EventSkillIcon(){
-		if(data.state == RoleItemState.stop){
+		if(data.state == RoleItemState.locked){
 			return;
 		}
 		if(data.state == RoleItemState.open){

@@ -3,8 +3,9 @@ using UnityEngine;
 public enum moneyType
 {
     /// <summary>
-    /// coin 0 and diamond 1, matching SkillMoneyType's gold 0 and diamond 1.
+    /// The award type codes of MailAward.type: Gem 2, Coin 3, Heart 4 (as ShopType).
     /// </summary>
-    coin,
-    diamond
+    Gem = 2,
+    Coin = 3,
+    Heart = 4
 }

@@ -1,0 +1,52 @@
+// The start: plays the engine's part. It starts the servers' stand-in on loopback, points the game's server
+// addresses at it, registers the scenes that Application.LoadLevel starts, loads MainGame and runs the frame loop.
+using System.Threading;
+using UnityEngine;
+
+public static class Scenes
+{
+	/// <summary>Starts the servers' stand-in and points the addresses the game names at it.</summary>
+	public static GameServer.Server StartServers()
+	{
+		GameServer.Server server = GameServer.Server.Start();
+		WWW.hosts["login.example:8980"] = "127.0.0.1:" + server.HttpPort;
+		WWW.hosts["feedback.example:8980"] = "127.0.0.1:" + server.HttpPort;
+		Route.ReloadDefault("127.0.0.1", server.TcpPort);
+		return server;
+	}
+
+	public static void Register()
+	{
+		EngineLoop.RegisterScene("MainGame", MainGame);
+		EngineLoop.RegisterScene(Global.Stage_TypePVE, () => new GameObject("SceneInit").AddComponent<PVEScenceInit>());
+		EngineLoop.RegisterScene(Global.Stage_TypePVP, () => new GameObject("SceneInit").AddComponent<PVPScenceInit>());
+	}
+
+	/// <summary>The MainGame scene's root objects with the components the code finds there.</summary>
+	static void MainGame()
+	{
+		GameObject sound = new GameObject("SoundManager");
+		sound.AddComponent<SoundManager>().sourceList.Add(sound.AddComponent<AudioSource>());
+		new GameObject("ServerListener").AddComponent<ServerListenerView>();
+		new GameObject("SysAndroidListenter").AddComponent<SysAndroidListenter>();
+		GameObject ui = new GameObject("UIManager");
+		ui.SetActive(false);
+		ui.AddComponent<UIManager>().isInitView = true;
+		ui.SetActive(true);
+	}
+}
+
+public static class Program
+{
+	public static void Main()
+	{
+		Scenes.StartServers();
+		Scenes.Register();
+		EngineLoop.LoadScene("MainGame");
+		while (!EngineLoop.QuitRequested)
+		{
+			EngineLoop.Step();
+			Thread.Sleep((int)(Time.fixedDeltaTime * 1000));
+		}
+	}
+}

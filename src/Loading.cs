@@ -15,7 +15,7 @@ public class Loading : MonoBehaviour {
 	/// Names of XML files under StreamingAssets, without the extension; the completion callback
 	/// waits for all of them.
 	/// </summary>
-	public List<string> loadXmlFileNameList;
+	public List<string> loadXmlFileNameList = new List<string> { "Tips", "TaskInfo", "SkillExplain", "DiaLogModel", "RoleInfoModel" };
 	public System.Action onComplete;
 	private int loaded=0;
 	private object o = new object();

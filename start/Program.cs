@@ -18,13 +18,21 @@ public static class Scenes
 	public static void Register()
 	{
 		EngineLoop.RegisterScene("MainGame", MainGame);
-		EngineLoop.RegisterScene(Global.Stage_TypePVE, () => new GameObject("SceneInit").AddComponent<PVEScenceInit>());
-		EngineLoop.RegisterScene(Global.Stage_TypePVP, () => new GameObject("SceneInit").AddComponent<PVPScenceInit>());
+		EngineLoop.RegisterScene(Global.Stage_TypePVE, () => { MainCamera(); new GameObject("SceneInit").AddComponent<PVEScenceInit>(); });
+		EngineLoop.RegisterScene(Global.Stage_TypePVP, () => { MainCamera(); new GameObject("SceneInit").AddComponent<PVPScenceInit>(); });
+	}
+
+	static void MainCamera()
+	{
+		GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
+		cam.AddComponent<Camera>().orthographicSize = Screen.height / 2;
+		cam.transform.position = new Vector3(0, 0, -100);
 	}
 
 	/// <summary>The MainGame scene's root objects with the components the code finds there.</summary>
 	static void MainGame()
 	{
+		MainCamera();
 		GameObject sound = new GameObject("SoundManager");
 		sound.AddComponent<SoundManager>().sourceList.Add(sound.AddComponent<AudioSource>());
 		new GameObject("ServerListener").AddComponent<ServerListenerView>();

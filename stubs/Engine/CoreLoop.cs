@@ -161,6 +161,7 @@ namespace UnityEngine
 			QuitRequested = false;
 			Resources.Clear();
 			PlayerPrefs.Clear();
+			Input.Reset();
 		}
 
 		// ---------- life cycle ----------

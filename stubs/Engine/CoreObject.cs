@@ -336,6 +336,9 @@ namespace UnityEngine
 		/// <summary>A script added to a placeholder gets a blank placeholder child (named after the field) for each null
 		/// public GameObject/Component field, as the prefab's inspector would have wired it. A type already being filled
 		/// further up (a cycle) and nesting deeper than 4 scripts are left null.</summary>
+		/// <summary>How many blank items a placeholder script's empty public list or array of engine objects gets.</summary>
+		public static int ListSize = 5;
+
 		internal static void FillFields(Component c)
 		{
 			filling = filling ?? new List<Type>();
@@ -346,8 +349,27 @@ namespace UnityEngine
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 				{
 					Type ft = f.FieldType;
+					Type et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+					if (et != null && !f.IsInitOnly && (et == typeof(GameObject) || (typeof(Component).IsAssignableFrom(et) && !et.IsAbstract)) && ((IList)f.GetValue(c)).Count == 0)
+					{
+						// A list the inspector would have filled: ListSize blank placeholders.
+						IList items = ft.IsArray ? (IList)Array.CreateInstance(et, ListSize) : (IList)Activator.CreateInstance(ft);
+						for (int i = 0; i < ListSize; i++)
+						{
+							GameObject item = Child(c.gameObject, f.Name + i);
+							object v = et == typeof(GameObject) ? item : et == typeof(Transform) ? (object)item.transform : item.AddComponent(et);
+							if (ft.IsArray) items[i] = v; else items.Add(v);
+						}
+						f.SetValue(c, items);
+						continue;
+					}
 					if (f.IsInitOnly || !(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))) continue;
-					if (!Object.Dead(f.GetValue(c) as Object) || filling.Contains(ft)) continue;
+					if (!Object.Dead(f.GetValue(c) as Object)) continue;
+					// A back-reference: the component of that type on an object above this one, as the prefab wires it.
+					Component up = null;
+					for (Transform p = c.transform.parent; p != null && up == null && typeof(Component).IsAssignableFrom(ft); p = p.parent) up = p.gameObject.Raw(ft);
+					if (up != null) { f.SetValue(c, up); continue; }
+					if (filling.Contains(ft)) continue;
 					if (ft != typeof(GameObject) && ft != typeof(Transform) && (ft.IsAbstract || ft == typeof(Component))) continue;
 					GameObject child = Child(c.gameObject, f.Name);
 					f.SetValue(c, ft == typeof(GameObject) ? child : ft == typeof(Transform) ? (object)child.transform : child.AddComponent(ft));

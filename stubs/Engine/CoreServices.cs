@@ -2,6 +2,7 @@
 // Debug (to the console), WWW/WWWForm (real HTTP, or a local file read), Resources and TextAsset.
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -158,7 +159,8 @@ namespace UnityEngine
 		{
 			foreach (KeyValuePair<string, string> h in hosts) url = url.Replace("://" + h.Key + "/", "://" + h.Value + "/");
 			this.url = url;
-			Task.Run(async () =>
+			// Its own thread: the game's network threads may hold the thread pool.
+			new Thread(() =>
 			{
 				try
 				{
@@ -169,16 +171,16 @@ namespace UnityEngine
 						else error = "Couldn't open file " + path;
 						return;
 					}
-					using (HttpResponseMessage r = form == null ? await http.GetAsync(url) : await http.PostAsync(url, new FormUrlEncodedContent(form.fields)))
+					using (HttpResponseMessage r = form == null ? http.GetAsync(url).Result : http.PostAsync(url, new FormUrlEncodedContent(form.fields)).Result)
 					{
-						byte[] body = await r.Content.ReadAsByteArrayAsync();
+						byte[] body = r.Content.ReadAsByteArrayAsync().Result;
 						if (r.IsSuccessStatusCode) bytes = body;
 						else error = (int)r.StatusCode + " " + r.ReasonPhrase;
 					}
 				}
 				catch (Exception e) { error = e.GetBaseException().Message; }
 				finally { done = true; }
-			});
+			}) { IsBackground = true }.Start();
 		}
 	}
 

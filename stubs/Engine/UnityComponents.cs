@@ -31,13 +31,11 @@ namespace UnityEngine
 		public Collider collider { get; set; }
 		public Vector3 point { get; set; }
 		public float distance { get; set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		// Without a shape a collider is a point at its position.
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}

@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Starts the game as start/ does: the servers' stand-in on loopback (one for the whole run) and a fresh MainGame scene.</summary>
+public static class TestGame
+{
+	static GameServer.Server server;
+	public static GameServer.Server Server { get { return server; } }
+
+	/// <summary>A fresh engine, a new device (so a new guest account) and the MainGame scene, as the start loads it.</summary>
+	public static UIManager StartMainGame(bool loggedIn = false)
+	{
+		if (server == null)
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
+			server = Scenes.StartServers();
+		}
+		EngineLoop.Reset();
+		Route.ReloadDefault("127.0.0.1", server.TcpPort);
+		if (!loggedIn) Global.USER_DATA = null;
+		Clear(typeof(UIManager), "UIList", "nextSceneName", "_instance");
+		Clear(typeof(SoundManager), "_instance");
+		Global.DeviceId = Guid.NewGuid().ToString("N");
+		Scenes.Register();
+		EngineLoop.LoadScene("MainGame");
+		EngineLoop.RunFrames(2);
+		return UIManager.instance;
+	}
+
+	static void Clear(Type t, params string[] names)
+	{
+		foreach (string n in names) t.GetField(n, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, null);
+	}
+
+	public static T Current<T>() where T : BaseController
+	{
+		return UIManager.instance.getCurUIController() as T;
+	}
+
+	public static void Until(Func<bool> cond, float seconds = 10f)
+	{
+		Assert.True(EngineLoop.RunUntil(cond, seconds), "timed out");
+	}
+
+	/// <summary>Logs a new guest in and enters the game up to the main menu (jobs 2 and 3).</summary>
+	public static UIMainMenuController EnterGame()
+	{
+		StartMainGame();
+		Until(() => UnityEngine.Object.FindObjectOfType<StartGameServerView>() != null && FindObject<StartGameServerView>().gameObject.activeInHierarchy);
+		FindObject<StartGameServerView>().SendMessage("ClickEnterGame");
+		Until(() => FindObject<StartGameCreateNameView>() != null);
+		var name = FindObject<StartGameCreateNameView>();
+		name.SendMessage("ClickRandomName");
+		name.SendMessage("ClickCreateName");
+		Until(() => Current<UIMainMenuController>() != null, 20f);
+		return Current<UIMainMenuController>();
+	}
+
+	public static T FindObject<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+}

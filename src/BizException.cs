@@ -22,10 +22,4 @@ public class BizException : Complex
 		code = rm.ReceiveInt();
 		info = rm.ReceiveString();
 	}
-
-	public override void Write(Message msg)
-	{
-		msg.Send(code);
-		msg.Send(info);
-	}
 }

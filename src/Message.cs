@@ -102,17 +102,6 @@ public class Message
 	/// </summary>
 	public void Send(object o)
 	{
-		// A Complex goes as its presence flag and then its fields, as ReceiveMsg.ReceiveObj reads it;
-		// a null is an absent Complex.
-		if (o == null || o is ConsoleApplication1.Complex)
-		{
-			Send (o != null);
-			if (o != null)
-			{
-				((ConsoleApplication1.Complex)o).Write (this);
-			}
-			return;
-		}
 		Type t = o.GetType ();
 		if (t == typeof(Int32))
 		{

@@ -102,16 +102,16 @@ public class InnerSender
     }
 
     /// <summary>
-    /// The same Message is sent again under a fresh id; the old id is removed first so a late reply
-    /// to it finds no handler.
+    /// The same Message is sent again under its own id (its bytes are cached, id included), so the
+    /// handler is registered again under that id and takes the first reply that comes.
     /// </summary>
     public void Resend(RemoteHandler h,Message msg)
     {
         NetWorkDictionary.handlerMap.Remove(msg.msgId);
+        h.Reset();
 
         new Thread(() =>
         {
-            msg.msgId = CreateMsgId();
             NetWorkDictionary.handlerMap.Add(msg.msgId, h);
             SendThread.AddMsg(msg);
             h.CheckWait();

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Ranking snapshot; currTime always starts at zero when built from server data.
+/// Ranking snapshot; currTime, the seconds left before the next refresh, starts at the full time when built from
+/// server data.
 /// </summary>
 public class Ranking
 {
@@ -22,6 +23,6 @@ public class Ranking
         currRank = rank;
         rankList = list;
         this.time = time;
-        currTime = 0;
+        currTime = time;
     }
 }

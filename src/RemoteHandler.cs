@@ -66,7 +66,6 @@ public class RemoteHandler
 	/// </summary>
 	public void CheckWait()
 	{
-        Reset();
 		lock(flag){
 			bool flagTmp = System.Threading.Monitor.Wait (flag,context.GetWaitingDialogDelay ());
 			

@@ -26,11 +26,11 @@ public class SectionView : BaseView
     public List<FloorView> floorViewList;
     public bool loaded;
     public GameObject nextSectionMask;
-    public SctionItemView siv;
+    [NonSerialized] public SctionItemView siv;
     private int cuurFloor;
     private UIPanel mPanel;
     public float floorHeght = 370;
-    public List<string> doorNameList;
+    public List<string> doorNameList = new List<string> { "Prefab_Door1", "Prefab_Door2", "Prefab_Door3", "Prefab_Door4", "Prefab_Door5", "Prefab_DoorBoss", "Prefab_DoorChapter" };
     public int toFloor = -1;
     public int toSectionId = -1;
     private string resPath = "PrefabLight/Moudle/Section/";

@@ -126,7 +126,7 @@ public class UIDefeatPVPView : BaseView
 		{
 			lbName.text=model.opp_name.Length>6?model.opp_name.Substring(0,6):model.opp_name;
 			
-			lbRank.text=Global.CURR_RANKING.currRank.ToString();//对手的排名
+			lbRank.text=model.player.rank.ToString();//对手的排名
 			spHead.spriteName="picture_"+model.opp_head;//对手的头像
 		}
 		else

@@ -118,7 +118,7 @@ public class UIVitoryView : BaseView
                 sliderCurProgress.value = Global.afterProgress;
                 // Rounds to two decimals before scaling; for example, 0.456 becomes 0.46 and then
                 // 46%.
-                lblSliderValue.text = float.Parse(Global.afterProgress.ToString("0.00")) * 100 + "%";
+                lblSliderValue.text = Mathf.RoundToInt(float.Parse(Global.afterProgress.ToString("0.00")) * 100) + "%";
 
                 if (isLevelUp)
                 {
@@ -158,7 +158,7 @@ public class UIVitoryView : BaseView
                 {
                     Global.beforeProgress += progressSpeed * Time.deltaTime;
                     sliderCurProgress.value = Global.beforeProgress;
-                    lblSliderValue.text = float.Parse(Global.beforeProgress.ToString("0.00")) * 100 + "%";
+                    lblSliderValue.text = Mathf.RoundToInt(float.Parse(Global.beforeProgress.ToString("0.00")) * 100) + "%";
                 }
                 else
                 {
@@ -181,7 +181,7 @@ public class UIVitoryView : BaseView
             }
             // Clamps the display so overshoot from the last step never shows past the target.
             sliderCurProgress.value = Global.beforeProgress > Global.afterProgress ? Global.afterProgress : Global.beforeProgress;
-            lblSliderValue.text = float.Parse(sliderCurProgress.value.ToString("0.00")) * 100 + "%";
+            lblSliderValue.text = Mathf.RoundToInt(float.Parse(sliderCurProgress.value.ToString("0.00")) * 100) + "%";
             lblCurGrade.text = "lv." + Global.beforeLevel;
         }
     }

@@ -18,8 +18,15 @@ public static class Scenes
 	public static void Register()
 	{
 		EngineLoop.RegisterScene("MainGame", MainGame);
-		EngineLoop.RegisterScene(Global.Stage_TypePVE, () => { MainCamera(); new GameObject("SceneInit").AddComponent<PVEScenceInit>(); });
-		EngineLoop.RegisterScene(Global.Stage_TypePVP, () => { MainCamera(); new GameObject("SceneInit").AddComponent<PVPScenceInit>(); });
+		EngineLoop.RegisterScene(Global.Stage_TypePVE, () => StageScene<PVEScenceInit>());
+		EngineLoop.RegisterScene(Global.Stage_TypePVP, () => StageScene<PVPScenceInit>());
+	}
+
+	/// <summary>A stage scene: the camera and the SceneInit wired to the scene's pause page (missing art: a placeholder).</summary>
+	static void StageScene<T>() where T : SceneInit
+	{
+		MainCamera();
+		new GameObject("SceneInit").AddComponent<T>().pagePause = GameObject.Find("PagePause").GetComponent<PagePause>();
 	}
 
 	static void MainCamera()
@@ -34,7 +41,11 @@ public static class Scenes
 	{
 		MainCamera();
 		GameObject sound = new GameObject("SoundManager");
-		sound.AddComponent<SoundManager>().sourceList.Add(sound.AddComponent<AudioSource>());
+		AudioSource music = sound.AddComponent<AudioSource>();
+		music.clip = new AudioClip();
+		music.loop = true;
+		sound.AddComponent<SoundManager>().sourceList.Add(music);
+		new GameObject("HeartCountdown").AddComponent<HeartCountdown>();
 		new GameObject("ServerListener").AddComponent<ServerListenerView>();
 		new GameObject("SysAndroidListenter").AddComponent<SysAndroidListenter>();
 		GameObject ui = new GameObject("UIManager");

@@ -12,7 +12,7 @@ namespace UnityEngine
 {
 	public partial class MonoBehaviour : Behaviour
 	{
-		internal bool m_awake, m_started, m_onEnabled;
+		internal bool m_awake, m_started, m_onEnabled, m_dying;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
@@ -169,7 +169,7 @@ namespace UnityEngine
 		/// when enabled-and-active changes; coroutines stop when its object is deactivated.</summary>
 		internal static void Sync(MonoBehaviour mb)
 		{
-			if (mb.m_destroyed || Object.Dead(mb.gameObject)) return;
+			if (mb.m_destroyed || mb.m_dying || Object.Dead(mb.gameObject)) return;
 			if (!mb.m_awake && mb.gameObject.activeInHierarchy)
 			{
 				mb.m_awake = true;
@@ -300,6 +300,7 @@ namespace UnityEngine
 			if (Object.Dead(o)) return;
 			if (o is GameObject g)
 			{
+				WillDestroy(g);
 				foreach (var c in g.comps.ToArray()) if (!(c is Transform)) DestroyComponent(c);
 				foreach (var t in g.transform.m_children.ToArray()) DestroyNow(t.gameObject);
 				if (g.transform.m_parent != null) g.transform.m_parent.m_children.Remove(g.transform);
@@ -312,12 +313,24 @@ namespace UnityEngine
 			else o.m_destroyed = true;
 		}
 
+		/// <summary>As in Unity, every OnDisable/OnDestroy of a destroyed hierarchy runs before any of it is gone.</summary>
+		static void WillDestroy(GameObject g)
+		{
+			foreach (var c in g.comps.ToArray()) if (c is MonoBehaviour mb) Dying(mb);
+			foreach (var t in g.transform.m_children.ToArray()) WillDestroy(t.gameObject);
+		}
+		static void Dying(MonoBehaviour mb)
+		{
+			if (mb.m_dying) return;
+			mb.m_dying = true;
+			if (mb.m_onEnabled) { mb.m_onEnabled = false; Call(mb, "OnDisable"); }
+			if (mb.m_awake) Call(mb, "OnDestroy");
+		}
 		static void DestroyComponent(Component c)
 		{
 			if (c is MonoBehaviour mb)
 			{
-				if (mb.m_onEnabled) { mb.m_onEnabled = false; Call(mb, "OnDisable"); }
-				if (mb.m_awake) Call(mb, "OnDestroy");
+				Dying(mb);
 				mb.StopAllCoroutines();
 				mb.CancelInvoke();
 				behaviours.RemoveAll(x => ReferenceEquals(x, mb));

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 
 namespace UnityEngine
 {
@@ -54,6 +55,8 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> comps = new List<Component>();
 		internal bool m_active = true, m_isAsset, m_dontDestroy;
+		/// <summary>The root of an Instantiate copy: a prefab's inspector wires nothing above it.</summary>
+		internal bool m_instanceRoot;
 		/// <summary>Stands for an object whose prefab/scene asset is missing (see DESIGN.md, placeholder rules).</summary>
 		public bool isPlaceholder;
 		public string tag { get; set; } = "Untagged";
@@ -121,7 +124,7 @@ namespace UnityEngine
 		{
 			Component c = Raw(type);
 			// On a placeholder the prefab is taken to carry any component the code asks for.
-			if (c == null && isPlaceholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) c = AddComponent(type);
+			if (c == null && isPlaceholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !Placeholder.AddedByCaller(type)) c = AddComponent(type);
 			return c;
 		}
 		public Component GetComponent(string type) { Type t = Cloner.TypeByName(type); return t == null ? null : GetComponent(t); }
@@ -181,7 +184,8 @@ namespace UnityEngine
 				MethodInfo m = EngineLoop.FindMethod(mb.GetType(), methodName, 1) ?? EngineLoop.FindMethod(mb.GetType(), methodName, 0);
 				if (m == null) continue;
 				any = true;
-				EngineLoop.Invoke(mb, m, m.GetParameters().Length == 1 ? new[] { value } : null);
+				// A message that is a coroutine (returns IEnumerator) runs as one, as Unity starts it.
+				if (EngineLoop.Invoke(mb, m, m.GetParameters().Length == 1 ? new[] { value } : null) is IEnumerator routine) mb.StartCoroutine(routine);
 			}
 			return any;
 		}
@@ -335,9 +339,109 @@ namespace UnityEngine
 
 		/// <summary>A script added to a placeholder gets a blank placeholder child (named after the field) for each null
 		/// public GameObject/Component field, as the prefab's inspector would have wired it. A type already being filled
-		/// further up (a cycle) and nesting deeper than 4 scripts are left null.</summary>
-		/// <summary>How many blank items a placeholder script's empty public list or array of engine objects gets.</summary>
-		public static int ListSize = 5;
+		/// further up (a cycle), [NonSerialized] fields, fields the game's code assigns itself (its run-time state, see
+		/// AssignedByCode) and nesting deeper than 4 scripts are left null.</summary>
+		/// <summary>How many blank items a placeholder script's empty public list or array of engine objects gets: enough
+		/// for the highest fixed index the game's code reads from such a list (numSps[5]).</summary>
+		public static int ListSize = 6;
+
+		static readonly Dictionary<Module, HashSet<int>> assigned = new Dictionary<Module, HashSet<int>>();
+		static Dictionary<short, OpCode> opCodes;
+
+		/// <summary>True when some code of the field's module stores a value other than null in it (or passes it by ref):
+		/// the script fills it at run time, so the prefab's inspector left it empty.</summary>
+		static bool AssignedByCode(FieldInfo f)
+		{
+			lock (assigned)
+			{
+				if (!assigned.TryGetValue(f.Module, out HashSet<int> set)) assigned[f.Module] = set = Stores(f.Module);
+				return set.Contains(f.MetadataToken);
+			}
+		}
+
+		/// <summary>Calls visit(method, its IL, op, operand offset, previous op) for each instruction of each method of the module.</summary>
+		static void Walk(Module module, Action<MethodBase, byte[], OpCode, int, short> visit)
+		{
+			opCodes = opCodes ?? typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static).Select(x => (OpCode)x.GetValue(null)).ToDictionary(o => o.Value);
+			Type[] types;
+			try { types = module.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+			const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
+			foreach (MethodBase m in types.SelectMany(t => t.GetMethods(all).Cast<MethodBase>().Concat(t.GetConstructors(all))))
+			{
+				byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+				short prev = 0;
+				for (int i = 0; il != null && i < il.Length;)
+				{
+					short v = il[i] == 0xFE && i + 1 < il.Length ? (short)(0xFE00 | il[i + 1]) : il[i];
+					if (!opCodes.TryGetValue(v, out OpCode op)) break;
+					i += op.Size;
+					try { visit(m, il, op, i, prev); } catch (ArgumentException) { }
+					switch (op.OperandType)
+					{
+						case OperandType.InlineNone: break;
+						case OperandType.ShortInlineBrTarget: case OperandType.ShortInlineI: case OperandType.ShortInlineVar: i += 1; break;
+						case OperandType.InlineVar: i += 2; break;
+						case OperandType.InlineI8: case OperandType.InlineR: i += 8; break;
+						case OperandType.InlineSwitch: i += 4 + 4 * BitConverter.ToInt32(il, i); break;
+						default: i += 4; break;
+					}
+					prev = op.Value;
+				}
+			}
+		}
+
+		static Type[] Generic(MethodBase m, bool ofMethod) { return ofMethod ? (m.IsGenericMethod ? m.GetGenericArguments() : null) : (m.DeclaringType.IsGenericType ? m.DeclaringType.GetGenericArguments() : null); }
+
+		static HashSet<int> Stores(Module module)
+		{
+			var set = new HashSet<int>();
+			Walk(module, (m, il, op, i, prev) =>
+			{
+				if ((op == OpCodes.Stfld && prev != OpCodes.Ldnull.Value) || op == OpCodes.Ldflda)
+				{
+					FieldInfo f = module.ResolveField(BitConverter.ToInt32(il, i), Generic(m, false), Generic(m, true));
+					if (f.Module == module) set.Add(f.MetadataToken);
+				}
+			});
+			return set;
+		}
+
+		static readonly Dictionary<Module, Dictionary<MethodBase, HashSet<Type>>> added = new Dictionary<Module, Dictionary<MethodBase, HashSet<Type>>>();
+
+		/// <summary>True when the game's method asking for the component adds it itself too (if (GetComponent&lt;T&gt;() == null)
+		/// AddComponent&lt;T&gt;()): there the code creates it at run time, so the placeholder is not taken to carry it.</summary>
+		internal static bool AddedByCaller(Type type)
+		{
+			MethodBase caller = new System.Diagnostics.StackTrace().GetFrames().Select(f => f.GetMethod()).FirstOrDefault(m => m != null && m.Module != typeof(GameObject).Module);
+			if (caller == null) return false;
+			lock (assigned)
+			{
+				if (!added.TryGetValue(caller.Module, out var map)) added[caller.Module] = map = GetThenAdd(caller.Module);
+				return map.TryGetValue(caller, out HashSet<Type> set) && set.Contains(type);
+			}
+		}
+
+		static Dictionary<MethodBase, HashSet<Type>> GetThenAdd(Module module)
+		{
+			var got = new Dictionary<MethodBase, HashSet<Type>>();
+			var adds = new Dictionary<MethodBase, HashSet<Type>>();
+			Walk(module, (m, il, op, i, prev) =>
+			{
+				if (op != OpCodes.Call && op != OpCodes.Callvirt) return;
+				var mi = module.ResolveMethod(BitConverter.ToInt32(il, i), Generic(m, false), Generic(m, true)) as MethodInfo;
+				if (mi == null || !mi.IsGenericMethod || (mi.DeclaringType != typeof(GameObject) && mi.DeclaringType != typeof(Component))) return;
+				var map = mi.Name == "GetComponent" ? got : mi.Name == "AddComponent" ? adds : null;
+				if (map == null) return;
+				if (!map.TryGetValue(m, out HashSet<Type> set)) map[m] = set = new HashSet<Type>();
+				set.Add(mi.GetGenericArguments()[0]);
+			});
+			foreach (var kv in got.ToList())
+			{
+				if (adds.TryGetValue(kv.Key, out HashSet<Type> a)) kv.Value.IntersectWith(a); else kv.Value.Clear();
+				if (kv.Value.Count == 0) got.Remove(kv.Key);
+			}
+			return got;
+		}
 
 		internal static void FillFields(Component c)
 		{
@@ -350,6 +454,7 @@ namespace UnityEngine
 				{
 					Type ft = f.FieldType;
 					Type et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+					if (AssignedByCode(f)) continue;
 					if (et != null && !f.IsInitOnly && (et == typeof(GameObject) || (typeof(Component).IsAssignableFrom(et) && !et.IsAbstract)) && ((IList)f.GetValue(c)).Count == 0)
 					{
 						// A list the inspector would have filled: ListSize blank placeholders.
@@ -363,11 +468,12 @@ namespace UnityEngine
 						f.SetValue(c, items);
 						continue;
 					}
-					if (f.IsInitOnly || !(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))) continue;
+					// [NonSerialized] fields are not in the prefab, so the inspector never wired them.
+					if (f.IsInitOnly || f.IsNotSerialized || !(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))) continue;
 					if (!Object.Dead(f.GetValue(c) as Object)) continue;
-					// A back-reference: the component of that type on an object above this one, as the prefab wires it.
+					// A back-reference: the component of that type on an object above this one within the same copy, as the prefab wires it.
 					Component up = null;
-					for (Transform p = c.transform.parent; p != null && up == null && typeof(Component).IsAssignableFrom(ft); p = p.parent) up = p.gameObject.Raw(ft);
+					for (Transform p = c.gameObject.m_instanceRoot ? null : c.transform.parent; p != null && up == null && typeof(Component).IsAssignableFrom(ft); p = p.gameObject.m_instanceRoot ? null : p.parent) up = p.gameObject.Raw(ft);
 					if (up != null) { f.SetValue(c, up); continue; }
 					if (filling.Contains(ft)) continue;
 					if (ft != typeof(GameObject) && ft != typeof(Transform) && (ft.IsAbstract || ft == typeof(Component))) continue;
@@ -410,6 +516,7 @@ namespace UnityEngine
 			if (src == null) return original.ShallowCopy();
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject root = CopyTree(src, null, map);
+			root.m_instanceRoot = true;
 			root.m_name = src.m_name + "(Clone)";
 			root.transform.localPosition = pos ?? src.transform.position;
 			root.transform.localRotation = rot ?? src.transform.rotation;

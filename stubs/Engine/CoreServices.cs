@@ -192,7 +192,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>Load(path): a TextAsset when a file &lt;path&gt;.* exists under the repo's Resources/ or StreamingAssets/,
-	/// else (a prefab whose asset is missing) a blank placeholder GameObject asset named after the path's last part.</summary>
+	/// else (a prefab whose asset is missing) a blank placeholder GameObject asset named after the path's last part; a
+	/// prefab named after a script (holonPrefab/FighterTalk) carries that script.</summary>
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -209,6 +210,8 @@ namespace UnityEngine
 					.SelectMany(dir => Directory.GetFiles(dir).Where(f => Path.GetFileNameWithoutExtension(f) == name || Path.GetFileName(f) == name))
 					.FirstOrDefault();
 				o = file != null ? new TextAsset(name, File.ReadAllBytes(file)) : (Object)new GameObject(name, true) { isPlaceholder = true };
+				Type script = o is GameObject ? Cloner.TypeByName(name) : null;
+				if (script != null && typeof(MonoBehaviour).IsAssignableFrom(script)) ((GameObject)o).AddComponent(script);
 				return cache[path] = o;
 			}
 		}

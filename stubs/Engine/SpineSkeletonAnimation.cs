@@ -1,6 +1,7 @@
 // Stand-in for the Spine Unity runtime's SkeletonAnimation component: it keeps an
 // AnimationState (see SpineRuntime.cs) and advances it each frame by Time.deltaTime * timeScale.
-// It draws nothing.
+// On a blank placeholder that was given no animation it starts the one its missing asset would start,
+// named "animation" as the game's one-shot effects name it. It draws nothing.
 using UnityEngine;
 using Spine;
 
@@ -17,6 +18,7 @@ public class SkeletonAnimation : MonoBehaviour {
 		_state = new Spine.AnimationState();
 		_skeleton = new Skeleton();
 		if (!string.IsNullOrEmpty(animationName)) _state.SetAnimation(0, animationName, loop);
+		else if (gameObject.isPlaceholder) _state.SetAnimation(0, "animation", loop);
 	}
 
 	public Spine.AnimationState state { get { Init(); return _state; } }

@@ -36,17 +36,18 @@ namespace GameServer
 				var grids = new List<SingleGrid>();
 				if (doorType == 2) for (int c = 2; c < 7; c++) grids.Add(new SingleGrid { row = 3, column = c, gridInfo = "1001,-1,2000" });
 				if (doorType == 3) for (int c = 2; c < 6; c++) grids.Add(new SingleGrid { row = 4, column = c, gridInfo = "1002,-1,4000" });
+				// defaultSkillList: nine skill slots, 0-2 given, 3-5 rerollable (RefreshSkill), 6-8 offered on the defeat screen; -1 is empty.
 				Sections.Add(new SectionDefine
 				{
-					chapterId = chapter, sectionId = id, doorType = doorType, doorPos = k % 2, floor = floor, type = type,
-					goal = string.Format(goals[k], score), second = type == SectionTypeTime ? 60 : 0, step = type == SectionTypeTime ? 0 : 20 + 2 * k + 5 * chapter,
+					chapterId = chapter, sectionId = id, doorType = doorType, doorPos = k % 2 + 1, floor = floor, type = type,
+					goal = string.Format(goals[k], score), second = type == SectionTypeTime ? 60 : -1, step = type == SectionTypeTime ? -1 : 20 + 2 * k + 5 * chapter,
 					npcFighter = boss ? new NpcFighter { fighterId = 1 + (chapter % 7), att1 = 10 * chapter, att2 = 30 * chapter, hp = 400 * chapter } : null,
 					fillingStrategy = doorType == 4 ? new FillingStrategy { type = 1, index = new List<int> { 0, 3, 6 } } : null,
 					forceLayout = new ForceLayout { gridList = grids, exitPosList = doorType == 4 ? new List<ExitPos> { new ExitPos { row = 0, column = 3 } } : new List<ExitPos>() },
-					starScore = new List<int> { score, score * 2, score * 3 }, defaultSkillList = new List<int> { 6037, 6038 }, extraSkillCount = 3,
+					starScore = new List<int> { score, score * 2, score * 3 }, defaultSkillList = new List<int> { 6037, 6038, -1, 6039, 6040, 6042, 6041, 6043, 6044 }, extraSkillCount = 3,
 					version = SectionDefineVersion, color = 5, difficulty = 2 + chapter, boxId = chapter, unlockStar = id <= 4 ? 0 : (id - 4) * 2,
 				});
-				tiny.Add(new TinySectionDefine { chapterId = chapter, sectionId = id, doorType = doorType, doorPos = k % 2, floor = floor, type = type });
+				tiny.Add(new TinySectionDefine { chapterId = chapter, sectionId = id, doorType = doorType, doorPos = k % 2 + 1, floor = floor, type = type });
 			}
 
 			Config = new SysConfig
@@ -70,7 +71,7 @@ namespace GameServer
 			PvpConfig = new PvpConfig
 			{
 				aEventConfig = fighters.Select(f => new PvpAevent { fighterId = f, skillId = 6001 + (f - 1) % 3, prob = 20 }).ToList(),
-				bEventConfig = Enumerable.Range(1, 60).Select(l => new PvpBevent { level = l, iceProb = 10, chainProb = 10, ironProb = 5 }).ToList(),
+				bEventConfig = Enumerable.Range(0, 12).Select(l => new PvpBevent { level = l, iceProb = 10, chainProb = 10, ironProb = 5 }).ToList(),  // level groups of five, as PVPData.GetPvpPutBlock reads them
 				aiEventConfig = fighters.Select(f => new PvpAievent { fighterId = f, minLevel = 1, maxLevel = 60, aProb = 0.25f, bProb = 0.25f, cProb = 0.25f, dProb = 0.25f }).ToList(),
 				oppBuffConfig = Enumerable.Range(1, 60).Select(l => new PvpOppbuff { level = l, generalBuff = 1 + 0.02f * l, superBuff = 1 + 0.03f * l, bloodBuff = 1 + 0.05f * l }).ToList(),
 			};
@@ -85,8 +86,9 @@ namespace GameServer
 			Malls.Add(new Mall { mallId = 11, name = "钻石x60", cost = 6, costType = 1, buyType = 2, num = 60, giftContent = "" });
 			Malls.Add(new Mall { mallId = 12, name = "钻石x300", cost = 30, costType = 1, buyType = 2, num = 300, giftContent = "" });
 			Malls.Add(new Mall { mallId = 13, name = "钻石x680", cost = 68, costType = 1, buyType = 2, num = 680, giftContent = "" });
-			Malls.Add(new Mall { mallId = 21, name = "新手礼包", cost = 6, costType = 1, buyType = 6, goodsId = 1, num = 1, giftContent = "钻石x60,金币x10000,导弹x3" });
-			GiftContents[21] = new List<MailAward> { Award(2, 0, 60), Award(3, 0, 10000), Award(0, 6042, 3) };
+			// A gift's content as the client reads it: "type,itemId,num" joined by ';', the diamonds first, then the items.
+			GiftContents[21] = new List<MailAward> { Award(2, 0, 60), Award(0, 6042, 3), Award(0, 6046, 1) };
+			Malls.Add(new Mall { mallId = 21, name = "新手礼包", cost = 6, costType = 1, buyType = 6, goodsId = 1, num = 1, giftContent = string.Join(";", GiftContents[21].Select(a => a.type + "," + a.itemId + "," + a.num)) });
 			for (int goods = 1; goods <= 3; goods++)
 				for (int tier = 1; tier <= 5; tier++)
 					Malls.Add(new Mall { mallId = 100 + goods * 10 + tier, name = "续命", cost = 10 * tier, costType = 2, buyType = 5, goodsId = goods, num = tier, giftContent = "" });
@@ -99,10 +101,12 @@ namespace GameServer
 			Missions.Add(new Goal { Id = 1, Stat = "pveFight", Target = 1, Gold = 100 });
 			Missions.Add(new Goal { Id = 2, Stat = "pveWin", Target = 3, Gold = 300 });
 			Missions.Add(new Goal { Id = 3, Stat = "pvpFight", Target = 1, Gold = 200 });
+			// Achievement ids carry the client's tab in their first digit: 1xxx personal, 2xxx PvE, 3xxx PvP.
 			string[] achStats = { "pveWin", "pveWin", "threeStar", "stars", "pvpWin", "pvpWin", "maxCombo", "bombs", "starRemoved", "blockerRemoved", "itemUsed", "level" };
 			int[] achTargets = { 1, 10, 5, 30, 1, 10, 10, 20, 1000, 50, 20, 10 };
+			int[] achIds = { 2001, 2002, 2003, 2004, 3001, 3002, 1001, 1002, 1003, 1004, 1005, 1006 };
 			for (int i = 0; i < achStats.Length; i++)
-				Achievements.Add(new Goal { Id = i + 1, Stat = achStats[i], Target = achTargets[i], Gold = 200 * (i % 3 + 1), Diamond = i % 3 == 2 ? 10 : 0 });
+				Achievements.Add(new Goal { Id = achIds[i], Stat = achStats[i], Target = achTargets[i], Gold = 200 * (i % 3 + 1), Diamond = i % 3 == 2 ? 10 : 0 });
 			BonusPool.AddRange(new[] { Award(3, 0, 500), Award(2, 0, 10), Award(0, 6042, 1), Award(0, 6046, 1), Award(0, 6047, 1) });
 		}
 

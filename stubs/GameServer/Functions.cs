@@ -9,7 +9,7 @@ namespace GameServer
 	public partial class Server
 	{
 		// Business error codes the client knows (ConsoleApplication1.GeneratedException, RemoteContext.OnManagedFailed).
-		public const int ErrServer = 0, ErrLogin = 2, ErrToken = 10002, ErrGold = 10007, ErrDiamond = 10009, ErrEnergy = 30002, ErrStars = 30006;
+		public const int ErrServer = 0, ErrLogin = 2, ErrBanned = 10001, ErrToken = 10002, ErrGold = 10007, ErrDiamond = 10009, ErrEnergy = 30002, ErrStars = 30006;
 
 		static PlayerState Me(Session s)
 		{
@@ -102,6 +102,7 @@ namespace GameServer
 				string token = r.Str();
 				Account a = State.Accounts.FirstOrDefault(x => x.Id == accountId);
 				if (a == null || a.Token == null || a.Token != token) throw new BizError(ErrToken, "token");
+				if (a.Ban != null) throw new BizError(ErrBanned, a.Ban);
 				PlayerState p = State.Players.FirstOrDefault(x => x.AccountId == a.Id);
 				Session old = p?.Session;
 				if (old != null && old != s)
@@ -333,15 +334,15 @@ namespace GameServer
 				PlayerState o = State.FindPlayer(b.OppId);
 				bool first = win && p.Stat("pvpWin") == 0;
 				int exp = win ? 30 : 10, gold = win ? State.OppGold(o) : 20;
-				p.Stats["pvpScore"] = Math.Max(0, p.Stat("pvpScore") + (win ? 20 : -10));
-				if (win) o.Stats["pvpScore"] = Math.Max(0, o.Stat("pvpScore") - 10);
-				if (win && o.PvpRank < p.PvpRank)
+				// A win over a better-ranked player swaps the two ranks; the history keeps the new rank, 0 when it stayed.
+				bool up = win && o.PvpRank < p.PvpRank;
+				if (up)
 				{
 					int t = o.PvpRank; o.PvpRank = p.PvpRank; p.PvpRank = t;
 					o.PvpLog.Add(new TinyPvpLog { upon = false, rank = o.PvpRank, oppName = p.P.name, oppHead = p.P.head, createTime = State.Now() });
 					if (!o.Robot) SendMail(o, "竞技场", p.P.name + " 挑战了你，你的排名降到第 " + o.PvpRank + " 名。", 10, p.P.name, null);
 				}
-				p.PvpLog.Add(new TinyPvpLog { upon = true, rank = p.PvpRank, oppName = o.P.name, oppHead = o.P.head, createTime = State.Now() });
+				p.PvpLog.Add(new TinyPvpLog { upon = true, rank = up ? p.PvpRank : 0, oppName = o.P.name, oppHead = o.P.head, createTime = State.Now() });
 				p.ConWin = win ? p.ConWin + 1 : 0;
 				p.P.gold += gold;
 				State.AddExp(p, exp);
@@ -353,7 +354,8 @@ namespace GameServer
 				CountAchievementString(p, ach);
 				CheckGoals(p);
 				PushPlayer(p);
-				return V(new PVPBattleAward { exp = exp, gold = gold, rank = p.PvpRank, level = p.P.level, isWin = win, isFirst = first, selfScore = p.Stat("pvpScore"), enemyScore = o.Stat("pvpScore") });
+				// The scores are the ranks after the fight: the result screen shows them as the players' ranks.
+				return V(new PVPBattleAward { exp = exp, gold = gold, rank = p.PvpRank, level = p.P.level, isWin = win, isFirst = first, selfScore = p.PvpRank, enemyScore = o.PvpRank });
 			});
 			On("ReqPVP.QueryPvpHistory", (s, r) => V(Enumerable.Reverse(Me(s).PvpLog).Take(20).ToList()));
 

@@ -10,6 +10,8 @@ namespace GameServer
 	{
 		public long Id;
 		public string Name, Password, DeviceId, Token;
+		/// <summary>A ban refuses entering the game: "-1" for good, otherwise the time it ends, as the client shows it.</summary>
+		public string Ban;
 		public bool Guest;
 	}
 

@@ -10,8 +10,8 @@ public static class TestGame
 	static GameServer.Server server;
 	public static GameServer.Server Server { get { return server; } }
 
-	/// <summary>A fresh engine, a new device (so a new guest account) and the MainGame scene, as the start loads it.</summary>
-	public static UIManager StartMainGame(bool loggedIn = false)
+	/// <summary>A fresh engine, a new device unless one is given (so a new guest account) and the MainGame scene, as the start loads it.</summary>
+	public static UIManager StartMainGame(bool loggedIn = false, string device = null)
 	{
 		if (server == null)
 		{
@@ -23,7 +23,16 @@ public static class TestGame
 		if (!loggedIn) Global.USER_DATA = null;
 		Clear(typeof(UIManager), "UIList", "nextSceneName", "_instance");
 		Clear(typeof(SoundManager), "_instance");
-		Global.DeviceId = Guid.NewGuid().ToString("N");
+		Clear(typeof(AccountManager), "_instance");
+		Clear(typeof(AccountModel), "model");
+		Clear(typeof(ServerObjectView), "instance", "isExit", "retryCount");
+		Clear(typeof(GlobalManager), "_instance");
+		Clear(typeof(ToastTaskContrller), "_listToast");
+		Clear(typeof(Global), "CURR_RANKING", "pvpConfig", "isRefreshOpponentList");
+		Clear(typeof(Global), "CURR_VITORYDATA", "CURR_GAMEENDMIDDLEDADA", "extra");
+		Global.headCurrFloor = -1;
+		Global.headCurrX = -99999;
+		Global.DeviceId = device ?? Guid.NewGuid().ToString("N");
 		Scenes.Register();
 		EngineLoop.LoadScene("MainGame");
 		EngineLoop.RunFrames(2);
@@ -55,6 +64,16 @@ public static class TestGame
 		var name = FindObject<StartGameCreateNameView>();
 		name.SendMessage("ClickRandomName");
 		name.SendMessage("ClickCreateName");
+		Until(() => Current<UIMainMenuController>() != null, 20f);
+		return Current<UIMainMenuController>();
+	}
+
+	/// <summary>Restarts the game on the same device: the guest logs in again and enters its existing player.</summary>
+	public static UIMainMenuController EnterGameAgain()
+	{
+		StartMainGame(false, Global.DeviceId);
+		Until(() => FindObject<StartGameServerView>() != null && FindObject<StartGameServerView>().gameObject.activeInHierarchy);
+		FindObject<StartGameServerView>().SendMessage("ClickEnterGame");
 		Until(() => Current<UIMainMenuController>() != null, 20f);
 		return Current<UIMainMenuController>();
 	}

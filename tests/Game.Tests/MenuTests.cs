@@ -1,0 +1,305 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 5, 6, 7, 21, 22, 24: main menu, profile, settings, skill and role info, hearts, sound.</summary>
+public class MenuTests
+{
+	static GameServer.PlayerState Me { get { return TestGame.Server.State.FindPlayer(Global.USER_DATA.id); } }
+	static UIMainMenuView MenuView(UIMainMenuController menu) { return (UIMainMenuView)menu.view; }
+	static MessagerView Dialog(string text) { return StartJobsTests.Dialog(text); }
+
+	/// <summary>The top bar, revealed by the Spine "show" event of its missing art.</summary>
+	static UICommonTop TopBar()
+	{
+		UICommonTop top = TestGame.FindObject<UICommonTop>();
+		top.aniView.ska.state.RaiseEvent("show");
+		return top;
+	}
+
+	/// <summary>The scene's HeartCountdown told that the app is back in focus.</summary>
+	static void Focus(int energy, long recoveredSecondsAgo)
+	{
+		lock (TestGame.Server.State) { Me.P.energy = energy; Me.P.lastEnergyRecoverTime = GameServer.State.Now() - recoveredSecondsAgo * 1000; }
+		HeartCountdown hearts = TestGame.FindObject<HeartCountdown>();
+		EngineLoop.RunFrames(1);
+		long pushed = Global.USER_DATA.servertime;
+		hearts.SendMessage("OnApplicationFocus", true);
+		TestGame.Until(() => Global.USER_DATA.servertime != pushed);
+	}
+
+	static UISystemSettingView Settings(UIMainMenuController menu)
+	{
+		MenuView(menu).SendMessage("ClickMusic");
+		return TestGame.FindObject<UISystemSettingView>();
+	}
+
+	static PersonalInfoView Profile()
+	{
+		TopBar().SendMessage("ClickHead");
+		return TestGame.FindObject<PersonalInfoView>();
+	}
+
+	[Fact]
+	public void MainMenuShowsRolesAndTheTopBarAndBuysALockedRole()
+	{
+		var menu = TestGame.EnterGame();
+		var view = MenuView(menu);
+		Assert.Equal(8, menu.models.Count);
+		Assert.Equal("小丽", view.lbRoleName.text);
+		Assert.Equal("身手敏捷的格斗家。\n擅长连续踢击。", view.lbRoleDesc.text);
+		TestGame.Until(() => view.progressATK.value == 150 / 300f);
+		Assert.Equal("棒球", view.mgrSkillItem.items[0].lbName.text);
+		Assert.Equal("已经购买", view.lbRolePriceAready.text);
+		var top = TopBar();
+		Assert.Equal(Me.P.gold + "", top.lbCoin.text);
+		Assert.Equal(Me.P.diamond + "", top.lbDiamond.text);
+		Assert.Equal("heart_2", top.spsHeard[0].spriteName);
+
+		lock (TestGame.Server.State) Me.P.diamond = 500;
+		view.selectHelper.SendMessage("ClickRight");
+		Assert.Equal("阿龙", view.lbRoleName.text);
+		Assert.Equal("100", view.lbRolePrice.text);
+		view.SendMessage("ClickBuyRole");
+		TestGame.Until(() => !menu.models[1].isLock);
+		Dialog("购买成功");
+		Assert.Equal(400, Me.P.diamond);
+		Assert.Contains(Me.Fighters, f => f.fighterId == 2);
+		Assert.Equal(1, PlayerPrefs.GetInt(Global.USER_DATA.id.ToString()));
+		TestGame.Until(() => top.lbDiamond.text == "400");
+	}
+
+	[Fact]
+	public void ALockedRoleIsNotSoldWithoutEnoughDiamonds()
+	{
+		var menu = TestGame.EnterGame();
+		var view = MenuView(menu);
+		lock (TestGame.Server.State) Me.P.diamond = 99;
+		view.selectHelper.SendMessage("ClickRight");
+		Assert.Equal("100", view.lbRolePrice.text);
+		view.SendMessage("ClickBuyRole");
+		Dialog("您的钻石不足，是否立即前往购买钻石？");
+		Assert.True(menu.models[1].isLock);
+		Assert.DoesNotContain(Me.Fighters, f => f.fighterId == 2);
+		Assert.Equal(99, Me.P.diamond);
+	}
+
+	[Fact]
+	public void TheDailyGiftScreenOpensOnceADay()
+	{
+		TestGame.EnterGame();
+		Assert.Null(TestGame.FindObject<ExcitingActivitiesView>());
+		PlayerPrefs.SetString("LastTimeActivities", DateTime.Now.AddDays(-1).ToShortDateString());
+		Application.LoadLevel("MainGame");
+		TestGame.Until(() => TestGame.Current<ExcitingActivitiesController>() != null);
+		Assert.Equal(DateTime.Now.ToShortDateString(), PlayerPrefs.GetString("LastTimeActivities"));
+		Application.LoadLevel("MainGame");
+		TestGame.Until(() => TestGame.Current<UIMainMenuController>() != null);
+		EngineLoop.RunFrames(3);
+		Assert.IsType<UIMainMenuController>(TestGame.Current<BaseController>());
+	}
+
+	[Fact]
+	public void ProfileShowsThePlayerAndSavesANewNameAndHead()
+	{
+		TestGame.EnterGame();
+		var info = Profile();
+		Assert.Equal(Global.USER_DATA.name, info.labName.text);
+		TestGame.Until(() => info.labRanking.text.Contains("[008cd6]" + Me.PvpRank + "[-]"));
+
+		info.ChangeName();
+		var rename = info.choosName.GetComponent<ChangeName>();
+		string name = "新名" + Global.USER_DATA.id;
+		rename.inputName.value = name;
+		rename.ButtonOk();
+		TestGame.Until(() => rename.labName.text == name);
+		Assert.Equal(name, Me.P.name);
+		TestGame.Until(() => TestGame.FindObject<UICommonTop>().lbName.text == name);
+
+		info.ChangeHead();
+		var heads = info.chooseHead.GetComponent<ChangeHead>();
+		EngineLoop.RunFrames(1);
+		var pick = heads.freeGrid.GetComponentsInChildren<PreInfoHeadItem>().First(h => h.headId != Global.USER_DATA.head);
+		pick.SendMessage("OnClick");
+		heads.ButtonOK();
+		heads.mask.OnOk();
+		TestGame.Until(() => heads.head.spriteName == "picture_" + pick.headId);
+		Assert.Equal(pick.headId, Me.P.head);
+		TestGame.Until(() => Global.USER_DATA.head == pick.headId);
+	}
+
+	[Fact]
+	public void AnEmptyNameIsRefusedWithoutARequestAndATakenOneByTheServer()
+	{
+		TestGame.EnterGame();
+		string name = Me.P.name;
+		var info = Profile();
+		info.ChangeName();
+		var rename = info.choosName.GetComponent<ChangeName>();
+		rename.inputName.value = "";
+		rename.ButtonOk();
+		Assert.Equal("名字不能为空", rename.mask.labInfo.text);
+		TestGame.Until(() => !rename.mask.gameObject.activeSelf, 3f);
+
+		rename.inputName.value = "阿强";
+		rename.ButtonOk();
+		TestGame.Until(() => rename.mask.labInfo.text == "更改失败！");
+		Assert.Equal(name, Me.P.name);
+		Assert.Equal(name, Global.USER_DATA.name);
+	}
+
+	[Fact]
+	public void SettingsToggleSoundPostFeedbackRedeemACodeBindAnEmailAndLogOut()
+	{
+		var menu = TestGame.EnterGame();
+		var set = Settings(menu);
+		Assert.Equal(Global.USER_DATA.id.ToString(), set.contentView.lbRoleID.text);
+		Assert.Equal("游戏音乐:开", set.contentView.lbSoundState.text);
+		set.contentView.SendMessage("ClickSound");
+		Assert.Equal(0, PlayerPrefs.GetInt("sysSound"));
+		Assert.Equal("游戏音乐:关", set.contentView.lbSoundState.text);
+
+		set.contentView.SendMessage("ClickCustom");
+		set.customView.input.value = "按钮太小";
+		set.customView.SendMessage("ClickSend");
+		Dialog("提交成功，请耐心等待GM回复");
+		Assert.Contains(TestGame.Server.Feedback, f => f["info"] == "按钮太小" && f["playerId"] == Global.USER_DATA.id.ToString());
+
+		int diamond = Global.USER_DATA.diamond;
+		set.giftView.inputCode.value = "GIFT100";
+		set.giftView.SendMessage("ClickOK");
+		TestGame.Until(() => Global.USER_DATA.diamond == diamond + 100);
+
+		string email = "p" + Global.USER_DATA.id + "@mail.test";
+		set.emailView.inputName.value = email;
+		set.emailView.inputPw.value = set.emailView.inputConfirm.value = "secret";
+		set.emailView.SendMessage("ClickOK");
+		TestGame.Until(() => PlayerPrefs.GetString("AccountName") == email);
+		Assert.Equal(Jump.Md5("secret"), PlayerPrefs.GetString("AccountPassword"));
+		Assert.Equal(email, TestGame.Server.State.Accounts.Single(a => a.Id == Me.AccountId).Name);
+
+		set.contentView.SendMessage("ClickLoginOut");
+		Assert.Null(Global.USER_DATA);
+		Assert.IsType<StartGameController>(TestGame.Current<BaseController>());
+	}
+
+	[Fact]
+	public void AGiftCodeGivesItsAwardOnlyOnce()
+	{
+		var set = Settings(TestGame.EnterGame());
+		int gold = Global.USER_DATA.gold;
+		set.giftView.inputCode.value = "gold5000";
+		set.giftView.SendMessage("ClickOK");
+		Dialog("礼包领取成功！").SendMessage("ClickNot");
+		TestGame.Until(() => Global.USER_DATA.gold == gold + 5000 && TestGame.FindObject<MessagerView>() == null);
+		set.giftView.SendMessage("ClickOK");
+		Dialog("礼包领取成功！");
+		EngineLoop.RunFrames(10);
+		Assert.Equal(gold + 5000, Me.P.gold);
+		Assert.Equal(gold + 5000, Global.USER_DATA.gold);
+	}
+
+	[Fact]
+	public void SettingsPagesRefuseAnEmptyCodeAndMismatchedPasswords()
+	{
+		var set = Settings(TestGame.EnterGame());
+		set.giftView.SendMessage("ClickOK");
+		Dialog("内容不能为空").SendMessage("ClickNot");
+		set.emailView.inputName.value = "x@mail.test";
+		set.emailView.inputPw.value = "one";
+		set.emailView.inputConfirm.value = "two";
+		set.emailView.SendMessage("ClickOK");
+		Dialog("密码不一致");
+		Assert.Equal("", PlayerPrefs.GetString("AccountName"));
+	}
+
+	[Fact]
+	public void HelpListsEverySkillAndARoleSkillShowsItsTip()
+	{
+		var view = MenuView(TestGame.EnterGame());
+		view.SendMessage("ClickHelp");
+		var items = TestGame.FindObject<SkillInfoView>().grid.GetComponentsInChildren<SkillItem>();
+		int inConfig = File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "SkillExplain.xml")).Split("<SkillExplain>").Length - 1;
+		Assert.Equal(inConfig, items.Length);
+		Assert.Equal("棒球", items[0].labName.text);
+		Assert.Equal("skill_baseball", items[0].ico.spriteName);
+		Assert.Equal("直接攻击对手", items[0].labInfo.text);
+
+		var skills = view.mgrSkillItem;
+		skills.items[2].SendMessage("ClickItem");
+		Assert.True(skills.goTip.activeSelf);
+		Assert.Equal("skill_pizza", skills.spSkillIcon.spriteName);
+		Assert.Equal("恢复生命", skills.lbSkillDec.text);
+		EngineLoop.RunFrames(110);
+		Assert.False(skills.goTip.activeSelf);
+	}
+
+	[Fact]
+	public void TheHeartTimerCountsDownAndAHeartComesBack()
+	{
+		TestGame.EnterGame();
+		var top = TopBar();
+		Focus(3, 597);
+		Assert.Equal("heart_2_black", top.spsHeard[1].spriteName);
+		Assert.Equal("heart_2", top.spsHeard[2].spriteName);
+		string shown = top.lbTime.text;
+		Assert.Matches("^00:0[0-3]$", shown);
+		TestGame.Until(() => top.lbTime.text != shown);
+		TestGame.Until(() => Global.USER_DATA.energy == 4 && Me.P.energy == 4);
+		Assert.Equal("heart_2", top.spsHeard[1].spriteName);
+	}
+
+	[Fact]
+	public void HeartsComeBackOneAfterEachFullIntervalAndAboveFiveShowTheSurplus()
+	{
+		TestGame.EnterGame();
+		var top = TopBar();
+		Focus(2, 300);
+		Assert.Equal(2, Me.P.energy);
+		Assert.Matches("^0(5:00|4:5[89])$", top.lbTime.text);
+		Focus(2, 1250);
+		Assert.Equal(4, Global.USER_DATA.energy);
+		Assert.Matches("^0(9:10|9:0[89])$", top.lbTime.text);
+		Focus(7, 0);
+		Assert.Equal("+2", top.lbTime.text);
+	}
+
+	[Fact]
+	public void RemindersAreScheduledOnEachPlayerPush()
+	{
+		TestGame.EnterGame();
+		var log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(TextWriter.Synchronized(log));
+		try
+		{
+			Focus(3, 0);
+			EngineLoop.RunFrames(5);
+		}
+		finally { Console.SetOut(console); }
+		// Off Android a local notification is only logged: the hourly one and, as the hearts changed, the "hearts full" one.
+		Assert.Equal(2, log.ToString().Split(Application.platform + " : was  not  fix ").Length - 1);
+	}
+
+	[Fact]
+	public void MusicFollowsTheSoundSettingAtStartAndOnChange()
+	{
+		TestGame.StartMainGame();
+		Assert.True(Music().isPlaying);
+		Global.sound = false;
+		Assert.False(Music().isPlaying);
+		Application.LoadLevel("MainGame");
+		EngineLoop.RunFrames(3);
+		Assert.False(Music().isPlaying);
+		Global.sound = true;
+		Assert.True(Music().isPlaying);
+	}
+
+	/// <summary>The scene's music source (its clip is blank: the sound assets are missing).</summary>
+	static AudioSource Music()
+	{
+		return SoundManager.instance.sourceList[0];
+	}
+}

@@ -1,0 +1,159 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StageTests
+{
+	/// <summary>Logs in, picks the role, gets the section from the servers' stand-in as the door does and loads the sPVE scene.</summary>
+	internal static T EnterStage<T>(int section) where T : Stage
+	{
+		TestGame.EnterGame();
+		TestGame.FindObject<UIMainMenuView>().SetSelectRoleInfo();
+		SectionDefine define = null;
+		new ReqBattle().QuerySectionDefine(d => define = d, (section - 1) / 6 + 1, section);
+		TestGame.Until(() => define != null);
+		Global.CURR_SECTION_DEFINE = define;
+		Global.CURR_SECTIONDATA = new SectionData(define);
+		SectionData.SetUserBuySkill(new System.Collections.Generic.List<int>());
+		Global.Stage_Type = Global.Stage_TypePVE;
+		new FightingBeforeLoadingController(FightingType.PVE);
+		TestGame.Until(() => TestGame.FindObject<StageHead>() != null, 20f);
+		// The intros that the missing art starts: the head's "<xx>appear" and the board's opening "drop".
+		Play(TestGame.FindObject<StageHead>().gameObject, "p1appear");
+		Play(TestGame.FindObject<Open>().gameObject, "drop");
+		T stage = TestGame.FindObject<T>();
+		if (stage is StagePVPRealTime rt)
+		{
+			Play(rt.haloL, "halo");
+			Play(rt.FIGHTER_HUMEN.gameObject, "adle", true);
+			Play(rt.FIGHTER_AI.gameObject, "adle", true);
+		}
+		if (stage is StageStepTime st) Play(st.FIGHTER_HUMEN.gameObject, "adle", true);
+		// The banner prefab holds one bar and one star for each of the three star levels.
+		var levels = TestGame.FindObject<BannerStarLevel>();
+		levels.bars.RemoveRange(3, levels.bars.Count - 3);
+		levels.stars.RemoveRange(3, levels.stars.Count - 3);
+		TestGame.Until(() => stage.currPhase == GamePhase.Gaming, 20f);
+		return stage;
+	}
+
+	static void Click()
+	{
+		Input.mouseButtonDown[0] = true;
+		EngineLoop.Step();
+		Input.mouseButtonDown[0] = false;
+		EngineLoop.Step();
+	}
+
+	internal static void Play(GameObject go, string animation, bool loop = false)
+	{
+		var skeleton = go.GetComponent<SkeletonAnimation>();
+		skeleton.loop = loop;
+		skeleton.AnimationName = animation;
+	}
+
+	/// <summary>Paints the settled board with the game's own star prefabs: no run anywhere, colour(r, c) = 1 + (r + 2c) % 5.</summary>
+	internal static void Paint(Stage stage, params (int row, int col, int colour)[] cells)
+	{
+		TestGame.Until(() => stage.situ == GameSitu.control);
+		for (int r = 0; r < 7; r++)
+			for (int c = 0; c < 7; c++)
+			{
+				int colour = 1 + (r + 2 * c) % 5;
+				foreach (var cell in cells) if (cell.row == r && cell.col == c) colour = cell.colour;
+				Star star = stage.stars[r][c];
+				star.path = "star_100" + colour;
+				star.ChangeStar();
+				star.currColorId = 1000 + colour;
+			}
+	}
+
+	internal static void Swap(Stage stage, Star a, Star b)
+	{
+		stage.starSrc = a;
+		stage.starDest = b;
+		stage.SwapStar();
+	}
+
+	[Fact]
+	public void StepStageSwapMakesARunOfThreeThatScoresAndRefills()
+	{
+		var stage = EnterStage<StageStepTime>(1);
+		Paint(stage, (3, 0, 1), (3, 1, 1), (4, 2, 1), (3, 2, 2));
+		Star[] run = { stage.stars[3][0], stage.stars[3][1], stage.stars[4][2] };
+		Star top = stage.stars[6][0];
+		var before = stage.GetStarsList();
+		Swap(stage, stage.stars[3][2], stage.stars[4][2]);
+		TestGame.Until(() => top.row == 5);
+		Assert.Same(top, stage.stars[5][0]);
+		Assert.All(Enumerable.Range(0, 3), c => Assert.DoesNotContain(stage.stars[6][c], before));
+		TestGame.Until(() => stage.situ == GameSitu.control && stage.banner.GetScore() > 0);
+		Assert.All(run, s => Assert.True(s == null));
+		Assert.Equal(24, stage.banner.GetCurrStep());
+		Assert.True(stage.banner.GetScore() >= 100);
+	}
+
+	[Fact]
+	public void BossStageMatchHurtsTheBossAndTheBossHitsBack()
+	{
+		var stage = EnterStage<StagePVERealTime>(6);
+		var boss = stage.FIGHTER_AI;
+		var hero = stage.FIGHTER_HUMEN;
+		boss.attackPeroidCountDown = 100;
+		Assert.Equal(400, boss.hpBar.valueCurr);
+		Paint(stage, (3, 0, 1), (3, 1, 1), (4, 2, 1), (3, 2, 2));
+		Swap(stage, stage.stars[3][2], stage.stars[4][2]);
+		// Three removed throw the weapon; a longer cascade from the refill queues a normal attack whose blow lands on "damage".
+		TestGame.Until(() => boss.hpBar.valueCurr < 400 || hero.self.AnimationName == "attack04");
+		if (hero.self.AnimationName == "attack04") hero.self.state.RaiseEvent("damage");
+		Assert.Contains(System.Math.Round(400 - boss.hpBar.valueCurr, 2), stage.stageCondition.blockDamage.Select(d => System.Math.Round(hero.fighterInfo.attack1 * d, 2)));
+		Assert.Equal(hero.hpBar.valueMax, hero.hpBar.valueCurr);
+		boss.attackPeroidCountDown = 0;
+		TestGame.Until(() => hero.hpBar.valueCurr < hero.hpBar.valueMax || boss.self.AnimationName == "attack04");
+		if (boss.self.AnimationName == "attack04") boss.self.state.RaiseEvent("damage");
+		Assert.Equal(hero.hpBar.valueMax - boss.fighterInfo.attack1, hero.hpBar.valueCurr);
+	}
+
+	[Fact]
+	public void BossStageDialogueShowsTheSectionLinesOneAfterAnother()
+	{
+		EnterStage<StagePVERealTime>(6);
+		var dialog = TestGame.FindObject<DiaLogView>();
+		string[] lines = XmlSysConfig.DiaLogModel.First(d => d.sectionID == 6).text.Split(';');
+		Assert.True(dialog.diaLogB.activeSelf);
+		Assert.Equal(lines[0].Split(',')[1], dialog.labTextB.text);
+		TestGame.Until(() => dialog.diaLogA.activeSelf);
+		Assert.Equal(lines[1].Split(',')[1], dialog.labTextA.text);
+		Assert.False(dialog.diaLogB.activeSelf);
+		TestGame.Until(() => dialog.diaLogB.activeSelf && dialog.labTextB.text == lines[2].Split(',')[1]);
+		EngineLoop.RunFrames(2);
+		var typing = dialog.labTextB.GetComponent<TypewriterEffect>();
+		Assert.True(typing.IsPlay);
+		Click();
+		Assert.Equal(10000, typing.charsPerSecond);
+		EngineLoop.RunFrames(2);
+		Click();
+		Assert.True(dialog == null);
+		Assert.Null(TestGame.FindObject<FighterTalk>());
+	}
+
+	[Fact]
+	public void GuideOfSectionOneIsShownOnceAndKeptInPlayerPrefs()
+	{
+		var stage = EnterStage<StageStepTime>(1);
+		TestGame.Until(() => TestGame.Current<UIGuideControl>() != null);
+		EngineLoop.RunFrames(2);
+		var view = (UIGuideView)TestGame.Current<UIGuideControl>().view;
+		Assert.Equal("消除方块", view.lblTitle.text);
+		Assert.Equal("1/8", view.lblPage.text);
+		Assert.Equal(1, PlayerPrefs.GetInt(Global.USER_DATA.id + "DDPGuide001"));
+		Assert.Equal(new[] { stage.stars[3][2], stage.stars[4][3], stage.stars[3][4] }, stage.guide.guideStars);
+		UIGuideView.GuideHandler();
+		Assert.False(UIGuideView.isShowGuide);
+		view.SendMessage("ClickEventHandler", view.transform.Find("rightBtn").gameObject);
+		Assert.Equal("触发炸弹", view.lblTitle.text);
+		view.SendMessage("ClickEventHandler", view.transform.Find("closeBtn").gameObject);
+		EngineLoop.Step();
+		Assert.True(view == null);
+	}
+}

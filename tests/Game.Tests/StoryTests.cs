@@ -1,0 +1,250 @@
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 8 and 11: the story map to the battle, and the story results.</summary>
+public class StoryTests
+{
+	static PlayerState Me() { lock (TestGame.Server.State) return TestGame.Server.State.Players.Single(p => p.P.playerId == Global.USER_DATA.id); }
+
+	/// <summary>A button click as NGUI sends it: the handler gets the button's object.</summary>
+	static void Click(Component view, string handler, string button)
+	{
+		var go = new GameObject(button);
+		go.AddComponent<BoxCollider>();
+		view.SendMessage(handler, go);
+	}
+
+	static MessagerView Dialog(string text) { return StartJobsTests.Dialog(text); }
+
+	/// <summary>The marker walks to the door of the story map (opened from the main menu) and the door opens the level intro.</summary>
+	static UILevelIntroView OpenIntro(int section)
+	{
+		// The door prefabs (missing art) are tagged "door".
+		foreach (string d in new[] { "1", "2", "3", "4", "5", "Boss", "Chapter" }) ((GameObject)Resources.Load("PrefabLight/Moudle/Section/Prefab_Door" + d)).tag = "door";
+		if (TestGame.Current<UIMainMenuController>() != null) TestGame.Current<UIMainMenuController>().view.SendMessage("ClickIsland");
+		TestGame.Until(() => TestGame.Current<SectionController>()?.view != null);
+		EngineLoop.RunFrames(20);
+		var door = Object.FindObjectsOfType<SctionItemView>().First(d => d.TinySD != null && d.TinySD.sectionId == section);
+		EventDelegate.Execute(door.button.onClick);
+		return Intro();
+	}
+
+	static UILevelIntroView Intro()
+	{
+		TestGame.Until(() => TestGame.Current<UILevelIntroControl>()?.view != null, 20f);
+		return (UILevelIntroView)TestGame.Current<UILevelIntroControl>().view;
+	}
+
+	/// <summary>Intro (if given), skill select, start: the sPVE scene runs the stage.</summary>
+	static Stage StartStage(UILevelIntroView intro = null)
+	{
+		if (intro != null) Click(intro, "BtnClickEventHandler", "BeginAdvance");
+		TestGame.Current<UISkillSelectController>().view.SendMessage("ClickStartFight");
+		TestGame.Until(() => TestGame.FindObject<StageHead>() != null, 20f);
+		// What the missing art holds: the head's and the board's intro animations, three bars and stars for the star levels.
+		TestGame.FindObject<StageHead>().GetComponent<SkeletonAnimation>().AnimationName = "p1appear";
+		TestGame.FindObject<Open>().GetComponent<SkeletonAnimation>().AnimationName = "drop";
+		var levels = TestGame.FindObject<BannerStarLevel>();
+		levels.bars.RemoveRange(3, levels.bars.Count - 3);
+		levels.stars.RemoveRange(3, levels.stars.Count - 3);
+		var stage = TestGame.FindObject<Stage>();
+		TestGame.Until(() => stage.currPhase == GamePhase.Gaming, 20f);
+		return stage;
+	}
+
+	/// <summary>Ends the stage by its own result call with that score; the result screen gets the server's award.</summary>
+	static T EndStage<T>(Stage stage, int score) where T : BaseView
+	{
+		stage.banner.PlusScore(score);
+		EngineLoop.RunFrames(2);
+		stage.OnShowPVEResult();
+		TestGame.Until(() => TestGame.Current<BaseController>()?.view is T);
+		var view = (T)TestGame.Current<BaseController>().view;
+		var level = (UILabel)typeof(T).GetField("lblCurLevel").GetValue(view);
+		TestGame.Until(() => level.text != "");
+		return view;
+	}
+
+	[Fact]
+	public void MapDoorIntroSkillsAndStartLoadTheStage()
+	{
+		TestGame.EnterGame();
+		var intro = OpenIntro(1);
+		Assert.Equal("1", intro.lblSectionId.text);
+		Assert.True(intro.advanceObj.activeSelf);
+		Click(intro, "BtnClickEventHandler", "BeginAdvance");
+		var skills = TestGame.Current<UISkillSelectController>();
+		var item = Object.FindObjectsOfType<ViewSKillItemV1>().First(i => i.item != null && i.item.gold > 0);
+		item.SendMessage("ClickSkill");
+		skills.view.SendMessage("ClickStartFight");
+		TestGame.Until(() => TestGame.FindObject<PVEScenceInit>() != null, 20f);
+		var me = Me();
+		Assert.Equal(1, me.Battles[Global.BattleId].SectionId);
+		Assert.Equal(1000 - item.item.gold, me.P.gold);
+		Assert.Equal(4, Global.USER_DATA.energy);
+		Assert.Equal(item.item.skill.id, (int)Global.CURR_STAGEUSERFIGHTERNFO.userBuySkill.Single().type);
+	}
+
+	[Fact]
+	public void WinIsFinishedWithStarsAndGoldShownAndNextLevelOpensTheNextDoor()
+	{
+		TestGame.EnterGame();
+		var stage = StartStage(OpenIntro(1));
+		long battle = Global.BattleId;
+		var win = EndStage<UIVitoryView>(stage, 2500);
+		var me = Me();
+		Assert.True(me.Battles[battle].Finished);
+		Assert.Equal(2, me.Career.Single(c => c.sectionId == 1).star);
+		Assert.Equal(30, me.P.exp);
+		Assert.Equal(100, Global.CURR_VITORYDATA.addGold);
+		Assert.Equal(2, Global.playerExtra.playerExtend.careerInfo.Single(c => c.sectionId == 1).star);
+		Assert.Equal("01", win.lblCurLevel.text);
+		Assert.True(win.spriteRecStar1.activeSelf && !win.spriteRecStar2.activeSelf);
+		TestGame.Until(() => win.lblSliderValue.text == "30%");
+		Click(win, "BtnClickEvent", "NextLevel");
+		Intro();
+		Assert.Equal(2, Global.CURR_SECTIONDATA.sectionId);
+	}
+
+	[Fact]
+	public void LockedLevelShowsTheStarsItNeedsAndOpensForDiamondsOnlyWhenThereAreEnough()
+	{
+		TestGame.EnterGame();
+		lock (TestGame.Server.State)
+		{
+			Me().MaxFloor = 4;
+			for (int s = 1; s <= 6; s++) Me().Career.Add(new GameServer.SectionInfo { sectionId = s, star = s <= 4 ? 1 : 0 });
+		}
+		TestGame.EnterGameAgain();
+		var intro = OpenIntro(7);
+		Assert.True(intro.unLockObj.activeSelf && !intro.advanceObj.activeSelf);
+		var info = intro.parentObj.transform.GetChild(0).GetComponent<LevelInfoItemView>();
+		TestGame.Until(() => info.lblCondition.text != "");
+		Assert.Contains("[f98633]6[-]", info.lblCondition.text);
+		Assert.Contains("[f98633]4[-]", info.lblTotalStar.text);
+		Click(intro, "BtnClickEventHandler", "UnLock");
+		TestGame.Until(() => TestGame.Current<UISkillSelectController>() != null);
+		Assert.Equal(0, Me().P.diamond);
+		Assert.Contains(Me().Career, c => c.sectionId == 7);
+		Assert.Contains(Global.playerExtra.playerExtend.careerInfo, c => c.sectionId == 7);
+		StartStage();
+
+		TestGame.EnterGameAgain();
+		intro = OpenIntro(8);
+		Click(intro, "BtnClickEventHandler", "UnLock");
+		Dialog("您的钻石不足，是否立即前往购买钻石？");
+		Assert.DoesNotContain(Me().Career, c => c.sectionId == 8);
+	}
+
+	[Fact]
+	public void RefreshChargesGoldAndPutsNewSkillsInTheRerollableSlots()
+	{
+		TestGame.EnterGame();
+		Click(OpenIntro(1), "BtnClickEventHandler", "BeginAdvance");
+		var slots = Object.FindObjectsOfType<ViewSKillItemV1>().Where(i => i.item != null && i.item.state != SkillItemState.locked).Skip(2).ToList();
+		var before = slots.Select(i => i.item.skill.id).ToList();
+		TestGame.Current<UISkillSelectController>().view.SendMessage("ClickRefresh");
+		TestGame.Until(() => Global.USER_DATA.gold == 700 && slots.All(i => !before.Contains(i.item.skill.id)));
+		Assert.Equal(700, Me().P.gold);
+	}
+
+	[Fact]
+	public void LuckyDrawShowsADrawnSkillAndHandsItBack()
+	{
+		TestGame.EnterGame();
+		Click(OpenIntro(1), "BtnClickEventHandler", "BeginAdvance");
+		TestGame.Current<UISkillSelectController>().EventLottery();
+		var draw = (LuckDrawController)TestGame.Current<BaseController>();
+		draw.view.LuckDraw();
+		TestGame.Until(() => draw.view.labInstructions.text.StartsWith("当前技能是"));
+		string skill = draw.view.spDic.spriteName;
+		Assert.Contains(skill, SkillData.getSkillName());
+		draw.view.CancelOrOk();
+		Assert.Equal(skill, draw.skillData.skillName);
+		Assert.IsType<UISkillSelectController>(TestGame.Current<BaseController>());
+	}
+
+	[Fact]
+	public void StartWithSkillsCostingMoreGoldThanHeldOffersTheCoinShopAndStartsNothing()
+	{
+		TestGame.EnterGame();
+		Click(OpenIntro(1), "BtnClickEventHandler", "BeginAdvance");
+		foreach (var i in Object.FindObjectsOfType<ViewSKillItemV1>().Where(i => i.item != null && i.item.gold > 0)) i.SendMessage("ClickSkill");
+		TestGame.Current<UISkillSelectController>().view.SendMessage("ClickStartFight");
+		Dialog("您的金币不足，是否立即前往购买金币？");
+		Assert.Empty(Me().Battles);
+	}
+
+	[Fact]
+	public void DefeatIsFinishedWithoutStarsOrGoldAndTryAgainStartsTheLevelAgain()
+	{
+		TestGame.EnterGame();
+		var stage = StartStage(OpenIntro(1));
+		long battle = Global.BattleId;
+		var lose = EndStage<UIDefeatView>(stage, 0);
+		var me = Me();
+		Assert.True(me.Battles[battle].Finished);
+		Assert.Empty(me.Career);
+		Assert.Equal(1000, me.P.gold);
+		Assert.Equal("01", lose.lblCurLevel.text);
+		Assert.False(lose.spriteRecStar0.gameObject.activeSelf);
+		Click(lose, "BtnClickEvent", "TryAgain");
+		TestGame.Until(() => TestGame.FindObject<PVEScenceInit>() != null, 20f);
+		Assert.NotEqual(battle, Global.BattleId);
+		Assert.Equal(1, me.Battles[Global.BattleId].SectionId);
+	}
+
+	[Fact]
+	public void ReplayFromTheWinKeepsTheBestStarsOnServerAndClient()
+	{
+		TestGame.EnterGame();
+		var win = EndStage<UIVitoryView>(StartStage(OpenIntro(1)), 2500);
+		Click(win, "BtnClickEvent", "TryAgain");
+		TestGame.Until(() => TestGame.Current<UISkillSelectController>()?.view != null, 20f);
+		win = EndStage<UIVitoryView>(StartStage(), 1200);
+		Assert.Equal(1, Global.CURR_VITORYDATA.curStar);
+		Assert.Equal(2, Me().Career.Single(c => c.sectionId == 1).star);
+		Assert.Equal(2, Global.playerExtra.playerExtend.careerInfo.Single(c => c.sectionId == 1).star);
+		Assert.True(win.spriteRecStar1.activeSelf);
+	}
+
+	[Fact]
+	public void ClearingEveryLevelOfAFloorOpensTheNextFloorAndNextLevelClimbsToIt()
+	{
+		TestGame.EnterGame();
+		var win = EndStage<UIVitoryView>(StartStage(OpenIntro(1)), 1000);
+		Click(win, "BtnClickEvent", "NextLevel");
+		var stage = StartStage(Intro());
+		stage.BannerPlusConditonCount(ConditionType.ice, 5);
+		win = EndStage<UIVitoryView>(stage, 2000);
+		Assert.Equal(2, Me().MaxFloor);
+		Assert.Equal(2, Global.playerExtra.playerExtend.maxFloor);
+		Click(win, "BtnClickEvent", "NextLevel");
+		Intro();
+		Assert.Equal(3, Global.CURR_SECTIONDATA.sectionId);
+		Assert.Equal(2, Global.headCurrFloor);
+	}
+
+	[Fact]
+	public void PauseRestartAndQuitReportTheLossAndGoBackToTheSkillsOrTheMap()
+	{
+		TestGame.EnterGame();
+		var stage = StartStage(OpenIntro(1));
+		long battle = Global.BattleId;
+		stage.SendMessage("OnBtnPausePointOn", null);
+		EngineLoop.RunFrames(2);
+		stage.sceneInit.pagePause.SendMessage("OnBtnRestartCallBack", null);
+		TestGame.Until(() => TestGame.Current<UISkillSelectController>()?.view != null, 20f);
+		Assert.True(Me().Battles[battle].Finished);
+		stage = StartStage();
+		battle = Global.BattleId;
+		stage.SendMessage("OnBtnPausePointOn", null);
+		EngineLoop.RunFrames(2);
+		stage.sceneInit.pagePause.SendMessage("OnBtnQuitCallBack", null);
+		TestGame.Until(() => TestGame.Current<SectionController>()?.view != null, 20f);
+		Assert.True(Me().Battles[battle].Finished);
+		Assert.Empty(Me().Career);
+	}
+}

@@ -37,6 +37,25 @@ public class StageTests
 		return stage;
 	}
 
+	[Fact]
+	public void SectionDataFromTheDoorsDefineHoldsItsGoalStepsTimeStarsAndScoreRules()
+	{
+		TestGame.EnterGame();
+		TestGame.FindObject<UIMainMenuView>().SetSelectRoleInfo();
+		SectionDefine define = null;
+		new ReqBattle().QuerySectionDefine(d => define = d, 1, 2);
+		TestGame.Until(() => define != null);
+		StageCondition condition = new SectionData(define).stageCondition;
+		Assert.Equal(",,5,," + condition.score, define.goal);                   // the ice goal and the score slot
+		Assert.Equal(5, condition.ice);
+		Assert.Equal(-1, condition.pickupBomb);
+		Assert.Equal(define.step, condition.step);
+		Assert.Equal(define.second, condition.second);
+		Assert.Equal(define.starScore, condition.starscoreList);
+		Assert.Same(Global.SYS_CONFIG.blockScore, condition.blockScore);
+		Assert.Same(Global.SYS_CONFIG.blockDamage, condition.blockDamage);
+	}
+
 	static void Click()
 	{
 		Input.mouseButtonDown[0] = true;

@@ -34,7 +34,7 @@ namespace GameServer
 				string[] goals = { ",,,,{0}", ",,5,,{0}", ",,,,{0}", "3,,,,{0}", ",4,,,{0}", ",,,,{0}" };
 				int score = 1000 * chapter + 250 * k;
 				var grids = new List<SingleGrid>();
-				if (doorType == 2) for (int c = 2; c < 7; c++) grids.Add(new SingleGrid { row = 3, column = c, gridInfo = "1001,-1,2000" });
+				if (doorType == 2) for (int c = 2; c < 7; c++) grids.Add(new SingleGrid { row = 3, column = c, gridInfo = (1001 + c % 3) + ",-1,2000" });  // no run of one colour
 				if (doorType == 3) for (int c = 2; c < 6; c++) grids.Add(new SingleGrid { row = 4, column = c, gridInfo = "1002,-1,4000" });
 				// defaultSkillList: nine skill slots, 0-2 given, 3-5 rerollable (RefreshSkill), 6-8 offered on the defeat screen; -1 is empty.
 				Sections.Add(new SectionDefine
@@ -61,7 +61,7 @@ namespace GameServer
 				})).ToList(),
 				allFighters = fighters.Select(f => new FighterConst { fighterId = f, columns = 7, rows = 7, specId = f, gold = 0, diamond = f == 1 ? 0 : 100 * (f - 1) }).ToList(),
 				skillConfig = skills,
-				blockScore = new List<float> { 0, 0, 0, 1f, 1.2f, 1.5f, 2f, 2.5f, 3f, 3.5f, 4f, 5f },
+				blockScore = new List<float> { 0, 0, 0, 1f, 1.2f, 1.5f, 2f, 2.5f, 3f, 3.5f, 4f, 5f }.Concat(Enumerable.Range(12, 37).Select(n => n - 6.5f)).ToList(),  // one factor a star, up to 48 in one pass
 				blockDamage = new List<float> { 0.5f, 0.6f, 0.8f, 1f, 1.2f, 1.5f, 2f, 2.5f },
 				blockSingle = new[] { 1001, 1002, 1003, 1004, 1005 }.Select(b => new BlockSingle { id = b, score = 10 })
 					.Concat(new[] { 2000, 3000, 4000 }.Select(b => new BlockSingle { id = b, score = 20 + (b - 2000) / 200 }))

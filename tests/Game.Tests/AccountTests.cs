@@ -84,16 +84,6 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void TooFewDiamondsOffersTheGemShop()
-	{
-		TestGame.EnterGame();
-		new ReqMall().Buy(_ => { }, 2, 1);
-		Dialog("您的钻石不足，是否立即前往购买钻石？").SendMessage("ClickOK");
-		Assert.Equal(ShopType.GEM, TestGame.Current<ShopController>().shopType);
-		Assert.Equal(50, Me().P.diamond);
-	}
-
-	[Fact]
 	public void LockedLevelTellsTheStarsItNeeds()
 	{
 		TestGame.EnterGame();

@@ -1,0 +1,164 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StageRulesTests
+{
+	/// <summary>A skill button of the stage's bar (type as the prefab makes it), once its cooldown is over and the board is in control.</summary>
+	static GameSkill Skill(Stage stage, string name, ItemType type)
+	{
+		var skill = GameObject.Find(name).GetComponent<GameSkill>();
+		skill.type = type;
+		EngineLoop.RunFrames(150);
+		TestGame.Until(() => stage.situ == GameSitu.control);
+		return skill;
+	}
+
+	/// <summary>A mouse click as the engine delivers it: the pointer over the object, the button released this frame.</summary>
+	static void ClickOn(Component target)
+	{
+		Input.mousePosition = Camera.main.WorldToScreenPoint(target.transform.position);
+		Input.mouseButtonUp[0] = true;
+		EngineLoop.Step();
+		Input.mouseButtonUp[0] = false;
+	}
+
+	static void SwapRowThree(Stage stage) { StageTests.Swap(stage, stage.stars[3][2], stage.stars[4][2]); }
+
+	[Fact]
+	public void MissileClickedOnTheSkillBarIsPaidWithInStageDiamondsAndBlowsTheMiddleOfTheBoard()
+	{
+		var stage = StageTests.EnterStage<StageStepTime>(1);
+		var skill = Skill(stage, "skill_missile", ItemType.missile);
+		StageTests.Paint(stage);
+		Star[] area = { stage.stars[0][2], stage.stars[2][1], stage.stars[3][5], stage.stars[4][4] };
+		Star corner = stage.stars[0][0];
+		int price = skill.price.number, diamonds = stage.stageCondition.diamond;
+		Assert.True(price > 0);
+		// The button sits apart from the others and its collider is its own, as in the prefab.
+		skill.transform.position = new Vector3(-250, -420, 0);
+		skill.colloder.enabled = false;
+		ClickOn(skill);
+		Assert.Equal(diamonds - price, stage.stageCondition.diamond);
+		var drop = TestGame.FindObject<BombNuclear>();
+		Assert.Contains(drop, stage.uplayerAnimations);
+		StageTests.Play(drop.gameObject, "drop");
+		TestGame.Until(() => area.All(s => s == null));
+		Assert.Same(corner, stage.stars[0][0]);
+		TestGame.Until(() => stage.situ == GameSitu.control);
+		Assert.Equal(49, stage.GetStarsList().Count);
+	}
+
+	[Fact]
+	public void UfoBoughtWithInStageDiamondsShootsFifteenStarsWhichAreThenRemoved()
+	{
+		var stage = StageTests.EnterStage<StageStepTime>(1);
+		var skill = Skill(stage, "skill_ufo", ItemType.ufo);
+		StageTests.Paint(stage);
+		int price = skill.price.number, diamonds = stage.stageCondition.diamond;
+		skill.Excute();
+		Assert.Equal(diamonds - price, stage.stageCondition.diamond);
+		var ufo = TestGame.FindObject<Ufo>();
+		var targets = ufo.starTargets.ToList();
+		Assert.Equal(15, targets.Distinct().Count());
+		StageTests.Play(ufo.ska.gameObject, "appear");
+		TestGame.Until(() => targets.All(s => s == null));
+		TestGame.Until(() => stage.situ == GameSitu.control);
+		Assert.Equal(49, stage.GetStarsList().Count);
+		Assert.True(stage.banner.GetScore() >= 15 * 100);
+	}
+
+	[Fact]
+	public void IceOfTheDoorsLayoutBreaksOnlyUnderARunAndCountsForTheIceGoal()
+	{
+		var stage = StageTests.EnterStage<StageStepTime>(2);
+		Assert.Equal(new[] { 2, 3, 4, 5, 6 }, Enumerable.Range(0, 7).Where(c => stage.IsUnderIceCube(3, c)));
+		StageTests.Paint(stage, (3, 0, 1), (3, 1, 1), (4, 2, 1), (3, 2, 2));
+		SwapRowThree(stage);
+		TestGame.Until(() => !stage.IsUnderIceCube(3, 2));
+		Assert.True(stage.IsUnderIceCube(3, 3));
+		Assert.Contains(BlockerType.ice, stage.achievement.blockerRemoved);
+		TestGame.Until(() => stage.situ == GameSitu.control);
+		Assert.EndsWith("001", string.Concat(stage.banner.bCondi.numSpCurrList.Take(3).Select(n => n.CurrentSprite.name.Last())));
+	}
+
+	[Fact]
+	public void IronOfTheDoorsLayoutJoinsNoRunSoTheSwapIsUndone()
+	{
+		var stage = StageTests.EnterStage<StageStepTime>(5);
+		Assert.Equal(new[] { 2, 3, 4, 5 }, Enumerable.Range(0, 7).Where(c => stage.IsUnderIronBlock(4, c)));
+		StageTests.Paint(stage, (4, 0, 1), (3, 1, 1), (4, 2, 1));
+		Star a = stage.stars[3][1], b = stage.stars[4][1];
+		StageTests.Swap(stage, a, b);
+		Assert.False(stage.isSwaped);
+		Assert.Same(a, stage.stars[3][1]);
+		EngineLoop.RunFrames(60);
+		Assert.Equal(0, stage.banner.GetScore());
+	}
+
+	[Fact]
+	public void ARunThroughAChainedStarBreaksTheChainAndKeepsTheStar()
+	{
+		var stage = StageTests.EnterStage<StageStepTime>(1);
+		StageTests.Paint(stage, (3, 0, 1), (3, 1, 1), (4, 2, 1), (3, 2, 2));
+		Star chained = stage.stars[3][1];
+		chained.AddChain();
+		Star left = stage.stars[3][0];
+		SwapRowThree(stage);
+		TestGame.Until(() => !chained.IsUnderChain());
+		TestGame.Until(() => left == null);
+		Assert.True(chained != null);
+		Assert.Contains(BlockerType.chain, stage.achievement.blockerRemoved);
+	}
+
+	[Fact]
+	public void AnIdleBoardHintsAMatchingSwapAfterTwoSeconds()
+	{
+		var stage = StageTests.EnterStage<StageStepTime>(7);  // a section without a guide
+		StageTests.Paint(stage, (3, 0, 1), (3, 1, 1), (4, 2, 1), (3, 2, 2));
+		TestGame.Until(() => stage.situ == GameSitu.control);
+		EngineLoop.RunFrames(50);
+		Assert.False(stage.isOnHint);
+		TestGame.Until(() => stage.isOnHint);
+		Assert.True(stage.hintStarList.Count >= 3);
+		Assert.Single(stage.hintStarList.Select(s => s.currColorId).Distinct());
+	}
+
+	[Fact]
+	public void ComboCountsTheStarsOfEveryCascadeOfOneSwap()
+	{
+		var stage = StageTests.EnterStage<StageStepTime>(1);
+		// The swap makes 1-1-1 on row 3; the falls then line up 5-5-5 with the unmoved (3,3).
+		StageTests.Paint(stage, (3, 0, 1), (3, 1, 1), (4, 2, 1), (3, 2, 5), (4, 1, 5), (4, 0, 3));
+		int best = 0;
+		SwapRowThree(stage);
+		TestGame.Until(() => (best = System.Math.Max(best, stage.removeCount)) >= 6);
+		Assert.True(TestGame.FindObject<Combo>() != null);
+		TestGame.Until(() => stage.situ == GameSitu.control);
+		Assert.True(stage.achievement.bestCombo >= 6);
+		Assert.Equal(0, stage.removeCount);
+		Assert.Null(TestGame.FindObject<Combo>());
+	}
+
+	[Fact]
+	public void TimeStageCountsDownWhileInControlAndRunningOutEndsWithTheLastShotAndTheResult()
+	{
+		var stage = StageTests.EnterStage<StageStepTime>(3);
+		Assert.Null(stage.banner.bStep);
+		Assert.Equal(60, stage.banner.GetCurrTimeSec());
+		StageTests.Paint(stage, (3, 0, 1), (3, 1, 1), (4, 2, 1), (3, 2, 2));
+		SwapRowThree(stage);
+		TestGame.Until(() => stage.situ == GameSitu.check);
+		EngineLoop.Step();
+		int paused = stage.banner.GetCurrTimeSec();
+		TestGame.Until(() => { Assert.Equal(paused, stage.banner.GetCurrTimeSec()); return stage.situ == GameSitu.control; });
+		EngineLoop.RunFrames(500);
+		Assert.InRange(stage.banner.GetCurrTimeSec(), paused - 11, paused - 9);
+		var hero = stage.FIGHTER_HUMEN.self;
+		TestGame.Until(() => hero.AnimationName == "attack06", 30f);
+		Assert.Equal(0, stage.banner.GetCurrTimeSec());
+		hero.state.RaiseEvent("finalDamage");
+		TestGame.Until(() => TestGame.Current<UIDefeatControl>() != null, 20f);
+		Assert.False(Global.CURR_GAMEENDMIDDLEDADA.isSuccess);
+	}
+}

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using ConsoleApplication1;
 
 /// <summary>
-/// Wire types in the same form as UtilClass.cs: each Complex writes its fields in the same order as
-/// it reads them.
+/// Wire types in the same form as UtilClass.cs: each Complex reads its fields in the order the server
+/// writes them.
 /// </summary>
 public class TinyAccount : Complex
 {
@@ -17,11 +17,6 @@ public class TinyAccount : Complex
     {
         id = rm.ReceiveLong();
         token = rm.ReceiveString();
-    }
-    public override void Write(Message msg)
-    {
-        msg.Send(id);
-        msg.Send(token);
     }
 }
 /// <summary>
@@ -46,14 +41,6 @@ public class TinyPvpLog : Complex
         oppName = rm.ReceiveString();
         oppHead = rm.ReceiveInt();
         createTime = rm.ReceiveLong();
-    }
-    public override void Write(Message msg)
-    {
-        msg.Send(upon);
-        msg.Send(rank);
-        msg.Send(oppName);
-        msg.Send(oppHead);
-        msg.Send(createTime);
     }
 }
 /// <summary>
@@ -81,15 +68,6 @@ public class TinySectionDefine : Complex
         floor = rm.ReceiveInt();
         type = rm.ReceiveInt();
     }
-    public override void Write(Message msg)
-    {
-        msg.Send(chapterId);
-        msg.Send(sectionId);
-        msg.Send(doorType);
-        msg.Send(doorPos);
-        msg.Send(floor);
-        msg.Send(type);
-    }
 }
 /// <summary>
 /// One task: its define id, progress now of goal, gold reward and status.
@@ -113,14 +91,6 @@ public class SingleMission : Complex
         gold = rm.ReceiveInt();
         status = rm.ReceiveInt();
     }
-    public override void Write(Message msg)
-    {
-        msg.Send(defineId);
-        msg.Send(now);
-        msg.Send(goal);
-        msg.Send(gold);
-        msg.Send(status);
-    }
 }
 public class SkillInfo : Complex
 {
@@ -134,11 +104,6 @@ public class SkillInfo : Complex
     {
         skillId = rm.ReceiveInt();
         level = rm.ReceiveInt();
-    }
-    public override void Write(Message msg)
-    {
-        msg.Send(skillId);
-        msg.Send(level);
     }
 }
 /// <summary>
@@ -157,11 +122,6 @@ public class SkillEffect : Complex
         effectRound = rm.ReceiveInt();
         effectValue = rm.ReceiveString();
     }
-    public override void Write(Message msg)
-    {
-        msg.Send(effectRound);
-        msg.Send(effectValue);
-    }
 }
 public class SkillBuff : Complex
 {
@@ -173,10 +133,6 @@ public class SkillBuff : Complex
     public override void Read(ReceiveMsg rm)
     {
         buffValue = rm.ReceiveString();
-    }
-    public override void Write(Message msg)
-    {
-        msg.Send(buffValue);
     }
 }
 /// <summary>
@@ -207,17 +163,6 @@ public class SkillConst : Complex
         skillEffect = (SkillEffect)rm.ReceiveObj(typeof(SkillEffect));
         skillBuff = (SkillBuff)rm.ReceiveObj(typeof(SkillBuff));
     }
-    public override void Write(Message msg)
-    {
-        msg.Send(id);
-        msg.Send(activeType);
-        msg.Send(gold);
-        msg.Send(diamond);
-        msg.Send(goldPvp);
-        msg.Send(diamondPvp);
-        msg.Send(skillEffect);
-        msg.Send(skillBuff);
-    }
 }
 /// <summary>
 /// A head picture the player can choose; type is its tab (0 free, 1 cool, 2 the third tab).
@@ -234,11 +179,6 @@ public class UserHead : Complex
     {
         id = rm.ReceiveInt();
         type = rm.ReceiveInt();
-    }
-    public override void Write(Message msg)
-    {
-        msg.Send(id);
-        msg.Send(type);
     }
 }
 /// <summary>
@@ -277,20 +217,5 @@ public class SysConfig : Complex
         blockScore = (System.Collections.Generic.List<float>)rm.ReceiveList(typeof(float));
         blockDamage = (System.Collections.Generic.List<float>)rm.ReceiveList(typeof(float));
         blockSingle = (System.Collections.Generic.List<BlockSingle>)rm.ReceiveList(typeof(BlockSingle));
-    }
-    public override void Write(Message msg)
-    {
-        msg.Send(ver);
-        msg.Send(index);
-        msg.Send(maxChapter);
-        msg.Send(sectionDefineVersion);
-        msg.Send(tinySection);
-        msg.Send(userHeads);
-        msg.Send(fighterInfos);
-        msg.Send(allFighters);
-        msg.Send(skillConfig);
-        msg.Send(blockScore);
-        msg.Send(blockDamage);
-        msg.Send(blockSingle);
     }
 }

@@ -26,7 +26,7 @@ public class SectionView : BaseView
     public List<FloorView> floorViewList;
     public bool loaded;
     public GameObject nextSectionMask;
-    [NonSerialized] public SctionItemView siv;
+    public SctionItemView siv;
     private int cuurFloor;
     private UIPanel mPanel;
     public float floorHeght = 370;

@@ -26,10 +26,6 @@ public class AutoProgressBar : MonoBehaviour
 
     void Update()
     {
-        if (bar == null)
-        {
-            return;
-        }
         bar.value = Mathf.Min(target, bar.value + Time.deltaTime / fullTime);
         if (bar.value >= target)
         {

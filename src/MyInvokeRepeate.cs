@@ -12,7 +12,6 @@ public class MyInvokeRepeate : MonoBehaviour
     public void Begin(Action callback, float delay, float interval)
     {
         this.callback = callback;
-        CancelInvoke("Repeat");
         InvokeRepeating("Repeat", delay, interval);
     }
 

@@ -10,10 +10,6 @@ public class MyTime
     /// </summary>
     public string changeSeconds(int seconds)
     {
-        if (seconds < 0)
-        {
-            seconds = 0;
-        }
         return (seconds / 60).ToString("00") + ":" + (seconds % 60).ToString("00");
     }
 }

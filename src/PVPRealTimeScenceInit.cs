@@ -31,8 +31,8 @@ public class PVPRealTimeScenceInit : MonoBehaviour
 
         var userFighterInfo = new UserFighterInfo();
         userFighterInfo.fighterName = FighterName.chunli;
-        // fighterInfo fields are assigned right after StageUserFighterInfo is created, so its
-        // constructor has to create fighterInfo.
+        // userFighterInfo fields are assigned right after StageUserFighterInfo is created, so its
+        // constructor has to create userFighterInfo.
         userFighterInfo.stageUserFighterInfo = new StageUserFighterInfo();
         userFighterInfo.stageUserFighterInfo.userFighterInfo.hp = 10000;
         userFighterInfo.stageUserFighterInfo.userFighterInfo.attack1 = 3000f;
@@ -85,7 +85,7 @@ public class PVPRealTimeScenceInit : MonoBehaviour
         GameObject goAiFighter = null;
         GameTool.LoadPrefabAsGameObject(ref goAiFighter, aiPvpFighterInfo.fighterName.ToString(), null);
         RealTimeAiFighterPVP fighter = goAiFighter.AddComponent<RealTimeAiFighterPVP>();
-        // The AI's rates and level come from aiPvpFighterInfo, and those were never set here.
+        // The AI's lists and level come from aiPvpFighterInfo, and those were never set here.
         fighter.visibleUseItemStack = aiPvpFighterInfo.aIItem;
         fighter.aiEnventStack = aiPvpFighterInfo.aIEvents;
         fighter.aiPutBlockStack = aiPvpFighterInfo.aIPutBlocks;

@@ -13,7 +13,7 @@ public class RealTimeAiFighterData : FighterDataBase
     {
         GameTool.LoadPrefabAsGameObject(ref goFighter, stageAiFighterInfo.fighterBaseInfo.fighterName.ToString(), null);
         fighter = goFighter.AddComponent<RealTimeAiFighterPVP>();
-        // fighterInfo, amplification, rates and level are all set here in the constructor, and
+        // fighterInfo, amplification, AI lists and level are all set here in the constructor, and
         // Start runs later, so the fighter can read them when it starts.
         fighter.fighterInfo = stageAiFighterInfo.fighterBaseInfo;
 

@@ -328,7 +328,7 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
     {
         timeDelay.OnTimeUpEvent -= OnGlowOver;
 
-        // Example: attackNormal 10 with rate 2 and a roll of 25 gives 10*2*125/100 = 25.
+        // Example: attack1 10 with rate 2 and a roll of 25 gives 10*2*125/100 = 25.
         float damageLow = fighterInfo.attack1 * aiFighterAmplification.normalAttackRate * (100 + Random.Range(0, 50)) / 100f;
 
         MakeAttack(damageLow);
@@ -422,7 +422,7 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
 
         if (currAction.attackType == AttackType.bigShot)
         {
-            // Finishing damage is scaled by 95-104%, e.g. attackBigShot 100 at rate 1 with a roll
+            // Finishing damage is scaled by 95-104%, e.g. attack2 100 at rate 1 with a roll
             // of 5 gives 100.
             float minDamage = fighterInfo.attack2 * aiFighterAmplification.bigShotRate * (95 + Random.Range(0, 10)) / 100f;
             AddAttackBigShot(minDamage);

@@ -24,28 +24,28 @@ public class ReceiveThread
 	public void run(){
 		try
 		{
-			while(!interrupt){
-				try{
-					UnitySocket c = Connector.getConnection(route);
+		while(!interrupt){
+			try{
+				UnitySocket c = Connector.getConnection(route);
 
-					ReceiveThread.Receiver.onMsgRecive(c);
+				ReceiveThread.Receiver.onMsgRecive(c);
 					
-				}catch(SocketConnectionReadException){
-					//这个异常提出-有连接中断了要重建
-					route.Disconnect();
-					System.Threading.Thread.Sleep(1*1000);
-				}catch(System.Exception e){
-					Log.e(e);
+			}catch(SocketConnectionReadException){
+				//这个异常提出-有连接中断了要重建
+				route.Disconnect();
+				System.Threading.Thread.Sleep(1*1000);
+			}catch(System.Exception e){
+				Log.e(e);
 
-					if (!interrupt) {
-						System.Threading.Thread.Sleep(1*1000);
-						Log.e("routeinfo:"+route.ip+":"+route.port);
-						Log.e("Receiver Retry getConnection");
-					} else {
-						Log.w("System exit");
-					}
+				if (!interrupt) {
+					System.Threading.Thread.Sleep(1*1000);
+					Log.e("routeinfo:"+route.ip+":"+route.port);
+					Log.e("Receiver Retry getConnection");
+				} else {
+					Log.w("System exit");
 				}
 			}
+		}
 		}
 		catch (System.Threading.ThreadInterruptedException)
 		{

@@ -18,44 +18,44 @@ public class SendThread
 	{
 		try
 		{
-			while(true)
-			{
-				// Blocks until a message is available.
-				Message m = list.Peak ();//会挂起
+		while(true)
+		{
+			// Blocks until a message is available.
+			Message m = list.Peak ();//会挂起
 
-                try
+            try
+            {
+                Connector.getConnection (m.route).Send (m);
+            }
+            catch (Exception)
+            {
+                // Waits one second before the next attempt, so that a down server does not cause a
+                // tight retry loop.
+                System.Threading.Thread.Sleep(1 * 1000);
+                m.rr++;
+                // A failed message is queued once more, at the back. A second failure reports the
+                // connection failure to its handler and drops the handler.
+                if (m.rr < 2)
                 {
-                    Connector.getConnection (m.route).Send (m);
+                    SendThread.AddMsg(m);
                 }
-                catch (Exception)
+                else
                 {
-                    // Waits one second before the next attempt, so that a down server does not cause a
-                    // tight retry loop.
-                    System.Threading.Thread.Sleep(1 * 1000);
-                    m.rr++;
-                    // A failed message is queued once more, at the back. A second failure reports the
-                    // connection failure to its handler and drops the handler.
-                    if (m.rr < 2)
-                    {
-                        SendThread.AddMsg(m);
-                    }
-                    else
-                    {
 
-						RemoteHandler handle = null;
-						NetWorkDictionary.handlerMap.TryGetValue (m.msgId, out handle);
-						if (handle != null)
-						{
-							handle.SendConnectionFailed(m);
-							NetWorkDictionary.handlerMap.Remove (m.msgId);
-						}
+					RemoteHandler handle = null;
+					NetWorkDictionary.handlerMap.TryGetValue (m.msgId, out handle);
+					if (handle != null)
+					{
+						handle.SendConnectionFailed(m);
+						NetWorkDictionary.handlerMap.Remove (m.msgId);
+					}
 					
-                    }
-                    Log.e ("connecting failed");
                 }
+                Log.e ("connecting failed");
+            }
 			
 
-			}
+		}
 		}
 		catch (System.Threading.ThreadInterruptedException)
 		{

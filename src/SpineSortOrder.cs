@@ -19,10 +19,6 @@ public class SpineSortOrder : MonoBehaviour
 
     public virtual void OnAnimationEvent(Spine.AnimationState state, int trackIndex, Spine.Event e)
     {
-        if (OnAimation != null)
-        {
-            OnAimation(state, trackIndex, e);
-        }
     }
 
     public void ChangeAnimation(string animationName, bool loop = false, float timeScale = 1)

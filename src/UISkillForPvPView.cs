@@ -52,7 +52,7 @@ public class UISkillForPvPView : BaseView {
         spEnHead.spriteName = "picture_" + model.opp_head;
 
         itemSkills = new List<ViewSKillItemV1>();
-        // Exactly three slots are built, so Myskills must hold at least 3 ids; an id of -1 gives a
+        // Exactly three slots are built, so mySkillList must hold at least 3 ids; an id of -1 gives a
         // null item to InitView.
         List<UISkillItem> Items = UISkillItem.getItemsByIDsForPvP(model.mySkillList);
         for (int i = 0; i < 3; i++)

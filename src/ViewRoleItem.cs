@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Role icon with three states; stop is locked, and clicks toggle between open and select.
+/// Role icon with three states (locked, open, select); clicks toggle between open and select.
 /// </summary>
 public class ViewRoleItem : MonoBehaviour {
 	

@@ -16,13 +16,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-		public Coroutine StartCoroutine(string methodName, object value = null)
-		{
-			MethodInfo m = EngineLoop.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started: no such method on " + GetType().Name); return null; }
-			return StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
-		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.done = true; }
 		public void StopAllCoroutines() { foreach (var c in EngineLoop.coroutines) if (c.owner == this) c.done = true; }
 
 		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1); }
@@ -33,7 +26,6 @@ namespace UnityEngine
 		}
 		public void CancelInvoke() { EngineLoop.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { EngineLoop.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return EngineLoop.invokes.Any(i => i.owner == this && i.method == methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -41,7 +33,6 @@ namespace UnityEngine
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{
@@ -57,7 +48,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation { get; set; } = true;
 		internal int requestedFrame;
 	}
 
@@ -67,7 +57,7 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; } = 0.02f;
 		public static float realtimeSinceStartup { get; internal set; }
-		public static int frameCount { get; internal set; }
+		internal static int frameCount { get; set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 	}
@@ -107,7 +97,6 @@ namespace UnityEngine
 					if (start != null && Invoke(mb, start, null) is IEnumerator routine) mb.StartCoroutine(routine);
 				}
 			Message("FixedUpdate");
-			RunCoroutines(0);
 			Message("Update");
 			RunInvokes();
 			RunCoroutines(1);
@@ -144,7 +133,6 @@ namespace UnityEngine
 			if (!HasScene(name)) { Debug.LogError("Scene '" + name + "' couldn't be loaded: it is not in the scene table."); return; }
 			foreach (var g in objects.ToArray())
 				if (g.transform.m_parent == null && !g.m_dontDestroy && !g.m_isAsset) DestroyNow(g);
-			Application.loadedLevelName = name;
 			scenes[name]();
 		}
 
@@ -157,7 +145,6 @@ namespace UnityEngine
 			pendingDestroy.Clear(); pendingLoads.Clear(); scenes.Clear();
 			Time.time = 0; Time.realtimeSinceStartup = 0; Time.frameCount = 0;
 			Time.fixedDeltaTime = Time.deltaTime = 0.02f; Time.timeScale = 1;
-			Application.loadedLevelName = "";
 			QuitRequested = false;
 			Resources.Clear();
 			PlayerPrefs.Clear();
@@ -252,7 +239,7 @@ namespace UnityEngine
 			foreach (var w in coroutines.ToArray()) if (w.wait == co && !w.done) Advance(w);
 		}
 
-		// phase 0: after FixedUpdate, 1: after Update, 2: end of frame
+		// phase 1: after Update, 2: end of frame
 		static void RunCoroutines(int phase)
 		{
 			foreach (var co in coroutines.ToArray())
@@ -260,7 +247,6 @@ namespace UnityEngine
 				if (co.done || co.owner.m_destroyed) { co.done = true; coroutines.Remove(co); continue; }
 				bool ready;
 				if (co.wait is WaitForEndOfFrame) ready = phase == 2 && co.tick < tick;
-				else if (co.wait is WaitForFixedUpdate) ready = phase == 0 && co.frame < Time.frameCount;
 				else if (phase != 1 || co.frame >= Time.frameCount) ready = false;
 				else
 					switch (co.wait)
@@ -344,7 +330,7 @@ namespace UnityEngine
 			{
 				var kv = pendingLoads[0];
 				AsyncOperation op = kv.Value;
-				if (op != null && (!op.allowSceneActivation || op.requestedFrame >= Time.frameCount)) { op.progress = 0.9f; break; }
+				if (op != null && op.requestedFrame >= Time.frameCount) { op.progress = 0.9f; break; }
 				pendingLoads.RemoveAt(0);
 				LoadScene(kv.Key);
 				if (op != null) { op.progress = 1; op.isDone = true; }

@@ -31,7 +31,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t = 0f) { if (!Dead(obj)) EngineLoop.pendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
 		public static void DestroyObject(Object obj, float t = 0f) { Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -107,15 +106,8 @@ namespace UnityEngine
 			return c;
 		}
 
-		// [RequireComponent(typeof(X))] on the script: X is added first (read by reflection from the attribute's Type members).
-		static IEnumerable<Type> Required(Type type)
-		{
-			foreach (var a in type.GetCustomAttributes(true).Where(a => a.GetType().Name.StartsWith("RequireComponent")))
-			{
-				foreach (var f in a.GetType().GetFields().Where(f => f.FieldType == typeof(Type))) yield return (Type)f.GetValue(a);
-				foreach (var p in a.GetType().GetProperties().Where(p => p.PropertyType == typeof(Type))) yield return (Type)p.GetValue(a);
-			}
-		}
+		// [RequireComponent(typeof(X))] on the script: X is added first.
+		static IEnumerable<Type> Required(Type type) { return type.GetCustomAttributes<RequireComponent>(true).Select(a => a.m_Type0); }
 
 		internal Component Raw(Type type) { foreach (var c in comps) if (!c.m_destroyed && type.IsInstanceOfType(c)) return c; return null; }
 
@@ -144,19 +136,13 @@ namespace UnityEngine
 			list.AddRange(g.GetComponents<T>());
 			foreach (var ch in g.transform.m_children) Collect(ch.gameObject, list, includeInactive);
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (var t = transform; t != null; t = t.m_parent)
-				foreach (var c in t.gameObject.comps) if (!c.m_destroyed && c is T r) return r;
-			return default(T);
-		}
 
 		// ---- finding ----
 		/// <summary>The active scene object of that name; a name no object has gives a new blank placeholder,
 		/// as if the scene held it (except an Instantiate copy's "(Clone)" name, which no scene holds).</summary>
 		public static GameObject Find(string name)
 		{
-			foreach (var g in EngineLoop.objects.ToArray()) if (g.m_name == name && g.activeInHierarchy) return g;
+			foreach (var g in EngineLoop.objects) if (g.m_name == name && g.activeInHierarchy) return g;
 			if (name.EndsWith("(Clone)") || EngineLoop.objects.Any(g => g.m_name == name && !g.m_destroyed && !g.transform.root.gameObject.m_isAsset)) return null;
 			return new GameObject(name) { isPlaceholder = true };
 		}
@@ -170,12 +156,7 @@ namespace UnityEngine
 			if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
 		}
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object value = null)
-		{
-			Deliver(methodName, value);
-			foreach (var ch in transform.m_children.ToArray()) ch.gameObject.BroadcastMessage(methodName, value);
-		}
-		internal bool Deliver(string methodName, object value)
+		bool Deliver(string methodName, object value)
 		{
 			bool any = false;
 			foreach (var mb in comps.OfType<MonoBehaviour>().ToArray())
@@ -206,10 +187,7 @@ namespace UnityEngine
 		public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object value = null) { gameObject.BroadcastMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -243,7 +221,6 @@ namespace UnityEngine
 			get { return m_parent == null ? localRotation : m_parent.rotation * localRotation; }
 			set { localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); } }
 
 		public Vector3 TransformPoint(Vector3 p)
@@ -282,20 +259,22 @@ namespace UnityEngine
 		}
 
 		// ---- hierarchy ----
-		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-		public void SetParent(Transform p, bool worldPositionStays = true)
+		/// <summary>Setting it keeps the world position, rotation and scale.</summary>
+		public Transform parent
 		{
-			if (p == m_parent) return;
-			for (var a = p; a != null; a = a.m_parent) if (a == this) return;   // no cycles
-			Vector3 wp = position, ws = lossyScale; Quaternion wr = rotation;
-			Link(p);
-			if (worldPositionStays)
+			get { return m_parent; }
+			set
 			{
+				Transform p = value;
+				if (p == m_parent) return;
+				for (var a = p; a != null; a = a.m_parent) if (a == this) return;   // no cycles
+				Vector3 wp = position, ws = lossyScale; Quaternion wr = rotation;
+				Link(p);
 				position = wp; rotation = wr;
 				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
 				localScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
+				EngineLoop.SyncTree(gameObject);
 			}
-			EngineLoop.SyncTree(gameObject);
 		}
 		internal void Link(Transform p)
 		{
@@ -306,7 +285,7 @@ namespace UnityEngine
 		public Transform root { get { var t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 		public int childCount { get { return m_children.Count; } }
 		public Transform GetChild(int index) { return m_children[index]; }
-		public void DetachChildren() { foreach (var c in m_children.ToArray()) c.SetParent(null); }
+		public void DetachChildren() { foreach (var c in m_children.ToArray()) c.parent = null; }
 		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
 		/// <summary>Child by name or "a/b" path (inactive children too). On a placeholder a missing child is made as a blank placeholder.</summary>
@@ -337,13 +316,9 @@ namespace UnityEngine
 			return g;
 		}
 
-		/// <summary>A script added to a placeholder gets a blank placeholder child (named after the field) for each null
-		/// public GameObject/Component field, as the prefab's inspector would have wired it. A type already being filled
-		/// further up (a cycle), [NonSerialized] fields, fields the game's code assigns itself (its run-time state, see
-		/// AssignedByCode) and nesting deeper than 4 scripts are left null.</summary>
 		/// <summary>How many blank items a placeholder script's empty public list or array of engine objects gets: enough
 		/// for the highest fixed index the game's code reads from such a list (numSps[5]).</summary>
-		public static int ListSize = 6;
+		const int ListSize = 6;
 
 		static readonly Dictionary<Module, HashSet<int>> assigned = new Dictionary<Module, HashSet<int>>();
 		static Dictionary<short, OpCode> opCodes;
@@ -406,7 +381,7 @@ namespace UnityEngine
 			return set;
 		}
 
-		static readonly Dictionary<Module, Dictionary<MethodBase, HashSet<Type>>> added = new Dictionary<Module, Dictionary<MethodBase, HashSet<Type>>>();
+		static readonly Dictionary<Module, HashSet<(MethodBase, string, Type)>> componentCalls = new Dictionary<Module, HashSet<(MethodBase, string, Type)>>();
 
 		/// <summary>True when the game's method asking for the component adds it itself too (if (GetComponent&lt;T&gt;() == null)
 		/// AddComponent&lt;T&gt;()): there the code creates it at run time, so the placeholder is not taken to carry it.</summary>
@@ -416,33 +391,29 @@ namespace UnityEngine
 			if (caller == null) return false;
 			lock (assigned)
 			{
-				if (!added.TryGetValue(caller.Module, out var map)) added[caller.Module] = map = GetThenAdd(caller.Module);
-				return map.TryGetValue(caller, out HashSet<Type> set) && set.Contains(type);
+				if (!componentCalls.TryGetValue(caller.Module, out var set)) componentCalls[caller.Module] = set = ComponentCalls(caller.Module);
+				return set.Contains((caller, "GetComponent", type)) && set.Contains((caller, "AddComponent", type));
 			}
 		}
 
-		static Dictionary<MethodBase, HashSet<Type>> GetThenAdd(Module module)
+		/// <summary>(method, "GetComponent" or "AddComponent", T) for each generic GetComponent&lt;T&gt;/AddComponent&lt;T&gt; call in the module.</summary>
+		static HashSet<(MethodBase, string, Type)> ComponentCalls(Module module)
 		{
-			var got = new Dictionary<MethodBase, HashSet<Type>>();
-			var adds = new Dictionary<MethodBase, HashSet<Type>>();
+			var set = new HashSet<(MethodBase, string, Type)>();
 			Walk(module, (m, il, op, i, prev) =>
 			{
 				if (op != OpCodes.Call && op != OpCodes.Callvirt) return;
 				var mi = module.ResolveMethod(BitConverter.ToInt32(il, i), Generic(m, false), Generic(m, true)) as MethodInfo;
-				if (mi == null || !mi.IsGenericMethod || (mi.DeclaringType != typeof(GameObject) && mi.DeclaringType != typeof(Component))) return;
-				var map = mi.Name == "GetComponent" ? got : mi.Name == "AddComponent" ? adds : null;
-				if (map == null) return;
-				if (!map.TryGetValue(m, out HashSet<Type> set)) map[m] = set = new HashSet<Type>();
-				set.Add(mi.GetGenericArguments()[0]);
+				if (mi != null && mi.IsGenericMethod && (mi.DeclaringType == typeof(GameObject) || mi.DeclaringType == typeof(Component)) && (mi.Name == "GetComponent" || mi.Name == "AddComponent"))
+					set.Add((m, mi.Name, mi.GetGenericArguments()[0]));
 			});
-			foreach (var kv in got.ToList())
-			{
-				if (adds.TryGetValue(kv.Key, out HashSet<Type> a)) kv.Value.IntersectWith(a); else kv.Value.Clear();
-				if (kv.Value.Count == 0) got.Remove(kv.Key);
-			}
-			return got;
+			return set;
 		}
 
+		/// <summary>A script added to a placeholder gets a blank placeholder child (named after the field) for each null
+		/// public GameObject/Component field, as the prefab's inspector would have wired it. A type already being filled
+		/// further up (a cycle), [NonSerialized] fields, fields the game's code assigns itself (its run-time state, see
+		/// AssignedByCode) and nesting deeper than 4 scripts are left null.</summary>
 		internal static void FillFields(Component c)
 		{
 			filling = filling ?? new List<Type>();
@@ -461,15 +432,14 @@ namespace UnityEngine
 						IList items = ft.IsArray ? (IList)Array.CreateInstance(et, ListSize) : (IList)Activator.CreateInstance(ft);
 						for (int i = 0; i < ListSize; i++)
 						{
-							GameObject item = Child(c.gameObject, f.Name + i);
-							object v = et == typeof(GameObject) ? item : et == typeof(Transform) ? (object)item.transform : item.AddComponent(et);
+							object v = Blank(c.gameObject, f.Name + i, et);
 							if (ft.IsArray) items[i] = v; else items.Add(v);
 						}
 						f.SetValue(c, items);
 						continue;
 					}
 					// [NonSerialized] fields are not in the prefab, so the inspector never wired them.
-					if (f.IsInitOnly || f.IsNotSerialized || !(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))) continue;
 					if (!Object.Dead(f.GetValue(c) as Object)) continue;
 					// A back-reference: the component of that type on an object above this one within the same copy, as the prefab wires it.
 					Component up = null;
@@ -477,11 +447,17 @@ namespace UnityEngine
 					if (up != null) { f.SetValue(c, up); continue; }
 					if (filling.Contains(ft)) continue;
 					if (ft != typeof(GameObject) && ft != typeof(Transform) && (ft.IsAbstract || ft == typeof(Component))) continue;
-					GameObject child = Child(c.gameObject, f.Name);
-					f.SetValue(c, ft == typeof(GameObject) ? child : ft == typeof(Transform) ? (object)child.transform : child.AddComponent(ft));
+					f.SetValue(c, Blank(c.gameObject, f.Name, ft));
 				}
 			}
 			finally { filling.RemoveAt(filling.Count - 1); }
+		}
+
+		// A blank placeholder child named name, as the field's type wants it: the GameObject, its Transform or a new component of that type.
+		static object Blank(GameObject parent, string name, Type type)
+		{
+			GameObject g = Child(parent, name);
+			return type == typeof(GameObject) ? g : type == typeof(Transform) ? (object)g.transform : g.AddComponent(type);
 		}
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's services: Application (scene loading, paths, platform), PlayerPrefs (kept in a file),
-// Debug (to the console), WWW/WWWForm (real HTTP, or a local file read), Resources and TextAsset.
+// Debug (to the console), WWW/WWWForm (real HTTP, or a local file read), Resources (placeholder prefabs).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -49,15 +49,13 @@ namespace UnityEngine
 			get { return OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer; }
 		}
 
-		public static string loadedLevelName { get; internal set; } = "";
-
 		/// <summary>The scene (from EngineLoop's scene table) is loaded at the end of the current frame.</summary>
 		public static void LoadLevel(string name)
 		{
 			if (!EngineLoop.HasScene(name)) { Debug.LogError("Level '" + name + "' couldn't be loaded: it is not in the scene table."); return; }
 			EngineLoop.pendingLoads.Add(new KeyValuePair<string, AsyncOperation>(name, null));
 		}
-		/// <summary>Loads the scene at the end of the next frame (while allowSceneActivation is true); then isDone.</summary>
+		/// <summary>Loads the scene at the end of the next frame; then isDone.</summary>
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			if (!EngineLoop.HasScene(name)) { Debug.LogError("Level '" + name + "' couldn't be loaded: it is not in the scene table."); return null; }
@@ -109,9 +107,7 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static bool HasKey(string key) { lock (sync) return D.ContainsKey(key); }
-		public static void DeleteKey(string key) { lock (sync) { D.Remove(key); Save(); } }
-		public static void DeleteAll() { lock (sync) { D.Clear(); Save(); } }
-		public static void Save()
+		static void Save()
 		{
 			lock (sync)
 			{
@@ -130,17 +126,15 @@ namespace UnityEngine
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
 	}
 
-	/// <summary>A GET (or, with a form, a url-encoded POST) run on a background task; a url without a scheme or with
+	/// <summary>A GET (or, with a form, a url-encoded POST) run on its own thread; a url without a scheme or with
 	/// file:// reads the local file. error is null on success; bytes is empty on failure.</summary>
 	public class WWW
 	{
 		static readonly HttpClient http = new HttpClient();
 		volatile bool done;
-		public string url { get; }
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; } = new byte[0];
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
 		public string text
 		{
 			get
@@ -158,7 +152,6 @@ namespace UnityEngine
 		public WWW(string url, WWWForm form)
 		{
 			foreach (KeyValuePair<string, string> h in hosts) url = url.Replace("://" + h.Key + "/", "://" + h.Value + "/");
-			this.url = url;
 			// Its own thread: the game's network threads may hold the thread pool.
 			new Thread(() =>
 			{
@@ -184,16 +177,8 @@ namespace UnityEngine
 		}
 	}
 
-	public class TextAsset : Object
-	{
-		public byte[] bytes { get; }
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		internal TextAsset(string name, byte[] bytes) { m_name = name; this.bytes = bytes; }
-	}
-
-	/// <summary>Load(path): a TextAsset when a file &lt;path&gt;.* exists under the repo's Resources/ or StreamingAssets/,
-	/// else (a prefab whose asset is missing) a blank placeholder GameObject asset named after the path's last part; a
-	/// prefab named after a script (holonPrefab/FighterTalk) carries that script.</summary>
+	/// <summary>Load(path): the game loads only prefabs and sounds, whose assets are missing: a blank placeholder GameObject
+	/// asset named after the path's last part; a prefab named after a script (holonPrefab/FighterTalk) carries that script.</summary>
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -204,15 +189,10 @@ namespace UnityEngine
 			{
 				if (cache.TryGetValue(path, out Object o) && o) return o;
 				string name = path.Substring(path.LastIndexOf('/') + 1);
-				string file = new[] { Path.Combine(Application.RepoRoot, "Resources"), Application.streamingAssetsPath }
-					.Select(dir => Path.GetDirectoryName(Path.Combine(dir, path)))
-					.Where(Directory.Exists)
-					.SelectMany(dir => Directory.GetFiles(dir).Where(f => Path.GetFileNameWithoutExtension(f) == name || Path.GetFileName(f) == name))
-					.FirstOrDefault();
-				o = file != null ? new TextAsset(name, File.ReadAllBytes(file)) : (Object)new GameObject(name, true) { isPlaceholder = true };
-				Type script = o is GameObject ? Cloner.TypeByName(name) : null;
-				if (script != null && typeof(MonoBehaviour).IsAssignableFrom(script)) ((GameObject)o).AddComponent(script);
-				return cache[path] = o;
+				var g = new GameObject(name, true) { isPlaceholder = true };
+				Type script = Cloner.TypeByName(name);
+				if (script != null && typeof(MonoBehaviour).IsAssignableFrom(script)) g.AddComponent(script);
+				return cache[path] = g;
 			}
 		}
 

@@ -1,5 +1,5 @@
-// Stand-in for the FingerGestures plug-in: no gesture is detected here;
-// a swipe reaches the OnFingerSwipe subscribers only when a test calls RaiseFingerSwipe.
+// Stand-in for the FingerGestures plug-in: the game subscribes to OnFingerSwipe, but no gesture
+// is detected here (it reads no input), so no swipe is ever raised.
 using UnityEngine;
 
 public class FingerGestures : MonoBehaviour {
@@ -8,8 +8,4 @@ public class FingerGestures : MonoBehaviour {
 	public delegate void SwipeEventHandler (int fingerIndex, Vector2 startPos, SwipeDirection direction, float velocity);
 
 	public static event SwipeEventHandler OnFingerSwipe;
-
-	public static void RaiseFingerSwipe (int fingerIndex, Vector2 startPos, SwipeDirection direction, float velocity) {
-		if (OnFingerSwipe != null) OnFingerSwipe(fingerIndex, startPos, direction, velocity);
-	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the NGUI plug-in's event side (EventDelegate, UIEventListener, UIButton, UIPlaySound, UICamera.Notify):
+// Stand-in for the NGUI plug-in's event side (EventDelegate, UIEventListener, UIButton, UIPlaySound):
 // the handlers are kept and a click message ("OnClick", sent to the clicked object) runs them.
 using System.Collections.Generic;
 using UnityEngine;
@@ -12,7 +12,7 @@ public class EventDelegate
 
 	public EventDelegate(Callback call) { mCallback = call; }
 
-	public void Execute() { if (mCallback != null) mCallback(); }
+	void Execute() { if (mCallback != null) mCallback(); }
 
 	public void Clear() { mCallback = null; }
 
@@ -77,14 +77,4 @@ public class UIButton : MonoBehaviour
 public class UIPlaySound : MonoBehaviour
 {
 	public AudioClip audioClip;
-}
-
-/// <summary>Delivers touch messages to objects, as the UI camera does.</summary>
-public static class UICamera
-{
-	/// <summary>Sends funcName ("OnClick" for a click) to the active object's components.</summary>
-	public static void Notify(GameObject go, string funcName, object obj)
-	{
-		if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
-	}
 }

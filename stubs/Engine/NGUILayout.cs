@@ -7,26 +7,22 @@ public class UIGrid : MonoBehaviour
 	public enum Arrangement { Horizontal, Vertical }
 
 	public Arrangement arrangement = Arrangement.Horizontal;
-	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-	/// <summary>Cells per row (Horizontal) or column (Vertical); 0 means one line.</summary>
-	public int maxPerLine;
+	const float cellWidth = 200f;
+	const float cellHeight = 200f;
 
 	protected void Start() { Reposition(); }
 
-	/// <summary>Places the active children, in order, one cell apart (x to the right, y downwards).</summary>
+	/// <summary>Places the active children, in order, on one line one cell apart (x to the right, y downwards).</summary>
 	public void Reposition()
 	{
 		int i = 0;
 		foreach (Transform t in transform)
 		{
 			if (!t.gameObject.activeSelf) continue;
-			int line = maxPerLine > 0 ? i / maxPerLine : 0;
-			int pos = maxPerLine > 0 ? i % maxPerLine : i;
 			float z = t.localPosition.z;
 			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(pos * cellWidth, -line * cellHeight, z)
-				: new Vector3(line * cellWidth, -pos * cellHeight, z);
+				? new Vector3(i * cellWidth, 0, z)
+				: new Vector3(0, -i * cellHeight, z);
 			i++;
 		}
 	}

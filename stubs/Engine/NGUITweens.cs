@@ -1,6 +1,7 @@
 // Stand-in for the NGUI plug-in's tweens (UITweener, TweenPosition, TweenScale, TweenRotation, TweenAlpha):
 // an enabled tween waits its delay, moves its value from `from` to `to` over `duration` seconds of Time.deltaTime
 // (linear), and a Once tween then disables itself and runs onFinished. Loop and PingPong tweens never finish.
+// TweenVector3 is this stand-in's own shared base of the three transform tweens.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -26,7 +27,7 @@ public abstract class UITweener : MonoBehaviour
 	public void PlayReverse() { Play(false); }
 
 	/// <summary>Runs on from where it is, towards `to` (forward) or `from`.</summary>
-	public void Play(bool forward)
+	void Play(bool forward)
 	{
 		mDir = forward ? 1 : -1;
 		enabled = true;
@@ -72,45 +73,46 @@ public abstract class UITweener : MonoBehaviour
 	}
 }
 
-public class TweenPosition : UITweener
+/// <summary>Moves one Vector3 of the transform (`value`, chosen by the subclass) from `from` to `to`.</summary>
+public abstract class TweenVector3 : UITweener
 {
 	public Vector3 from;
 	public Vector3 to;
 
-	protected override void OnUpdate(float f) { transform.localPosition = Vector3.Lerp(from, to, f); }
+	protected abstract Vector3 value { get; set; }
 
-	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+	protected override void OnUpdate(float f) { value = Vector3.Lerp(from, to, f); }
+
+	/// <summary>UITweener.Begin, running from the current value to `to`.</summary>
+	protected static T Begin<T>(GameObject go, float duration, Vector3 to) where T : TweenVector3
 	{
-		TweenPosition comp = Begin<TweenPosition>(go, duration);
-		comp.from = go.transform.localPosition;
-		comp.to = pos;
+		T comp = Begin<T>(go, duration);
+		comp.from = comp.value;
+		comp.to = to;
 		return comp;
 	}
 }
 
-public class TweenScale : UITweener
+public class TweenPosition : TweenVector3
 {
-	public Vector3 from = Vector3.one;
-	public Vector3 to = Vector3.one;
+	protected override Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
 
-	protected override void OnUpdate(float f) { transform.localScale = Vector3.Lerp(from, to, f); }
+	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos) { return Begin<TweenPosition>(go, duration, pos); }
+}
 
-	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
-	{
-		TweenScale comp = Begin<TweenScale>(go, duration);
-		comp.from = go.transform.localScale;
-		comp.to = scale;
-		return comp;
-	}
+public class TweenScale : TweenVector3
+{
+	public TweenScale() { from = to = Vector3.one; }
+
+	protected override Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
+
+	public static TweenScale Begin(GameObject go, float duration, Vector3 scale) { return Begin<TweenScale>(go, duration, scale); }
 }
 
 /// <summary>Turns through the Euler angles from `from` to `to`.</summary>
-public class TweenRotation : UITweener
+public class TweenRotation : TweenVector3
 {
-	public Vector3 from;
-	public Vector3 to;
-
-	protected override void OnUpdate(float f) { transform.localRotation = Quaternion.Euler(Vector3.Lerp(from, to, f)); }
+	protected override Vector3 value { get { return transform.localEulerAngles; } set { transform.localEulerAngles = value; } }
 }
 
 /// <summary>Fades the widget (or else the panel) on its object.</summary>

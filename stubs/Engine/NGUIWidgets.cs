@@ -17,13 +17,13 @@ public class UIWidget : MonoBehaviour
 	}
 
 	/// <summary>Bottom-left, top-left, top-right, bottom-right, around the widget's centre.</summary>
-	public Vector3[] localCorners
+	public Vector3[] localCorners { get { return Corners(0, 0, width, height); } }
+
+	/// <summary>Bottom-left, top-left, top-right, bottom-right of the w x h rectangle centred on (x, y).</summary>
+	internal static Vector3[] Corners(float x, float y, float w, float h)
 	{
-		get
-		{
-			float x = width * 0.5f, y = height * 0.5f;
-			return new Vector3[] { new Vector3(-x, -y, 0), new Vector3(-x, y, 0), new Vector3(x, y, 0), new Vector3(x, -y, 0) };
-		}
+		float x0 = x - w * 0.5f, x1 = x + w * 0.5f, y0 = y - h * 0.5f, y1 = y + h * 0.5f;
+		return new Vector3[] { new Vector3(x0, y0, 0), new Vector3(x0, y1, 0), new Vector3(x1, y1, 0), new Vector3(x1, y0, 0) };
 	}
 }
 
@@ -54,18 +54,16 @@ public class UIPanel : MonoBehaviour
 
 	/// <summary>The clip height, or the screen's when the panel does not clip.</summary>
 	public float height { get { return clipRange.w > 0 ? clipRange.w : Screen.height; } }
-	public float width { get { return clipRange.z > 0 ? clipRange.z : Screen.width; } }
+	float width { get { return clipRange.z > 0 ? clipRange.z : Screen.width; } }
 
 	/// <summary>Bottom-left, top-left, top-right, bottom-right of the clip area, in world space.</summary>
 	public Vector3[] worldCorners
 	{
 		get
 		{
-			float x0 = clipRange.x - width * 0.5f, x1 = clipRange.x + width * 0.5f;
-			float y0 = clipRange.y - height * 0.5f, y1 = clipRange.y + height * 0.5f;
-			return new Vector3[] {
-				transform.TransformPoint(new Vector3(x0, y0, 0)), transform.TransformPoint(new Vector3(x0, y1, 0)),
-				transform.TransformPoint(new Vector3(x1, y1, 0)), transform.TransformPoint(new Vector3(x1, y0, 0)) };
+			Vector3[] corners = UIWidget.Corners(clipRange.x, clipRange.y, width, height);
+			for (int i = 0; i < corners.Length; i++) corners[i] = transform.TransformPoint(corners[i]);
+			return corners;
 		}
 	}
 }
@@ -73,7 +71,7 @@ public class UIPanel : MonoBehaviour
 /// <summary>A scrolling text box: keeps its paragraphs.</summary>
 public class UITextList : MonoBehaviour
 {
-	public List<string> paragraphs = new List<string>();
+	List<string> paragraphs = new List<string>();
 
 	public void Add(string text) { paragraphs.Add(text); }
 }

@@ -9,7 +9,6 @@ namespace Spine {
 	public class EventData {
 		public string Name;
 		public EventData (string name) { Name = name; }
-		public override string ToString () { return Name; }
 	}
 
 	public class Event {
@@ -29,7 +28,7 @@ namespace Spine {
 
 	public class AnimationState {
 		/// <summary>Length of every animation, in seconds of game time.</summary>
-		public static float StandInLength = 1f;
+		const float StandInLength = 1f;
 
 		public delegate void EventDelegate (AnimationState state, int trackIndex, Spine.Event e);
 		public event EventDelegate Event;
@@ -81,7 +80,7 @@ namespace Spine {
 
 	public class Bone {
 		public BoneData data;
-		public float x, y, rotation, worldX, worldY, worldRotation;
+		public float worldX, worldY, worldRotation;
 		public Bone (BoneData data) { this.data = data; }
 	}
 
@@ -100,22 +99,11 @@ namespace Spine {
 		public BoneList bones = new BoneList { new Bone(new BoneData("root")) };
 	}
 
-	public class Skin {
-		public string Name;
-		public Skin (string name) { Name = name; }
-	}
-
-	public abstract class Attachment {
-		public string Name;
-		protected Attachment (string name) { Name = name; }
-	}
-	public class RegionAttachment : Attachment { public RegionAttachment (string name) : base(name) { } }
-	public class MeshAttachment : Attachment { public MeshAttachment (string name) : base(name) { } }
-	public class SkinnedMeshAttachment : Attachment { public SkinnedMeshAttachment (string name) : base(name) { } }
-	public class BoundingBoxAttachment : Attachment { public BoundingBoxAttachment (string name) : base(name) { } }
-
-	public class AtlasPage {
-		public string name;
-		public object rendererObject;
-	}
+	// Named only by src/Spine's AttachmentLoader and TextureLoader interfaces, which nothing implements.
+	public class Skin { }
+	public class RegionAttachment { }
+	public class MeshAttachment { }
+	public class SkinnedMeshAttachment { }
+	public class BoundingBoxAttachment { }
+	public class AtlasPage { }
 }

@@ -29,8 +29,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; set; }
-		public Vector3 point { get; set; }
-		public float distance { get; set; }
 	}
 
 	public class Collider : Component
@@ -42,25 +40,23 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
-		// Axis-aligned box around the world centre, sized by the world scale (rotation ignored).
+		// Axis-aligned box around the object's position, sized by the world scale (rotation ignored).
 		public override Bounds bounds
 		{
 			get
 			{
 				Vector3 z = Vector3.Scale(size, transform.lossyScale);
-				return new Bounds(transform.TransformPoint(center), new Vector3(Math.Abs(z.x), Math.Abs(z.y), Math.Abs(z.z)));
+				return new Bounds(transform.position, new Vector3(Math.Abs(z.x), Math.Abs(z.y), Math.Abs(z.z)));
 			}
 		}
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~4;   // every layer but "Ignore Raycast" (2)
+		const int DefaultRaycastLayers = ~4;   // every layer but "Ignore Raycast" (2)
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
 
 		// The nearest enabled collider on an active object in layerMask whose bounds the ray crosses.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
@@ -74,7 +70,7 @@ namespace UnityEngine
 				if (c.bounds.IntersectRay(ray, out d) && d <= maxDistance && d < best)
 				{
 					best = d;
-					hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
+					hitInfo = new RaycastHit { collider = c };
 				}
 			}
 			return hitInfo.collider != null;

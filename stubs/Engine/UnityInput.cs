@@ -8,9 +8,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -26,12 +24,10 @@ namespace UnityEngine
 
 		// Mouse buttons 0..2: held, pressed this frame, released this frame.
 		public static readonly bool[] mouseButton = new bool[3], mouseButtonDown = new bool[3], mouseButtonUp = new bool[3];
-		public static bool GetMouseButton(int button) { return mouseButton[button]; }
 		public static bool GetMouseButtonDown(int button) { return mouseButtonDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return mouseButtonUp[button]; }
 
 		public static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 		public static bool anyKey { get { return keys.Count > 0 || mouseButton[0] || mouseButton[1] || mouseButton[2]; } }

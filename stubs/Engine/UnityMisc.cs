@@ -27,14 +27,11 @@ namespace UnityEngine
 	public enum TextureFormat { RGB24 = 3 }
 
 	// No Java VM here: objects are empty, calls do nothing, reads give the type's default (a Java object read is an empty object).
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
 		protected AndroidJavaObject() { }
 		public void Call(string methodName, params object[] args) { }
-		public T Call<T>(string methodName, params object[] args) { return default(T); }
 		public T GetStatic<T>(string fieldName) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject() : default(T); }
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

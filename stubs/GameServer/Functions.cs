@@ -28,7 +28,6 @@ namespace GameServer
 
 		void PushPlayer(PlayerState p) { Push(p, "PushPlayerInfo", State.Info(p)); }
 		void PushPacks(PlayerState p) { Push(p, "PushPackUpdate", p.Packs); }
-		void PushExtend(PlayerState p) { Push(p, "PushExtendUpdate", State.Extend(p)); }
 
 		/// <summary>Gives mail or gift awards: 0 an item into the pack, 2 diamonds, 3 gold; pushes what changed.</summary>
 		void Give(PlayerState p, IEnumerable<MailAward> awards)
@@ -55,8 +54,6 @@ namespace GameServer
 
 		void CheckGoals(PlayerState p)
 		{
-			p.Stats["stars"] = State.Stars(p);
-			p.Stats["threeStar"] = p.Career.Count(c => c.star >= 3);
 			var done = State.Missions.Where(m => p.MissionStatus[m.Id] == 0 && p.DayStat(m.Stat) >= m.Target).ToList();
 			foreach (Goal m in done) p.MissionStatus[m.Id] = 1;
 			if (done.Count > 0) Push(p, "PushMissionFinish", done.Select(m => m.Id).ToList());
@@ -84,12 +81,54 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>Opens a battle of the player; the reply is its id.</summary>
+		object[] StartBattle(PlayerState p, Battle b)
+		{
+			long id = State.NextId();
+			p.Battles[id] = b;
+			PushPlayer(p);
+			return V(id);
+		}
+
+		/// <summary>Finishes the player's open battle of that kind (PvE or PvP).</summary>
+		Battle FinishBattle(PlayerState p, long id, bool pvp)
+		{
+			Battle b;
+			if (!p.Battles.TryGetValue(id, out b) || b.Pvp != pvp || b.Finished) throw new BizError(ErrServer, "no battle " + id);
+			b.Finished = true;
+			return b;
+		}
+
+		/// <summary>Counts what every fight reports (bombs, best combo, the achievement string), then checks the goals.</summary>
+		void CountFight(PlayerState p, int combo, int bombs, string ach)
+		{
+			Count(p, "bombs", Math.Max(0, bombs));
+			Count(p, "maxCombo", combo, true);
+			CountAchievementString(p, ach);
+			CheckGoals(p);
+		}
+
+		/// <summary>Binds the session to its player and answers with the player record (0 when the account has none yet).</summary>
+		object[] Enter(Session s, PlayerState p)
+		{
+			s.Player = p;
+			if (p == null) return V(0, 0L, null);
+			p.Session = s;
+			if (State.NewDay(p)) Push(p, "PushMissionReceive", State.Missions.Count);
+			return V(1, p.P.playerId, State.Info(p));
+		}
+
+		/// <summary>A player name must be 1-12 characters and not another player's.</summary>
+		bool BadName(string name, PlayerState self) { return name.Length == 0 || name.Length > 12 || State.Players.Any(x => x != self && x.P.name == name); }
+
 		void RegisterFunctions()
 		{
 			// ---------------------------------------------------------------- ReqLogin
 			On("ReqLogin.AccountLogin", (s, r) =>
 			{
-				string username = r.Str(), channel = r.Str(), imei = r.Str();
+				string username = r.Str();
+				r.Str();
+				string imei = r.Str();
 				if (username.Length == 0) throw new BizError(ErrLogin, "empty name");
 				Account a = State.Accounts.FirstOrDefault(x => x.Name == username) ?? State.NewAccount(username, "", imei, true);
 				a.Token = Guid.NewGuid().ToString("N");
@@ -112,11 +151,7 @@ namespace GameServer
 					old.Account = null;
 				}
 				s.Account = a;
-				s.Player = p;
-				if (p == null) return V(0, 0L, null);
-				p.Session = s;
-				if (State.NewDay(p)) Push(p, "PushMissionReceive", State.Missions.Count);
-				return V(1, p.P.playerId, State.Info(p));
+				return Enter(s, p);
 			});
 			On("ReqLogin.CreatePlayer", (s, r) =>
 			{
@@ -125,12 +160,9 @@ namespace GameServer
 				int head = r.Int();
 				if (s.Account == null) throw new BizError(ErrToken, "no account");
 				if (State.Players.Any(x => x.AccountId == s.Account.Id)) throw new BizError(ErrLogin, "player exists");
-				if (name.Length == 0 || name.Length > 12 || State.Players.Any(x => x.P.name == name)) throw new BizError(ErrLogin, "name");
+				if (BadName(name, null)) throw new BizError(ErrLogin, "name");
 				if (!State.Config.userHeads.Any(h => h.id == head && h.type == 0)) head = State.Config.userHeads.First(h => h.type == 0).id;
-				PlayerState p = State.NewPlayer(s.Account.Id, name, head);
-				s.Player = p;
-				p.Session = s;
-				return V(1, p.P.playerId, State.Info(p));
+				return Enter(s, State.NewPlayer(s.Account.Id, name, head));
 			});
 			On("ReqLogin.QueryPlayerExtra", (s, r) => V(State.Extra(Me(s))));
 			On("ReqLogin.QueryOtherInfo", (s, r) =>
@@ -231,26 +263,21 @@ namespace GameServer
 				Pay(p, gold, diamond);
 				if (p.P.energy == State.MaxEnergy) p.P.lastEnergyRecoverTime = State.Now();
 				p.P.energy--;
-				Battle b = new Battle { Id = State.NextId(), ChapterId = chapter, SectionId = section };
-				p.Battles[b.Id] = b;
-				PushPlayer(p);
-				return V(b.Id);
+				return StartBattle(p, new Battle { SectionId = section });
 			});
 			On("ReqBattle.Finish", (s, r) =>
 			{
 				PlayerState p = Me(s);
 				long id = r.Long();
-				int seconds = r.Int();
+				r.Int();
 				bool success = r.Bool();
 				r.Int();
-				int score = r.Int(), extGold = r.Int(), useMoney = r.Int();
+				int score = r.Int(), extGold = r.Int();
+				r.Int();
 				List<int> used = r.Ints();
 				string ach = r.Str();
 				int combo = r.Int(), bombs = r.Int();
-				Battle b;
-				if (!p.Battles.TryGetValue(id, out b) || b.Pvp || b.Finished) throw new BizError(ErrServer, "no battle " + id);
-				b.Finished = true;
-				SectionDefine d = State.Section(b.SectionId);
+				SectionDefine d = State.Section(FinishBattle(p, id, false).SectionId);
 				int star = success ? Math.Max(1, d.starScore.Count(t => score >= t)) : 0;
 				int exp = success ? 10 + 10 * star : 5, gold = success ? 50 * star + Math.Max(0, extGold) : 0;
 				bool packs = false;
@@ -261,7 +288,6 @@ namespace GameServer
 				}
 				p.P.gold += gold;
 				State.AddExp(p, exp);
-				bool extend = false;
 				if (success)
 				{
 					SectionInfo c = p.Career.FirstOrDefault(x => x.sectionId == d.sectionId);
@@ -269,18 +295,14 @@ namespace GameServer
 					c.star = Math.Max(c.star, star);
 					if (d.floor == p.MaxFloor && p.MaxFloor < State.LastFloor && State.Sections.Where(x => x.floor == d.floor).All(x => p.Career.Any(y => y.sectionId == x.sectionId)))
 						p.MaxFloor++;
-					extend = true;
 					Count(p, "pveWin", 1);
 				}
 				Count(p, "pveFight", 1);
-				Count(p, "bombs", Math.Max(0, bombs));
-				Count(p, "maxCombo", combo, true);
-				CountAchievementString(p, ach);
-				CheckGoals(p);
+				CountFight(p, combo, bombs, ach);
 				PlayerExtend e = State.Extend(p);
 				PushPlayer(p);
 				if (packs) PushPacks(p);
-				if (extend) Push(p, "PushExtendUpdate", e);
+				if (success) Push(p, "PushExtendUpdate", e);
 				return V(new BattleAward
 				{
 					exp = exp, gold = gold, goods = new List<Pack>(), afterLevel = p.P.level, afterExp = p.P.exp,
@@ -296,7 +318,7 @@ namespace GameServer
 				var ladder = State.Players.Where(x => x != p && x.PvpRank > 0).OrderBy(x => x.PvpRank).ToList();
 				var opp = ladder.Where(x => x.PvpRank < p.PvpRank).Reverse().Take(5).ToList();
 				if (opp.Count == 0) opp = ladder.Take(5).ToList();
-				return V(p.PvpRank, opp.Select(o => new OppPlayer { playerId = o.P.playerId, name = o.P.name, head = o.P.head, rank = o.PvpRank, gold = State.OppGold(o) }).ToList(), 3);
+				return V(p.PvpRank, opp.Select(o => new OppPlayer { playerId = o.P.playerId, name = o.P.name, head = o.P.head, rank = o.PvpRank, gold = State.OppGold(o) }).ToList(), State.OppRefreshSeconds);
 			});
 			On("ReqPVP.LockFighter", (s, r) =>
 			{
@@ -313,10 +335,7 @@ namespace GameServer
 				int gold = r.Int(), diamond = r.Int();
 				if (o == null || o == p) throw new BizError(ErrServer, "no opponent");
 				Pay(p, gold, diamond);
-				Battle b = new Battle { Id = State.NextId(), Pvp = true, OppId = o.P.playerId };
-				p.Battles[b.Id] = b;
-				PushPlayer(p);
-				return V(b.Id);
+				return StartBattle(p, new Battle { Pvp = true, OppId = o.P.playerId });
 			});
 			On("ReqPVP.Finish", (s, r) =>
 			{
@@ -328,10 +347,7 @@ namespace GameServer
 				r.Int();
 				string ach = r.Str();
 				int combo = r.Int(), bombs = r.Int();
-				Battle b;
-				if (!p.Battles.TryGetValue(id, out b) || !b.Pvp || b.Finished) throw new BizError(ErrServer, "no battle " + id);
-				b.Finished = true;
-				PlayerState o = State.FindPlayer(b.OppId);
+				PlayerState o = State.FindPlayer(FinishBattle(p, id, true).OppId);
 				bool first = win && p.Stat("pvpWin") == 0;
 				int exp = win ? 30 : 10, gold = win ? State.OppGold(o) : 20;
 				// A win over a better-ranked player swaps the two ranks; the history keeps the new rank, 0 when it stayed.
@@ -349,10 +365,7 @@ namespace GameServer
 				Count(p, "pvpFight", 1);
 				if (win) Count(p, "pvpWin", 1);
 				Count(p, "maxConWin", p.ConWin, true);
-				Count(p, "bombs", Math.Max(0, bombs));
-				Count(p, "maxCombo", combo, true);
-				CountAchievementString(p, ach);
-				CheckGoals(p);
+				CountFight(p, combo, bombs, ach);
 				PushPlayer(p);
 				// The scores are the ranks after the fight: the result screen shows them as the players' ranks.
 				return V(new PVPBattleAward { exp = exp, gold = gold, rank = p.PvpRank, level = p.P.level, isWin = win, isFirst = first, selfScore = p.PvpRank, enemyScore = o.PvpRank });
@@ -382,9 +395,7 @@ namespace GameServer
 				Battle b;
 				SkillConst k = State.Config.skillConfig.FirstOrDefault(x => x.id == item);
 				if (!p.Battles.TryGetValue(id, out b) || b.Finished || k == null) return V(false);
-				int price = b.Pvp ? k.diamondPvp : k.diamond;
-				Pay(p, 0, price);
-				b.DiamondSpent += price;
+				Pay(p, 0, b.Pvp ? k.diamondPvp : k.diamond);
 				PushPlayer(p);
 				return V(true);
 			});
@@ -404,9 +415,9 @@ namespace GameServer
 			{
 				PlayerState p = Me(s);
 				string key = r.Str();
-				Order o = State.Orders.FirstOrDefault(x => x.PlayerId == p.P.playerId && (x.Token == key || x.Id + "" == key));
+				Order o = State.Orders.FirstOrDefault(x => x.PlayerId == p.P.playerId && x.Is(key));
 				if (o == null || !o.Paid) return V(false, 0);
-				return V(true, OrderDiamonds(o));
+				return V(true, Diamonds(OrderAwards(o)));
 			});
 
 			// ---------------------------------------------------------------- ReqMail
@@ -486,7 +497,7 @@ namespace GameServer
 			{
 				PlayerState p = Me(s);
 				string name = r.Str().Trim();
-				if (name.Length == 0 || name.Length > 12 || State.Players.Any(x => x != p && x.P.name == name)) return V(false);
+				if (BadName(name, p)) return V(false);
 				p.P.name = name;
 				PushPlayer(p);
 				return V(true);
@@ -518,14 +529,16 @@ namespace GameServer
 			});
 		}
 
-		/// <summary>Diamonds an order brings: a diamond pack's count, or the diamonds inside a gift.</summary>
-		int OrderDiamonds(Order o)
+		/// <summary>What a paid order gives: a gift's contents, otherwise the diamond pack's diamonds, times the count.</summary>
+		List<MailAward> OrderAwards(Order o)
 		{
 			Mall m = State.Malls.First(x => x.mallId == o.MallId);
 			List<MailAward> gift;
-			if (m.buyType == 6 && State.GiftContents.TryGetValue(m.mallId, out gift)) return gift.Where(a => a.type == 2).Sum(a => a.num) * o.Count;
-			return m.buyType == 2 ? m.num * o.Count : 0;
+			if (State.GiftContents.TryGetValue(m.mallId, out gift)) return Enumerable.Repeat(gift, o.Count).SelectMany(g => g).ToList();
+			return new List<MailAward> { new MailAward { type = 2, num = m.num * o.Count } };
 		}
+
+		static int Diamonds(List<MailAward> awards) { return awards.Where(a => a.type == 2).Sum(a => a.num); }
 
 		/// <summary>For tests only: marks an order paid (by order id or token), as a payment callback would; credits the
 		/// player and pushes PushOrderSuccess with the diamonds. False when there is no such unpaid order.</summary>
@@ -533,18 +546,13 @@ namespace GameServer
 		{
 			lock (State)
 			{
-				Order o = State.Orders.FirstOrDefault(x => !x.Paid && (x.Token == orderIdOrToken || x.Id + "" == orderIdOrToken));
+				Order o = State.Orders.FirstOrDefault(x => !x.Paid && x.Is(orderIdOrToken));
 				if (o == null) return false;
 				o.Paid = true;
 				PlayerState p = State.FindPlayer(o.PlayerId);
-				Mall m = State.Malls.First(x => x.mallId == o.MallId);
-				List<MailAward> gift;
-				var awards = new List<MailAward>();
-				if (m.buyType == 6 && State.GiftContents.TryGetValue(m.mallId, out gift))
-					for (int i = 0; i < o.Count; i++) awards.AddRange(gift);
-				else awards.Add(new MailAward { type = 2, num = m.num * o.Count });
+				List<MailAward> awards = OrderAwards(o);
 				Give(p, awards);
-				Push(p, "PushOrderSuccess", OrderDiamonds(o));
+				Push(p, "PushOrderSuccess", Diamonds(awards));
 				return true;
 			}
 		}

@@ -149,19 +149,16 @@ namespace GameServer
 				try
 				{
 					Func<Session, In, object[]> f;
-					if (!functions.TryGetValue(func, out f)) throw new BizError(0, "no function " + func);
-					if (s.Player == null && !func.StartsWith("ReqLogin.")) throw new BizError(10002, "not logged in");
+					if (!functions.TryGetValue(func, out f)) throw new BizError(ErrServer, "no function " + func);
+					if (s.Player == null && !func.StartsWith("ReqLogin.")) throw new BizError(ErrToken, "not logged in");
 					object[] values = f(s, r);
 					o.Bool(true).Str(func);
 					foreach (object v in values) o.Value(v);
 				}
-				catch (BizError e)
-				{
-					o = new Out().Int(196609).Int(msgId).Bool(false).Str(func).Bool(true).Int(e.Code).Str(e.Info);
-				}
 				catch (Exception e)
 				{
-					o = new Out().Int(196609).Int(msgId).Bool(false).Str(func).Bool(true).Int(0).Str(e.Message);
+					BizError b = e as BizError ?? new BizError(ErrServer, e.Message);
+					o = new Out().Int(196609).Int(msgId).Bool(false).Str(func).Bool(true).Int(b.Code).Str(b.Info);
 				}
 				pushes = new List<byte[]>(s.pending);
 				s.pending.Clear();

@@ -17,9 +17,8 @@ namespace GameServer
 
 	public class Battle
 	{
-		public long Id;
 		public bool Pvp, Finished;
-		public int ChapterId, SectionId, DiamondSpent;
+		public int SectionId;
 		public long OppId;
 	}
 
@@ -30,6 +29,8 @@ namespace GameServer
 		public long PlayerId;
 		public int MallId, Count;
 		public bool Paid;
+
+		public bool Is(string idOrToken) { return Token == idOrToken || Id + "" == idOrToken; }
 	}
 
 	/// <summary>A goal counted on one of the player's stats: achievements for good, missions per day.</summary>
@@ -68,7 +69,7 @@ namespace GameServer
 
 	public partial class State
 	{
-		public const int MaxEnergy = 5, EnergyRecoverSeconds = 600, UnlockSectionDiamond = 50, RefreshGold = 300;
+		public const int MaxEnergy = 5, EnergyRecoverSeconds = 600, UnlockSectionDiamond = 50, RefreshGold = 300, OppRefreshSeconds = 3;
 		public const string SysVer = "1", SectionDefineVersion = "1";
 
 		public readonly List<Account> Accounts = new List<Account>();
@@ -119,7 +120,7 @@ namespace GameServer
 			p.P = new Player
 			{
 				playerId = nextPlayer++, name = name, energy = MaxEnergy, engeryRecover = EnergyRecoverSeconds, lastEnergyRecoverTime = Now(),
-				head = head, exp = 0, level = 1, diamond = 50, gold = 1000, levelMaxExp = LevelMaxExp(1),
+				head = head, exp = 0, level = 1, diamond = 50, gold = 1000,
 			};
 			int order = 0;
 			foreach (int item in new[] { 6042, 6046, 6047 })
@@ -213,7 +214,10 @@ namespace GameServer
 			return Achievements.Select(a => new Ach { achId = a.Id, goal = a.Target, now = Math.Min(a.Target, AchValue(p, a)), status = p.AchDone.Contains(a.Id) ? 1 : 0 }).ToList();
 		}
 
-		public int AchValue(PlayerState p, Goal a) { return a.Stat == "level" ? p.P.level : p.Stat(a.Stat); }
+		public int AchValue(PlayerState p, Goal a)
+		{
+			return a.Stat == "level" ? p.P.level : a.Stat == "stars" ? Stars(p) : a.Stat == "threeStar" ? p.Career.Count(c => c.star >= 3) : p.Stat(a.Stat);
+		}
 
 		public Pack PackOf(PlayerState p, int goodsId)
 		{
@@ -222,14 +226,11 @@ namespace GameServer
 			return k;
 		}
 
-		/// <summary>Adds exp and levels up (level max exp is 100 per level); true on a level up.</summary>
-		public bool AddExp(PlayerState p, int exp)
+		/// <summary>Adds exp and levels up (level max exp is 100 per level).</summary>
+		public void AddExp(PlayerState p, int exp)
 		{
-			int before = p.P.level;
 			p.P.exp += exp;
 			while (p.P.exp >= LevelMaxExp(p.P.level)) { p.P.exp -= LevelMaxExp(p.P.level); p.P.level++; }
-			p.P.levelMaxExp = LevelMaxExp(p.P.level);
-			return p.P.level > before;
 		}
 
 		public OppFighter OppFighterOf(PlayerState o, bool canFight)

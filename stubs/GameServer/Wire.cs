@@ -13,7 +13,7 @@ namespace GameServer
 	/// <summary>A wire record: its public fields, in declaration order, are its layout (as the client's Complex.Read).</summary>
 	public abstract class Rec
 	{
-		public virtual void Write(Out o)
+		public void Write(Out o)
 		{
 			foreach (FieldInfo f in GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).OrderBy(f => f.MetadataToken))
 				o.Value(f.GetValue(this), f.FieldType);
@@ -71,7 +71,6 @@ namespace GameServer
 		public long Long() { return BitConverter.ToInt64(Take(8), 0); }
 		public bool Bool() { return Take(1)[0] != 0; }
 		public string Str() { return Encoding.UTF8.GetString(Take(Int())); }
-		public float Float() { return float.Parse(Str()); }
 		public List<T> List<T>(Func<In, T> item)
 		{
 			int n = Int();

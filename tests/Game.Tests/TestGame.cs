@@ -11,7 +11,7 @@ public static class TestGame
 	public static GameServer.Server Server { get { return server; } }
 
 	/// <summary>A fresh engine, a new device unless one is given (so a new guest account) and the MainGame scene, as the start loads it.</summary>
-	public static UIManager StartMainGame(bool loggedIn = false, string device = null)
+	public static UIManager StartMainGame(string device = null)
 	{
 		if (server == null)
 		{
@@ -20,7 +20,7 @@ public static class TestGame
 		}
 		EngineLoop.Reset();
 		Route.ReloadDefault("127.0.0.1", server.TcpPort);
-		if (!loggedIn) Global.USER_DATA = null;
+		Global.USER_DATA = null;
 		Clear(typeof(UIManager), "UIList", "nextSceneName", "_instance");
 		Clear(typeof(SoundManager), "_instance");
 		Clear(typeof(AccountManager), "_instance");
@@ -58,7 +58,7 @@ public static class TestGame
 	public static UIMainMenuController EnterGame()
 	{
 		StartMainGame();
-		Until(() => UnityEngine.Object.FindObjectOfType<StartGameServerView>() != null && FindObject<StartGameServerView>().gameObject.activeInHierarchy);
+		Until(() => FindObject<StartGameServerView>() != null && FindObject<StartGameServerView>().gameObject.activeInHierarchy);
 		FindObject<StartGameServerView>().SendMessage("ClickEnterGame");
 		Until(() => FindObject<StartGameCreateNameView>() != null);
 		var name = FindObject<StartGameCreateNameView>();
@@ -71,7 +71,7 @@ public static class TestGame
 	/// <summary>Restarts the game on the same device: the guest logs in again and enters its existing player.</summary>
 	public static UIMainMenuController EnterGameAgain()
 	{
-		StartMainGame(false, Global.DeviceId);
+		StartMainGame(Global.DeviceId);
 		Until(() => FindObject<StartGameServerView>() != null && FindObject<StartGameServerView>().gameObject.activeInHierarchy);
 		FindObject<StartGameServerView>().SendMessage("ClickEnterGame");
 		Until(() => Current<UIMainMenuController>() != null, 20f);

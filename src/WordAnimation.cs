@@ -15,7 +15,7 @@ public class WordAnimation : SpineSortOrder
     public UIDefeatPVPView defeatPVPView;
     public UIVitoryPVPView vitoryPVPView;
 
-    [System.NonSerialized] public ServerObjectView serverView;
+    public ServerObjectView serverView;
 
     public override void Start()
     {

@@ -320,17 +320,17 @@ namespace UnityEngine
 		/// for the highest fixed index the game's code reads from such a list (numSps[5]).</summary>
 		const int ListSize = 6;
 
-		static readonly Dictionary<Module, HashSet<int>> assigned = new Dictionary<Module, HashSet<int>>();
+		static readonly Dictionary<Module, (HashSet<int> stored, HashSet<int> read)> fieldUse = new Dictionary<Module, (HashSet<int>, HashSet<int>)>();
 		static Dictionary<short, OpCode> opCodes;
 
-		/// <summary>True when some code of the field's module stores a value other than null in it (or passes it by ref):
-		/// the script fills it at run time, so the prefab's inspector left it empty.</summary>
+		/// <summary>True when some code of the field's module stores a value other than null in it (or passes it by ref),
+		/// so the script fills it at run time, or when no code reads it: either way the prefab's inspector left it empty.</summary>
 		static bool AssignedByCode(FieldInfo f)
 		{
-			lock (assigned)
+			lock (fieldUse)
 			{
-				if (!assigned.TryGetValue(f.Module, out HashSet<int> set)) assigned[f.Module] = set = Stores(f.Module);
-				return set.Contains(f.MetadataToken);
+				if (!fieldUse.TryGetValue(f.Module, out var use)) fieldUse[f.Module] = use = Uses(f.Module);
+				return use.stored.Contains(f.MetadataToken) || !use.read.Contains(f.MetadataToken);
 			}
 		}
 
@@ -367,18 +367,18 @@ namespace UnityEngine
 
 		static Type[] Generic(MethodBase m, bool ofMethod) { return ofMethod ? (m.IsGenericMethod ? m.GetGenericArguments() : null) : (m.DeclaringType.IsGenericType ? m.DeclaringType.GetGenericArguments() : null); }
 
-		static HashSet<int> Stores(Module module)
+		static (HashSet<int>, HashSet<int>) Uses(Module module)
 		{
-			var set = new HashSet<int>();
+			var stored = new HashSet<int>();
+			var read = new HashSet<int>();
 			Walk(module, (m, il, op, i, prev) =>
 			{
-				if ((op == OpCodes.Stfld && prev != OpCodes.Ldnull.Value) || op == OpCodes.Ldflda)
-				{
-					FieldInfo f = module.ResolveField(BitConverter.ToInt32(il, i), Generic(m, false), Generic(m, true));
-					if (f.Module == module) set.Add(f.MetadataToken);
-				}
+				bool store = (op == OpCodes.Stfld && prev != OpCodes.Ldnull.Value) || op == OpCodes.Ldflda;
+				if (!store && op != OpCodes.Ldfld) return;
+				FieldInfo f = module.ResolveField(BitConverter.ToInt32(il, i), Generic(m, false), Generic(m, true));
+				if (f.Module == module) (store ? stored : read).Add(f.MetadataToken);
 			});
-			return set;
+			return (stored, read);
 		}
 
 		static readonly Dictionary<Module, HashSet<(MethodBase, string, Type)>> componentCalls = new Dictionary<Module, HashSet<(MethodBase, string, Type)>>();
@@ -389,7 +389,7 @@ namespace UnityEngine
 		{
 			MethodBase caller = new System.Diagnostics.StackTrace().GetFrames().Select(f => f.GetMethod()).FirstOrDefault(m => m != null && m.Module != typeof(GameObject).Module);
 			if (caller == null) return false;
-			lock (assigned)
+			lock (fieldUse)
 			{
 				if (!componentCalls.TryGetValue(caller.Module, out var set)) componentCalls[caller.Module] = set = ComponentCalls(caller.Module);
 				return set.Contains((caller, "GetComponent", type)) && set.Contains((caller, "AddComponent", type));
@@ -412,8 +412,8 @@ namespace UnityEngine
 
 		/// <summary>A script added to a placeholder gets a blank placeholder child (named after the field) for each null
 		/// public GameObject/Component field, as the prefab's inspector would have wired it. A type already being filled
-		/// further up (a cycle), [NonSerialized] fields, fields the game's code assigns itself (its run-time state, see
-		/// AssignedByCode) and nesting deeper than 4 scripts are left null.</summary>
+		/// further up (a cycle), [NonSerialized] fields, fields the game's code assigns itself (its run-time state) or never
+		/// reads (see AssignedByCode) and nesting deeper than 4 scripts are left null.</summary>
 		internal static void FillFields(Component c)
 		{
 			filling = filling ?? new List<Type>();

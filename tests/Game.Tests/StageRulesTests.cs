@@ -35,9 +35,8 @@ public class StageRulesTests
 		Star corner = stage.stars[0][0];
 		int price = skill.price.number, diamonds = stage.stageCondition.diamond;
 		Assert.True(price > 0);
-		// The button sits apart from the others and its collider is its own, as in the prefab.
+		// The button sits apart from the others, as in the prefab.
 		skill.transform.position = new Vector3(-250, -420, 0);
-		skill.colloder.enabled = false;
 		ClickOn(skill);
 		Assert.Equal(diamonds - price, stage.stageCondition.diamond);
 		var drop = TestGame.FindObject<BombNuclear>();

@@ -120,7 +120,7 @@ public class PvpTests
 
 		TestGame.Until(() => TestGame.Current<UIDefeatPVPControl>() != null && Global.pvpResultData.playerDatas != null, 20f);
 		var view = TestGame.FindObject<UIDefeatPVPView>();
-		Assert.Equal(opp.P.name, view.lbName.text);
+		Assert.Equal(opp.P.name.Length > 6 ? opp.P.name.Substring(0, 6) : opp.P.name, view.lbName.text);   // long names are cut to six
 		Assert.Equal(opp.PvpRank.ToString(), view.lbRank.text);
 		Assert.Equal("picture_" + opp.P.head, view.spHead.spriteName);
 	}

@@ -62,7 +62,8 @@ public static class TestGame
 		FindObject<StartGameServerView>().SendMessage("ClickEnterGame");
 		Until(() => FindObject<StartGameCreateNameView>() != null);
 		var name = FindObject<StartGameCreateNameView>();
-		name.SendMessage("ClickRandomName");
+		do name.SendMessage("ClickRandomName");                                   // a name another test took is refused
+		while (Server.State.Players.Exists(p => p.P.name == name.inputName.value));
 		name.SendMessage("ClickCreateName");
 		Until(() => Current<UIMainMenuController>() != null, 20f);
 		return Current<UIMainMenuController>();

@@ -56,8 +56,10 @@ namespace UnityEngine
 		internal bool m_active = true, m_isAsset, m_dontDestroy;
 		/// <summary>The root of an Instantiate copy: a prefab's inspector wires nothing above it.</summary>
 		internal bool m_instanceRoot;
-		/// <summary>Stands for an object whose prefab/scene asset is missing (see DESIGN.md, placeholder rules).</summary>
+		/// <summary>Stands for an object whose prefab/scene asset is missing (README, placeholder rules).</summary>
 		public bool isPlaceholder;
+		/// <summary>Set when its prefab data names its components: it carries those and no others.</summary>
+		internal bool m_dataComponents;
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 		public Transform transform { get; }
@@ -115,8 +117,8 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			Component c = Raw(type);
-			// On a placeholder the prefab is taken to carry any component the code asks for.
-			if (c == null && isPlaceholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !Placeholder.AddedByCaller(type)) c = AddComponent(type);
+			// On a blank placeholder the prefab is taken to carry any component the code asks for.
+			if (c == null && isPlaceholder && !m_dataComponents && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !Placeholder.AddedByCaller(type)) c = AddComponent(type);
 			return c;
 		}
 		public Component GetComponent(string type) { Type t = Cloner.TypeByName(type); return t == null ? null : GetComponent(t); }
@@ -304,7 +306,7 @@ namespace UnityEngine
 		public Transform FindChild(string name) { return Find(name); }
 	}
 
-	/// <summary>The placeholder rules of DESIGN.md for objects whose prefab/scene assets are missing.</summary>
+	/// <summary>The placeholder rules (README) for objects whose prefab/scene assets are missing.</summary>
 	internal static class Placeholder
 	{
 		[ThreadStatic] static List<Type> filling;
@@ -315,10 +317,6 @@ namespace UnityEngine
 			g.transform.Link(parent.transform);
 			return g;
 		}
-
-		/// <summary>How many blank items a placeholder script's empty public list or array of engine objects gets: enough
-		/// for the highest fixed index the game's code reads from such a list (numSps[5]).</summary>
-		const int ListSize = 6;
 
 		static readonly Dictionary<Module, (HashSet<int> stored, HashSet<int> read)> fieldUse = new Dictionary<Module, (HashSet<int>, HashSet<int>)>();
 		static Dictionary<short, OpCode> opCodes;
@@ -410,8 +408,8 @@ namespace UnityEngine
 			return set;
 		}
 
-		/// <summary>A script added to a placeholder gets a blank placeholder child (named after the field) for each null
-		/// public GameObject/Component field, as the prefab's inspector would have wired it. A type already being filled
+		/// <summary>A script added to a placeholder gets the child named after the field (a blank placeholder where its
+		/// data names none) for each null public GameObject/Component field, as the prefab's inspector would have wired it. A type already being filled
 		/// further up (a cycle), [NonSerialized] fields, fields the game's code assigns itself (its run-time state) or never
 		/// reads (see AssignedByCode) and nesting deeper than 4 scripts are left null.</summary>
 		internal static void FillFields(Component c)
@@ -424,20 +422,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 				{
 					Type ft = f.FieldType;
-					Type et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
 					if (AssignedByCode(f)) continue;
-					if (et != null && !f.IsInitOnly && (et == typeof(GameObject) || (typeof(Component).IsAssignableFrom(et) && !et.IsAbstract)) && ((IList)f.GetValue(c)).Count == 0)
-					{
-						// A list the inspector would have filled: ListSize blank placeholders.
-						IList items = ft.IsArray ? (IList)Array.CreateInstance(et, ListSize) : (IList)Activator.CreateInstance(ft);
-						for (int i = 0; i < ListSize; i++)
-						{
-							object v = Blank(c.gameObject, f.Name + i, et);
-							if (ft.IsArray) items[i] = v; else items.Add(v);
-						}
-						f.SetValue(c, items);
-						continue;
-					}
 					// [NonSerialized] fields are not in the prefab, so the inspector never wired them.
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))) continue;
 					if (!Object.Dead(f.GetValue(c) as Object)) continue;
@@ -453,11 +438,12 @@ namespace UnityEngine
 			finally { filling.RemoveAt(filling.Count - 1); }
 		}
 
-		// A blank placeholder child named name, as the field's type wants it: the GameObject, its Transform or a new component of that type.
+		// The child named name (a blank placeholder where there is none), as the field's type wants it: the GameObject,
+		// its Transform or its component of that type.
 		static object Blank(GameObject parent, string name, Type type)
 		{
-			GameObject g = Child(parent, name);
-			return type == typeof(GameObject) ? g : type == typeof(Transform) ? (object)g.transform : g.AddComponent(type);
+			GameObject g = parent.transform.m_children.Select(t => t.gameObject).FirstOrDefault(x => x.m_name == name) ?? Child(parent, name);
+			return type == typeof(GameObject) ? g : type == typeof(Transform) ? (object)g.transform : g.Raw(type) ?? g.AddComponent(type);
 		}
 	}
 
@@ -504,7 +490,7 @@ namespace UnityEngine
 
 		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<object, object> map)
 		{
-			var g = new GameObject(src.m_name) { isPlaceholder = src.isPlaceholder, tag = src.tag, layer = src.layer };
+			var g = new GameObject(src.m_name) { isPlaceholder = src.isPlaceholder, m_dataComponents = src.m_dataComponents, tag = src.tag, layer = src.layer };
 			g.m_active = src.m_active;
 			g.transform.localPosition = src.transform.localPosition;
 			g.transform.localRotation = src.transform.localRotation;

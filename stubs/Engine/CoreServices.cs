@@ -178,7 +178,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>Load(path): the game loads only prefabs and sounds, whose assets are missing: a blank placeholder GameObject
-	/// asset named after the path's last part; a prefab named after a script (holonPrefab/FighterTalk) carries that script.</summary>
+	/// asset named after the path's last part; a prefab named after a script (holonPrefab/FighterTalk) carries that script,
+	/// and the prefab's data file (Resources/path.json, see CorePrefabData.cs) gives it the values its asset holds.</summary>
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -192,6 +193,7 @@ namespace UnityEngine
 				var g = new GameObject(name, true) { isPlaceholder = true };
 				Type script = Cloner.TypeByName(name);
 				if (script != null && typeof(MonoBehaviour).IsAssignableFrom(script)) g.AddComponent(script);
+				PrefabData.Apply(g, path);
 				return cache[path] = g;
 			}
 		}

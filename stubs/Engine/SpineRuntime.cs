@@ -1,7 +1,7 @@
 // Stand-in for the parts of the Spine runtime (namespace Spine) that src/ uses beside src/Spine.
-// There is no skeleton data here: an animation is just a name that plays for a fixed length
-// (AnimationState.StandInLength seconds of game time) and then raises the data event "end";
-// every other data event is raised only by a test through AnimationState.RaiseEvent(name).
+// The skeleton data is what the prefab's data file names (Resources/, see CorePrefabData.cs): its animations, the
+// data events of each, and its bones. An animation plays for a fixed length (AnimationState.StandInLength seconds
+// of game time), raises its data events spread evenly over it, and ends with the data event "end".
 using System;
 using System.Collections.Generic;
 
@@ -17,12 +17,21 @@ namespace Spine {
 		public override string ToString () { return Data.Name; }
 	}
 
+	/// <summary>The animations (in the data's order, each with its data events) and the bone names of a skeleton.</summary>
+	public class SkeletonData {
+		internal List<KeyValuePair<string, string[]>> animations;
+		internal List<string> bones;
+		public SkeletonData (List<KeyValuePair<string, string[]>> animations, List<string> bones) { this.animations = animations; this.bones = bones; }
+		internal string[] Events (string animation) { return animations.Find(a => a.Key == animation).Value ?? new string[0]; }
+	}
+
 	/// <summary>One animation playing on a track.</summary>
 	public class TrackEntry {
 		public string animationName;
 		public bool loop;
 		public float time;
 		public float endTime;
+		internal string[] events;
 		public override string ToString () { return animationName; }
 	}
 
@@ -34,10 +43,12 @@ namespace Spine {
 		public event EventDelegate Event;
 
 		readonly List<TrackEntry> tracks = new List<TrackEntry>();
+		readonly SkeletonData data;
+		public AnimationState (SkeletonData data) { this.data = data; }
 
 		public TrackEntry SetAnimation (int trackIndex, string animationName, bool loop) {
 			while (tracks.Count <= trackIndex) tracks.Add(null);
-			TrackEntry entry = new TrackEntry { animationName = animationName, loop = loop, endTime = StandInLength };
+			TrackEntry entry = new TrackEntry { animationName = animationName, loop = loop, endTime = StandInLength, events = data == null ? new string[0] : data.Events(animationName) };
 			tracks[trackIndex] = entry;
 			return entry;
 		}
@@ -48,20 +59,25 @@ namespace Spine {
 
 		public void ClearTracks () { tracks.Clear(); }
 
-		/// <summary>Advances every track; a track reaching its end raises "end" (a looping one starts over).</summary>
+		/// <summary>Advances every track: the data events whose key frames it passes, then "end" when it reaches its
+		/// end (a looping one starts over). A handler that starts another animation on the track stops the rest.</summary>
 		public void Update (float delta) {
 			for (int i = 0; i < tracks.Count; i++) {
 				TrackEntry entry = tracks[i];
 				if (entry == null || (!entry.loop && entry.time >= entry.endTime)) continue;
+				float last = entry.time;
 				entry.time += delta;
-				if (entry.time < entry.endTime) continue;
+				for (int k = 0; k < entry.events.Length && tracks[i] == entry; k++) {
+					float key = entry.endTime * (k + 1) / (entry.events.Length + 1);
+					if (last < key && entry.time >= key) RaiseEvent(entry.events[k], i);
+				}
+				if (entry.time < entry.endTime || tracks[i] != entry) continue;
 				entry.time = entry.loop && entry.endTime > 0 ? entry.time % entry.endTime : entry.endTime;
 				RaiseEvent("end", i);
 			}
 		}
 
-		/// <summary>Raises the data event of that name, as the skeleton data would at its key frame.</summary>
-		public void RaiseEvent (string name, int trackIndex = 0) {
+		void RaiseEvent (string name, int trackIndex) {
 			if (Event != null) Event(this, trackIndex, new Spine.Event(new EventData(name)));
 		}
 
@@ -84,19 +100,10 @@ namespace Spine {
 		public Bone (BoneData data) { this.data = data; }
 	}
 
-	/// <summary>
-	/// The skeleton's bones. Without skeleton data the skeleton has only its root bone, and a
-	/// search for a bone that the data would hold answers the root (at the skeleton's origin).
-	/// </summary>
-	public class BoneList : List<Bone> {
-		public new Bone Find (Predicate<Bone> match) {
-			Bone bone = base.Find(match);
-			return bone != null || Count == 0 ? bone : this[0];
-		}
-	}
-
+	/// <summary>The skeleton's bones that its data names, at the skeleton's origin.</summary>
 	public class Skeleton {
-		public BoneList bones = new BoneList { new Bone(new BoneData("root")) };
+		public List<Bone> bones = new List<Bone>();
+		public Skeleton (SkeletonData data) { if (data != null) bones = data.bones.ConvertAll(b => new Bone(new BoneData(b))); }
 	}
 
 	// Named only by src/Spine's AttachmentLoader and TextureLoader interfaces, which nothing implements.

@@ -1,7 +1,7 @@
 // Stand-in for the Spine Unity runtime's SkeletonAnimation component: it keeps an
 // AnimationState (see SpineRuntime.cs) and advances it each frame by Time.deltaTime * timeScale.
-// On a blank placeholder that was given no animation it starts the one its missing asset would start,
-// named "animation" as the game's one-shot effects name it. It draws nothing.
+// It starts on the first animation of its skeleton data (the prefab's data, Resources/); a blank one with no data
+// starts the one-shot effect's "animation", as the game's effects name it. It draws nothing.
 using UnityEngine;
 using Spine;
 
@@ -9,16 +9,17 @@ public class SkeletonAnimation : MonoBehaviour {
 	public bool loop;
 	public float timeScale = 1;
 	string animationName = "";
+	internal Spine.SkeletonData skeletonData;
 	[System.NonSerialized] Spine.AnimationState _state;
 	[System.NonSerialized] Skeleton _skeleton;
 
 	/// <summary>Made on first use (a copy made by Instantiate makes its own and starts its AnimationName).</summary>
 	void Init () {
 		if (_state != null) return;
-		_state = new Spine.AnimationState();
-		_skeleton = new Skeleton();
+		_state = new Spine.AnimationState(skeletonData);
+		_skeleton = new Skeleton(skeletonData);
+		if (string.IsNullOrEmpty(animationName)) animationName = skeletonData != null ? skeletonData.animations[0].Key : gameObject.isPlaceholder ? "animation" : "";
 		if (!string.IsNullOrEmpty(animationName)) _state.SetAnimation(0, animationName, loop);
-		else if (gameObject.isPlaceholder) _state.SetAnimation(0, "animation", loop);
 	}
 
 	public Spine.AnimationState state { get { Init(); return _state; } }

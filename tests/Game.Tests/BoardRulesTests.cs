@@ -30,16 +30,13 @@ public class BoardRulesTests
 				else Assert.Equal(before[r][c], filled[r][c]);
 	}
 
-	/// <summary>The stage HUD's banner as the stage makes it (a fresh engine, the banner prefab with its three star bars).</summary>
+	/// <summary>The stage HUD's banner as the step stage's prefab holds it, in a fresh engine.</summary>
 	static BannerMother Banner(int score, int step, int second, int ice = -1)
 	{
 		EngineLoop.Reset();
 		Global.USER_DATA = new UserData();
-		GameObject go = null;
-		GameTool.LoadPrefabAsGameObject(ref go, "banner");
-		var banner = go.GetComponent<BannerMother>();
-		banner.bStarLevel.bars.RemoveRange(3, banner.bStarLevel.bars.Count - 3);
-		banner.bStarLevel.stars.RemoveRange(3, banner.bStarLevel.stars.Count - 3);
+		var stage = (GameObject)Resources.Load("holonPrefab/stageStepTimeNew");
+		var banner = ((GameObject)Object.Instantiate(stage.transform.Find("banner").gameObject)).GetComponent<BannerMother>();
 		banner.stageCondi = new StageCondition { starscoreList = new System.Collections.Generic.List<int> { 100, 200, 300 }, score = score, step = step, second = second, ice = ice };
 		banner.Init();
 		EngineLoop.Step();
@@ -109,8 +106,8 @@ public class BoardRulesTests
 		var stage = StageTests.EnterStage<StageStepTime>(1);
 		StageTests.Paint(stage);
 		Star a = stage.stars[3][2], b = stage.stars[4][2], far = stage.stars[3][4];
-		StageTests.Swap(stage, a, far);
-		Assert.Null(stage.starSrc);
+		StageTests.Swap(stage, a, far);                     // not neighbours: the second click only moves the selection
+		Assert.Same(far, stage.starSrc);
 		Assert.False(stage.isSwaped);
 		StageTests.Swap(stage, a, b);
 		Assert.False(stage.isSwaped);
@@ -144,14 +141,12 @@ public class BoardRulesTests
 		Assert.Equal("attack04", hero.attackStack.Single().attackName);
 		TestGame.Until(() => hero.self.AnimationName == "attack04");
 		Assert.Empty(hero.attackStack);
-		hero.self.state.RaiseEvent("damage");
-		Assert.Equal(350, boss.hpBar.valueCurr);
+		TestGame.Until(() => boss.hpBar.valueCurr == 350);
 		hero.AttackNormal(20);
 		hero.BigShot(120);
 		Assert.Equal("attack06", hero.self.AnimationName);
 		Assert.Equal("attack04", hero.attackStack.Single().attackName);
-		hero.self.state.RaiseEvent("finalDamage");
-		Assert.Equal(350 - 140, boss.hpBar.valueCurr);
+		TestGame.Until(() => boss.hpBar.valueCurr == 350 - 140);
 		Assert.Equal(0, hero.nextAttackValue);
 	}
 
@@ -182,7 +177,6 @@ public class BoardRulesTests
 		StageTests.Swap(stage, stage.stars[3][2], stage.stars[4][2]);
 		var hero = stage.FIGHTER_HUMEN.self;
 		TestGame.Until(() => hero.AnimationName == "attack06");
-		hero.state.RaiseEvent("finalDamage");
 		TestGame.Until(() => stage.makeLastShot != null);
 		TestGame.Until(() => TestGame.Current<UIVitoryControl>() != null, 20f);
 		Assert.True(Global.CURR_GAMEENDMIDDLEDADA.isSuccess);

@@ -11,11 +11,11 @@ public class MenuTests
 	static UIMainMenuView MenuView(UIMainMenuController menu) { return (UIMainMenuView)menu.view; }
 	static MessagerView Dialog(string text) { return StartJobsTests.Dialog(text); }
 
-	/// <summary>The top bar, revealed by the Spine "show" event of its missing art.</summary>
+	/// <summary>The top bar, once the "show" event of its appear animation has revealed it.</summary>
 	static UICommonTop TopBar()
 	{
 		UICommonTop top = TestGame.FindObject<UICommonTop>();
-		top.aniView.ska.state.RaiseEvent("show");
+		TestGame.Until(() => top.content.activeSelf);
 		return top;
 	}
 

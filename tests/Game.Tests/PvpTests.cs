@@ -28,58 +28,21 @@ public class PvpTests
 		var skills = (UISkillForPvPView)TestGame.Current<UISkillForPvPController>().view;
 		skills.GetComponentsInChildren<ViewSKillItemV1>().First(s => s.item != null).SendMessage("EventSkillIcon");
 		skills.SendMessage("ClickStartFight");
-		TestGame.Until(() => TestGame.FindObject<StageHead>() != null && TestGame.FindObject<Open>() != null, 20f);
-		TestGame.FindObject<StageHead>().GetComponent<SkeletonAnimation>().AnimationName = "p1appear";
-		TestGame.FindObject<Open>().GetComponent<SkeletonAnimation>().AnimationName = "drop";
+		TestGame.Until(() => TestGame.FindObject<StagePVPRealTime>() != null, 20f);
 		var stage = TestGame.FindObject<StagePVPRealTime>();
 		TestGame.Until(() => stage.currPhase == GamePhase.Gaming, 20f);
 		return stage;
 	}
 
-	/// <summary>Steps the fight until one side dies (or done): swaps a matching pair whenever the board takes input (as
-	/// ControlMoveStar does) unless told not to, and raises the hit event of each attack animation, as the skeleton data would.</summary>
+	/// <summary>Steps the fight until one side dies (or done), swapping a matching pair whenever the board takes input unless told not to.</summary>
 	static void Fight(StagePVPRealTime stage, Func<bool> done = null, bool swap = true)
 	{
-		var raised = new HashSet<Spine.TrackEntry>();
 		TestGame.Until(() =>
 		{
 			if (!stage.FIGHTER_AI.isLive || !stage.FIGHTER_HUMEN.isLive || (done != null && done())) return true;
-			foreach (Fighter f in new Fighter[] { stage.FIGHTER_HUMEN, stage.FIGHTER_AI })
-			{
-				var entry = f.self.state.GetCurrent(0);
-				if (entry != null && entry.animationName.StartsWith("attack") && entry.time > 0.3f && raised.Add(entry))
-					f.self.state.RaiseEvent(entry.animationName == "attack06" ? "finalDamage" : "damage");
-			}
-			if (swap && stage.situ == GameSitu.control && stage.starSrc == null) Swap(stage);
+			if (swap && stage.situ == GameSitu.control && stage.starSrc == null) StageTests.SwapAMatch(stage);
 			return false;
 		}, 120f);
-	}
-
-	static void Swap(Stage stage)
-	{
-		for (int r = 0; r < stage.m_height; r++)
-			for (int c = 0; c < stage.m_width; c++)
-				foreach (var d in new[] { (0, 1), (1, 0) })
-				{
-					if (r + d.Item1 >= stage.m_height || c + d.Item2 >= stage.m_width) continue;
-					Star a = stage.stars[r][c], b = stage.stars[r + d.Item1][c + d.Item2];
-					if (a == null || b == null || !a.IsActive() || !b.IsActive() || a.name == b.name) continue;
-					if (Run(stage, r, c, b) || Run(stage, r + d.Item1, c + d.Item2, a))
-					{
-						stage.starSrc = a;
-						stage.starDest = b;
-						stage.SwapStar();
-						return;
-					}
-				}
-	}
-
-	/// <summary>Would star s, moved to (r, c), make a run of three (s's old cell gets the other star, of another name)?</summary>
-	static bool Run(Stage stage, int r, int c, Star s)
-	{
-		Func<int, int, bool> same = (y, x) => y >= 0 && x >= 0 && y < stage.m_height && x < stage.m_width && stage.stars[y][x] != null && stage.stars[y][x] != s && stage.stars[y][x].name == s.name;
-		return (same(r, c - 1) && (same(r, c - 2) || same(r, c + 1))) || (same(r, c + 1) && same(r, c + 2))
-			|| (same(r - 1, c) && (same(r - 2, c) || same(r + 1, c))) || (same(r + 1, c) && same(r + 2, c));
 	}
 
 	[Fact]

@@ -4,23 +4,13 @@ using Xunit;
 
 public class StageRulesTests
 {
-	/// <summary>A skill button of the stage's bar (type as the prefab makes it), once its cooldown is over and the board is in control.</summary>
-	static GameSkill Skill(Stage stage, string name, ItemType type)
+	/// <summary>A skill button of the stage's bar, once its cooldown is over and the board is in control.</summary>
+	static GameSkill Skill(Stage stage, string name)
 	{
 		var skill = GameObject.Find(name).GetComponent<GameSkill>();
-		skill.type = type;
 		EngineLoop.RunFrames(150);
 		TestGame.Until(() => stage.situ == GameSitu.control);
 		return skill;
-	}
-
-	/// <summary>A mouse click as the engine delivers it: the pointer over the object, the button released this frame.</summary>
-	static void ClickOn(Component target)
-	{
-		Input.mousePosition = Camera.main.WorldToScreenPoint(target.transform.position);
-		Input.mouseButtonUp[0] = true;
-		EngineLoop.Step();
-		Input.mouseButtonUp[0] = false;
 	}
 
 	static void SwapRowThree(Stage stage) { StageTests.Swap(stage, stage.stars[3][2], stage.stars[4][2]); }
@@ -29,19 +19,16 @@ public class StageRulesTests
 	public void MissileClickedOnTheSkillBarIsPaidWithInStageDiamondsAndBlowsTheMiddleOfTheBoard()
 	{
 		var stage = StageTests.EnterStage<StageStepTime>(1);
-		var skill = Skill(stage, "skill_missile", ItemType.missile);
+		var skill = Skill(stage, "skill_missile");
 		StageTests.Paint(stage);
 		Star[] area = { stage.stars[0][2], stage.stars[2][1], stage.stars[3][5], stage.stars[4][4] };
 		Star corner = stage.stars[0][0];
 		int price = skill.price.number, diamonds = stage.stageCondition.diamond;
 		Assert.True(price > 0);
-		// The button sits apart from the others, as in the prefab.
-		skill.transform.position = new Vector3(-250, -420, 0);
-		ClickOn(skill);
+		TestGame.ClickAt(skill.transform.position);
 		Assert.Equal(diamonds - price, stage.stageCondition.diamond);
 		var drop = TestGame.FindObject<BombNuclear>();
 		Assert.Contains(drop, stage.uplayerAnimations);
-		StageTests.Play(drop.gameObject, "drop");
 		TestGame.Until(() => area.All(s => s == null));
 		Assert.Same(corner, stage.stars[0][0]);
 		TestGame.Until(() => stage.situ == GameSitu.control);
@@ -52,15 +39,14 @@ public class StageRulesTests
 	public void UfoBoughtWithInStageDiamondsShootsFifteenStarsWhichAreThenRemoved()
 	{
 		var stage = StageTests.EnterStage<StageStepTime>(1);
-		var skill = Skill(stage, "skill_ufo", ItemType.ufo);
+		var skill = Skill(stage, "skill_ufo");
 		StageTests.Paint(stage);
 		int price = skill.price.number, diamonds = stage.stageCondition.diamond;
-		skill.Excute();
+		TestGame.ClickAt(skill.transform.position);
 		Assert.Equal(diamonds - price, stage.stageCondition.diamond);
 		var ufo = TestGame.FindObject<Ufo>();
 		var targets = ufo.starTargets.ToList();
 		Assert.Equal(15, targets.Distinct().Count());
-		StageTests.Play(ufo.ska.gameObject, "appear");
 		TestGame.Until(() => targets.All(s => s == null));
 		TestGame.Until(() => stage.situ == GameSitu.control);
 		Assert.Equal(49, stage.GetStarsList().Count);
@@ -156,7 +142,6 @@ public class StageRulesTests
 		var hero = stage.FIGHTER_HUMEN.self;
 		TestGame.Until(() => hero.AnimationName == "attack06", 30f);
 		Assert.Equal(0, stage.banner.GetCurrTimeSec());
-		hero.state.RaiseEvent("finalDamage");
 		TestGame.Until(() => TestGame.Current<UIDefeatControl>() != null, 20f);
 		Assert.False(Global.CURR_GAMEENDMIDDLEDADA.isSuccess);
 	}

@@ -17,22 +17,8 @@ public class StageTests
 		SectionData.SetUserBuySkill(new System.Collections.Generic.List<int>());
 		Global.Stage_Type = Global.Stage_TypePVE;
 		new FightingBeforeLoadingController(FightingType.PVE);
-		TestGame.Until(() => TestGame.FindObject<StageHead>() != null, 20f);
-		// The intros that the missing art starts: the head's "<xx>appear" and the board's opening "drop".
-		Play(TestGame.FindObject<StageHead>().gameObject, "p1appear");
-		Play(TestGame.FindObject<Open>().gameObject, "drop");
+		TestGame.Until(() => TestGame.FindObject<T>() != null, 20f);
 		T stage = TestGame.FindObject<T>();
-		if (stage is StagePVPRealTime rt)
-		{
-			Play(rt.haloL, "halo");
-			Play(rt.FIGHTER_HUMEN.gameObject, "adle", true);
-			Play(rt.FIGHTER_AI.gameObject, "adle", true);
-		}
-		if (stage is StageStepTime st) Play(st.FIGHTER_HUMEN.gameObject, "adle", true);
-		// The banner prefab holds one bar and one star for each of the three star levels.
-		var levels = TestGame.FindObject<BannerStarLevel>();
-		levels.bars.RemoveRange(3, levels.bars.Count - 3);
-		levels.stars.RemoveRange(3, levels.stars.Count - 3);
 		TestGame.Until(() => stage.currPhase == GamePhase.Gaming, 20f);
 		return stage;
 	}
@@ -64,13 +50,6 @@ public class StageTests
 		EngineLoop.Step();
 	}
 
-	internal static void Play(GameObject go, string animation, bool loop = false)
-	{
-		var skeleton = go.GetComponent<SkeletonAnimation>();
-		skeleton.loop = loop;
-		skeleton.AnimationName = animation;
-	}
-
 	/// <summary>Paints the settled board with the game's own star prefabs: no run anywhere, colour(r, c) = 1 + (r + 2c) % 5.</summary>
 	internal static void Paint(Stage stage, params (int row, int col, int colour)[] cells)
 	{
@@ -87,11 +66,37 @@ public class StageTests
 			}
 	}
 
+	/// <summary>The player's swap: a click on one star, then on the other.</summary>
 	internal static void Swap(Stage stage, Star a, Star b)
 	{
-		stage.starSrc = a;
-		stage.starDest = b;
-		stage.SwapStar();
+		TestGame.ClickAt(a.transform.position);
+		TestGame.ClickAt(b.transform.position);
+	}
+
+	/// <summary>The player's swap of the first pair of neighbours that makes a run of three, if there is one.</summary>
+	internal static void SwapAMatch(Stage stage)
+	{
+		for (int r = 0; r < stage.m_height; r++)
+			for (int c = 0; c < stage.m_width; c++)
+				foreach (var d in new[] { (0, 1), (1, 0) })
+				{
+					if (r + d.Item1 >= stage.m_height || c + d.Item2 >= stage.m_width) continue;
+					Star a = stage.stars[r][c], b = stage.stars[r + d.Item1][c + d.Item2];
+					if (a == null || b == null || !a.IsActive() || !b.IsActive() || a.name == b.name) continue;
+					if (Run(stage, r, c, b) || Run(stage, r + d.Item1, c + d.Item2, a))
+					{
+						Swap(stage, a, b);
+						return;
+					}
+				}
+	}
+
+	/// <summary>Would star s, moved to (r, c), make a run of three (s's old cell gets the other star, of another name)?</summary>
+	static bool Run(Stage stage, int r, int c, Star s)
+	{
+		System.Func<int, int, bool> same = (y, x) => y >= 0 && x >= 0 && y < stage.m_height && x < stage.m_width && stage.stars[y][x] != null && stage.stars[y][x] != s && stage.stars[y][x].name == s.name;
+		return (same(r, c - 1) && (same(r, c - 2) || same(r, c + 1))) || (same(r, c + 1) && same(r, c + 2))
+			|| (same(r - 1, c) && (same(r - 2, c) || same(r + 1, c))) || (same(r + 1, c) && same(r + 2, c));
 	}
 
 	[Fact]
@@ -123,13 +128,11 @@ public class StageTests
 		Paint(stage, (3, 0, 1), (3, 1, 1), (4, 2, 1), (3, 2, 2));
 		Swap(stage, stage.stars[3][2], stage.stars[4][2]);
 		// Three removed throw the weapon; a longer cascade from the refill queues a normal attack whose blow lands on "damage".
-		TestGame.Until(() => boss.hpBar.valueCurr < 400 || hero.self.AnimationName == "attack04");
-		if (hero.self.AnimationName == "attack04") hero.self.state.RaiseEvent("damage");
+		TestGame.Until(() => boss.hpBar.valueCurr < 400);
 		Assert.Contains(System.Math.Round(400 - boss.hpBar.valueCurr, 2), stage.stageCondition.blockDamage.Select(d => System.Math.Round(hero.fighterInfo.attack1 * d, 2)));
 		Assert.Equal(hero.hpBar.valueMax, hero.hpBar.valueCurr);
 		boss.attackPeroidCountDown = 0;
-		TestGame.Until(() => hero.hpBar.valueCurr < hero.hpBar.valueMax || boss.self.AnimationName == "attack04");
-		if (boss.self.AnimationName == "attack04") boss.self.state.RaiseEvent("damage");
+		TestGame.Until(() => hero.hpBar.valueCurr < hero.hpBar.valueMax);
 		Assert.Equal(hero.hpBar.valueMax - boss.fighterInfo.attack1, hero.hpBar.valueCurr);
 	}
 

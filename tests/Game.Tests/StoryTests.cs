@@ -21,8 +21,6 @@ public class StoryTests
 	/// <summary>The marker walks to the door of the story map (opened from the main menu) and the door opens the level intro.</summary>
 	static UILevelIntroView OpenIntro(int section)
 	{
-		// The door prefabs (missing art) are tagged "door".
-		foreach (string d in new[] { "1", "2", "3", "4", "5", "Boss", "Chapter" }) ((GameObject)Resources.Load("PrefabLight/Moudle/Section/Prefab_Door" + d)).tag = "door";
 		if (TestGame.Current<UIMainMenuController>() != null) TestGame.Current<UIMainMenuController>().view.SendMessage("ClickIsland");
 		TestGame.Until(() => TestGame.Current<SectionController>()?.view != null);
 		EngineLoop.RunFrames(20);
@@ -42,13 +40,7 @@ public class StoryTests
 	{
 		if (intro != null) Click(intro, "BtnClickEventHandler", "BeginAdvance");
 		TestGame.Current<UISkillSelectController>().view.SendMessage("ClickStartFight");
-		TestGame.Until(() => TestGame.FindObject<StageHead>() != null, 20f);
-		// What the missing art holds: the head's and the board's intro animations, three bars and stars for the star levels.
-		TestGame.FindObject<StageHead>().GetComponent<SkeletonAnimation>().AnimationName = "p1appear";
-		TestGame.FindObject<Open>().GetComponent<SkeletonAnimation>().AnimationName = "drop";
-		var levels = TestGame.FindObject<BannerStarLevel>();
-		levels.bars.RemoveRange(3, levels.bars.Count - 3);
-		levels.stars.RemoveRange(3, levels.stars.Count - 3);
+		TestGame.Until(() => TestGame.FindObject<Stage>() != null, 20f);
 		var stage = TestGame.FindObject<Stage>();
 		TestGame.Until(() => stage.currPhase == GamePhase.Gaming, 20f);
 		return stage;

@@ -79,6 +79,19 @@ public static class TestGame
 		return Current<UIMainMenuController>();
 	}
 
+	/// <summary>A mouse click as the engine delivers it: the pointer over that world point, the button pressed one frame
+	/// and released the next.</summary>
+	public static void ClickAt(Vector3 world)
+	{
+		Input.mousePosition = Camera.main.WorldToScreenPoint(world);
+		Input.mouseButtonDown[0] = true;
+		EngineLoop.Step();
+		Input.mouseButtonDown[0] = false;
+		Input.mouseButtonUp[0] = true;
+		EngineLoop.Step();
+		Input.mouseButtonUp[0] = false;
+	}
+
 	public static T FindObject<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();

@@ -8,8 +8,8 @@ public class RealTimeAiFighterPVE : RealTimeAiFighter
     public override void Update()
     {
 
-        // Checks run in order: a dead skeleton stops everything, then dizziness skips the frame,
-        // then the fighter's own live flag.
+        // Checks run in order: a dead fighter stops everything, then dizziness skips the frame,
+        // then the live flag is read again.
         if (!this.isLive)
             return;
         CheckDizzPoison();

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: the HTTP login server (account.do, feedback.do) and the TCP game server
 // (request frames 196608, replies 196609, pushes 196611), both on 127.0.0.1 and both in memory.
-// Start it in-process with GameServer.Server.Start(), or standalone with `dotnet run --project stubs/GameServer [httpPort tcpPort]`.
+// Start it in-process with GameServer.Server.Start().
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,7 +8,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace GameServer
@@ -16,7 +15,6 @@ namespace GameServer
 	/// <summary>One TCP connection of a client; after ReqLogin.FastEnterGame it is bound to an account and a player.</summary>
 	public class Session
 	{
-		internal TcpClient client;
 		internal NetworkStream stream;
 		public Account Account;
 		public PlayerState Player;
@@ -40,8 +38,6 @@ namespace GameServer
 		public readonly List<Dictionary<string, string>> Feedback = new List<Dictionary<string, string>>();
 
 		TcpListener tcp, http;
-		volatile bool stopped;
-		readonly List<Session> sessions = new List<Session>();
 		readonly Dictionary<string, Func<Session, In, object[]>> functions = new Dictionary<string, Func<Session, In, object[]>>();
 
 		/// <summary>Starts both servers on 127.0.0.1; port 0 takes any free port (see HttpPort and TcpPort).</summary>
@@ -60,33 +56,11 @@ namespace GameServer
 			return s;
 		}
 
-		public void Stop()
-		{
-			stopped = true;
-			tcp.Stop();
-			http.Stop();
-			lock (sessions)
-			{
-				foreach (Session c in sessions) c.client.Close();
-				sessions.Clear();
-			}
-		}
-
-		public static void Main(string[] args)
-		{
-			Server s = Start(args.Length > 0 ? int.Parse(args[0]) : 8980, args.Length > 1 ? int.Parse(args[1]) : 8601);
-			Console.WriteLine("login http://127.0.0.1:" + s.HttpPort + "/account.do, game tcp 127.0.0.1:" + s.TcpPort + "; Ctrl+C stops");
-			var stop = new ManualResetEvent(false);
-			Console.CancelKeyPress += (o, e) => { e.Cancel = true; stop.Set(); };
-			stop.WaitOne();
-			s.Stop();
-		}
-
 		void Loop(TcpListener l, Action<TcpClient> serve)
 		{
 			Thread t = new Thread(() =>
 			{
-				while (!stopped)
+				while (true)
 				{
 					TcpClient c;
 					try { c = l.AcceptTcpClient(); } catch (Exception) { return; }
@@ -101,12 +75,11 @@ namespace GameServer
 
 		void ServeTcp(TcpClient c)
 		{
-			Session s = new Session { client = c, stream = c.GetStream() };
-			lock (sessions) sessions.Add(s);
+			Session s = new Session { stream = c.GetStream() };
 			try
 			{
 				byte[] len = new byte[4];
-				while (!stopped)
+				while (true)
 				{
 					ReadFull(s.stream, len);
 					int n = BitConverter.ToInt32(len, 0) - 4;
@@ -119,7 +92,6 @@ namespace GameServer
 			catch (Exception) { }
 			finally
 			{
-				lock (sessions) sessions.Remove(s);
 				lock (State) { if (s.Player != null && s.Player.Session == s) s.Player.Session = null; }
 				c.Close();
 			}
@@ -206,33 +178,14 @@ namespace GameServer
 						int k = l.IndexOf(':');
 						if (k > 0) headers[l.Substring(0, k).Trim()] = l.Substring(k + 1).Trim();
 					}
-					string cl, te, ex;
-					if (headers.TryGetValue("Expect", out ex) && ex.StartsWith("100")) st.Write(Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n"));
-					byte[] body;
-					if (headers.TryGetValue("Transfer-Encoding", out te) && te.Contains("chunked"))
-					{
-						var all = new List<byte>();
-						for (int n; (n = Convert.ToInt32(ReadHead(st, "\r\n").Split(';')[0].Trim(), 16)) > 0; ReadHead(st, "\r\n"))
-						{
-							byte[] chunk = new byte[n];
-							ReadFull(st, chunk);
-							all.AddRange(chunk);
-						}
-						ReadHead(st, "\r\n");
-						body = all.ToArray();
-					}
-					else
-					{
-						body = new byte[headers.TryGetValue("Content-Length", out cl) ? int.Parse(cl) : 0];
-						ReadFull(st, body);
-					}
+					string cl;
+					byte[] body = new byte[headers.TryGetValue("Content-Length", out cl) ? int.Parse(cl) : 0];
+					ReadFull(st, body);
 					string path = req.Length > 1 ? req[1] : "/";
 					var form = new Dictionary<string, string>();
 					int q = path.IndexOf('?');
 					if (q >= 0) { ParseUrlForm(path.Substring(q + 1), form); path = path.Substring(0, q); }
-					string ct;
-					headers.TryGetValue("Content-Type", out ct);
-					ParseBody(ct ?? "", body, form);
+					ParseUrlForm(Encoding.UTF8.GetString(body).Trim(), form);
 					string json;
 					int status = 200;
 					lock (State)
@@ -251,9 +204,10 @@ namespace GameServer
 			catch (Exception) { }
 		}
 
-		/// <summary>Reads up to the end mark (the blank line after the headers, or one line of a chunked body).</summary>
-		static string ReadHead(Stream st, string end = "\r\n\r\n")
+		/// <summary>Reads up to the blank line after the headers.</summary>
+		static string ReadHead(Stream st)
 		{
+			const string end = "\r\n\r\n";
 			var b = new List<byte>();
 			while (!(b.Count >= end.Length && Encoding.ASCII.GetString(b.ToArray(), b.Count - end.Length, end.Length) == end))
 			{
@@ -272,27 +226,6 @@ namespace GameServer
 				int k = kv.IndexOf('=');
 				string key = WebUtility.UrlDecode(k < 0 ? kv : kv.Substring(0, k));
 				form[key] = k < 0 ? "" : WebUtility.UrlDecode(kv.Substring(k + 1));
-			}
-		}
-
-		/// <summary>The form as urlencoded or multipart/form-data.</summary>
-		static void ParseBody(string contentType, byte[] body, Dictionary<string, string> form)
-		{
-			string text = Encoding.UTF8.GetString(body);
-			int bi = contentType.IndexOf("boundary=", StringComparison.OrdinalIgnoreCase);
-			if (bi < 0) { ParseUrlForm(text.Trim(), form); return; }
-			string boundary = "--" + contentType.Substring(bi + 9).Trim('"', ' ');
-			foreach (string part in text.Split(new[] { boundary }, StringSplitOptions.None))
-			{
-				int h = part.IndexOf("\r\n\r\n");
-				if (h < 0) continue;
-				string ph = part.Substring(0, h);
-				Match nm = Regex.Match(ph, "name=\"?([^\";\r\n]+)");
-				if (!nm.Success) continue;
-				string name = nm.Groups[1].Value;
-				string val = part.Substring(h + 4);
-				if (val.EndsWith("\r\n")) val = val.Substring(0, val.Length - 2);
-				form[name] = val;
 			}
 		}
 

@@ -4,7 +4,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Rules of login and of RemoteContext's error codes (job 2 and job 4).</summary>
+/// <summary>Rules of the account login and of RemoteContext's error codes.</summary>
 public class AccountTests
 {
 	static MessagerView Dialog(string text) { return StartJobsTests.Dialog(text); }

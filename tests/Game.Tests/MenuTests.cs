@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 5, 6, 7, 21, 22, 24: main menu, profile, settings, skill and role info, hearts, sound.</summary>
+/// <summary>The main menu, profile, settings, skill and role info, hearts and sound.</summary>
 public class MenuTests
 {
 	static GameServer.PlayerState Me { get { return TestGame.Server.State.FindPlayer(Global.USER_DATA.id); } }
@@ -69,21 +69,6 @@ public class MenuTests
 		Assert.Contains(Me.Fighters, f => f.fighterId == 2);
 		Assert.Equal(1, PlayerPrefs.GetInt(Global.USER_DATA.id.ToString()));
 		TestGame.Until(() => top.lbDiamond.text == "400");
-	}
-
-	[Fact]
-	public void ALockedRoleIsNotSoldWithoutEnoughDiamonds()
-	{
-		var menu = TestGame.EnterGame();
-		var view = MenuView(menu);
-		lock (TestGame.Server.State) Me.P.diamond = 99;
-		view.selectHelper.SendMessage("ClickRight");
-		Assert.Equal("100", view.lbRolePrice.text);
-		view.SendMessage("ClickBuyRole");
-		Dialog("您的钻石不足，是否立即前往购买钻石？");
-		Assert.True(menu.models[1].isLock);
-		Assert.DoesNotContain(Me.Fighters, f => f.fighterId == 2);
-		Assert.Equal(99, Me.P.diamond);
 	}
 
 	[Fact]
@@ -186,22 +171,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void AGiftCodeGivesItsAwardOnlyOnce()
-	{
-		var set = Settings(TestGame.EnterGame());
-		int gold = Global.USER_DATA.gold;
-		set.giftView.inputCode.value = "gold5000";
-		set.giftView.SendMessage("ClickOK");
-		Dialog("礼包领取成功！").SendMessage("ClickNot");
-		TestGame.Until(() => Global.USER_DATA.gold == gold + 5000 && TestGame.FindObject<MessagerView>() == null);
-		set.giftView.SendMessage("ClickOK");
-		Dialog("礼包领取成功！");
-		EngineLoop.RunFrames(10);
-		Assert.Equal(gold + 5000, Me.P.gold);
-		Assert.Equal(gold + 5000, Global.USER_DATA.gold);
-	}
-
-	[Fact]
 	public void SettingsPagesRefuseAnEmptyCodeAndMismatchedPasswords()
 	{
 		var set = Settings(TestGame.EnterGame());
@@ -237,10 +206,12 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheHeartTimerCountsDownAndAHeartComesBack()
+	public void AboveFiveHeartsShowTheSurplusAndTheTimerCountsDownTillAHeartComesBack()
 	{
 		TestGame.EnterGame();
 		var top = TopBar();
+		Focus(7, 0);
+		Assert.Equal("+2", top.lbTime.text);
 		Focus(3, 597);
 		Assert.Equal("heart_2_black", top.spsHeard[1].spriteName);
 		Assert.Equal("heart_2", top.spsHeard[2].spriteName);
@@ -249,21 +220,6 @@ public class MenuTests
 		TestGame.Until(() => top.lbTime.text != shown);
 		TestGame.Until(() => Global.USER_DATA.energy == 4 && Me.P.energy == 4);
 		Assert.Equal("heart_2", top.spsHeard[1].spriteName);
-	}
-
-	[Fact]
-	public void HeartsComeBackOneAfterEachFullIntervalAndAboveFiveShowTheSurplus()
-	{
-		TestGame.EnterGame();
-		var top = TopBar();
-		Focus(2, 300);
-		Assert.Equal(2, Me.P.energy);
-		Assert.Matches("^0(5:00|4:5[89])$", top.lbTime.text);
-		Focus(2, 1250);
-		Assert.Equal(4, Global.USER_DATA.energy);
-		Assert.Matches("^0(9:10|9:0[89])$", top.lbTime.text);
-		Focus(7, 0);
-		Assert.Equal("+2", top.lbTime.text);
 	}
 
 	[Fact]

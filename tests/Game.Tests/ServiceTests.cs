@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 14-18 and 23: shop, gift packs, mail, daily tasks, achievements and the server pushes.</summary>
+/// <summary>The shop, gift packs, mail, daily tasks, achievements and the server pushes.</summary>
 public class ServiceTests
 {
 	static GameServer.PlayerState Me() { return TestGame.Server.State.FindPlayer(Global.USER_DATA.id); }

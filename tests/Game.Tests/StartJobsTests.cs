@@ -4,7 +4,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1-4: start, account login, enter game, connection trouble.</summary>
+/// <summary>The start, the account login, entering the game and connection trouble.</summary>
 public class StartJobsTests
 {
 	internal static StartGameView LoggedInStartScreen()

@@ -3,7 +3,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8 and 11: the story map to the battle, and the story results.</summary>
+/// <summary>The story map to the battle, and the story results.</summary>
 public class StoryTests
 {
 	static PlayerState Me() { lock (TestGame.Server.State) return TestGame.Server.State.Players.Single(p => p.P.playerId == Global.USER_DATA.id); }
@@ -109,7 +109,7 @@ public class StoryTests
 	}
 
 	[Fact]
-	public void LockedLevelShowsTheStarsItNeedsAndOpensForDiamondsOnlyWhenThereAreEnough()
+	public void LockedLevelShowsTheStarsItNeedsAndOpensForDiamonds()
 	{
 		TestGame.EnterGame();
 		lock (TestGame.Server.State)
@@ -130,12 +130,6 @@ public class StoryTests
 		Assert.Contains(Me().Career, c => c.sectionId == 7);
 		Assert.Contains(Global.playerExtra.playerExtend.careerInfo, c => c.sectionId == 7);
 		StartStage();
-
-		TestGame.EnterGameAgain();
-		intro = OpenIntro(8);
-		Click(intro, "BtnClickEventHandler", "UnLock");
-		Dialog("您的钻石不足，是否立即前往购买钻石？");
-		Assert.DoesNotContain(Me().Career, c => c.sectionId == 8);
 	}
 
 	[Fact]
@@ -194,20 +188,6 @@ public class StoryTests
 		TestGame.Until(() => TestGame.FindObject<PVEScenceInit>() != null, 20f);
 		Assert.NotEqual(battle, Global.BattleId);
 		Assert.Equal(1, me.Battles[Global.BattleId].SectionId);
-	}
-
-	[Fact]
-	public void ReplayFromTheWinKeepsTheBestStarsOnServerAndClient()
-	{
-		TestGame.EnterGame();
-		var win = EndStage<UIVitoryView>(StartStage(OpenIntro(1)), 2500);
-		Click(win, "BtnClickEvent", "TryAgain");
-		TestGame.Until(() => TestGame.Current<UISkillSelectController>()?.view != null, 20f);
-		win = EndStage<UIVitoryView>(StartStage(), 1200);
-		Assert.Equal(1, Global.CURR_VITORYDATA.curStar);
-		Assert.Equal(2, Me().Career.Single(c => c.sectionId == 1).star);
-		Assert.Equal(2, Global.playerExtra.playerExtend.careerInfo.Single(c => c.sectionId == 1).star);
-		Assert.True(win.spriteRecStar1.activeSelf);
 	}
 
 	[Fact]

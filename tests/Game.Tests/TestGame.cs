@@ -54,7 +54,7 @@ public static class TestGame
 		Assert.True(EngineLoop.RunUntil(cond, seconds), "timed out");
 	}
 
-	/// <summary>Logs a new guest in and enters the game up to the main menu (jobs 2 and 3).</summary>
+	/// <summary>Logs a new guest in and enters the game up to the main menu.</summary>
 	public static UIMainMenuController EnterGame()
 	{
 		StartMainGame();

@@ -12,6 +12,7 @@ public class BannerTimer : MonoBehaviour {
 	public tk2dClippedSprite gress;
 
 	public int totalSec;
+	int fullSec;
 
 	public delegate void EventHander();
 	// Use this for initialization
@@ -24,7 +25,7 @@ public class BannerTimer : MonoBehaviour {
 	/// TimerCountDown to this object.
 	/// </summary>
 	public void SetTime(int a){
-		totalSec = a;
+		totalSec = fullSec = a;
 		countDown = gameObject.AddComponent<TimerCountDown>();
 		countDown.totalSeconds = a;
 		countDown.OnOver +=new TimerCountDown.EventHander(OnOver);
@@ -50,8 +51,7 @@ public class BannerTimer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// totalSec is overwritten with the remaining seconds before the progress bar is computed, so
-	/// the width is always totalSec2/totalSec2.
+	/// totalSec follows the remaining seconds; the progress bar is the remaining share of fullSec.
 	/// </summary>
 	public void OnTimeChange(System.TimeSpan timeSpan,int totalSec2){
 		totalSec = totalSec2;
@@ -69,7 +69,7 @@ public class BannerTimer : MonoBehaviour {
 		}
 		if(gress!=null){
 			Rect r = new Rect();
-			r.width = (float)totalSec2/(float)totalSec;
+			r.width = (float)totalSec2/(float)fullSec;
 			r.x = 0;
 			r.height = 1;
 			r.x = 1 - r.width;

@@ -149,11 +149,9 @@ public class ChangeHead : MonoBehaviour {
 	
 	public void ButtonOK()
 	{
-		// Subscribes QeqSetHead each time OK is pressed; it is removed only when the confirm
-		// actually fires.
 		mask.Info = "你确定要更改为此头像（此操作不可逆）！";
 		mask.SetBtn = true;
-		mask.onOk += QeqSetHead;
+		mask.onOk = QeqSetHead;
 		mask.Show();
 	}
 	/// <summary>

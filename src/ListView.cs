@@ -19,6 +19,7 @@ public class ListView : MonoBehaviour
     public int totalTime = 120;
     public float coinTime = 0.5f;
     ReqPVP reqPvP=new ReqPVP();
+    TimerCountDown timer;
 
     public void InitView()
     {
@@ -62,7 +63,7 @@ public class ListView : MonoBehaviour
     public void OnOver()
     {
         // The countdown lives on the UIManager object so it outlives this view; the handlers are
-        // removed here so a destroyed view is not called.
+        // removed here or in OnDestroy so a destroyed view is not called.
         TimerCountDown timer = UIManager.instance.gameObject.GetComponent<TimerCountDown>();
         timer.OnChange -= OnChange;
         timer.OnOver -= OnOver;
@@ -131,7 +132,6 @@ public class ListView : MonoBehaviour
             num++;
         }
         grid.GetComponent<UIGrid>().Reposition();
-        TimerCountDown timer = null;
         if (isRefresh)
         {
             // The old timer is destroyed and a new one added, so only one countdown exists per
@@ -153,6 +153,14 @@ public class ListView : MonoBehaviour
             time.gameObject.SetActive(true);
             change.isEnabled = false;
             spriteChangeBtnBg.spriteName = darkName;
+        }
+    }
+    void OnDestroy()
+    {
+        if (timer != null)
+        {
+            timer.OnChange -= OnChange;
+            timer.OnOver -= OnOver;
         }
     }
     public void Back()

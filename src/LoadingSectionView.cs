@@ -23,9 +23,7 @@ public class LoadingSectionView : BaseView {
     #region 非序列化公共函数
     public void Init()
     {
-        // Random.Range with ints excludes the upper bound, so with Count - 1 the last tip is never
-        // shown, and a single tip list gives index 0.
-        tips.text = XmlSysConfig.TipsList[Random.Range(0, XmlSysConfig.TipsList.Count - 1)].tip;
+        tips.text = XmlSysConfig.TipsList[Random.Range(0, XmlSysConfig.TipsList.Count)].tip;
         StartCoroutine(CloseLoading());
     }
     #endregion

@@ -90,7 +90,6 @@ public class NewUIEmailItem : MonoBehaviour
                 tempMail.isRead = 1;
             }
         }
-        readHander.textListContent.Add(mail.content);
         CheckMailAllRead();
     }
     //检测是否全部已读，直接赋值给类名Global

@@ -235,11 +235,13 @@ public class ServerListenerView :MonoBehaviour
 		GlobalManager.instance.messageController.Show(LoginTimeOutInfo, TokenTimeOutBack);
 	}
 	/// <summary>
-	/// Also used for termination: clears account state and restarts at the start screen.
+	/// Also used for termination: logs out as the settings do, clears account state and restarts at
+	/// the start screen.
 	/// </summary>
 	void TokenTimeOutBack()
 	{
 		GlobalManager.instance.messageServerController.LoadingClose();
+		GlobalManager.instance.eventController.sendPushLoginOutEvent();
 		AccountModel.Clear();
 		AccountManager.instance.Clear();
 		UIManager.instance.CreateFirstMoudle(new StartGameController());

@@ -373,12 +373,12 @@ public class UIGuideView : BaseView
 			break;
 
 		case 11:
-			if (PlayerPrefs.GetInt(userid + "DDPGuide011") == 0)
+			if (PlayerPrefs.GetInt(userid + "DDPGuide0011") == 0)
 				return false;
 			break;
 
 		case 21:
-			if (PlayerPrefs.GetInt(userid + "DDPGuide021") == 0)
+			if (PlayerPrefs.GetInt(userid + "DDPGuide0021") == 0)
 				return false;
 			break;
 

@@ -6,8 +6,7 @@ using UnityEngine;
 public class UILevelIntroControl : BaseController
 {
     /// <summary>
-    /// Static and set by ShowInfo before ShowString reads it; when step and second are both -1, the
-    /// prefix from the last level stays.
+    /// Static and set by ShowInfo before ShowString reads it; empty when step and second are both -1.
     /// </summary>
     public static string headTxt = string.Empty;
     public override void DoInit()
@@ -28,6 +27,7 @@ public class UILevelIntroControl : BaseController
         int step = Global.CURR_SECTION_DEFINE.step;
         int second = Global.CURR_SECTION_DEFINE.second;
         StageCondition stage = Global.CURR_SECTIONDATA.stageCondition;
+        headTxt = string.Empty;
         if (step > -1)
         {
             headTxt = "在 " + step + " 步内";

@@ -25,7 +25,6 @@ public class UISetContentView : MonoBehaviour {
 		lbRoleName.text = Global.USER_DATA.name+"";
 		lbVersion.text = Global.version;
 		SoundChange();
-		// Subscribes on every InitView call; each call adds another handler.
 		GlobalManager.instance.eventController.PushSoundChangeEvent += SoundChange;
 
 		System.Collections.Generic.List<string> versions = new System.Collections.Generic.List<string>();
@@ -97,9 +96,9 @@ public class UISetContentView : MonoBehaviour {
 		Debug.Log("ClickBack");
 		mainView.Finish();
 	}
-	void OnDestory()
+	void OnDestroy()
 	{
-		Debug.Log("SoundChange OnDestory");
+		Debug.Log("SoundChange OnDestroy");
 		GlobalManager.instance.eventController.PushSoundChangeEvent -= SoundChange;
 	}	
 }

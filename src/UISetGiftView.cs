@@ -25,12 +25,9 @@ public class UISetGiftView : MonoBehaviour {
 	ReqSetting req = new ReqSetting();
 	req.GiftCode(GiftCodeBack, inputCode.value);
    }
-	/// <summary>
-	/// The flag is not checked, so the success message shows whatever the callback passes.
-	/// </summary>
 	void GiftCodeBack(bool isDone)
 	{
-		GlobalManager.instance.messageController.Show("礼包领取成功！",messageBack);		
+		GlobalManager.instance.messageController.Show(isDone ? "礼包领取成功！" : "礼包领取失败！",messageBack);		
 	}
 	void messageBack()
 	{

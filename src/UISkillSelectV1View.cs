@@ -367,7 +367,7 @@ public class UISkillSelectV1View : BaseView
             ServerListenerView.ShowMoneyNotEnoughtByStatic("10007");
             return;
         }
-
+        isRefreshing = true;
         viewHandle.ChangeMoveState(callbackHadle);
     }
 
@@ -417,9 +417,6 @@ public class UISkillSelectV1View : BaseView
     bool isRefreshing;
     void RefreshBack(List<int> list)
     {
-        // The flag is set only when the reply arrives, so ClickRefresh can still be tapped again
-        // during the request.
-        isRefreshing = true;
         UnityEngine.Debug.Log("-----RefreshBack");
         RefreshBackskills = UISkillItem.getItemsByIDs(list);
 

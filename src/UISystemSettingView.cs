@@ -16,7 +16,6 @@ public class UISystemSettingView : BaseView{
 	
 	void Start()
 	{
-		InitView();
 	}
 	void Update()
 	{

@@ -124,7 +124,7 @@ public class UITaskController : BaseController
         TimeSpan ts = dtNow - DateTime.Now;
 
         // Time left until local midnight as hours:minutes, e.g. 5h 30m left shows "05:30".
-        string nextTime = ts.TotalHours.ToString("00") + ":" + (ts.TotalMinutes % 60).ToString("00");
+        string nextTime = ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00");
 
         _view.LoadProgress(cur, max, nextTime);
 

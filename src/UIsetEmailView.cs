@@ -42,13 +42,16 @@ public class UIsetEmailView : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The result flag is not checked; the account is saved from the values taken in ClickOK.
+	/// Only a bind the server accepts saves the account, from the values taken in ClickOK.
 	/// </summary>
 	void updateBack(bool isSussce)
 	{
 		Debug.Log("updateBack---------"+isSussce);
-		
-		
+		if(!isSussce)
+		{
+			GlobalManager.instance.messageController.Show("绑定邮箱失败！");
+			return;
+		}
 		AccountBaseModel model = new AccountBaseModel();
 		
 		model.name = EmailName;

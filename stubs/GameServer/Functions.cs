@@ -161,7 +161,7 @@ namespace GameServer
 				if (s.Account == null) throw new BizError(ErrToken, "no account");
 				if (State.Players.Any(x => x.AccountId == s.Account.Id)) throw new BizError(ErrLogin, "player exists");
 				if (BadName(name, null)) throw new BizError(ErrLogin, "name");
-				if (!State.Config.userHeads.Any(h => h.id == head && h.type == 0)) head = State.Config.userHeads.First(h => h.type == 0).id;
+				if (head < 1 || head > 6) head = 1;  // the creation screen offers heads 1-6
 				return Enter(s, State.NewPlayer(s.Account.Id, name, head));
 			});
 			On("ReqLogin.QueryPlayerExtra", (s, r) => V(State.Extra(Me(s))));

@@ -56,7 +56,7 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void SessionKilledByAnotherDeviceReturnsToTheStartScreen()
+	public void SessionKilledByAnotherDeviceReturnsToTheLoginAndTheNextLoginsRetryKeepsItsPushes()
 	{
 		TestGame.EnterGame();
 		Account a = StartJobsTests.Guest();
@@ -70,6 +70,20 @@ public class AccountTests
 		}
 		Assert.IsType<StartGameController>(TestGame.Current<BaseController>());
 		Assert.Null(Global.USER_DATA);
+
+		var start = LoginForm(null);
+		start.loginView.SendMessage("ClickFreePlay");
+		TestGame.Until(() => start.serverView.gameObject.activeSelf);
+		lock (TestGame.Server.State)
+		{
+			start.serverView.SendMessage("ClickEnterGame");
+			StartJobsTests.Dialog("连接服务器超时，是否重试", 40f).SendMessage("ClickOK");
+		}
+		TestGame.Until(() => TestGame.Current<UIMainMenuController>() != null, 20f);
+		TestGame.FindObject<UICommonTop>().SendMessage("ClickCoin");
+		((ShopView)TestGame.Current<ShopController>().view).grid.GetComponentInChildren<ShopItemView>().Buy();
+		TestGame.Until(() => TestGame.FindObject<UICommonTop>().lbCoin.text == "6000");
+		Assert.Equal(6000, Me().P.gold);
 	}
 
 	[Fact]

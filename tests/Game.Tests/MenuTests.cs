@@ -195,23 +195,26 @@ public class MenuTests
 		Dialog("礼包领取成功！").SendMessage("ClickNot");
 		TestGame.Until(() => Global.USER_DATA.gold == gold + 5000 && TestGame.FindObject<MessagerView>() == null);
 		set.giftView.SendMessage("ClickOK");
-		Dialog("礼包领取成功！");
+		Dialog("礼包领取失败！");
 		EngineLoop.RunFrames(10);
 		Assert.Equal(gold + 5000, Me.P.gold);
 		Assert.Equal(gold + 5000, Global.USER_DATA.gold);
 	}
 
 	[Fact]
-	public void SettingsPagesRefuseAnEmptyCodeAndMismatchedPasswords()
+	public void SettingsPagesRefuseAnEmptyCodeMismatchedPasswordsAndATakenEmail()
 	{
 		var set = Settings(TestGame.EnterGame());
 		set.giftView.SendMessage("ClickOK");
 		Dialog("内容不能为空").SendMessage("ClickNot");
-		set.emailView.inputName.value = "x@mail.test";
+		lock (TestGame.Server.State) set.emailView.inputName.value = TestGame.Server.State.NewAccount("t" + Me.AccountId + "@mail.test", "", "", false).Name;
 		set.emailView.inputPw.value = "one";
 		set.emailView.inputConfirm.value = "two";
 		set.emailView.SendMessage("ClickOK");
-		Dialog("密码不一致");
+		Dialog("密码不一致").SendMessage("ClickNot");
+		set.emailView.inputConfirm.value = "one";
+		set.emailView.SendMessage("ClickOK");
+		Dialog("绑定邮箱失败！");
 		Assert.Equal("", PlayerPrefs.GetString("AccountName"));
 	}
 

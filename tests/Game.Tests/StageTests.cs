@@ -175,4 +175,12 @@ public class StageTests
 		EngineLoop.Step();
 		Assert.True(view == null);
 	}
+
+	[Fact]
+	public void PerfectBeginOpensOnceTheGuideOfSectionElevenIsShown()
+	{
+		EnterStage<Stage>(11);
+		TestGame.Until(() => TestGame.Current<UIGuideControl>() != null);
+		Assert.True(UIGuideView.CanUsePerfectBegin());
+	}
 }

@@ -94,7 +94,6 @@ namespace GameServer
 					Malls.Add(new Mall { mallId = 100 + goods * 10 + tier, name = "续命", cost = 10 * tier, costType = 2, buyType = 5, goodsId = goods, num = tier, giftContent = "" });
 
 			GiftCodes["GIFT100"] = new List<MailAward> { Award(2, 0, 100) };
-			GiftCodes["GOLD5000"] = new List<MailAward> { Award(3, 0, 5000), Award(0, 6046, 1) };
 			Notices.Add(new Notice { noticeId = 1, title = "公告", body = "欢迎来到游戏！", startTime = Now() - 86400000L, endTime = Now() + 30 * 86400000L, delaySecond = 0, xtype = 0 });
 
 			// Daily missions and achievements, counted on the player's stats.

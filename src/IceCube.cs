@@ -7,6 +7,7 @@ public class IceCube : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
+        self.state.Event += OnAnimationEvent;
 	}
 	
     /// <summary>

@@ -22,18 +22,20 @@ public static class Scenes
 		EngineLoop.RegisterScene(Global.Stage_TypePVP, () => StageScene<PVPScenceInit>());
 	}
 
-	/// <summary>A stage scene: the camera and the SceneInit wired to the scene's pause page (missing art: a placeholder).</summary>
+	/// <summary>A stage scene: the camera and the SceneInit wired to the scene's pause page (its data: Resources/Scene/).</summary>
 	static void StageScene<T>() where T : SceneInit
 	{
 		MainCamera();
-		new GameObject("SceneInit").AddComponent<T>().pagePause = GameObject.Find("PagePause").GetComponent<PagePause>();
+		var pagePause = (GameObject)Object.Instantiate(Resources.Load("Scene/PagePause"));
+		pagePause.name = "PagePause";
+		new GameObject("SceneInit").AddComponent<T>().pagePause = pagePause.GetComponent<PagePause>();
 	}
 
 	static void MainCamera()
 	{
 		GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
 		cam.AddComponent<Camera>().orthographicSize = Screen.height / 2;
-		cam.transform.position = new Vector3(0, 0, -100);
+		cam.transform.position = new Vector3(0, 0, -1000);
 	}
 
 	/// <summary>The MainGame scene's root objects with the components the code finds there.</summary>

@@ -96,6 +96,7 @@ namespace UnityEngine
 					MethodInfo start = FindMethod(mb.GetType(), "Start", 0);
 					if (start != null && Invoke(mb, start, null) is IEnumerator routine) mb.StartCoroutine(routine);
 				}
+			if (Time.frameCount == 1) Focus(true);   // the app has the focus once it runs
 			Message("FixedUpdate");
 			Message("Update");
 			RunInvokes();
@@ -106,6 +107,13 @@ namespace UnityEngine
 			RunCoroutines(2);
 			FlushDestroys();
 			RunSceneLoads();
+		}
+
+		/// <summary>Sends OnApplicationFocus(focus) to the running scripts, as the device does when the app gains or loses the focus.</summary>
+		public static void Focus(bool focus)
+		{
+			foreach (var mb in behaviours.ToArray())
+				if (mb.m_onEnabled && !mb.m_destroyed && FindMethod(mb.GetType(), "OnApplicationFocus", 1) is MethodInfo m) Invoke(mb, m, new object[] { focus });
 		}
 
 		public static void RunFrames(int n) { for (int i = 0; i < n; i++) Step(); }

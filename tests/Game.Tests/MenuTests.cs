@@ -19,14 +19,13 @@ public class MenuTests
 		return top;
 	}
 
-	/// <summary>The scene's HeartCountdown told that the app is back in focus.</summary>
+	/// <summary>The player's hearts on the server, then the app back in focus (HeartCountdown asks for them).</summary>
 	static void Focus(int energy, long recoveredSecondsAgo)
 	{
 		lock (TestGame.Server.State) { Me.P.energy = energy; Me.P.lastEnergyRecoverTime = GameServer.State.Now() - recoveredSecondsAgo * 1000; }
-		HeartCountdown hearts = TestGame.FindObject<HeartCountdown>();
 		EngineLoop.RunFrames(1);
 		long pushed = Global.USER_DATA.servertime;
-		hearts.SendMessage("OnApplicationFocus", true);
+		EngineLoop.Focus(true);
 		TestGame.Until(() => Global.USER_DATA.servertime != pushed);
 	}
 

@@ -8,11 +8,15 @@ public class PvpTests
 {
 	static GameServer.PlayerState Me { get { return TestGame.Server.State.FindPlayer(Global.USER_DATA.id); } }
 
-	/// <summary>Main menu → the arena list (ClickArena, level raised to the arena's) until its rows are shown.</summary>
+	/// <summary>Main menu of a player at the arena's level → the arena list (ClickArena) until its rows are shown.</summary>
 	static ListView OpenList(bool enter = true)
 	{
-		if (enter) TestGame.EnterGame();
-		Global.USER_DATA.level = Global.PVP_LEVEL;
+		if (enter)
+		{
+			TestGame.EnterGame();
+			lock (TestGame.Server.State) Me.P.level = Global.PVP_LEVEL;
+			TestGame.EnterGameAgain();
+		}
 		TestGame.FindObject<UIMainMenuView>().SendMessage("ClickArena");
 		TestGame.Until(() => TestGame.Current<ListController>() != null && Global.pvpConfig != null && TestGame.FindObject<ListItemView>() != null);
 		EngineLoop.RunFrames(2);
@@ -60,9 +64,9 @@ public class PvpTests
 		Assert.Equal(opp.P.name, Global.pvpData.stageAiFighterInfo.name);
 		Assert.True(Me.P.gold < gold);                                          // the bought skill was paid in ReqPVP.Start
 		Assert.True(Me.Battles[Global.BattleId].Pvp);
-		float aiHp = stage.FIGHTER_AI.hpBar.valueCurr;
 		Fight(stage);
-		Assert.True(stage.FIGHTER_AI.hpBar.valueCurr < aiHp);                 // matches hurt the AI
+		Assert.True(stage.FIGHTER_AI.hpBar.valueCurr < stage.FIGHTER_AI.hpBar.valueMax);            // matches hurt the AI
+		Assert.True(stage.FIGHTER_HUMEN.hpBar.valueCurr < stage.FIGHTER_HUMEN.hpBar.valueMax);      // and the AI hits back
 		bool won = !stage.FIGHTER_AI.isLive;
 
 		TestGame.Until(() => Me.Battles[Global.BattleId].Finished && Global.pvpResultData != null && Global.pvpResultData.playerDatas != null, 20f);

@@ -141,13 +141,7 @@ public class ServiceTests
 		TestGame.EnterGame();
 		TestGame.FindObject<UIMainMenuView>().SendMessage("ClickTrophy");
 		var view = (UIAchievementView)TestGame.Current<UIAchievementControl>().view;
-		// The prefab's four tab lists (its asset is missing): All, Person, PVE, PVP.
-		var tabs = new[] { "AllInfo", "PersonInfo", "PVEInfo", "PVPInfo" }.Select((n, i) =>
-		{
-			var c = view.transform.Find(n).gameObject.AddComponent<CreateAchievement>();
-			c.achiType = i;
-			return c;
-		}).ToList();
+		var tabs = view.GetComponentsInChildren<CreateAchievement>().OrderBy(t => t.achiType).ToList();
 		TestGame.Until(() => view.count == 4);
 		Assert.Equal(new[] { 12, 6, 4, 2 }, tabs.Select(t => Items<UIAchievementItemView>(t.parentObj).Count));
 		Assert.All(Items<UIAchievementItemView>(tabs[2].parentObj), i => Assert.StartsWith("Achievement|2", i.name));

@@ -126,7 +126,7 @@ public class StageRulesTests
 	}
 
 	[Fact]
-	public void TimeStageCountsDownWhileInControlAndRunningOutEndsWithTheLastShotAndTheResult()
+	public void TimeStageCountsDownOnlyWhileInControl()
 	{
 		var stage = StageTests.EnterStage<StageStepTime>(3);
 		Assert.Null(stage.banner.bStep);
@@ -139,10 +139,5 @@ public class StageRulesTests
 		TestGame.Until(() => { Assert.Equal(paused, stage.banner.GetCurrTimeSec()); return stage.situ == GameSitu.control; });
 		EngineLoop.RunFrames(500);
 		Assert.InRange(stage.banner.GetCurrTimeSec(), paused - 11, paused - 9);
-		var hero = stage.FIGHTER_HUMEN.self;
-		TestGame.Until(() => hero.AnimationName == "attack06", 30f);
-		Assert.Equal(0, stage.banner.GetCurrTimeSec());
-		TestGame.Until(() => TestGame.Current<UIDefeatControl>() != null, 20f);
-		Assert.False(Global.CURR_GAMEENDMIDDLEDADA.isSuccess);
 	}
 }

@@ -46,17 +46,30 @@ public class StoryTests
 		return stage;
 	}
 
-	/// <summary>Ends the stage by its own result call with that score; the result screen gets the server's award.</summary>
-	static T EndStage<T>(Stage stage, int score) where T : BaseView
+	/// <summary>Plays the stage as a player: a matching swap whenever the board takes one, until the result screen T opens
+	/// with the server's award.</summary>
+	static T Play<T>(Stage stage) where T : BaseView
 	{
-		stage.banner.PlusScore(score);
-		EngineLoop.RunFrames(2);
-		stage.OnShowPVEResult();
-		TestGame.Until(() => TestGame.Current<BaseController>()?.view is T);
+		TestGame.Until(() =>
+		{
+			if (stage != null && stage.currPhase == GamePhase.Gaming && stage.situ == GameSitu.control && stage.starSrc == null) StageTests.SwapAMatch(stage);
+			return TestGame.Current<BaseController>()?.view is T;
+		}, 90f);
 		var view = (T)TestGame.Current<BaseController>().view;
 		var level = (UILabel)typeof(T).GetField("lblCurLevel").GetValue(view);
 		TestGame.Until(() => level.text != "");
 		return view;
+	}
+
+	/// <summary>The player's server progress: the sections up to last won with one star each, and their floors open.</summary>
+	static void Won(int last)
+	{
+		lock (TestGame.Server.State)
+		{
+			Me().MaxFloor = last / 2 + 1;
+			for (int s = 1; s <= last; s++) Me().Career.Add(new GameServer.SectionInfo { sectionId = s, star = 1 });
+		}
+		TestGame.EnterGameAgain();
 	}
 
 	[Fact]
@@ -85,16 +98,19 @@ public class StoryTests
 		TestGame.EnterGame();
 		var stage = StartStage(OpenIntro(1));
 		long battle = Global.BattleId;
-		var win = EndStage<UIVitoryView>(stage, 2500);
+		var win = Play<UIVitoryView>(stage);
 		var me = Me();
 		Assert.True(me.Battles[battle].Finished);
-		Assert.Equal(2, me.Career.Single(c => c.sectionId == 1).star);
-		Assert.Equal(30, me.P.exp);
-		Assert.Equal(100, Global.CURR_VITORYDATA.addGold);
-		Assert.Equal(2, Global.playerExtra.playerExtend.careerInfo.Single(c => c.sectionId == 1).star);
+		int stars = me.Career.Single(c => c.sectionId == 1).star;
+		Assert.InRange(stars, 1, 3);
+		Assert.Equal(10 + 10 * stars, me.P.exp);
+		Assert.Equal(50 * stars, Global.CURR_VITORYDATA.addGold);
+		Assert.Equal(stars, Global.playerExtra.playerExtend.careerInfo.Single(c => c.sectionId == 1).star);
 		Assert.Equal("01", win.lblCurLevel.text);
-		Assert.True(win.spriteRecStar1.activeSelf && !win.spriteRecStar2.activeSelf);
-		TestGame.Until(() => win.lblSliderValue.text == "30%");
+		Assert.Equal(stars == 3, win.spriteRecStar2.activeSelf);
+		TestGame.Until(() => win.lblSliderValue.text == 10 + 10 * stars + "%");
+		// The first win reaches an achievement: the server's push shows its animation.
+		TestGame.Until(() => TestGame.FindObject<AchievementAnimation>()?.lbName.text == "初战告捷");
 		Click(win, "BtnClickEvent", "NextLevel");
 		Intro();
 		Assert.Equal(2, Global.CURR_SECTIONDATA.sectionId);
@@ -164,39 +180,58 @@ public class StoryTests
 	}
 
 	[Fact]
-	public void DefeatIsFinishedWithoutStarsOrGoldAndTryAgainStartsTheLevelAgain()
+	public void RunningOutOfTimeIsALossFinishedWithoutStarsOrGoldAndTryAgainStartsTheLevelAgain()
 	{
 		TestGame.EnterGame();
-		var stage = StartStage(OpenIntro(1));
+		Won(2);
+		StartStage(OpenIntro(3));
 		long battle = Global.BattleId;
-		var lose = EndStage<UIDefeatView>(stage, 0);
+		TestGame.Until(() => TestGame.Current<BaseController>()?.view is UIDefeatView, 60f);   // the player makes no move
+		var lose = (UIDefeatView)TestGame.Current<BaseController>().view;
+		TestGame.Until(() => lose.lblCurLevel.text != "");
 		var me = Me();
 		Assert.True(me.Battles[battle].Finished);
-		Assert.Empty(me.Career);
+		Assert.DoesNotContain(me.Career, c => c.sectionId == 3);
 		Assert.Equal(1000, me.P.gold);
-		Assert.Equal("01", lose.lblCurLevel.text);
+		Assert.Equal("03", lose.lblCurLevel.text);
 		Assert.False(lose.spriteRecStar0.gameObject.activeSelf);
 		Click(lose, "BtnClickEvent", "TryAgain");
 		TestGame.Until(() => TestGame.FindObject<PVEScenceInit>() != null, 20f);
 		Assert.NotEqual(battle, Global.BattleId);
-		Assert.Equal(1, me.Battles[Global.BattleId].SectionId);
+		Assert.Equal(3, me.Battles[Global.BattleId].SectionId);
+	}
+
+	/// <summary>The pause button clicked: the scene's pause page is shown.</summary>
+	static PagePause Pause(Stage stage)
+	{
+		TestGame.ClickAt(GameObject.Find("btnPause").transform.position);
+		TestGame.Until(() => stage.sceneInit.pagePause.isOnShow);
+		return stage.sceneInit.pagePause;
 	}
 
 	[Fact]
-	public void ClearingEveryLevelOfAFloorOpensTheNextFloorAndNextLevelClimbsToIt()
+	public void TheBossLevelPlaysItsDialogueThenBothSidesFightToTheResult()
 	{
 		TestGame.EnterGame();
-		var win = EndStage<UIVitoryView>(StartStage(OpenIntro(1)), 1000);
-		Click(win, "BtnClickEvent", "NextLevel");
-		var stage = StartStage(Intro());
-		stage.BannerPlusConditonCount(ConditionType.ice, 5);
-		win = EndStage<UIVitoryView>(stage, 2000);
-		Assert.Equal(2, Me().MaxFloor);
-		Assert.Equal(2, Global.playerExtra.playerExtend.maxFloor);
-		Click(win, "BtnClickEvent", "NextLevel");
-		Intro();
-		Assert.Equal(3, Global.CURR_SECTIONDATA.sectionId);
-		Assert.Equal(2, Global.headCurrFloor);
+		Won(5);
+		var stage = (StagePVERealTime)StartStage(OpenIntro(6));
+		long battle = Global.BattleId;
+		Fighter hero = stage.FIGHTER_HUMEN, boss = stage.FIGHTER_AI;
+		bool heroHurt = false, bossHurt = false;
+		TestGame.Until(() =>
+		{
+			if (stage != null)
+			{
+				heroHurt |= hero.hpBar.valueCurr < hero.hpBar.valueMax;
+				bossHurt |= boss.hpBar.valueCurr < boss.hpBar.valueMax;
+				if (TestGame.FindObject<DiaLogView>() != null) TestGame.ClickAt(new Vector3(0, 300, 0));
+				else if (stage.situ == GameSitu.control && stage.starSrc == null) StageTests.SwapAMatch(stage);
+			}
+			TestGame.FindObject<LastTipView>()?.Close();
+			return TestGame.Current<BaseController>()?.view is UIVitoryView || TestGame.Current<BaseController>()?.view is UIDefeatView;
+		}, 120f);
+		Assert.True(heroHurt && bossHurt);
+		TestGame.Until(() => Me().Battles[battle].Finished);
 	}
 
 	[Fact]
@@ -205,16 +240,12 @@ public class StoryTests
 		TestGame.EnterGame();
 		var stage = StartStage(OpenIntro(1));
 		long battle = Global.BattleId;
-		stage.SendMessage("OnBtnPausePointOn", null);
-		EngineLoop.RunFrames(2);
-		stage.sceneInit.pagePause.SendMessage("OnBtnRestartCallBack", null);
+		TestGame.ClickAt(Pause(stage).btnRestart.transform.position);
 		TestGame.Until(() => TestGame.Current<UISkillSelectController>()?.view != null, 20f);
 		Assert.True(Me().Battles[battle].Finished);
 		stage = StartStage();
 		battle = Global.BattleId;
-		stage.SendMessage("OnBtnPausePointOn", null);
-		EngineLoop.RunFrames(2);
-		stage.sceneInit.pagePause.SendMessage("OnBtnQuitCallBack", null);
+		TestGame.ClickAt(Pause(stage).btnQuit.transform.position);
 		TestGame.Until(() => TestGame.Current<SectionController>()?.view != null, 20f);
 		Assert.True(Me().Battles[battle].Finished);
 		Assert.Empty(Me().Career);

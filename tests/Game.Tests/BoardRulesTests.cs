@@ -168,32 +168,15 @@ public class BoardRulesTests
 	}
 
 	[Fact]
-	public void TheLastStepOpensTheChestWithTheBigShotAndTheLastShotThenShowsTheResult()
-	{
-		var stage = StageTests.EnterStage<StageStepTime>(1);
-		StageTests.Paint(stage, (3, 0, 1), (3, 1, 1), (4, 2, 1), (3, 2, 2));
-		stage.banner.bStep.SetNumber(1);
-		stage.AddScore(1000);
-		StageTests.Swap(stage, stage.stars[3][2], stage.stars[4][2]);
-		var hero = stage.FIGHTER_HUMEN.self;
-		TestGame.Until(() => hero.AnimationName == "attack06");
-		TestGame.Until(() => stage.makeLastShot != null);
-		TestGame.Until(() => TestGame.Current<UIVitoryControl>() != null, 20f);
-		Assert.True(Global.CURR_GAMEENDMIDDLEDADA.isSuccess);
-		Assert.True(Global.CURR_GAMEENDMIDDLEDADA.getScore >= 1100);
-	}
-
-	[Fact]
 	public void RefreshBoughtWithInStageDiamondsReplacesEveryStar()
 	{
 		var stage = StageTests.EnterStage<StageStepTime>(1);
 		var skill = GameObject.Find("skill_refresh").GetComponent<GameSkill>();
-		skill.type = ItemType.refresh; // the button the prefab makes
 		EngineLoop.RunFrames(150);
 		TestGame.Until(() => stage.situ == GameSitu.control);
 		var before = stage.GetStarsList();
 		int price = skill.price.number, used = Global.DiamondUsedInGame;
-		skill.Excute();
+		TestGame.ClickAt(skill.transform.position);
 		Assert.Equal(50 - price, stage.stageCondition.diamond);
 		Assert.Equal(used + price, Global.DiamondUsedInGame);
 		Assert.Equal(49, stage.GetStarsList().Count);

@@ -55,7 +55,8 @@ public class MenuTests
 		var top = TopBar();
 		Assert.Equal(Me.P.gold + "", top.lbCoin.text);
 		Assert.Equal(Me.P.diamond + "", top.lbDiamond.text);
-		Assert.Equal("heart_2", top.spsHeard[0].spriteName);
+		Assert.Equal(Me.P.name, top.lbName.text);
+		Assert.Equal("heart_2", top.spsHeard[4].spriteName);
 
 		lock (TestGame.Server.State) Me.P.diamond = 500;
 		view.selectHelper.SendMessage("ClickRight");

@@ -67,15 +67,17 @@ namespace Spine {
 				if (entry == null || (!entry.loop && entry.time >= entry.endTime)) continue;
 				float last = entry.time;
 				entry.time += delta;
-				for (int k = 0; k < entry.events.Length && tracks[i] == entry; k++) {
+				for (int k = 0; k < entry.events.Length && Playing(i, entry); k++) {
 					float key = entry.endTime * (k + 1) / (entry.events.Length + 1);
 					if (last < key && entry.time >= key) RaiseEvent(entry.events[k], i);
 				}
-				if (entry.time < entry.endTime || tracks[i] != entry) continue;
+				if (entry.time < entry.endTime || !Playing(i, entry)) continue;
 				entry.time = entry.loop && entry.endTime > 0 ? entry.time % entry.endTime : entry.endTime;
 				RaiseEvent("end", i);
 			}
 		}
+
+		bool Playing (int trackIndex, TrackEntry entry) { return trackIndex < tracks.Count && tracks[trackIndex] == entry; }
 
 		void RaiseEvent (string name, int trackIndex) {
 			if (Event != null) Event(this, trackIndex, new Spine.Event(new EventData(name)));

@@ -438,12 +438,12 @@ namespace UnityEngine
 			finally { filling.RemoveAt(filling.Count - 1); }
 		}
 
-		// The child named name (a blank placeholder where there is none), as the field's type wants it: the GameObject,
-		// its Transform or its component of that type.
-		static object Blank(GameObject parent, string name, Type type)
+		// The placeholder's child at that path (made blank where missing), as the type wants it: the GameObject, or its
+		// component of that type (its Transform for Transform).
+		internal static object Blank(GameObject parent, string path, Type type)
 		{
-			GameObject g = parent.transform.m_children.Select(t => t.gameObject).FirstOrDefault(x => x.m_name == name) ?? Child(parent, name);
-			return type == typeof(GameObject) ? g : type == typeof(Transform) ? (object)g.transform : g.Raw(type) ?? g.AddComponent(type);
+			GameObject g = parent.transform.Find(path).gameObject;
+			return type == typeof(GameObject) ? g : (object)(g.Raw(type) ?? g.AddComponent(type));
 		}
 	}
 

@@ -67,11 +67,10 @@ namespace UnityEngine
 
 		static Component Component(GameObject g, Type type) { return g.Raw(type) ?? g.AddComponent(type); }
 
-		// The child at that path (made blank where missing): the GameObject, or its component of that type.
+		// The object itself (".") or the child at that path, as the type wants it (Placeholder.Blank).
 		static object Child(GameObject owner, string path, Type t)
 		{
-			GameObject c = path == "." ? owner : owner.transform.Find(path).gameObject;
-			return t == typeof(GameObject) ? c : (object)Component(c, t);
+			return path != "." ? Placeholder.Blank(owner, path, t) : t == typeof(GameObject) ? owner : (object)Component(owner, t);
 		}
 
 		static object Value(JsonElement v, Type t, GameObject owner, string name)

@@ -42,7 +42,7 @@ namespace GameServer
 					chapterId = chapter, sectionId = id, doorType = doorType, doorPos = k % 2 + 1, floor = floor, type = type,
 					goal = string.Format(goals[k], score), second = type == SectionTypeTime ? 60 : -1, step = type == SectionTypeTime ? -1 : 20 + 2 * k + 5 * chapter,
 					npcFighter = boss ? new NpcFighter { fighterId = 1 + (chapter % 7), att1 = 10 * chapter, att2 = 30 * chapter, hp = 400 * chapter } : null,
-					fillingStrategy = doorType == 4 ? new FillingStrategy { type = 1, index = new List<int> { 0, 3, 6 } } : null,
+					fillingStrategy = doorType == 4 ? new FillingStrategy { type = StarTypeFall, index = new List<int> { 0, 3, 6 } } : null,
 					forceLayout = new ForceLayout { gridList = grids, exitPosList = doorType == 4 ? new List<ExitPos> { new ExitPos { row = 0, column = 3 } } : new List<ExitPos>() },
 					starScore = new List<int> { score, score * 2, score * 3 }, defaultSkillList = new List<int> { 6037, 6038, -1, 6039, 6040, 6042, 6041, 6043, 6044 }, extraSkillCount = 3,
 					version = SectionDefineVersion, color = 5, difficulty = 2 + chapter, boxId = chapter, unlockStar = id <= 4 ? 0 : (id - 4) * 2,
@@ -110,5 +110,6 @@ namespace GameServer
 		}
 
 		public const int SectionTypeTime = 1, SectionTypeStep = 2, SectionTypeFight = 4;
+		public const int StarTypeFall = 5000;   // a forced fill's star type, as the client reads it (its StarType.fall)
 	}
 }

@@ -72,6 +72,19 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ATapInTheMainMenuPlaysTheRippleThere()
+	{
+		TestGame.EnterGame();
+		var ripple = UnityEngine.Object.FindObjectsOfType<WaterLines>().Single();
+		var skeleton = ripple.GetComponents<SkeletonAnimation>().Single();
+		TestGame.Until(() => skeleton.state.GetCurrent(0).time >= skeleton.state.GetCurrent(0).endTime);
+		TestGame.ClickAt(new Vector3(120, -80, 0));
+		Assert.Equal((120.0, -80.0), (Math.Round(ripple.transform.position.x), Math.Round(ripple.transform.position.y)));
+		Assert.Equal(("click", 1f), (skeleton.AnimationName, skeleton.timeScale));
+		Assert.True(skeleton.state.GetCurrent(0).time < skeleton.state.GetCurrent(0).endTime);
+	}
+
+	[Fact]
 	public void TheDailyGiftScreenOpensOnceADay()
 	{
 		TestGame.EnterGame();
@@ -95,7 +108,7 @@ public class MenuTests
 		TestGame.Until(() => info.labRanking.text.Contains("[008cd6]" + Me.PvpRank + "[-]"));
 
 		info.ChangeName();
-		var rename = info.choosName.GetComponent<ChangeName>();
+		var rename = info.choosName.GetComponents<ChangeName>().Single();
 		string name = "新名" + Global.USER_DATA.id;
 		rename.inputName.value = name;
 		rename.ButtonOk();
@@ -122,7 +135,7 @@ public class MenuTests
 		string name = Me.P.name;
 		var info = Profile();
 		info.ChangeName();
-		var rename = info.choosName.GetComponent<ChangeName>();
+		var rename = info.choosName.GetComponents<ChangeName>().Single();
 		rename.inputName.value = "";
 		rename.ButtonOk();
 		Assert.Equal("名字不能为空", rename.mask.labInfo.text);

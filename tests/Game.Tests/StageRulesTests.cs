@@ -48,9 +48,12 @@ public class StageRulesTests
 		var targets = ufo.starTargets.ToList();
 		Assert.Equal(15, targets.Distinct().Count());
 		TestGame.Until(() => targets.All(s => s == null));
+		System.Func<int> blasts = () => Object.FindObjectsOfType<Transform>().Count(t => t.name == "blast2" || t.name.StartsWith("broken_"));
+		Assert.True(blasts() >= 15);
 		TestGame.Until(() => stage.situ == GameSitu.control);
 		Assert.Equal(49, stage.GetStarsList().Count);
 		Assert.True(stage.banner.GetScore() >= 15 * 100);
+		TestGame.Until(() => blasts() == 0);                                    // each effect ends itself
 	}
 
 	[Fact]
@@ -64,6 +67,30 @@ public class StageRulesTests
 		Assert.True(stage.IsUnderIceCube(3, 3));
 		Assert.Contains(BlockerType.ice, stage.achievement.blockerRemoved);
 		TestGame.Until(() => stage.situ == GameSitu.control);
+		Assert.EndsWith("001", string.Concat(stage.banner.bCondi.numSpCurrList.Take(3).Select(n => n.CurrentSprite.name.Last())));
+	}
+
+	[Fact]
+	public void ForcedFillsAreFallingStarsAndOneReachingTheBottomRowCountsForTheGoal()
+	{
+		var stage = StageTests.EnterStage<StageStepTime>(4);
+		Assert.Empty(stage.fallStarList);
+		// A run of three in rows 0-2 of column 3: the stage's first refill (fill index 0) falls in at (4, 3).
+		System.Action runUnder = () => StageTests.Swap(stage, stage.stars[2][3], stage.stars[2][4]);
+		StageTests.Paint(stage, (0, 3, 1), (1, 3, 1), (2, 4, 1), (2, 3, 2));
+		runUnder();
+		TestGame.Until(() => stage.situ == GameSitu.control && stage.fallStarList.Count > 0);
+		Star fall = stage.fallStarList[0];
+		Assert.Equal(("star_Fall", 3), (fall.name, fall.col));
+		while (fall != null)   // runs under it till it reaches row 0, where it is taken off
+		{
+			int row = fall.row;
+			if (row >= 3) StageTests.Paint(stage, (0, 3, 1), (1, 3, 1), (2, 4, 1), (2, 3, 2));
+			else StageTests.Paint(stage, (0, 0, 3), (0, 1, 1), (0, 2, 1), (0, 4, 1), (0, 3, 2));   // 1-1-1 on row 0
+			if (row >= 3) runUnder(); else StageTests.Swap(stage, stage.stars[0][3], stage.stars[0][4]);
+			TestGame.Until(() => fall == null || (fall.row < row && stage.situ == GameSitu.control));
+		}
+		TestGame.Until(() => fall == null && stage.situ == GameSitu.control);
 		Assert.EndsWith("001", string.Concat(stage.banner.bCondi.numSpCurrList.Take(3).Select(n => n.CurrentSprite.name.Last())));
 	}
 

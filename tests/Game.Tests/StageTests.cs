@@ -50,7 +50,8 @@ public class StageTests
 		EngineLoop.Step();
 	}
 
-	/// <summary>Paints the settled board with the game's own star prefabs: no run anywhere, colour(r, c) = 1 + (r + 2c) % 5.</summary>
+	/// <summary>Paints the settled board with the game's own star prefabs: no run anywhere, colour(r, c) = 1 + (r + 2c) % 5.
+	/// Falling stars are left as they are.</summary>
 	internal static void Paint(Stage stage, params (int row, int col, int colour)[] cells)
 	{
 		TestGame.Until(() => stage.situ == GameSitu.control);
@@ -60,6 +61,7 @@ public class StageTests
 				int colour = 1 + (r + 2 * c) % 5;
 				foreach (var cell in cells) if (cell.row == r && cell.col == c) colour = cell.colour;
 				Star star = stage.stars[r][c];
+				if (star.name == "star_Fall") continue;
 				star.path = "star_100" + colour;
 				star.ChangeStar();
 				star.currColorId = 1000 + colour;
@@ -89,6 +91,22 @@ public class StageTests
 						return;
 					}
 				}
+	}
+
+	/// <summary>The shake prompt that a full power bar shows, clicked as the player: while it still moves in (the click does
+	/// nothing), then once its collider is on, which fires the big shot. False when the prompt went before that.</summary>
+	internal static bool ClickTheShakePrompt(StagePVPRealTime stage)
+	{
+		GameObject prompt = stage.goShake;
+		ShakeBigShot shake = prompt.GetComponents<ShakeBigShot>().Single();
+		TestGame.ClickAt(shake.myCollider.transform.position);
+		Assert.True(prompt != null && !shake.myCollider.enabled);
+		Assert.True(stage.FIGHTER_HUMEN.powerBar.valueCurr >= stage.FIGHTER_HUMEN.powerBar.valueMax);
+		TestGame.Until(() => prompt == null || shake.myCollider.enabled);
+		if (prompt == null) return false;
+		TestGame.ClickAt(shake.myCollider.transform.position);
+		Assert.True(prompt == null && stage.FIGHTER_HUMEN.powerBar.valueCurr < stage.FIGHTER_HUMEN.powerBar.valueMax);
+		return true;
 	}
 
 	/// <summary>Would star s, moved to (r, c), make a run of three (s's old cell gets the other star, of another name)?</summary>

@@ -35,6 +35,9 @@ public class StoryTests
 		return (UILevelIntroView)TestGame.Current<UILevelIntroControl>().view;
 	}
 
+	/// <summary>The goal line the intro adds under its parentObj.</summary>
+	static LevelInfoItemView Goal(UILevelIntroView intro) { return intro.parentObj.transform.GetChild(0).GetComponents<LevelInfoItemView>().Single(); }
+
 	/// <summary>Intro (if given), skill select, start: the sPVE scene runs the stage.</summary>
 	static Stage StartStage(UILevelIntroView intro = null)
 	{
@@ -78,6 +81,9 @@ public class StoryTests
 		TestGame.EnterGame();
 		var intro = OpenIntro(1);
 		Assert.Equal("1", intro.lblSectionId.text);
+		var goal = Goal(intro);
+		TestGame.Until(() => goal.lblDis.text != "");
+		Assert.Equal("在 25 步内获得 1星[1000]积分", System.Text.RegularExpressions.Regex.Replace(goal.lblDis.text, @"\[([0-9a-f]{6}|-)\]", "").Trim());
 		Assert.True(intro.advanceObj.activeSelf);
 		Click(intro, "BtnClickEventHandler", "BeginAdvance");
 		var skills = TestGame.Current<UISkillSelectController>();
@@ -128,7 +134,7 @@ public class StoryTests
 		TestGame.EnterGameAgain();
 		var intro = OpenIntro(7);
 		Assert.True(intro.unLockObj.activeSelf && !intro.advanceObj.activeSelf);
-		var info = intro.parentObj.transform.GetChild(0).GetComponent<LevelInfoItemView>();
+		var info = Goal(intro);
 		TestGame.Until(() => info.lblCondition.text != "");
 		Assert.Contains("[f98633]6[-]", info.lblCondition.text);
 		Assert.Contains("[f98633]4[-]", info.lblTotalStar.text);
@@ -201,6 +207,15 @@ public class StoryTests
 		Assert.Equal(3, me.Battles[Global.BattleId].SectionId);
 	}
 
+	[Fact]
+	public void SectionFourIsWonWhenThreeFallingStarsReachTheBottomRow()
+	{
+		TestGame.EnterGame();
+		Won(3);
+		Play<UIVitoryView>(StartStage(OpenIntro(4)));
+		Assert.Contains(Me().Career, c => c.sectionId == 4 && c.star > 0);
+	}
+
 	/// <summary>The pause button clicked: the scene's pause page is shown.</summary>
 	static PagePause Pause(Stage stage)
 	{
@@ -218,6 +233,7 @@ public class StoryTests
 		long battle = Global.BattleId;
 		Fighter hero = stage.FIGHTER_HUMEN, boss = stage.FIGHTER_AI;
 		bool heroHurt = false, bossHurt = false;
+		int bigShots = 0;
 		TestGame.Until(() =>
 		{
 			if (stage != null)
@@ -225,12 +241,13 @@ public class StoryTests
 				heroHurt |= hero.hpBar.valueCurr < hero.hpBar.valueMax;
 				bossHurt |= boss.hpBar.valueCurr < boss.hpBar.valueMax;
 				if (TestGame.FindObject<DiaLogView>() != null) TestGame.ClickAt(new Vector3(0, 300, 0));
+				else if (stage.goShake != null && StageTests.ClickTheShakePrompt(stage)) bigShots++;
 				else if (stage.situ == GameSitu.control && stage.starSrc == null) StageTests.SwapAMatch(stage);
 			}
 			TestGame.FindObject<LastTipView>()?.Close();
 			return TestGame.Current<BaseController>()?.view is UIVitoryView || TestGame.Current<BaseController>()?.view is UIDefeatView;
 		}, 120f);
-		Assert.True(heroHurt && bossHurt);
+		Assert.True(heroHurt && bossHurt && bigShots > 0);
 		TestGame.Until(() => Me().Battles[battle].Finished);
 	}
 

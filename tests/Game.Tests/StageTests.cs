@@ -75,9 +75,11 @@ public class StageTests
 		TestGame.ClickAt(b.transform.position);
 	}
 
-	/// <summary>The player's swap of the first pair of neighbours that makes a run of three, if there is one.</summary>
+	/// <summary>The player's swap of two neighbours that makes a run of three, if there is one: the one that takes the most
+	/// stars from under the falling stars (or moves one down), else the first from the bottom row up.</summary>
 	internal static void SwapAMatch(Stage stage)
 	{
+		(Star a, Star b, int under) pick = (null, null, -1);
 		for (int r = 0; r < stage.m_height; r++)
 			for (int c = 0; c < stage.m_width; c++)
 				foreach (var d in new[] { (0, 1), (1, 0) })
@@ -85,12 +87,11 @@ public class StageTests
 					if (r + d.Item1 >= stage.m_height || c + d.Item2 >= stage.m_width) continue;
 					Star a = stage.stars[r][c], b = stage.stars[r + d.Item1][c + d.Item2];
 					if (a == null || b == null || !a.IsActive() || !b.IsActive() || a.name == b.name) continue;
-					if (Run(stage, r, c, b) || Run(stage, r + d.Item1, c + d.Item2, a))
-					{
-						Swap(stage, a, b);
-						return;
-					}
+					var run = Run(stage, r, c, b).Concat(Run(stage, r + d.Item1, c + d.Item2, a)).ToList();
+					int under = run.Count(p => stage.fallStarList.Any(f => f.col == p.Item2 && f.row > p.Item1)) + (d.Item1 == 1 && b.name == "star_Fall" ? 1 : 0);
+					if (run.Count > 0 && under > pick.under) pick = (a, b, under);
 				}
+		if (pick.a != null) Swap(stage, pick.a, pick.b);
 	}
 
 	/// <summary>The shake prompt that a full power bar shows, clicked as the player: while it still moves in (the click does
@@ -109,12 +110,20 @@ public class StageTests
 		return true;
 	}
 
-	/// <summary>Would star s, moved to (r, c), make a run of three (s's old cell gets the other star, of another name)?</summary>
-	static bool Run(Stage stage, int r, int c, Star s)
+	/// <summary>The cells of the runs of three or more that star s, moved to (r, c), would make (s's old cell gets the other
+	/// star, of another name); falling stars make none.</summary>
+	static System.Collections.Generic.List<(int, int)> Run(Stage stage, int r, int c, Star s)
 	{
-		System.Func<int, int, bool> same = (y, x) => y >= 0 && x >= 0 && y < stage.m_height && x < stage.m_width && stage.stars[y][x] != null && stage.stars[y][x] != s && stage.stars[y][x].name == s.name;
-		return (same(r, c - 1) && (same(r, c - 2) || same(r, c + 1))) || (same(r, c + 1) && same(r, c + 2))
-			|| (same(r - 1, c) && (same(r - 2, c) || same(r + 1, c))) || (same(r + 1, c) && same(r + 2, c));
+		System.Func<int, int, bool> same = (y, x) => s.isNormalStar() && y >= 0 && x >= 0 && y < stage.m_height && x < stage.m_width && stage.stars[y][x] != null && stage.stars[y][x] != s && stage.stars[y][x].name == s.name;
+		var cells = new System.Collections.Generic.List<(int, int)>();
+		foreach (var (dr, dc) in new[] { (0, 1), (1, 0) })
+		{
+			var line = new System.Collections.Generic.List<(int, int)> { (r, c) };
+			for (int k = 1; same(r - k * dr, c - k * dc); k++) line.Add((r - k * dr, c - k * dc));
+			for (int k = 1; same(r + k * dr, c + k * dc); k++) line.Add((r + k * dr, c + k * dc));
+			if (line.Count >= 3) cells.AddRange(line);
+		}
+		return cells;
 	}
 
 	[Fact]

@@ -49,19 +49,20 @@ public class StoryTests
 		return stage;
 	}
 
-	/// <summary>Plays the stage as a player: a matching swap whenever the board takes one, until the result screen T opens
-	/// with the server's award.</summary>
+	/// <summary>Plays the stage as a player: a matching swap whenever the board takes one (no steps bought at the last tip),
+	/// until a result screen opens; with T, that must be the screen, with the server's award.</summary>
 	static T Play<T>(Stage stage) where T : BaseView
 	{
 		TestGame.Until(() =>
 		{
 			if (stage != null && stage.currPhase == GamePhase.Gaming && stage.situ == GameSitu.control && stage.starSrc == null) StageTests.SwapAMatch(stage);
-			return TestGame.Current<BaseController>()?.view is T;
+			TestGame.FindObject<LastTipView>()?.Close();
+			return TestGame.Current<BaseController>()?.view is UIVitoryView || TestGame.Current<BaseController>()?.view is UIDefeatView;
 		}, 90f);
-		var view = (T)TestGame.Current<BaseController>().view;
-		var level = (UILabel)typeof(T).GetField("lblCurLevel").GetValue(view);
+		var view = TestGame.Current<BaseController>().view;
+		var level = (UILabel)view.GetType().GetField("lblCurLevel").GetValue(view);
 		TestGame.Until(() => level.text != "");
-		return view;
+		return Assert.IsAssignableFrom<T>(view);
 	}
 
 	/// <summary>The player's server progress: the sections up to last won with one star each, and their floors open.</summary>
@@ -212,8 +213,14 @@ public class StoryTests
 	{
 		TestGame.EnterGame();
 		Won(3);
-		Play<UIVitoryView>(StartStage(OpenIntro(4)));
-		Assert.Contains(Me().Career, c => c.sectionId == 4 && c.star > 0);
+		var stage = StartStage(OpenIntro(4));
+		for (int tries = 1; Play<BaseView>(stage) is UIDefeatView && tries < 4; tries++)   // a player out of steps tries again
+		{
+			Click(TestGame.Current<BaseController>().view, "BtnClickEvent", "TryAgain");
+			TestGame.Until(() => (stage = TestGame.FindObject<Stage>()) != null && stage.currPhase == GamePhase.Gaming, 20f);
+		}
+		Assert.IsType<UIVitoryView>(TestGame.Current<BaseController>().view);
+		TestGame.Until(() => Me().Career.Exists(c => c.sectionId == 4 && c.star > 0));
 	}
 
 	/// <summary>The pause button clicked: the scene's pause page is shown.</summary>

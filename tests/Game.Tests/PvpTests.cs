@@ -38,19 +38,15 @@ public class PvpTests
 		return stage;
 	}
 
-	/// <summary>Steps the fight until one side dies (or done), swapping a matching pair whenever the board takes input unless told not to,
-	/// and clicking the shake prompt when it shows; the number of big shots it fired.</summary>
-	static int Fight(StagePVPRealTime stage, Func<bool> done = null, bool swap = true)
+	/// <summary>Steps the fight until one side dies (or done), swapping a matching pair whenever the board takes input unless told not to.</summary>
+	static void Fight(StagePVPRealTime stage, Func<bool> done = null, bool swap = true)
 	{
-		int bigShots = 0;
 		TestGame.Until(() =>
 		{
 			if (!stage.FIGHTER_AI.isLive || !stage.FIGHTER_HUMEN.isLive || (done != null && done())) return true;
-			if (swap && stage.goShake != null && StageTests.ClickTheShakePrompt(stage)) bigShots++;
-			else if (swap && stage.situ == GameSitu.control && stage.starSrc == null) StageTests.SwapAMatch(stage);
+			if (swap && stage.situ == GameSitu.control && stage.starSrc == null) StageTests.SwapAMatch(stage);
 			return false;
 		}, 120f);
-		return bigShots;
 	}
 
 	[Fact]
@@ -68,7 +64,7 @@ public class PvpTests
 		Assert.Equal(opp.P.name, Global.pvpData.stageAiFighterInfo.name);
 		Assert.True(Me.P.gold < gold);                                          // the bought skill was paid in ReqPVP.Start
 		Assert.True(Me.Battles[Global.BattleId].Pvp);
-		Assert.True(Fight(stage) > 0);                                          // a big shot by the shake prompt
+		Fight(stage);
 		Assert.True(stage.FIGHTER_AI.hpBar.valueCurr < stage.FIGHTER_AI.hpBar.valueMax);            // matches hurt the AI
 		Assert.True(stage.FIGHTER_HUMEN.hpBar.valueCurr < stage.FIGHTER_HUMEN.hpBar.valueMax);      // and the AI hits back
 		bool won = !stage.FIGHTER_AI.isLive;

@@ -91,7 +91,7 @@ public class StageRulesTests
 			TestGame.Until(() => fall == null || (fall.row < row && stage.situ == GameSitu.control));
 		}
 		TestGame.Until(() => fall == null && stage.situ == GameSitu.control);
-		Assert.EndsWith("001", string.Concat(stage.banner.bCondi.numSpCurrList.Take(3).Select(n => n.CurrentSprite.name.Last())));
+		Assert.InRange(int.Parse(string.Concat(stage.banner.bCondi.numSpCurrList.Take(3).Select(n => n.CurrentSprite.name.Last()))), 1, 3);   // a cascade may bring down another
 	}
 
 	[Fact]

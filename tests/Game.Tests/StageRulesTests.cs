@@ -13,6 +13,9 @@ public class StageRulesTests
 		return skill;
 	}
 
+	/// <summary>The goal banner's count, as its three digit sprites show it.</summary>
+	static string ConditionCount(Stage stage) { return string.Concat(stage.banner.bCondi.numSpCurrList.Take(3).Select(n => n.CurrentSprite.name.Last())); }
+
 	static void SwapRowThree(Stage stage) { StageTests.Swap(stage, stage.stars[3][2], stage.stars[4][2]); }
 
 	[Fact]
@@ -67,7 +70,7 @@ public class StageRulesTests
 		Assert.True(stage.IsUnderIceCube(3, 3));
 		Assert.Contains(BlockerType.ice, stage.achievement.blockerRemoved);
 		TestGame.Until(() => stage.situ == GameSitu.control);
-		Assert.EndsWith("001", string.Concat(stage.banner.bCondi.numSpCurrList.Take(3).Select(n => n.CurrentSprite.name.Last())));
+		Assert.EndsWith("001", ConditionCount(stage));
 	}
 
 	[Fact]
@@ -76,8 +79,11 @@ public class StageRulesTests
 		var stage = StageTests.EnterStage<StageStepTime>(4);
 		Assert.Empty(stage.fallStarList);
 		// A run of three in rows 0-2 of column 3: the stage's first refill (fill index 0) falls in at (4, 3).
-		System.Action runUnder = () => StageTests.Swap(stage, stage.stars[2][3], stage.stars[2][4]);
-		StageTests.Paint(stage, (0, 3, 1), (1, 3, 1), (2, 4, 1), (2, 3, 2));
+		System.Action runUnder = () =>
+		{
+			StageTests.Paint(stage, (0, 3, 1), (1, 3, 1), (2, 4, 1), (2, 3, 2));
+			StageTests.Swap(stage, stage.stars[2][3], stage.stars[2][4]);
+		};
 		runUnder();
 		TestGame.Until(() => stage.situ == GameSitu.control && stage.fallStarList.Count > 0);
 		Star fall = stage.fallStarList[0];
@@ -85,13 +91,16 @@ public class StageRulesTests
 		while (fall != null)   // runs under it till it reaches row 0, where it is taken off
 		{
 			int row = fall.row;
-			if (row >= 3) StageTests.Paint(stage, (0, 3, 1), (1, 3, 1), (2, 4, 1), (2, 3, 2));
-			else StageTests.Paint(stage, (0, 0, 3), (0, 1, 1), (0, 2, 1), (0, 4, 1), (0, 3, 2));   // 1-1-1 on row 0
-			if (row >= 3) runUnder(); else StageTests.Swap(stage, stage.stars[0][3], stage.stars[0][4]);
+			if (row >= 3) runUnder();
+			else
+			{
+				StageTests.Paint(stage, (0, 0, 3), (0, 1, 1), (0, 2, 1), (0, 4, 1), (0, 3, 2));   // 1-1-1 on row 0
+				StageTests.Swap(stage, stage.stars[0][3], stage.stars[0][4]);
+			}
 			TestGame.Until(() => fall == null || (fall.row < row && stage.situ == GameSitu.control));
 		}
 		TestGame.Until(() => fall == null && stage.situ == GameSitu.control);
-		Assert.InRange(int.Parse(string.Concat(stage.banner.bCondi.numSpCurrList.Take(3).Select(n => n.CurrentSprite.name.Last()))), 1, 3);   // a cascade may bring down another
+		Assert.InRange(int.Parse(ConditionCount(stage)), 1, 3);   // a cascade may bring down another
 	}
 
 	[Fact]

@@ -94,26 +94,6 @@ public class StageTests
 		if (pick.a != null) Swap(stage, pick.a, pick.b);
 	}
 
-	/// <summary>The shake prompt that a full power bar shows, clicked as the player: while it still moves in (the click does
-	/// nothing), then once its collider is on, which fires the big shot and empties the bar. False when the prompt went without it.</summary>
-	internal static bool ClickTheShakePrompt(StagePVPRealTime stage)
-	{
-		GameObject prompt = stage.goShake;
-		ShakeBigShot shake = prompt.GetComponents<ShakeBigShot>().Single();
-		TestGame.ClickAt(shake.myCollider.transform.position);
-		if (prompt == null) return false;                                       // gone with the full bar (a drained bar, a dizzy hero)
-		Assert.False(shake.myCollider.enabled);
-		Assert.True(stage.FIGHTER_HUMEN.powerBar.valueCurr >= stage.FIGHTER_HUMEN.powerBar.valueMax);
-		TestGame.Until(() => prompt == null || shake.myCollider.enabled);
-		if (prompt == null) return false;
-		TestGame.Until(() =>                                                     // a click while the board settles waits for the next
-		{
-			if (prompt != null) TestGame.ClickAt(shake.myCollider.transform.position);
-			return prompt == null;
-		});
-		return stage.FIGHTER_HUMEN.powerBar.valueCurr < stage.FIGHTER_HUMEN.powerBar.valueMax;
-	}
-
 	/// <summary>The cells of the runs of three or more that star s, moved to (r, c), would make (s's old cell gets the other
 	/// star, of another name); falling stars make none.</summary>
 	static System.Collections.Generic.List<(int, int)> Run(Stage stage, int r, int c, Star s)

@@ -231,6 +231,26 @@ public class StoryTests
 		return stage.sceneInit.pagePause;
 	}
 
+	/// <summary>The shake prompt that a full power bar shows, clicked as the player: while it still moves in (the click does
+	/// nothing), then once its collider is on, which fires the big shot and empties the bar. False when the prompt went without it.</summary>
+	static bool ClickTheShakePrompt(StagePVPRealTime stage)
+	{
+		GameObject prompt = stage.goShake;
+		ShakeBigShot shake = prompt.GetComponents<ShakeBigShot>().Single();
+		TestGame.ClickAt(shake.myCollider.transform.position);
+		if (prompt == null) return false;                                       // gone with the full bar (a drained bar, a dizzy hero)
+		Assert.False(shake.myCollider.enabled);
+		Assert.True(stage.FIGHTER_HUMEN.powerBar.valueCurr >= stage.FIGHTER_HUMEN.powerBar.valueMax);
+		TestGame.Until(() => prompt == null || shake.myCollider.enabled);
+		if (prompt == null) return false;
+		TestGame.Until(() =>                                                     // a click while the board settles waits for the next
+		{
+			if (prompt != null) TestGame.ClickAt(shake.myCollider.transform.position);
+			return prompt == null;
+		});
+		return stage.FIGHTER_HUMEN.powerBar.valueCurr < stage.FIGHTER_HUMEN.powerBar.valueMax;
+	}
+
 	[Fact]
 	public void TheBossLevelPlaysItsDialogueThenBothSidesFightToTheResult()
 	{
@@ -248,7 +268,7 @@ public class StoryTests
 				heroHurt |= hero.hpBar.valueCurr < hero.hpBar.valueMax;
 				bossHurt |= boss.hpBar.valueCurr < boss.hpBar.valueMax;
 				if (TestGame.FindObject<DiaLogView>() != null) TestGame.ClickAt(new Vector3(0, 300, 0));
-				else if (stage.goShake != null && StageTests.ClickTheShakePrompt(stage)) bigShots++;
+				else if (stage.goShake != null && ClickTheShakePrompt(stage)) bigShots++;
 				else if (stage.situ == GameSitu.control && stage.starSrc == null) StageTests.SwapAMatch(stage);
 			}
 			TestGame.FindObject<LastTipView>()?.Close();

@@ -35,7 +35,7 @@ namespace GameServer
 				int score = 1000 * chapter + 250 * k;
 				var grids = new List<SingleGrid>();
 				if (doorType == 2) for (int c = 2; c < 7; c++) grids.Add(new SingleGrid { row = 3, column = c, gridInfo = (1001 + c % 3) + ",-1,2000" });  // no run of one colour
-				if (doorType == 3) for (int c = 2; c < 6; c++) grids.Add(new SingleGrid { row = 4, column = c, gridInfo = "1002,-1,4000" });
+				if (doorType == 3) for (int c = 2; c < 6; c++) grids.Add(new SingleGrid { row = 4, column = c, gridInfo = (1001 + c % 3) + ",-1,3000" });  // no run of one colour
 				// defaultSkillList: nine skill slots, 0-2 given, 3-5 rerollable (RefreshSkill), 6-8 offered on the defeat screen; -1 is empty.
 				Sections.Add(new SectionDefine
 				{

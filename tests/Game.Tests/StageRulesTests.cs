@@ -104,11 +104,11 @@ public class StageRulesTests
 	}
 
 	[Fact]
-	public void IronOfTheDoorsLayoutJoinsNoRunSoTheSwapIsUndone()
+	public void AnIronBlockJoinsNoRunSoTheSwapIsUndone()
 	{
-		var stage = StageTests.EnterStage<StageStepTime>(5);
-		Assert.Equal(new[] { 2, 3, 4, 5 }, Enumerable.Range(0, 7).Where(c => stage.IsUnderIronBlock(4, c)));
+		var stage = StageTests.EnterStage<StageStepTime>(1);
 		StageTests.Paint(stage, (4, 0, 1), (3, 1, 1), (4, 2, 1));
+		stage.CreateIronBlock(4, 2);                                            // as the fighters' block put (GlowType.addIronBlock) lays it
 		Star a = stage.stars[3][1], b = stage.stars[4][1];
 		StageTests.Swap(stage, a, b);
 		Assert.False(stage.isSwaped);
@@ -118,18 +118,20 @@ public class StageRulesTests
 	}
 
 	[Fact]
-	public void ARunThroughAChainedStarBreaksTheChainAndKeepsTheStar()
+	public void ARunThroughTheChainsOfTheDoorsLayoutBreaksThemKeepsTheStarsAndCountsEachForTheChainGoal()
 	{
-		var stage = StageTests.EnterStage<StageStepTime>(1);
-		StageTests.Paint(stage, (3, 0, 1), (3, 1, 1), (4, 2, 1), (3, 2, 2));
-		Star chained = stage.stars[3][1];
-		chained.AddChain();
-		Star left = stage.stars[3][0];
-		SwapRowThree(stage);
-		TestGame.Until(() => !chained.IsUnderChain());
-		TestGame.Until(() => left == null);
-		Assert.True(chained != null);
+		var stage = StageTests.EnterStage<StageStepTime>(5);
+		StageTests.Paint(stage, (4, 1, 2), (3, 1, 1), (4, 2, 1), (4, 3, 1));        // once the board has settled: its own check broke none
+		Star[] chained = Enumerable.Range(0, 7).Select(c => stage.stars[4][c]).Where(s => s.IsUnderChain()).ToArray();
+		Assert.Equal(new[] { 2, 3, 4, 5 }, chained.Select(s => s.col));
+		Star mover = stage.stars[3][1];
+		StageTests.Swap(stage, mover, stage.stars[4][1]);                       // 1-1-1 on row 4, two of them chained
+		TestGame.Until(() => !chained[0].IsUnderChain() && !chained[1].IsUnderChain());
+		TestGame.Until(() => mover == null);
+		Assert.True(chained[0] != null && chained[1] != null);
 		Assert.Contains(BlockerType.chain, stage.achievement.blockerRemoved);
+		TestGame.Until(() => stage.situ == GameSitu.control);
+		Assert.Equal((4 - stage.GetStarsList().Count(s => s.IsUnderChain())).ToString("D3"), ConditionCount(stage));   // a cascade may break more
 	}
 
 	[Fact]

@@ -30,7 +30,7 @@ namespace GameServer
 				int id = i + 1, chapter = i / 6 + 1, floor = i / 2 + 1, k = i % 6;
 				bool boss = k == 5;
 				int type = k == 2 ? SectionTypeTime : boss ? SectionTypeStep | SectionTypeFight : SectionTypeStep;
-				int doorType = boss ? 5 : new[] { 1, 2, 1, 4, 3 }[k];
+				int doorType = boss ? (chapter == 1 ? 6 : 5) : new[] { 1, 2, 1, 4, 3 }[k];
 				string[] goals = { ",,,,{0}", ",,5,,{0}", ",,,,{0}", "3,,,,{0}", ",4,,,{0}", ",,,,{0}" };
 				int score = 1000 * chapter + 250 * k;
 				var grids = new List<SingleGrid>();

@@ -99,6 +99,31 @@ public class StoryTests
 		Assert.Equal(item.item.skill.id, (int)Global.CURR_STAGEUSERFIGHTERNFO.userBuySkill.Single().type);
 	}
 
+	/// <summary>The story map closed to the main menu and opened again; its view once it has placed its floors.</summary>
+	static SectionView ReopenTheMap()
+	{
+		((SectionView)TestGame.Current<SectionController>().view).Close();
+		TestGame.Current<UIMainMenuController>().view.SendMessage("ClickIsland");
+		TestGame.Until(() => TestGame.Current<SectionController>()?.view != null);
+		var map = (SectionView)TestGame.Current<SectionController>().view;
+		TestGame.Until(() => map.loaded);
+		return map;
+	}
+
+	[Fact]
+	public void TheChapterDoorsSectionShowsTheChapterUnlockNoticeOnceAtTheMapsLoad()
+	{
+		TestGame.EnterGame();
+		Won(5);
+		Click(OpenIntro(6), "BtnClickEventHandler", "allBtnClose");            // section 6, behind the chapter door, is current
+		ReopenTheMap();
+		TestGame.Until(() => TestGame.FindObject<UnLockChap>() != null);
+		TestGame.Until(() => TestGame.FindObject<UnLockChap>() == null);        // gone at its animation's end
+		var map = ReopenTheMap();
+		TestGame.Until(() => !map.loaded);
+		Assert.Null(TestGame.FindObject<UnLockChap>());
+	}
+
 	[Fact]
 	public void WinIsFinishedWithStarsAndGoldShownAndNextLevelOpensTheNextDoor()
 	{

@@ -29,7 +29,7 @@ public static class TestGame
 		Clear(typeof(GlobalManager), "_instance");
 		Clear(typeof(ToastTaskContrller), "_listToast");
 		Clear(typeof(Global), "CURR_RANKING", "pvpConfig", "isRefreshOpponentList");
-		Clear(typeof(Global), "CURR_VITORYDATA", "CURR_GAMEENDMIDDLEDADA", "extra");
+		Clear(typeof(Global), "CURR_VITORYDATA", "CURR_GAMEENDMIDDLEDADA", "extra", "CURR_SECTIONDATA");
 		Global.headCurrFloor = -1;
 		Global.headCurrX = -99999;
 		Global.DeviceId = device ?? Guid.NewGuid().ToString("N");

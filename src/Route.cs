@@ -33,6 +33,8 @@ public class Route
 		this.port = port;
 	}
 	
+	// The receive and send threads both ask for the connection; one at a time, so both share one socket.
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 	public UnitySocket GetConnection()
 	{
 		if(conn != null)

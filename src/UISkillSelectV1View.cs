@@ -152,12 +152,13 @@ public class UISkillSelectV1View : BaseView
     public void SetSkillData1()
     {
         List<SkillData> skillDatas = new List<SkillData>();
-        for (int i = 0; i < skillDatas.Count; i++)
+        List<SkillData> fighterSkills = Global.USER_DATA.CURR_MY_FIGHTERDATA.skillList;
+        for (int i = 0; i < fighterSkills.Count; i++)
         {
 
-            if (skillDatas[i].state == SkillItemState.select)
+            if (fighterSkills[i].state == SkillItemState.select)
             {
-                skillDatas.Add(skillDatas[i]);
+                skillDatas.Add(fighterSkills[i]);
             }
         }
         Global.USER_DATA.CURR_MY_FIGHTERDATA.skillList = skillDatas;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -90,6 +91,9 @@ public class StoryTests
 		var skills = TestGame.Current<UISkillSelectController>();
 		var item = Object.FindObjectsOfType<ViewSKillItemV1>().First(i => i.item != null && i.item.gold > 0);
 		item.SendMessage("ClickSkill");
+		Global.USER_DATA.CURR_MY_FIGHTERDATA = new FighterData(null, new List<SkillData> { new SkillData { state = SkillItemState.select }, new SkillData { state = SkillItemState.open } }, null);
+		((UISkillSelectV1View)skills.view).SetSkillData1();                     // the fighter's data keeps its selected skill
+		Assert.Equal(SkillItemState.select, Global.USER_DATA.CURR_MY_FIGHTERDATA.skillList.Single().state);
 		skills.view.SendMessage("ClickStartFight");
 		TestGame.Until(() => TestGame.FindObject<PVEScenceInit>() != null, 20f);
 		var me = Me();

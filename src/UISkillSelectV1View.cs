@@ -378,8 +378,9 @@ public class UISkillSelectV1View : BaseView
     }
 
     /// <summary>
-    /// Selected rerollable skills are about to be replaced, so their prices are removed from the
-    /// totals first; otherwise the old cost would still be charged.
+    /// Selected rerollable skills are about to be replaced, so they are deselected first: their
+    /// prices leave the totals and their names the name list; otherwise the old cost and names
+    /// would still be sent.
     /// </summary>
     void RefreshSkillAnim()
     {
@@ -393,8 +394,8 @@ public class UISkillSelectV1View : BaseView
             {
                 if (itemView.item.state == SkillItemState.select)
                 {
-                    TotalDiamodPrice -= itemView.item.diamond;
-                    TotalGoldPrice -= itemView.item.gold;
+                    itemView.changeItem(itemView.item);
+                    SkillItemCallBack(0, itemView.item);
                 }
             }            
         }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -183,9 +184,12 @@ public class StoryTests
 		Click(OpenIntro(1), "BtnClickEventHandler", "BeginAdvance");
 		var slots = Object.FindObjectsOfType<ViewSKillItemV1>().Where(i => i.item != null && i.item.state != SkillItemState.locked).Skip(2).ToList();
 		var before = slots.Select(i => i.item.skill.id).ToList();
-		TestGame.Current<UISkillSelectController>().view.SendMessage("ClickRefresh");
+		slots[0].SendMessage("ClickSkill");                                     // a picked skill that the refresh replaces
+		var view = TestGame.Current<UISkillSelectController>().view;
+		view.SendMessage("ClickRefresh");
 		TestGame.Until(() => Global.USER_DATA.gold == 700 && slots.All(i => !before.Contains(i.item.skill.id)));
 		Assert.Equal(700, Me().P.gold);
+		Assert.Equal("", view.GetType().GetField("strSkillNames", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view));  // the start names it no more
 	}
 
 	[Fact]

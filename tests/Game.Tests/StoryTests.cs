@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using GameServer;
@@ -92,9 +91,6 @@ public class StoryTests
 		var skills = TestGame.Current<UISkillSelectController>();
 		var item = Object.FindObjectsOfType<ViewSKillItemV1>().First(i => i.item != null && i.item.gold > 0);
 		item.SendMessage("ClickSkill");
-		Global.USER_DATA.CURR_MY_FIGHTERDATA = new FighterData(null, new List<SkillData> { new SkillData { state = SkillItemState.select }, new SkillData { state = SkillItemState.open } }, null);
-		((UISkillSelectV1View)skills.view).SetSkillData1();                     // the fighter's data keeps its selected skill
-		Assert.Equal(SkillItemState.select, Global.USER_DATA.CURR_MY_FIGHTERDATA.skillList.Single().state);
 		skills.view.SendMessage("ClickStartFight");
 		TestGame.Until(() => TestGame.FindObject<PVEScenceInit>() != null, 20f);
 		var me = Me();

@@ -152,12 +152,13 @@ public class UISkillSelectV1View : BaseView
     public void SetSkillData1()
     {
         List<SkillData> skillDatas = new List<SkillData>();
-        for (int i = 0; i < skillDatas.Count; i++)
+        List<SkillData> fighterSkills = Global.USER_DATA.CURR_MY_FIGHTERDATA.skillList;
+        for (int i = 0; i < fighterSkills.Count; i++)
         {
 
-            if (skillDatas[i].state == SkillItemState.select)
+            if (fighterSkills[i].state == SkillItemState.select)
             {
-                skillDatas.Add(skillDatas[i]);
+                skillDatas.Add(fighterSkills[i]);
             }
         }
         Global.USER_DATA.CURR_MY_FIGHTERDATA.skillList = skillDatas;
@@ -377,8 +378,9 @@ public class UISkillSelectV1View : BaseView
     }
 
     /// <summary>
-    /// Selected rerollable skills are about to be replaced, so their prices are removed from the
-    /// totals first; otherwise the old cost would still be charged.
+    /// Selected rerollable skills are about to be replaced, so they are deselected first: their
+    /// prices leave the totals and their names the name list; otherwise the old cost and names
+    /// would still be sent.
     /// </summary>
     void RefreshSkillAnim()
     {
@@ -392,8 +394,8 @@ public class UISkillSelectV1View : BaseView
             {
                 if (itemView.item.state == SkillItemState.select)
                 {
-                    TotalDiamodPrice -= itemView.item.diamond;
-                    TotalGoldPrice -= itemView.item.gold;
+                    itemView.changeItem(itemView.item);
+                    SkillItemCallBack(0, itemView.item);
                 }
             }            
         }

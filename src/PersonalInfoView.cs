@@ -47,7 +47,7 @@ public class PersonalInfoView : BaseView {
 			hreats.fillAmount = (float)Global.USER_DATA.energy/ 5f;
 			// Times are in milliseconds; e.g. a 90000 ms gap gives 90 seconds, and a past time is
 			// clamped to 0.
-			int totalSecond =(int)(Global.USER_DATA.nextRecoverEnegryTime - Global.USER_DATA.servertime)/1000;
+			int totalSecond =(int)((Global.USER_DATA.nextRecoverEnegryTime - Global.USER_DATA.servertime)/1000);
 			if (totalSecond<0)
 				totalSecond = 0;
 			TimeSpan ts = new TimeSpan(0,0,totalSecond);

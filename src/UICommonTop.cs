@@ -62,8 +62,8 @@ public class UICommonTop : MonoBehaviour {
                 Global.USER_DATA.energy = Global.USER_DATA.energy + 1;
             }
             Debug.Log("TimeChangeHeart -2--" + Global.USER_DATA.energy);
-            TotalTime = Global.USER_DATA.engeryRecover;
             LoadGameData();
+            TotalTime = Global.USER_DATA.engeryRecover;
             ReqLogin reqLogin = new ReqLogin();
             reqLogin.EnegryRecover(EnegryRocoverBack);
         }
@@ -110,9 +110,7 @@ public class UICommonTop : MonoBehaviour {
         long t1 = Global.USER_DATA.servertime;
         long t2 = Global.USER_DATA.nextRecoverEnegryTime;
         long tempTime = t2 - t1;
-        // The cast applies before the division, so a millisecond gap above about 24.8 days
-        // overflows the int.
-        int tempSecond = (int)tempTime / 1000;
+        int tempSecond = (int)(tempTime / 1000);
         if (tempSecond < 0) {
             tempSecond = 0;
         }

@@ -237,6 +237,8 @@ public class MenuTests
 		string shown = top.lbTime.text;
 		Assert.Matches("^00:0[0-3]$", shown);
 		TestGame.Until(() => top.lbTime.text != shown);
+		TestGame.Until(() => Global.USER_DATA.energy == 4);
+		Assert.Equal("10:00", top.lbTime.text);                                 // a heart back starts the next one's full wait
 		TestGame.Until(() => Global.USER_DATA.energy == 4 && Me.P.energy == 4);
 		Assert.Equal("heart_2", top.spsHeard[1].spriteName);
 	}

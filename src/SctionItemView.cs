@@ -222,7 +222,8 @@ public class SctionItemView : MonoBehaviour
 
         if ((Global.CHAPTER_DATA == null) || (tempS==null))
         {
-            // When CHAPTER_DATA is null this Add fails instead of creating the cache.
+            // When CHAPTER_DATA is null the cache is created first.
+            if (Global.CHAPTER_DATA == null) Global.CHAPTER_DATA = new List<SectionDefine>();
             Global.CHAPTER_DATA.Add(section);
         }
         else
@@ -239,7 +240,8 @@ public class SctionItemView : MonoBehaviour
             ska.loop = false;
             ska.timeScale = 1;
             ska.Reset();
-            // A new handler is added each time this runs, and none is removed.
+            // The handler is removed before it is added, so a door chosen again opens one intro.
+            ska.state.Event -= new Spine.AnimationState.EventDelegate(OnAnimationEvent);
             ska.state.Event += new Spine.AnimationState.EventDelegate(OnAnimationEvent);
         }
         else if (stars > 0)

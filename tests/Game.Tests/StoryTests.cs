@@ -80,7 +80,9 @@ public class StoryTests
 	public void MapDoorIntroSkillsAndStartLoadTheStage()
 	{
 		TestGame.EnterGame();
-		var intro = OpenIntro(1);
+		Click(OpenIntro(1), "BtnClickEventHandler", "allBtnClose");
+		var intro = OpenIntro(1);                                               // the door chosen again opens one intro
+		Assert.Single(Object.FindObjectsOfType<UILevelIntroView>());
 		Assert.Equal("1", intro.lblSectionId.text);
 		var goal = Goal(intro);
 		TestGame.Until(() => goal.lblDis.text != "");

@@ -494,7 +494,6 @@ public class HeadMove : MonoBehaviour
                         {
                             Debug.Log("fv3 is null");
                             isMove = false;
-                            MoveHead(x);
                             return;
                         }
                         Debug.Log("set parent");
@@ -548,7 +547,6 @@ public class HeadMove : MonoBehaviour
                 {
                     Debug.Log("fv3 is null");
                     isMove = false;
-                    MoveHead(x);
                     return;
                 }
                 Debug.Log("set parent");

@@ -490,7 +490,7 @@ public class SectionView : BaseView
 			headMove.gameObject.GetComponent<UIPanel>().alpha=0;
 		}
 
-		if(realIndex == go.GetComponent<HeadMove>().currFloor)
+		if(realIndex == headMove.currFloor)
 		{
 			
 			headMove.gameObject.transform.parent=go.transform;

@@ -77,7 +77,7 @@ public class UIScrollChapter : MonoBehaviour
             {
                 isRotate = false;
                 part.headObj.SetActive(true);
-                // tempChapterId stays 0 until a chapter is clicked, so the first stop after Start
+                // tempChapterId stays 0 until an open chapter is clicked, so the first stop after Start
                 // only shows the head and requests nothing.
                 if (tempChapterId!=0)
                 {
@@ -101,14 +101,15 @@ public class UIScrollChapter : MonoBehaviour
     {
         // Chapter objects are named "prefix|id"; a name without '|' or with a non-numeric id
         // throws here.
-        tempChapterId = int.Parse(obj.name.Split('|')[1]);
+        int clickId = int.Parse(obj.name.Split('|')[1]);
         // Progress from Global.extra takes precedence over playerExtend whenever it is set.
         int tempMax=Global.extra ==null?Global.playerExtra.playerExtend.maxChapter:Global.extra.maxChapter;
-        if (tempMax<tempChapterId)
+        if (tempMax<clickId)
         {
             UINoOpen.Ins.Open();
             return;
         }
+        tempChapterId = clickId;
 
         // The section index is reset to 0 until a section is picked on the next screen.
         Global.CURR_SECTIONDATA = new SectionData(tempChapterId, 0);

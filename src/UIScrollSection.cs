@@ -1,6 +1,7 @@
 //描述：卷轴滚动脚本
 
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class UIScrollSection : MonoBehaviour
@@ -122,9 +123,8 @@ public class UIScrollSection : MonoBehaviour
 
         if (IsLandMenu.GetInstance().sectionInfo != null)
         {
-            // sectionInfo is indexed with tempSectionId - 1, which comes from the furthest section
-            // rather than the clicked one; a tempSectionId of 0 gives index -1.
-            IsLandMenu.GetInstance().starForThisSection = IsLandMenu.GetInstance().sectionInfo[tempSectionId - 1].star;
+            // The clicked section's stars; a section with no entry has 0.
+            IsLandMenu.GetInstance().starForThisSection = IsLandMenu.GetInstance().sectionInfo.Where(a => a.sectionId == currIndex).Select(a => a.star).FirstOrDefault();
         }
 
         // The level intro opens only when GetByIndex returned data.

@@ -26,7 +26,8 @@ public class LuckDrawView : MonoBehaviour
         // The one-second wait keeps both buttons disabled while the dice shows.
         yield return new WaitForSeconds(1.0f);
         List<string> skillList = SkillData.getSkillName();
-        tempSkillData.skillName = skillList[UnityEngine.Random.Range(0, skillList.Count)];
+        skills = UnityEngine.Random.Range(0, skillList.Count);
+        tempSkillData.skillName = skillList[skills];
 
         labInstructions.text = "当前技能是" + tempSkillData.skillName;
         luckDrawState = LuckDrawState.AFTERDRAW;

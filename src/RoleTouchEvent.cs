@@ -41,10 +41,7 @@ public class RoleTouchEvent : MonoBehaviour {
 		isPress = false;
 	}
 
-	/// <summary>
-	/// The name does not match any Unity message, so nothing here sets isPress.
-	/// </summary>
-	private void OnMouseDown11(){
+	private void OnMouseDown(){
 		isPress = true;
 	}
 

@@ -344,7 +344,7 @@ public class SectionView : BaseView
                 Debug.Log("strUnLockChap:" + strUnLockChap);
 				if(strUnLockChap == string.Empty)
 				{
-					if(Global.SYS_CONFIG.tinySection.Where(a => a.sectionId == Global.CURR_SECTIONDATA.sectionId).FirstOrDefault().doorType == 6)
+					if(Global.SYS_CONFIG.tinySection.Where(a => a.sectionId == Global.CURR_SECTIONDATA.sectionId).FirstOrDefault()?.doorType == 6)
 					{
                         Debug.Log("UnLockChap.Create();");
 						UnLockChap.Create();

@@ -214,7 +214,7 @@ public class UITaskController : BaseController
         }
 
         //竞技场必须大于10级
-        if (Global.USER_DATA.level < Global.PVP_LEVEL)
+        if (info.taskLink != "1" && Global.USER_DATA.level < Global.PVP_LEVEL)
         {
             GlobalManager.instance.messageController.Show("角色当前等级未满10级,无法进入竞技场");
             return;

@@ -129,8 +129,8 @@ public class UITaskView : BaseView
     }
 
     /// <summary>
-    /// Rows are built once; later loads reuse itemViews by index and assume the list has no more
-    /// entries than the rows built.
+    /// Rows are built once; later loads fill itemViews in order with the missions that have a
+    /// TaskInfo, as many as the rows built.
     /// </summary>
     public void LoadMissionList(List<SingleMission> list)
     {
@@ -142,9 +142,10 @@ public class UITaskView : BaseView
         else if (itemViews.Count > 0)
         {
             //刷新数据
-            for (int i = 0; i < list.Count; i++)
+            int row = 0;
+            for (int i = 0; i < list.Count && row < itemViews.Count; i++)
             {
-                itemViews[i].InitView(list[i], ItemClickBack, EventGoToFinsihTask);
+                if (itemViews[row].InitView(list[i], ItemClickBack, EventGoToFinsihTask)) row++;
             }
             return;
         }

@@ -227,5 +227,27 @@ public class ServiceTests
 		Assert.Equal(new[] { "竞技挑战 btn_get", "闯关能手 btn_go", "初次闯关 btn_received" }, view.itemViews.Select(i => i.lbTitle.text + " " + i.spBtnState.spriteName));
 		Assert.Equal("2 / 3", view.lbProgress.text);
 		Assert.True(Global.isNewMission);
+		view.itemViews[1].SendMessage("ClickGift");                               // a stage task below the arena's level
+		TestGame.Until(() => TestGame.Current<SectionController>() != null);
+	}
+
+	[Fact]
+	public void AMissionThisClientHasNoTaskInfoForLeavesTheRowsInOrderWhenTheListReloads()
+	{
+		TestGame.EnterGame();
+		var unknown = new GameServer.Goal { Id = 9, Stat = "pveWin", Target = 5, Gold = 10 };
+		lock (TestGame.Server.State) { TestGame.Server.State.Missions.Insert(0, unknown); Me().MissionStatus[9] = 0; Me().MissionStatus[3] = 1; }
+		try
+		{
+			TestGame.FindObject<UIMainMenuView>().SendMessage("ClickUsual");
+			var view = (UITaskView)TestGame.Current<UITaskController>().view;
+			TestGame.Until(() => view.itemViews != null && view.itemViews.Count == 3);
+			view.itemViews[0].SendMessage("ClickGift");
+			TestGame.Until(() => TestGame.FindObject<MessagerView>() != null && TestGame.FindObject<MessagerView>().lbcontent.text == "领取奖励成功：200金币");
+			TestGame.FindObject<MessagerView>().SendMessage("ClickOK");
+			TestGame.Until(() => view.itemViews[2].lbTitle.text == "竞技挑战");
+			Assert.Equal(new[] { "初次闯关 btn_go", "闯关能手 btn_go", "竞技挑战 btn_received" }, view.itemViews.Select(i => i.lbTitle.text + " " + i.spBtnState.spriteName));
+		}
+		finally { lock (TestGame.Server.State) TestGame.Server.State.Missions.Remove(unknown); }
 	}
 }

@@ -61,6 +61,7 @@ public class NewUIEmailItem : MonoBehaviour
             readHander = tempAttachmentObj.GetComponent<ReadAndHandlerEmail>();
             readHander.view = view;
             readHander.mail = mail;
+            attachObj = tempAttachmentObj.transform.FindChild("attach").gameObject;
         }
         else {
             tempRemindInfoObj = NGUITools.AddChild(parentObj, view.prefabMailRemindInfoObj);
@@ -78,7 +79,7 @@ public class NewUIEmailItem : MonoBehaviour
     /// </summary>
     private void ReadMailById(Mail mail) {
         gameObject.GetComponent<BoxCollider>().enabled = true;
-        if (mail.isReceive == 1)
+        if (mail.isReceive == 1 && this.mail.awardlist.Count > 0)
         {
             attachObj.SetActive(false);
         }
@@ -588,7 +589,8 @@ public class ReadAndHandlerEmail : MonoBehaviour
         SKill[tempNum] += num;
     }
     /// <summary>
-    /// A successful claim is followed by a delete request. A failed claim only closes this window.
+    /// A successful claim is followed by a delete request. A failed claim closes this window and
+    /// shows the list again.
     /// </summary>
     private void ReceiveAward(bool flag) {
         if (flag)
@@ -599,6 +601,7 @@ public class ReadAndHandlerEmail : MonoBehaviour
         }
         else
         {
+            view.showAllEmailObj.transform.localScale = Vector3.one;
             Destroy(gameObject);
         }
         

@@ -250,4 +250,26 @@ public class ServiceTests
 		}
 		finally { lock (TestGame.Server.State) TestGame.Server.State.Missions.Remove(unknown); }
 	}
+
+	[Fact]
+	public void ARefusedClaimShowsTheListAgainAndAMailReceivedElsewhereOpensWithoutItsClaim()
+	{
+		TestGame.EnterGame();
+		TestGame.FindObject<UIMainMenuView>().SendMessage("ShowEmail");
+		var view = (NewUIEmailView)TestGame.Current<NewUIEmailControl>().view;
+		TestGame.Until(() => Items<NewUIEmailItem>(view.parentObj).Count == 1);
+		var row = Items<NewUIEmailItem>(view.parentObj)[0];
+		row.SendMessage("OnClick");
+		TestGame.Until(() => !Global.isNewMail);
+		var read = view.GetComponentInChildren<ReadAndHandlerEmail>();
+		lock (TestGame.Server.State) Me().Mails[0].isReceive = 1;               // received on another device meanwhile
+		read.SendMessage("ClickEventHandler", read.transform.Find("attach").gameObject);
+		TestGame.Until(() => read == null);
+		Assert.Equal(Vector3.one, view.showAllEmailObj.transform.localScale);
+
+		row.SendMessage("OnClick");
+		TestGame.Until(() => view.GetComponentInChildren<ReadAndHandlerEmail>() != null);
+		GameObject attach = view.GetComponentInChildren<ReadAndHandlerEmail>().transform.Find("attach").gameObject;
+		TestGame.Until(() => !attach.activeSelf);
+	}
 }

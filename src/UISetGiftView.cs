@@ -27,7 +27,7 @@ public class UISetGiftView : MonoBehaviour {
    }
 	void GiftCodeBack(bool isDone)
 	{
-		GlobalManager.instance.messageController.Show(isDone ? "礼包领取成功！" : "礼包领取失败！",messageBack);		
+		GlobalManager.instance.messageController.Show(isDone ? "礼包领取成功！" : "礼包领取失败！",isDone ? (System.Action)messageBack : null);		
 	}
 	void messageBack()
 	{

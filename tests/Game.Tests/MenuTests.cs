@@ -189,9 +189,12 @@ public class MenuTests
 		var set = Settings(TestGame.EnterGame());
 		set.giftView.SendMessage("ClickOK");
 		Dialog("内容不能为空").SendMessage("ClickNot");
+		set.contentView.SendMessage("ClickGift");
 		set.giftView.inputCode.value = "NOSUCHCODE";
 		set.giftView.SendMessage("ClickOK");
 		Dialog("礼包领取失败！").SendMessage("ClickNot");
+		EngineLoop.RunFrames(30);
+		Assert.Equal(Vector3.zero, set.giftView.transform.localPosition);        // the page stays for another code
 		lock (TestGame.Server.State) set.emailView.inputName.value = TestGame.Server.State.NewAccount("t" + Me.AccountId + "@mail.test", "", "", false).Name;
 		set.emailView.inputPw.value = "one";
 		set.emailView.inputConfirm.value = "two";

@@ -9,7 +9,14 @@ public class MessageController {
 
     public void ShowContent(string content)
     {
-        view.ShowContent(content); 
+        if (view != null)
+        {
+            view.ShowContent(content); 
+        }
+        else
+        {
+            Debug.Log(" MessagerView is null");
+        }
     }
 
     public void Finish()

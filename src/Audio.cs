@@ -64,7 +64,7 @@ public class Audio : MonoBehaviour
                 }
                 if (!this.idleAudioSource.isPlaying && this.nextClip)
                 {
-                    // Takes a free source other than the first; if none is free this returns null.
+                    // Takes a free source; the one that just finished is free.
                     this.idleAudioSource = this.GetIdleAudioSource();
                     this.idleAudioSource.clip = this.nextClip;
                     this.idleAudioSource.playOnAwake = true;
@@ -96,7 +96,7 @@ public class Audio : MonoBehaviour
     {
         if (this.sourceComponents != null)
         {
-            for (int i = 1; i < this.sourceComponents.Length; i++)
+            for (int i = 0; i < this.sourceComponents.Length; i++)
             {
                 if (!this.sourceComponents[i].isPlaying)
                 {

@@ -228,7 +228,7 @@ public class Fighter : MonoBehaviour {
     {
         
 
-        // Damage that has not been spent yet carries over into the next attack's value.
+        // nextAttackValue keeps the damage queued and not yet spent; each entry holds only its own.
         nextAttackValue += val;
 
         int random = Random.Range(1, 6);
@@ -257,9 +257,9 @@ public class Fighter : MonoBehaviour {
         }
             
 
-        // With cout 2 or 4 the queued hit takes only a share. For example, 300 pending with cout 2
+        // With cout 2 or 4 the queued hit takes only a share. For example, 300 with cout 2
         // gives 150.
-        float tmp = nextAttackValue /cout ;
+        float tmp = val /cout ;
 
         string attackName = "attack0" + random;
 
@@ -272,7 +272,7 @@ public class Fighter : MonoBehaviour {
       
         nextAttackValue += val;
 
-        float tmp = nextAttackValue;
+        float tmp = val;
 
         // The big shot goes in at the front of the queue so it plays before any normal attacks
         // still waiting, and it empties the power bar.

@@ -148,6 +148,8 @@ public class BoardRulesTests
 		Assert.Equal("attack04", hero.attackStack.Single().attackName);
 		TestGame.Until(() => boss.hpBar.valueCurr == 350 - 140);
 		Assert.Equal(0, hero.nextAttackValue);
+		TestGame.Until(() => hero.attackStack.Count == 0 && hero.self.AnimationName == "adle");
+		Assert.Equal(350 - 140, boss.hpBar.valueCurr);                          // the queued 20 is not counted again
 	}
 
 	[Fact]

@@ -347,7 +347,7 @@ public class AIFighterPvp : AIFighter
 			return ;
 		}
 		
-		if(currAction.aiEvent == AiEvent.useItemDirect)
+		if(currAction.aiEvent == AiEvent.useItemDirect && currAction.itemDirectUse != null)
 		{
 			UseItemDirect();
 			return ;

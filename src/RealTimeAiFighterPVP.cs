@@ -429,7 +429,7 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
             return;
         }
 
-        if (currAction.aiEvent == AiEvent.useItemDirect)
+        if (currAction.aiEvent == AiEvent.useItemDirect && currAction.itemDirectUse != null)
         {
             UseItemDirect();
             return;

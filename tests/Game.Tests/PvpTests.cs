@@ -179,10 +179,18 @@ public class PvpTests
 	}
 
 	[Fact]
-	public void PvpAiTurnPutsIceOnTheBoardAndStealsThePlayersItem()
+	public void PvpAiTurnAttacksWithNoItemToUsePutsIceOnTheBoardAndStealsThePlayersItem()
 	{
 		var stage = EnterFight(OpenList());
 		var ai = (RealTimeAiFighterPVP)stage.FIGHTER_AI;
+		float heroHp = stage.FIGHTER_HUMEN.hpBar.valueCurr;
+		ai.aiEnventStack = new List<AiEventStruct> { new AiEventStruct(AiEvent.useItemDirect, 1) };
+		ai.visibleUseItemStack = null;                                          // no item to use: a plain attack
+		ai.powerBar.valueCurr = 0;
+		ai.attackPeroidCountDown = 0;
+		EngineLoop.RunFrames(150);                                              // 3 s: before the next turn
+		Assert.True(stage.FIGHTER_HUMEN.hpBar.valueCurr < heroHp);
+
 		ai.aiEnventStack = new List<AiEventStruct> { new AiEventStruct(AiEvent.putBlcokOnStar, 1) };
 		ai.aiPutBlockStack = new List<AiPutBlockStruct> { new AiPutBlockStruct(BlockerType.ice, 1) };
 		ai.attackPeroidCountDown = 0;

@@ -30,6 +30,8 @@ public class FistItemFly : FlyItem {
     /// component at half of flyTime, before this object-level cleanup.
     /// </summary>
     private void OnDestroy(){
+        if (tarFighter == null)
+            return;
             tarFighter.MakeDizz(dizzTimes);
 
         GameObject go = null;

@@ -20,8 +20,10 @@ public class HpBarItemFly : FlyItem
 
     void OnDestroy()
     {
-        // Heal, absorb effect and list removal run in OnDestroy, so they also happen when the
-        // object is destroyed by a scene unload.
+        // Heal, absorb effect and list removal run in OnDestroy, so they happen whenever the
+        // object is destroyed, unless the target is already gone (a scene unload).
+        if (tarFighter == null)
+            return;
         tarFighter.AddHp(valuePlus, true);
         GameObject go = null;
         GameTool.LoadPrefabAsGameObject(ref go, "absorb", null);

@@ -27,10 +27,12 @@ public class PoisonItemFly : FlyItem
 
     /// <summary>
     /// OnDestroy carries out the poison effect, so destroying the item by any route applies
-    /// poisonTimes hits of poisonHurtValue.
+    /// poisonTimes hits of poisonHurtValue, unless the target is already gone (a scene unload).
     /// </summary>
     void OnDestroy()
     {
+        if (tarFighter == null)
+            return;
         tarFighter.MakePoison(poisonTimes, poisonHurtValue);
 
         GameObject goPower = null;

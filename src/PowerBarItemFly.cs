@@ -26,7 +26,9 @@ public class PowerBarItemFly : FlyItem
 
 	void OnDestroy()
     {
-		// Destroying this item by any route adds valuePlus power.
+		// Destroying this item by any route adds valuePlus power, unless the target is already gone.
+		if (tarFighter == null)
+			return;
 		tarFighter.AddPower(valuePlus);
 
 		GameObject goPower = null;

@@ -305,8 +305,8 @@ public class Stage : MonoBehaviour {
 
 		goStarV3Size.x = 65f;
 		goStarV3Size.y = 65f;
-		_mapHeight = m_width * goStarV3Size.y;
-		_mapWidth = m_height * goStarV3Size.x;
+		_mapHeight = m_height * goStarV3Size.y;
+		_mapWidth = m_width * goStarV3Size.x;
 		
 		// find something
 		comboPos = GameObject.Find("comboPos").transform;
@@ -1239,7 +1239,6 @@ public class Stage : MonoBehaviour {
 	
 	/// <summary>
 	/// Cell spacing is 66.3 units (65 + 1.3). The offsets then shift the grid into place on screen.
-	/// _mapWidth is passed for both axes.
 	/// </summary>
 	UnityEngine.Vector3 PositionOfItem( int row,  int col)
 	{
@@ -1249,7 +1248,7 @@ public class Stage : MonoBehaviour {
 		v3.y = ( goStarV3Size.y + 1.3f) * row ;
 		
 		// 关键
-		GameTool.TransformLB2C(ref v3.x, ref v3.y, _mapWidth, _mapWidth);
+		GameTool.TransformLB2C(ref v3.x, ref v3.y, _mapWidth, _mapHeight);
 		
 		v3.x += 25f;
 		v3.y += 25f;

@@ -19,16 +19,16 @@ public class StarsData
 		rankId = rId;
 		this.data = data;
 		if(data == null){
-			// Builds a layout when none is passed in; only the column count and rank id are given
-			// to the generator.
-			StarsInitAdvance init = new StarsInitAdvance(c, rId);
+			// Builds a layout when none is passed in; the generator makes a square, so it is given
+			// the larger of the column and row counts.
+			StarsInitAdvance init = new StarsInitAdvance(System.Math.Max(c, r), rId);
 			this.data = init.GetResult();
 		}
 	}
 	
 	public void Refresh(int rId)
 	{
-		StarsInitAdvance init = new StarsInitAdvance(col, rId);
+		StarsInitAdvance init = new StarsInitAdvance(System.Math.Max(col, row), rId);
 		this.data = init.GetResult();
 	}
 	

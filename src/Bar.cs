@@ -16,7 +16,7 @@ public class Bar : MonoBehaviour {
 	public event EventHandle OnBarFull;
 
 	void Start () {
-		ChangeValue (valueCurr);
+		ChangeValue (0);
 	}
 
 	/// <summary>

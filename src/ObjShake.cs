@@ -86,9 +86,9 @@ public class ObjShake : MonoBehaviour
         }
         else
         {
-            // Even counts go to the left or up point and odd counts to the right or down point, so
-            // the legs alternate.
-            if (currTimes % 2 == 0)
+            // Start's first leg went to the left or up point, so even counts go to the right or down
+            // point and odd counts to the left or up point, and the legs alternate.
+            if (currTimes % 2 != 0)
             {
                 moveLeftUp();
             }

@@ -171,9 +171,8 @@ public class SectionData
                 if (sc.skillEffect != null)
                 {
                     temp.effectSeconds = sc.skillEffect.effectRound;
-                    // float.Parse uses the current culture, so a decimal value may parse
-                    // differently on devices with a comma separator.
-                    temp.effectValue = float.Parse(sc.skillEffect.effectValue);
+                    // Read with the invariant culture, so "0.5" gives 0.5 on a device whose decimals take a comma.
+                    temp.effectValue = float.Parse(sc.skillEffect.effectValue, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else if (sc.skillBuff != null)
                 {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -24,7 +25,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void SectionDataFromTheDoorsDefineHoldsItsGoalStepsTimeStarsAndScoreRules()
+	public void SectionDataFromTheDoorsDefineHoldsItsGoalStepsTimeStarsScoreRulesAndSkillEffects()
 	{
 		TestGame.EnterGame();
 		TestGame.FindObject<UIMainMenuView>().SetSelectRoleInfo();
@@ -40,6 +41,17 @@ public class StageTests
 		Assert.Equal(define.starScore, condition.starscoreList);
 		Assert.Same(Global.SYS_CONFIG.blockScore, condition.blockScore);
 		Assert.Same(Global.SYS_CONFIG.blockDamage, condition.blockDamage);
+
+		SkillEffect effect = Global.SYS_CONFIG.skillConfig.First(s => s.id == 6022).skillEffect;
+		var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();       // a device whose decimals take a comma
+		culture.NumberFormat.NumberDecimalSeparator = ",";
+		culture.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo before = CultureInfo.CurrentCulture;
+		string value = effect.effectValue;
+		CultureInfo.CurrentCulture = culture;
+		effect.effectValue = "2.5";
+		try { Assert.Equal(2.5f, SectionData.GetSkillType(6022).effectValue); }
+		finally { CultureInfo.CurrentCulture = before; effect.effectValue = value; }
 	}
 
 	static void Click()

@@ -90,7 +90,6 @@ public class PagePause : MonoBehaviour
         
 
         achievementRun = (Global.Stage_Type == Global.Stage_TypePVE ? Global.CURR_SECTIONDATA.stageCondition.achievementInStage : Global.pvpData.achievementInStage);
-        // TimeSpan.Seconds is only the seconds part (0-59), so a 2 min 5 s match sends 5.
         TimeSpan oneMatch = DateTime.Now - Global.RECORDTIME;
         int specialScore = 0;
         int diamond = 0;
@@ -107,10 +106,10 @@ public class PagePause : MonoBehaviour
             // The hash input has to join the same values, in the same order, as the arguments
             // given to Finish below; for PVE, purchase.Count and specialScore are joined with no
             // separator between them.
-            encript = Jump.Md5(Global.BattleId + "" + oneMatch.Seconds + "" + false.ToString().ToLower() + "" + 1 + "" + 0 + "" + purchase.Count + specialScore + "" + diamond);
+            encript = Jump.Md5(Global.BattleId + "" + (int)oneMatch.TotalSeconds + "" + false.ToString().ToLower() + "" + 1 + "" + 0 + "" + purchase.Count + specialScore + "" + diamond);
         }
         else{
-            encript = Jump.Md5(Global.BattleId + "" + oneMatch.Seconds + "" + false.ToString().ToLower() + "" + 0 + "" + 0 + "");
+            encript = Jump.Md5(Global.BattleId + "" + (int)oneMatch.TotalSeconds + "" + false.ToString().ToLower() + "" + 0 + "" + 0 + "");
         }
 
         // Fills supply from achievementRun before either request is sent.
@@ -121,12 +120,12 @@ public class PagePause : MonoBehaviour
         {
             if (Global.Stage_Type == Global.Stage_TypePVE)
             {
-                req.Finish((x) => { PVEFinishQuit(x); }, Global.BattleId, (int)oneMatch.Seconds, false, 1, 0, specialScore, diamond, purchase, supply, achievementRun.bestCombo, Jump.bombNum, encript);
+                req.Finish((x) => { PVEFinishQuit(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 1, 0, specialScore, diamond, purchase, supply, achievementRun.bestCombo, Jump.bombNum, encript);
 
             }
             else
             {
-                req2.Finish((x) => { PVPFinishQuit(x); }, Global.BattleId, (int)oneMatch.Seconds, false, 0, 0, supply, achievementRun.bestCombo, Jump.bombNum, encript);
+                req2.Finish((x) => { PVPFinishQuit(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 0, 0, supply, achievementRun.bestCombo, Jump.bombNum, encript);
             }
                 
         }
@@ -134,12 +133,12 @@ public class PagePause : MonoBehaviour
         {
             if (Global.Stage_Type == Global.Stage_TypePVE)
             {
-                req.Finish((x) => { PVEFinishRestart(x); }, Global.BattleId, (int)oneMatch.Seconds, false, 1, 0, specialScore, diamond, purchase, supply, achievementRun.bestCombo, Jump.bombNum, encript);
+                req.Finish((x) => { PVEFinishRestart(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 1, 0, specialScore, diamond, purchase, supply, achievementRun.bestCombo, Jump.bombNum, encript);
 
             }
             else
             {
-                req2.Finish((x) => { PVPFinishRestart(x); }, Global.BattleId, (int)oneMatch.Seconds, false, 0, 0, supply, achievementRun.bestCombo, Jump.bombNum, encript);
+                req2.Finish((x) => { PVPFinishRestart(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 0, 0, supply, achievementRun.bestCombo, Jump.bombNum, encript);
             }
         }
         

@@ -117,10 +117,10 @@ public class UIDefeatPVPView : BaseView
 		int battleStar = isSuccess ? 1 : 0;
 		int battleScore = isSuccess ? 1 : 0;
 		
-		string sign = Jump.Md5 (Global.BattleId + "" + ts.Seconds + "" + isSuccess.ToString ().ToLower () + "" + battleStar + "" + battleScore + "");
+		string sign = Jump.Md5 (Global.BattleId + "" + (int)ts.TotalSeconds + "" + isSuccess.ToString ().ToLower () + "" + battleStar + "" + battleScore + "");
 		
 		ReqPVP req = new ReqPVP();
-		req.Finish(PVPFinish, Global.BattleId, ts.Seconds, isSuccess, battleStar, battleScore,achievementStr, achievement.bestCombo, Jump.bombNum, sign);
+		req.Finish(PVPFinish, Global.BattleId, (int)ts.TotalSeconds, isSuccess, battleStar, battleScore,achievementStr, achievement.bestCombo, Jump.bombNum, sign);
 		model = UISkillForPvPView.model;
 		if (model != null)
 		{

@@ -117,14 +117,14 @@ public class UIVitoryPVPView : BaseView
         int headShot = isSuccess ? 1 : 0;
         int exactShot = isSuccess ? 1 : 0;
         string check = Jump.Md5(Global.BattleId + String.Empty +
-            span.Seconds +
+            (int)span.TotalSeconds +
             String.Empty + isSuccess.ToString().ToLower()
             + String.Empty + headShot +
             String.Empty + exactShot +
             String.Empty);
 
         var req = new ReqPVP();
-        req.Finish(PVPFinish, Global.BattleId, span.Seconds,
+        req.Finish(PVPFinish, Global.BattleId, (int)span.TotalSeconds,
             isSuccess, headShot, exactShot, achievementStr,
             achievement.bestCombo, Jump.bombNum, check);
     }

@@ -133,7 +133,7 @@ public class UIDefeatView : BaseView {
 		int frozenNum = 0;
 		int bubbleBobNum = 0;
 		List<int> skills = new List<int>();
-		string sign = Jump.Md5 (Global.BattleId + "" + (int)ts.TotalSeconds + "" + isSuccess.ToString ().ToLower () + "" + curSta + "" + score + "" + skills.Count + frozenNum + "" + bubbleBobNum);
+		string sign = Jump.Md5 (Global.BattleId + "" + (int)ts.TotalSeconds + "" + isSuccess.ToString ().ToLower () + "" + curSta + "" + score + "" + Global.ItemFromPacket.Count + frozenNum + "" + bubbleBobNum);
 		Debug.Log ("-------"+Global.CURR_SECTIONDATA.defaultSkill.Count);
 		if((Global.CURR_SECTIONDATA.sectionType & SectionDefine.TYPE_FIGHT) == 0) {
 			roleSkills = new List<int>();

@@ -57,6 +57,7 @@ public class WinTaskRewardView : BaseView
     {
         // Marked as claimed when the reply arrives, before the chest animation starts.
         alreadyAward = true;
+        isAwarding = false;
         Debug.Log("ReceiveBonusBack");
         item.InitData(main, true, OpenItemBack);
 
@@ -120,7 +121,7 @@ public class WinTaskRewardView : BaseView
     {
         Debug.Log(2222222 + "ClickOK");
         Destroy(gameObject);
-        // Skips winBack once a claim has started.
+        // Skips winBack while a claim waits for its reply.
         if (!isAwarding)
         {
             winBack();

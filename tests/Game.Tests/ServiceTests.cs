@@ -129,6 +129,7 @@ public class ServiceTests
 		Assert.Equal(2, Me().Bonus);
 		Assert.Contains(chest.items[0].lbcontent.text, TestGame.Server.State.BonusPool.Select(a => "x" + a.num));
 		chest.SendMessage("ClickOK");
+		TestGame.Until(() => view.goGiftReady.activeSelf);                    // closed after the claim: the list reloads
 		view.SendMessage("ClickBack");
 		TestGame.FindObject<UIMainMenuView>().SendMessage("ClickUsual");
 		view = (UITaskView)TestGame.Current<UITaskController>().view;

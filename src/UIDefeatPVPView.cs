@@ -75,6 +75,7 @@ public class UIDefeatPVPView : BaseView
 		switch (obj.name) {
 		case "TryAgain":
 			EventStartGame();
+			obj.GetComponent<BoxCollider>().enabled = !iscodedown;
 			break;
 		case "BackBtn":
 			UIManager.instance.ToMoudle(typeof(ListController).ToString(), null);

@@ -82,6 +82,7 @@ public class PvpTests
 		var opp = TestGame.Server.State.FindPlayer(Global.CURR_RANKING.rankList[0].playerId);
 		var stage = EnterFight(list);
 		stage.FIGHTER_HUMEN.hpBar.valueCurr = 1;
+		lock (TestGame.Server.State) { Me.P.energy = 0; Me.P.lastEnergyRecoverTime = GameServer.State.Now(); }   // no hearts left
 		Fight(stage, null, false);                                               // no moves: the AI's first hit wins
 		Assert.False(stage.FIGHTER_HUMEN.isLive);
 
@@ -90,6 +91,13 @@ public class PvpTests
 		Assert.Equal(opp.P.name.Length > 6 ? opp.P.name.Substring(0, 6) : opp.P.name, view.lbName.text);   // long names are cut to six
 		Assert.Equal(opp.PvpRank.ToString(), view.lbRank.text);
 		Assert.Equal("picture_" + opp.P.head, view.spHead.spriteName);
+
+		var tryAgain = new GameObject("TryAgain");
+		var button = tryAgain.AddComponent<BoxCollider>();
+		TestGame.Until(() => Global.USER_DATA.energy == 0);
+		view.SendMessage("BtnClickEvent", tryAgain);
+		StartJobsTests.Dialog("您的爱心不足，是否立即前往购买能量？");
+		Assert.True(button.enabled);                                             // refused: the button takes the next try
 	}
 
 	[Fact]

@@ -133,6 +133,7 @@ public class UIDefeatPVPView : BaseView
 		else
 		{
 			Debug.Log("--------------model is null");
+			return;
 		}
 		itemSkills = new List<ViewSKillItemV1>();
 		List<UISkillItem> skillitems = UISkillItem.getItemsByIDsForPvP(model.mySkillList);
@@ -231,7 +232,7 @@ public class UIDefeatPVPView : BaseView
             ServerListenerView.ShowMoneyNotEnoughtByStatic("10009");
             return;
         }
-		if(iscodedown){
+		if(iscodedown || model == null){
 			return;
 		}
 		iscodedown = true;

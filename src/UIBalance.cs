@@ -21,9 +21,9 @@ public class UIBalance : BaseView
     // Use this for initialization
     public override void InitView()
     {
-        // Result data is fixed here to a PVP failure with level 1 before the screen is filled.
-        BalanceData balanceData = new BalanceData(BalanceType.PVPFailure, 1, false, 0f, 0f);
-        Global.CURR_BALANCEDATA = balanceData;
+        // With no result set, the result data defaults to a PVP failure with level 1 before the screen is filled.
+        if (Global.CURR_BALANCEDATA == null)
+            Global.CURR_BALANCEDATA = new BalanceData(BalanceType.PVPFailure, 1, false, 0f, 0f);
         this.balanceControl = BalanceInstance.GetInstance();
         this.balanceControl.sliderObj = this.sliderObj;
         this.balanceControl.restartChallengeOrNextObj = this.restartChallengeOrNextObj;

@@ -422,7 +422,7 @@ public class UIVitoryView : BaseView
     private void ShowResult()
     {
 
-        // Cleared before it is sent, so the request always reports zero bombs.
+        // Cleared here; AchievementHandler below counts this battle's bombs into it before Finish sends it.
         Jump.bombNum = 0;//胜利后清楚炸弹数目
 
         Global.beforeLevel = Global.USER_DATA.level;

@@ -112,7 +112,8 @@ public class PagePause : MonoBehaviour
             encript = Jump.Md5(Global.BattleId + "" + (int)oneMatch.TotalSeconds + "" + false.ToString().ToLower() + "" + 0 + "" + 0 + "");
         }
 
-        // Fills supply from achievementRun before either request is sent.
+        // Fills supply from achievementRun, and the bomb count from this battle alone, before either request is sent.
+        Jump.bombNum = 0;
         Jump.AchievementHandler(achievementRun, ref supply, specialBonus, combo);
         ReqBattle req = new ReqBattle();
         ReqPVP req2 = new ReqPVP();

@@ -143,9 +143,13 @@ public class StoryTests
 		TestGame.Until(() => win.lblSliderValue.text == 10 + 10 * stars + "%");
 		// The first win reaches an achievement: the server's push shows its animation.
 		TestGame.Until(() => TestGame.FindObject<AchievementAnimation>()?.lbName.text == "初战告捷");
+		int bombs = Me().Stat("bombs");
 		Click(win, "BtnClickEvent", "NextLevel");
-		Intro();
+		var stage2 = StartStage(Intro());
 		Assert.Equal(2, Global.CURR_SECTIONDATA.sectionId);
+		TestGame.ClickAt(Pause(stage2).btnQuit.transform.position);             // quit before a move: no bombs of its own
+		TestGame.Until(() => Me().Battles[Global.BattleId].Finished, 20f);
+		Assert.Equal(bombs, Me().Stat("bombs"));
 	}
 
 	[Fact]

@@ -75,6 +75,7 @@ public class UIDefeatPVPView : BaseView
 		switch (obj.name) {
 		case "TryAgain":
 			EventStartGame();
+			obj.GetComponent<BoxCollider>().enabled = !iscodedown;
 			break;
 		case "BackBtn":
 			UIManager.instance.ToMoudle(typeof(ListController).ToString(), null);
@@ -117,10 +118,10 @@ public class UIDefeatPVPView : BaseView
 		int battleStar = isSuccess ? 1 : 0;
 		int battleScore = isSuccess ? 1 : 0;
 		
-		string sign = Jump.Md5 (Global.BattleId + "" + ts.Seconds + "" + isSuccess.ToString ().ToLower () + "" + battleStar + "" + battleScore + "");
+		string sign = Jump.Md5 (Global.BattleId + "" + (int)ts.TotalSeconds + "" + isSuccess.ToString ().ToLower () + "" + battleStar + "" + battleScore + "");
 		
 		ReqPVP req = new ReqPVP();
-		req.Finish(PVPFinish, Global.BattleId, ts.Seconds, isSuccess, battleStar, battleScore,achievementStr, achievement.bestCombo, Jump.bombNum, sign);
+		req.Finish(PVPFinish, Global.BattleId, (int)ts.TotalSeconds, isSuccess, battleStar, battleScore,achievementStr, achievement.bestCombo, Jump.bombNum, sign);
 		model = UISkillForPvPView.model;
 		if (model != null)
 		{
@@ -132,6 +133,7 @@ public class UIDefeatPVPView : BaseView
 		else
 		{
 			Debug.Log("--------------model is null");
+			return;
 		}
 		itemSkills = new List<ViewSKillItemV1>();
 		List<UISkillItem> skillitems = UISkillItem.getItemsByIDsForPvP(model.mySkillList);
@@ -230,7 +232,7 @@ public class UIDefeatPVPView : BaseView
             ServerListenerView.ShowMoneyNotEnoughtByStatic("10009");
             return;
         }
-		if(iscodedown){
+		if(iscodedown || model == null){
 			return;
 		}
 		iscodedown = true;

@@ -117,13 +117,19 @@ public class UnitySocket
     }
 
     /// <summary>
-    /// Reads the 4-byte length prefix in a single Receive call, which can return fewer than 4
-    /// bytes.
+    /// Reads the 4-byte length prefix, which may come in pieces.
     /// </summary>
     private int ReceiveInt()
     {
         byte[] receiveArr = new byte[4];
-        socket.Receive(receiveArr);
+        int i = 0;
+        while (i < 4)
+        {
+            int n = socket.Receive(receiveArr, i, 4 - i, SocketFlags.None);
+            // Receive returns 0 once the peer has closed.
+            if (n == 0) throw new SocketConnectionReadException();
+            i += n;
+        }
 
         int a = TypeConvert.getInt(receiveArr, false);
         return a;

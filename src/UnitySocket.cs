@@ -107,10 +107,13 @@ public class UnitySocket
         byte[] receiveArr = new byte[length];
 
         int i = socket.Receive(receiveArr, length, SocketFlags.None);
-        // Receive may return fewer bytes than asked for, so this loops until the whole body is in.
+        // Receive may return fewer bytes than asked for, so this loops until the whole body is in;
+        // it returns 0 once the peer has closed.
         while (i < length)
         {
-            i += socket.Receive(receiveArr, i, length - i, SocketFlags.None);
+            int n = socket.Receive(receiveArr, i, length - i, SocketFlags.None);
+            if (n == 0) throw new SocketConnectionReadException();
+            i += n;
         }
 		
         return new ReceiveMsg(receiveArr);

@@ -61,20 +61,20 @@ public class RemoteHandler
     }
 
 	/// <summary>
-	/// Runs on the sending side. It waits first for the prompt delay, then for the timeout, and
-	/// either wait ends early when CallBack pulses.
+	/// Runs on the sending side. It waits first for the prompt delay, then for the timeout; a
+	/// wait ends early when CallBack pulses, and is skipped once the reply is in.
 	/// </summary>
 	public void CheckWait()
 	{
 		lock(flag){
-			bool flagTmp = System.Threading.Monitor.Wait (flag,context.GetWaitingDialogDelay ());
+			bool flagTmp = ret || error || System.Threading.Monitor.Wait (flag,context.GetWaitingDialogDelay ());
 			
 			// Wait returning false with neither flag set means no reply arrived in time.
 			if (!flagTmp && !ret && !error)
 			{
 				context.OnShowWaiting ();
 			}
-			bool flagTmp2 = System.Threading.Monitor.Wait (flag,context.GetWaitingTimeout ());
+			bool flagTmp2 = ret || error || System.Threading.Monitor.Wait (flag,context.GetWaitingTimeout ());
 			if (!flagTmp2 && !ret && !error)
 			{
                 //处理超时

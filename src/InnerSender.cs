@@ -95,7 +95,7 @@ public class InnerSender
 
         // Dictionary.Add throws if the id is already present, so every id must be unregistered
         // before it can be registered again.
-        NetWorkDictionary.handlerMap.Add(outMsg.msgId, outMsg.h);
+        lock (NetWorkDictionary.handlerMap) NetWorkDictionary.handlerMap.Add(outMsg.msgId, outMsg.h);
 		outMsg.h.msg = msg;
 		SendThread.AddMsg(msg);
         outMsg.h.CheckWait();
@@ -107,12 +107,12 @@ public class InnerSender
     /// </summary>
     public void Resend(RemoteHandler h,Message msg)
     {
-        NetWorkDictionary.handlerMap.Remove(msg.msgId);
+        lock (NetWorkDictionary.handlerMap) NetWorkDictionary.handlerMap.Remove(msg.msgId);
         h.Reset();
 
         new Thread(() =>
         {
-            NetWorkDictionary.handlerMap.Add(msg.msgId, h);
+            lock (NetWorkDictionary.handlerMap) NetWorkDictionary.handlerMap.Add(msg.msgId, h);
             SendThread.AddMsg(msg);
             h.CheckWait();
         }).Start();        

@@ -6,6 +6,7 @@ public class NetWorkDictionary
 {
     /// <summary>
     /// [RESP]自己的请求，key-消息id, val - handler
+    /// Senders, resends and the receive and send threads all change it, each under a lock on the map.
     /// </summary>
     public static Dictionary<int, RemoteHandler> handlerMap = new Dictionary<int, RemoteHandler>();
 

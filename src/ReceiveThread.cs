@@ -68,13 +68,13 @@ public class ReceiveThread
                         bool success = c.ReceiveBool();
                         string log = c.ReceiveString();
                         RemoteHandler handle = null;
-                        NetWorkDictionary.handlerMap.TryGetValue(msgid, out handle);
+                        lock (NetWorkDictionary.handlerMap) NetWorkDictionary.handlerMap.TryGetValue(msgid, out handle);
                         if (handle != null)
                         {
                             handle.CallBack(c, success);
                             // The handler is removed after its callback runs, so a duplicate reply
                             // is ignored.
-                            NetWorkDictionary.handlerMap.Remove(msgid);
+                            lock (NetWorkDictionary.handlerMap) NetWorkDictionary.handlerMap.Remove(msgid);
                         }
                         break;
                     }

@@ -43,11 +43,11 @@ public class SendThread
                 {
 
 					RemoteHandler handle = null;
-					NetWorkDictionary.handlerMap.TryGetValue (m.msgId, out handle);
+					lock (NetWorkDictionary.handlerMap) NetWorkDictionary.handlerMap.TryGetValue (m.msgId, out handle);
 					if (handle != null)
 					{
 						handle.SendConnectionFailed(m);
-						NetWorkDictionary.handlerMap.Remove (m.msgId);
+						lock (NetWorkDictionary.handlerMap) NetWorkDictionary.handlerMap.Remove (m.msgId);
 					}
 					
                 }

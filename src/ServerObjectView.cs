@@ -33,7 +33,8 @@ public class ServerObjectView : MonoBehaviour {
 
 	public void initView() {
 		// Runs on every call, even when the object is already registered, so the handler map is
-		// cleared and rebuilt each time.
+		// cleared and rebuilt each time; the registered view's threads are stopped first.
+		if(isExit) instance.ForceDisconnect();
 		InitServer();
 		// Registering the logout handler only once stops duplicate subscriptions; LogOut resets
 		// the flag for the next login.

@@ -85,6 +85,12 @@ public class GameStartLoadingView : MonoBehaviour
             ReqSysDict reqSysDict = new ReqSysDict();
             reqSysDict.QuerySysConfig(GetSysConfig, needUpdateVerList[0]);
         }
+        // Nothing to update: the loading finishes at once.
+        else if (OnLoadingFinish != null)
+        {
+            OnLoadingFinish();
+            OnLoadingFinish = null;
+        }
     }
     /// <summary>
     /// Gets the sys config.

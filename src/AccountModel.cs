@@ -34,7 +34,7 @@ public class AccountModel
 		model.ip = ip;
 		model.port = port;
 		PlayerPrefs.SetString("serverId",serverId);
-		PlayerPrefs.SetFloat("accountId",accountId);
+		PlayerPrefs.SetString("accountId",accountId.ToString());
 		PlayerPrefs.SetString("token",token);
 		PlayerPrefs.SetString("username",username);
 		PlayerPrefs.SetInt("isAutoLogin",isAutoLogin?1:0);	
@@ -48,7 +48,7 @@ public class AccountModel
 	public static AccountModel load()
 	{
 		AccountModel model = new AccountModel();
-		model.accountId = (long)PlayerPrefs.GetFloat("accountId");
+		long.TryParse(PlayerPrefs.GetString("accountId"), out model.accountId);
 		model.serverId = PlayerPrefs.GetString("serverId");
 		model.token = PlayerPrefs.GetString("token");
 		model.username = PlayerPrefs.GetString("username");
@@ -70,7 +70,7 @@ public class AccountModel
 	}
 	public static void Clear(){
 		PlayerPrefs.SetString("serverId",string.Empty);
-		PlayerPrefs.SetFloat("accountId",0);
+		PlayerPrefs.SetString("accountId",string.Empty);
 		PlayerPrefs.SetString("token",string.Empty);
 		PlayerPrefs.SetString("username",string.Empty);
 		PlayerPrefs.SetInt("isAutoLogin",0);

@@ -54,7 +54,11 @@ public class StartJobsTests
 		Assert.Contains("PushSessionKill", NetWorkDictionary.serverPusherHandlerMap.Keys);
 
 		Account hero;
-		lock (TestGame.Server.State) hero = TestGame.Server.State.NewAccount("hero" + Global.DeviceId.Substring(0, 6), Jump.Md5("secret"), "", false);
+		lock (TestGame.Server.State)
+		{
+			hero = TestGame.Server.State.NewAccount("hero" + Global.DeviceId.Substring(0, 6), Jump.Md5("secret"), "", false);
+			hero.Id += 1L << 40;                                                      // a server with many accounts
+		}
 		GlobalUtil.ReturnToLoginUI();
 		EngineLoop.Step();
 		start = TestGame.FindObject<StartGameView>();
@@ -66,6 +70,7 @@ public class StartJobsTests
 		Assert.Equal(hero.Token, PlayerPrefs.GetString("token"));
 		Assert.Equal(hero.Name, PlayerPrefs.GetString("AccountName"));
 		Assert.Equal(Jump.Md5("secret"), PlayerPrefs.GetString("AccountPassword"));
+		Assert.Equal(hero.Id, AccountModel.load().accountId);
 	}
 
 	[Fact]
@@ -107,5 +112,14 @@ public class StartJobsTests
 		}
 		TestGame.Until(() => start.nameView.gameObject.activeSelf);
 		Assert.False(UILoading.go.activeSelf);
+	}
+
+	[Fact]
+	public void ARequestWaitsNoLongerThanItsReply()
+	{
+		TestGame.EnterGame();
+		var watch = System.Diagnostics.Stopwatch.StartNew();
+		new ReqLogin().SendSync((System.Action<bool>)(b => { }), "ReqLogin.QueryOtherInfo");
+		Assert.True(watch.Elapsed.TotalSeconds < 10, watch.Elapsed.ToString());
 	}
 }

@@ -62,8 +62,9 @@ public class Message
 	}
 	
 	public void Send(float v){
-		// Floats travel as their string form, so the reader must parse text.
-		Send (v + "");
+		// Floats travel as their string form with a dot, whatever the device's culture, so the
+		// reader must parse text.
+		Send (v.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	}
 	
 	public void Send(short v)

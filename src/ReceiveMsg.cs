@@ -45,9 +45,8 @@ public class ReceiveMsg
 	public float ReceiveFloat()
 	{
 		String s = ReceiveString ();
-		// float.Parse uses the current culture, so the decimal separator has to match what the
-		// sender formats.
-		return float.Parse(s);
+		// Parsed with a dot, as Message writes it, whatever the device's culture.
+		return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 	}
 	
 	/// <summary>

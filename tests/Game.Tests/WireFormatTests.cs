@@ -1,5 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using ConsoleApplication1;
 using Xunit;
 
 public class WireFormatTests
@@ -40,5 +47,53 @@ public class WireFormatTests
 		var msg = new Message();
 		msg.Send(1000);
 		Assert.Throws<ArgumentOutOfRangeException>(() => Reader(msg).ReceiveList(typeof(int)));
+	}
+
+	[Fact]
+	public void FloatsTravelWithADotWhateverTheDeviceCulture()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			var msg = new Message();
+			msg.Send(2.5f);
+			msg.Send("0.5");
+			var rm = Reader(msg);
+			Assert.Equal("2.5", rm.ReceiveString());
+			Assert.Equal(0.5f, rm.ReceiveFloat());
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
+	}
+
+	/// <summary>A connection to a loopback peer that writes the chunks a moment apart, then closes.</summary>
+	static UnitySocket Peer(params byte[][] chunks)
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		new Thread(() =>
+		{
+			using (Socket s = listener.AcceptSocket())
+				foreach (byte[] c in chunks) { s.Send(c); Thread.Sleep(200); }
+			listener.Stop();
+		}) { IsBackground = true }.Start();
+		return new UnitySocket("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+	}
+
+	[Fact]
+	public void APacketInPiecesIsReadWholeAndAPeerClosingInsideOneEndsTheRead()
+	{
+		var msg = new Message();
+		msg.Send(7);
+		msg.Send(8);
+		byte[] all = msg.Format();
+		var rm = Peer(all.Take(1).ToArray(), all.Skip(1).ToArray()).ReadAll();
+		Assert.Equal(new[] { 7, 8 }, new[] { rm.ReceiveInt(), rm.ReceiveInt() });
+
+		UnitySocket cut = Peer(all.Take(8).ToArray());
+		Task<ReceiveMsg> read = Task.Run(() => cut.ReadAll());
+		bool ended = read.ContinueWith(t => { }).Wait(5000);
+		cut.Close();
+		Assert.True(ended && read.Exception.InnerException is SocketConnectionReadException);
 	}
 }

@@ -107,23 +107,32 @@ public class UnitySocket
         byte[] receiveArr = new byte[length];
 
         int i = socket.Receive(receiveArr, length, SocketFlags.None);
-        // Receive may return fewer bytes than asked for, so this loops until the whole body is in.
+        // Receive may return fewer bytes than asked for, so this loops until the whole body is in;
+        // it returns 0 once the peer has closed.
         while (i < length)
         {
-            i += socket.Receive(receiveArr, i, length - i, SocketFlags.None);
+            int n = socket.Receive(receiveArr, i, length - i, SocketFlags.None);
+            if (n == 0) throw new SocketConnectionReadException();
+            i += n;
         }
 		
         return new ReceiveMsg(receiveArr);
     }
 
     /// <summary>
-    /// Reads the 4-byte length prefix in a single Receive call, which can return fewer than 4
-    /// bytes.
+    /// Reads the 4-byte length prefix, which may come in pieces.
     /// </summary>
     private int ReceiveInt()
     {
         byte[] receiveArr = new byte[4];
-        socket.Receive(receiveArr);
+        int i = 0;
+        while (i < 4)
+        {
+            int n = socket.Receive(receiveArr, i, 4 - i, SocketFlags.None);
+            // Receive returns 0 once the peer has closed.
+            if (n == 0) throw new SocketConnectionReadException();
+            i += n;
+        }
 
         int a = TypeConvert.getInt(receiveArr, false);
         return a;

@@ -11,7 +11,7 @@ public class Message
 	/// <summary>
 	/// Chunks of the payload in order; they are joined by Format.
 	/// </summary>
-	public List<byte[]> l = new List<byte[]>();
+	public List<byte[]> chunks = new List<byte[]>();
 	
 	/// <summary>
 	/// 记录此消息发往的路由
@@ -57,7 +57,7 @@ public class Message
 	public void Send(byte v)
 	{
 		byte[] o = new byte[] {v};
-		l.Add(o);
+		chunks.Add(o);
 		len += o.Length;
 	}
 	
@@ -70,21 +70,21 @@ public class Message
 	public void Send(short v)
 	{
 		byte[] o = TypeConvert.getBytes(v, false);
-		l.Add(o);
+		chunks.Add(o);
 		len += o.Length;
 	}
 	
 	public void Send(long v)
 	{
 		byte[] o = TypeConvert.getBytes(v, false);
-		l.Add(o);
+		chunks.Add(o);
 		len += o.Length;
 	}
 
     public void Send(Int32 v)
     {
         byte[] o = TypeConvert.getBytes(v, false);
-        l.Add(o);
+        chunks.Add(o);
         len += o.Length;
     }
 
@@ -94,7 +94,7 @@ public class Message
 		//发送前先发送字符串长度
 		Send (o.Length);
 
-        l.Add(o);
+        chunks.Add(o);
         len += o.Length;
     }
 	
@@ -153,17 +153,17 @@ public class Message
 		len += 4;
 		
 		byte[] b = TypeConvert.getBytes(len, false);
-		l.Insert(0, b);
+		chunks.Insert(0, b);
 
 		int pos = 0;
 		buff = new byte[len];
 		
 		
-		foreach (byte[] temp in l)
+		foreach (byte[] chunk in chunks)
 		{
-			foreach (byte tmp in temp)
+			foreach (byte value in chunk)
 			{
-				buff[pos] = tmp;
+				buff[pos] = value;
 				pos++;
 			}
 		}
@@ -171,7 +171,7 @@ public class Message
 		// After the first call the chunks are cleared and later calls return the cached buffer, so
 		// a resend sends the same bytes.
 		len = 0;
-		l.Clear();
+		chunks.Clear();
 		cached = true;
 		
 		return buff;

@@ -56,9 +56,9 @@ public class Message
 
 	public void Send(byte v)
 	{
-		byte[] o = new byte[] {v};
-		chunks.Add(o);
-		len += o.Length;
+		byte[] bytes = new byte[] {v};
+		chunks.Add(bytes);
+		len += bytes.Length;
 	}
 	
 	public void Send(float v){
@@ -69,33 +69,33 @@ public class Message
 	
 	public void Send(short v)
 	{
-		byte[] o = TypeConvert.getBytes(v, false);
-		chunks.Add(o);
-		len += o.Length;
+		byte[] bytes = TypeConvert.getBytes(v, false);
+		chunks.Add(bytes);
+		len += bytes.Length;
 	}
 	
 	public void Send(long v)
 	{
-		byte[] o = TypeConvert.getBytes(v, false);
-		chunks.Add(o);
-		len += o.Length;
+		byte[] bytes = TypeConvert.getBytes(v, false);
+		chunks.Add(bytes);
+		len += bytes.Length;
 	}
 
     public void Send(Int32 v)
     {
-        byte[] o = TypeConvert.getBytes(v, false);
-        chunks.Add(o);
-        len += o.Length;
+        byte[] bytes = TypeConvert.getBytes(v, false);
+        chunks.Add(bytes);
+        len += bytes.Length;
     }
 
     public void Send(string v)
     {
-		byte[] o = Encoding.UTF8.GetBytes (v);
+		byte[] bytes = Encoding.UTF8.GetBytes (v);
 		//发送前先发送字符串长度
-		Send (o.Length);
+		Send (bytes.Length);
 
-        chunks.Add(o);
-        len += o.Length;
+        chunks.Add(bytes);
+        len += bytes.Length;
     }
 	
 	/// <summary>

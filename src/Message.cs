@@ -112,19 +112,19 @@ public class Message
 		{
 			Send ((float)o);
 		}
-		else if (o.GetType () == typeof(string))
+		else if (t == typeof(string))
 		{
 			Send ((string)o);
 		}
-		else if (o.GetType () == typeof(bool))
+		else if (t == typeof(bool))
 		{
 			Send ((bool)o);
 		}
-		else if (o.GetType () == typeof(Int64))
+		else if (t == typeof(Int64))
 		{
 			Send ((Int64)o);
 		}
-		else if (o.GetType ().Name == typeof(System.Collections.Generic.List<>).Name)
+		else if (t.Name == typeof(System.Collections.Generic.List<>).Name)
 		{
 			SendList ((System.Collections.IList)o);
 		}

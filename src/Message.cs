@@ -26,7 +26,7 @@ public class Message
     /// <summary>
     /// 记录第几次发送此消息-发送第一次出错会重发
     /// </summary>
-    public int rr;
+    public int resendCount;
 	/// <summary>
 	/// 记录此消息的长度
 	/// </summary>

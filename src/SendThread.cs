@@ -32,10 +32,10 @@ public class SendThread
                 // Waits one second before the next attempt, so that a down server does not cause a
                 // tight retry loop.
                 System.Threading.Thread.Sleep(1 * 1000);
-                m.rr++;
+                m.resendCount++;
                 // A failed message is queued once more, at the back. A second failure reports the
                 // connection failure to its handler and drops the handler.
-                if (m.rr < 2)
+                if (m.resendCount < 2)
                 {
                     SendThread.AddMsg(m);
                 }

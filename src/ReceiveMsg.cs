@@ -30,12 +30,12 @@ public class ReceiveMsg
 		{
 			throw new ArgumentOutOfRangeException("v");
 		}
-		byte[] ra = new byte[v];
+		byte[] bytes = new byte[v];
 	
-		Array.Copy(raw, read, ra, 0, v);
+		Array.Copy(raw, read, bytes, 0, v);
 
 		read += v;
-		return ra;
+		return bytes;
 	}
 	
 	/// <summary>
@@ -141,8 +141,8 @@ public class ReceiveMsg
 		}
 		else if(t.IsSubclassOf (typeof(Complex)))
 		{
-			bool exit = ReceiveBool ();
-			if(!exit)
+			bool present = ReceiveBool ();
+			if(!present)
 			{
 				return null;
 			}
@@ -168,8 +168,8 @@ public class ReceiveMsg
 		{
 			throw new ArgumentOutOfRangeException("len");
 		}
-		Type TList = typeof(System.Collections.Generic.List<>).MakeGenericType (new Type[]{t});
-		object o = Activator.CreateInstance (TList);
+		Type listType = typeof(System.Collections.Generic.List<>).MakeGenericType (new Type[]{t});
+		object o = Activator.CreateInstance (listType);
 		IList list = o as IList;
 		for (int i=0; i<len;i++)
 		{

@@ -55,8 +55,7 @@ public class ReceiveMsg
 	public short ReceiveShort()
 	{
 		byte[] b = ReadSize(2);
-        short ret = TypeConvert.getShort(b, false);
-        return ret;
+        return TypeConvert.getShort(b, false);
     }
 
     /// <summary>
@@ -65,8 +64,7 @@ public class ReceiveMsg
     public int ReceiveInt()
     {
         byte[] b = ReadSize(4);
-        int ret = TypeConvert.getInt(b, false);
-        return ret;
+        return TypeConvert.getInt(b, false);
     }
 
     /// <summary>
@@ -75,8 +73,7 @@ public class ReceiveMsg
     public long ReceiveLong()
     {
         byte[] b = ReadSize(8);
-        long ret = TypeConvert.getLong(b, false);
-        return ret;
+        return TypeConvert.getLong(b, false);
     }
 
     /// <summary>
@@ -85,8 +82,7 @@ public class ReceiveMsg
     public bool ReceiveBool()
     {
         byte[] b = ReadSize(1);
-        bool ret = TypeConvert.getBool(b, false);
-        return ret;
+        return TypeConvert.getBool(b, false);
     }
 
     /// <summary>
@@ -95,8 +91,7 @@ public class ReceiveMsg
     public byte ReceiveByte()
     {
         byte[] b = ReadSize(1);
-        byte ret = TypeConvert.getByte(b, false);
-        return ret;
+        return TypeConvert.getByte(b, false);
     }
 
 	
@@ -110,17 +105,14 @@ public class ReceiveMsg
 		// A negative or too-large length from the stream throws here.
 		byte[] b = ReadSize(len);
 		
-		string  ss = System.Text.Encoding.UTF8.GetString (b);
-		
-		return ss;
+		return System.Text.Encoding.UTF8.GetString (b);
 	}
 	
 	public System.Object ReceiveObj(Type t)
 	{
 		if(t == typeof(Int32))
 		{
-			int i = ReceiveInt ();
-            return i;
+			return ReceiveInt ();
 		}
 		else if(t == typeof(float))
 		{

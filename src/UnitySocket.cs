@@ -134,7 +134,6 @@ public class UnitySocket
             i += n;
         }
 
-        int a = TypeConvert.getInt(receiveArr, false);
-        return a;
+        return TypeConvert.getInt(receiveArr, false);
     }
 }

@@ -37,11 +37,6 @@ public class Route
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 	public UnitySocket GetConnection()
 	{
-		if(conn != null)
-		{
-			string ss = conn.ToString ()+conn.IsConnect ();
-
-		}
 		if (conn!=null )
 		{
             //如果断开，可能标记了状态-但其实还没有连着

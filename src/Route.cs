@@ -18,7 +18,7 @@ public class Route
 
 	private static Route Game = new Route(gameIp, gamePort);
 
-	private ReceiveThread rt = null;
+	private ReceiveThread receiveThread = null;
 
 
 	/// <summary>
@@ -107,9 +107,9 @@ public class Route
 	{
 
 		//创建一个线程用来接收服务器请求 
-		rt = new ReceiveThread ();
-		rt.route = this;
-		receiver = new Thread (new ThreadStart(rt.run));
+		receiveThread = new ReceiveThread ();
+		receiveThread.route = this;
+		receiver = new Thread (new ThreadStart(receiveThread.run));
 		//接收线程无阻塞为进程退出
 		receiver.IsBackground = true;
 		receiver.Start ();
@@ -119,7 +119,7 @@ public class Route
 		if(receiver != null){
 			// The flag stops the loop, and Interrupt breaks the thread out of Sleep or a blocking
 			// wait.
-			rt.interrupt = true;
+			receiveThread.interrupt = true;
 			receiver.Interrupt();
 			receiver = null;
 		}

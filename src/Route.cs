@@ -86,15 +86,15 @@ public class Route
 	/// nothing.
 	/// </summary>
 	public void AfterReconnected(){
-		AccountModel accountMode = AccountModel.getModelForThread ();
-		if(accountMode == null){
+		AccountModel accountModel = AccountModel.getModelForThread ();
+		if(accountModel == null){
 			Log.w("AccountModel.getModelForThread  is null   return  ");
 			return;
 		}
-		if(accountMode.token != null){
+		if(accountModel.token != null){
 			Log.w("Do Login auto ");
 			ReqLogin req = new ReqLogin();
-            req.FastEnterGame(AutoLoginRet, accountMode.serverId, accountMode.accountId, accountMode.token, accountMode.username, "ios", "imei", Global.terminal, "terminalDetail");
+            req.FastEnterGame(AutoLoginRet, accountModel.serverId, accountModel.accountId, accountModel.token, accountModel.username, "ios", "imei", Global.terminal, "terminalDetail");
         }
 	}
 	

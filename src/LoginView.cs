@@ -75,11 +75,11 @@ public class LoginView : MonoBehaviour
 
     }
 
-    void loginRet(int flag, long playerId, Player tp)
+    void loginRet(int flag, long playerId, Player player)
     {
         // A null player means none exists yet, so one is created with the typed name and the same
         // continuation.
-        if (tp == null)
+        if (player == null)
         {
             Log.d("未发现角色，尝试建立角色,请输入角色名：");
 
@@ -88,13 +88,13 @@ public class LoginView : MonoBehaviour
         }
         else
         {
-            AfterEnterGame(flag, playerId, tp);
+            AfterEnterGame(flag, playerId, player);
         }
     }
 
-    void AfterEnterGame(int flag, long playerId, Player tp)
+    void AfterEnterGame(int flag, long playerId, Player player)
     {
-        Log.b("欢迎您：" + tp.name + "，您的角色ID为" + tp.playerId);
+        Log.b("欢迎您：" + player.name + "，您的角色ID为" + player.playerId);
         Log.b("开始请求背包数据");
         r.QueryPlayerExtra(OnPlayerExtra);
     }

@@ -98,7 +98,7 @@ public class Route
         }
 	}
 	
-	public void AutoLoginRet(Int32 s, Int64 t, Player p)
+	public void AutoLoginRet(Int32 flag, Int64 playerId, Player player)
 	{
 		Log.w("Do send player update");
 	}

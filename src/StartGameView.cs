@@ -206,18 +206,18 @@ public class StartGameView : BaseView
     }
 
 
-    void loginRet(int a, long args2, Player p)
+    void loginRet(int flag, long playerId, Player player)
     {
 
         //----------------- 判断角色数量     发送登录模块
 
-        if (p == null)
+        if (player == null)
         {
             Log.d("未发现角色，尝试建立角色,请输入角色名：");
             this.ChangeCreateName();
             return;
         }
-        this.AfterEnterGame(a, args2, p);
+        this.AfterEnterGame(flag, playerId, player);
     }
 
     /// <summary>
@@ -265,10 +265,10 @@ public class StartGameView : BaseView
     /// <summary>
     /// 进入游戏之后
     /// </summary>
-    /// <param name="args1">Args1.</param>
-    /// <param name="args2">Args2.</param>
+    /// <param name="flag">Flag.</param>
+    /// <param name="playerId">Player identifier.</param>
     /// <param name="player">Player.</param>
-    void AfterEnterGame(int args1, long args2, Player player)
+    void AfterEnterGame(int flag, long playerId, Player player)
     {
         DataHelper.instance.InjectionPlayerToUser(Global.USER_DATA, player);
         GlobalManager.instance.eventController.sendPushPlayerInfoEvent(player);

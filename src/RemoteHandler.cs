@@ -67,15 +67,15 @@ public class RemoteHandler
 	public void CheckWait()
 	{
 		lock(flag){
-			bool flagTmp = ret || error || System.Threading.Monitor.Wait (flag,context.GetWaitingDialogDelay ());
+			bool repliedBeforeDelay = ret || error || System.Threading.Monitor.Wait (flag,context.GetWaitingDialogDelay ());
 			
 			// Wait returning false with neither flag set means no reply arrived in time.
-			if (!flagTmp && !ret && !error)
+			if (!repliedBeforeDelay && !ret && !error)
 			{
 				context.OnShowWaiting ();
 			}
-			bool flagTmp2 = ret || error || System.Threading.Monitor.Wait (flag,context.GetWaitingTimeout ());
-			if (!flagTmp2 && !ret && !error)
+			bool repliedBeforeTimeout = ret || error || System.Threading.Monitor.Wait (flag,context.GetWaitingTimeout ());
+			if (!repliedBeforeTimeout && !ret && !error)
 			{
                 //处理超时
                 context.OnTimeout(this,msg);

@@ -29,7 +29,7 @@ public class RemoteHandler
 	
 	//线程状态
 	protected StatusFlag flag = new StatusFlag();
-	public bool ret = false;
+	public bool succeeded = false;
 	public bool error = false;
 	public bool end = false;
 	
@@ -55,7 +55,7 @@ public class RemoteHandler
 
     public void Reset()
     {
-        ret = false;
+        succeeded = false;
         error = false;
         end = false;
     }
@@ -67,15 +67,15 @@ public class RemoteHandler
 	public void CheckWait()
 	{
 		lock(flag){
-			bool repliedBeforeDelay = ret || error || System.Threading.Monitor.Wait (flag,context.GetWaitingDialogDelay ());
+			bool repliedBeforeDelay = succeeded || error || System.Threading.Monitor.Wait (flag,context.GetWaitingDialogDelay ());
 			
 			// Wait returning false with neither flag set means no reply arrived in time.
-			if (!repliedBeforeDelay && !ret && !error)
+			if (!repliedBeforeDelay && !succeeded && !error)
 			{
 				context.OnShowWaiting ();
 			}
-			bool repliedBeforeTimeout = ret || error || System.Threading.Monitor.Wait (flag,context.GetWaitingTimeout ());
-			if (!repliedBeforeTimeout && !ret && !error)
+			bool repliedBeforeTimeout = succeeded || error || System.Threading.Monitor.Wait (flag,context.GetWaitingTimeout ());
+			if (!repliedBeforeTimeout && !succeeded && !error)
 			{
                 //处理超时
                 context.OnTimeout(this,msg);
@@ -95,13 +95,13 @@ public class RemoteHandler
 			{
 				if (success)
 				{
-					ret = true;
+					succeeded = true;
 				}
 				else
 				{
 					error = true;
 				}
-				// Pulse wakes CheckWait, so the ret and error flags must be set before it.
+				// Pulse wakes CheckWait, so the succeeded and error flags must be set before it.
 				System.Threading.Monitor.Pulse(flag);
 			}
 			
@@ -230,7 +230,7 @@ public class RemoteHandler
 				yield break;
 			}
 			
-			if (ret && end)
+			if (succeeded && end)
 			{
 				DoInvoke();
 				//调用回调

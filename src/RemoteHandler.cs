@@ -133,9 +133,9 @@ public class RemoteHandler
 		{
 			// Any decoding or invocation failure is reported as UnkownLocalException (100) with
 			// the exception message.
-			BizException r = new BizException(ConsoleApplication1.ExceptionInfo.UnkownLocalException,e.Message);
+			BizException be = new BizException(ConsoleApplication1.ExceptionInfo.UnkownLocalException,e.Message);
 			Log.e(e.Message);
-			ReadResponseFailed(r);
+			ReadResponseFailed(be);
 			error = true;
 		}
 		

@@ -95,10 +95,10 @@ public class InnerSender
 
         // Dictionary.Add throws if the id is already present, so every id must be unregistered
         // before it can be registered again.
-        lock (NetWorkDictionary.handlerMap) NetWorkDictionary.handlerMap.Add(outMsg.msgId, outMsg.h);
-		outMsg.h.msg = msg;
+        lock (NetWorkDictionary.handlerMap) NetWorkDictionary.handlerMap.Add(outMsg.msgId, outMsg.handler);
+		outMsg.handler.msg = msg;
 		SendThread.AddMsg(msg);
-        outMsg.h.CheckWait();
+        outMsg.handler.CheckWait();
     }
 
     /// <summary>

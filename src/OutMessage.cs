@@ -5,7 +5,7 @@ public class OutMessage
 {
 	public Route route;
 	
-	public RemoteHandler h;
+	public RemoteHandler handler;
 
     public string remoteFuncName;
 
@@ -19,16 +19,16 @@ public class OutMessage
 	public int msgId;
 
 
-    public OutMessage(RemoteHandler h,string remoteFuncName , object[] obj)
+    public OutMessage(RemoteHandler handler,string remoteFuncName , object[] obj)
 	{
-        this.h = h;
+        this.handler = handler;
         this.remoteFuncName = remoteFuncName;
         this.obj = obj;
 
 
         // Records the function name on the handler, so that the name is still known when a retry
         // or an error report comes back.
-        h.remoteFuncName = remoteFuncName;
+        handler.remoteFuncName = remoteFuncName;
 	}
 	
 }

@@ -88,9 +88,9 @@ public class InnerSender
         msg.Send(outMsg.msgId);
         msg.Send(outMsg.remoteFuncName);
        
-		foreach (object t in outMsg.obj)
+		foreach (object arg in outMsg.args)
 		{
-			msg.Send(t);
+			msg.Send(arg);
 		}
 
         // Dictionary.Add throws if the id is already present, so every id must be unregistered

@@ -12,18 +12,18 @@ public class OutMessage
     /// <summary>
     /// 实际消息
     /// </summary>
-    public object[] obj;
+    public object[] args;
 	/// <summary>
 	/// 构建消息索引
 	/// </summary>
 	public int msgId;
 
 
-    public OutMessage(RemoteHandler handler,string remoteFuncName , object[] obj)
+    public OutMessage(RemoteHandler handler,string remoteFuncName , object[] args)
 	{
         this.handler = handler;
         this.remoteFuncName = remoteFuncName;
-        this.obj = obj;
+        this.args = args;
 
 
         // Records the function name on the handler, so that the name is still known when a retry

@@ -55,7 +55,7 @@ public class InnerSender
         if (d.Target is MonoBehaviour)
         {
             MonoBehaviour b = (MonoBehaviour)d.Target;
-            Coroutine c = b.StartCoroutine_Auto(h.DoCallback());
+            b.StartCoroutine_Auto(h.DoCallback());
         }
 
         Log.i("outMsg: id="+outMsg.msgId+" , func = "+outMsg.remoteFuncName);

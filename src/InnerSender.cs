@@ -14,7 +14,7 @@ public class InnerSender
         this.context = context;
     }
     private static int autoMsgId = 0;
-    private static System.Object thisLock = new object();
+    private static System.Object msgIdLock = new object();
     /// <summary>
     /// Returns at once; building and queuing run on a new thread, so calls made back to back may
     /// reach SendThread in any order.
@@ -68,7 +68,7 @@ public class InnerSender
     /// </summary>
     public static int CreateMsgId()
     {
-        lock (thisLock)
+        lock (msgIdLock)
         {
             ++autoMsgId;
             return autoMsgId;

@@ -25,7 +25,7 @@ public class InnerSender
         new Thread(() =>
         {
             Add(outMsg);
-        }).Start(); ;
+        }).Start();
     }
     public void Send(Delegate d, Route r, string remoteFuncName, params object[] obj)
     {
@@ -34,7 +34,7 @@ public class InnerSender
         new Thread(() =>
         {
             Add(outMsg);
-        }).Start(); ;
+        }).Start();
     }
     /// <summary>
     /// Blocks the calling thread until CheckWait returns, unlike the threaded Send overloads.

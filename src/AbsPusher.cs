@@ -68,8 +68,8 @@ public class AbsPusher : RemoteContext
 	protected void RegistHandler(string funName,Delegate callback)
 	{
 		HashSet<RemoteHandler> s = null;
-		bool ret = NetWorkDictionary.serverPusherHandlerMap.TryGetValue (funName, out s);
-		if (!ret)
+		bool found = NetWorkDictionary.serverPusherHandlerMap.TryGetValue (funName, out s);
+		if (!found)
 		{
 			s = new HashSet<RemoteHandler>();
 			NetWorkDictionary.serverPusherHandlerMap.Add (funName, s);
@@ -123,8 +123,8 @@ public class AbsPusher : RemoteContext
 	protected void UnregistHandler(string funName,Delegate callback)
 	{
 		HashSet<RemoteHandler> s = null;
-		bool ret = NetWorkDictionary.serverPusherHandlerMap.TryGetValue (funName, out s);
-		if (!ret)
+		bool found = NetWorkDictionary.serverPusherHandlerMap.TryGetValue (funName, out s);
+		if (!found)
 		{
 			return;
 		}

@@ -110,11 +110,11 @@ public class RemoteContext:IRemoteContext
             info = "服务器错误";
             GlobalManager.instance.messageServerController.ManagedFailed(info,GlobalUtil.ReturnToMainUI);
         }
-        else if (be.code.ToString () == "10002") {
+        else if (be.code == 10002) {
             Log.w ("登陆过期 调回登陆页面");
             GlobalManager.instance.messageServerController.TokenTimeOut(info);
         }
-        else if (be.code.ToString () == "10001") {//玩家账号封停，切换账号。。。，
+        else if (be.code == 10001) {//玩家账号封停，切换账号。。。，
             Log.w ("10001---" + (be.info == "-1"));
             string txt = string.Empty;
             // For a ban, info is either -1 for a permanent ban or the text of the ban end.
@@ -126,9 +126,9 @@ public class RemoteContext:IRemoteContext
             Log.w ("10001---" + txt);
             GlobalManager.instance.messageServerController.Termination (txt);
         }
-        else if( be.code.ToString() == "10007" || 
-                be.code.ToString() == "10009"||
-                be.code.ToString() == "30002")
+        else if( be.code == 10007 || 
+                be.code == 10009||
+                be.code == 30002)
         {
             GlobalManager.instance.messageServerController.MoneyNotEnought(be.code.ToString());
         }

@@ -14,7 +14,7 @@ public class ServerObjectView : MonoBehaviour {
 	private bool isFirstTime;
 	Thread threadSend;
 	Route route;
-	PushDefault pd;
+	PushDefault pusher;
 	ReqLogin r;
     GameObject prefabAchInfo;
 	private static int retryCount;
@@ -78,27 +78,27 @@ public class ServerObjectView : MonoBehaviour {
 			threadSend.IsBackground = true;
 			threadSend.Start();
 			//接收推送
-			pd = new PushDefault(this);
+			pusher = new PushDefault(this);
 			//公告
-			pd.PushNotice(PushNotice,true);
+			pusher.PushNotice(PushNotice,true);
 			//背包
-			pd.PushPackUpdate(PushPackUpdate,true);
+			pusher.PushPackUpdate(PushPackUpdate,true);
 			//卖艺人
-			pd.PushFighterUpdate(PushFighterUpdate,true);
+			pusher.PushFighterUpdate(PushFighterUpdate,true);
 			//账户
-			pd.PushPlayerInfo(PushPlayerInfo,true);
+			pusher.PushPlayerInfo(PushPlayerInfo,true);
 			//账户扩展
-			pd.PushExtendUpdate(PushExtendUpdate,true);
+			pusher.PushExtendUpdate(PushExtendUpdate,true);
 			//新邮件
-			pd.PushNewMail(PushNewMail,true);
+			pusher.PushNewMail(PushNewMail,true);
 			//任务完成
-			pd.PushMissionFinish(PushMissionFinish,true);
+			pusher.PushMissionFinish(PushMissionFinish,true);
 			//任务接受
-			pd.PushMissionReceive(PushMissionReceive,true);
+			pusher.PushMissionReceive(PushMissionReceive,true);
 			//账户登出通知
-			pd.PushSessionKill(PushSessionKill,true);
+			pusher.PushSessionKill(PushSessionKill,true);
             //新成就通知
-            pd.PushPlayerAch(PusheNewAchievement,true);
+            pusher.PushPlayerAch(PusheNewAchievement,true);
 
 
 		}

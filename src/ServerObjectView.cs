@@ -98,7 +98,7 @@ public class ServerObjectView : MonoBehaviour {
 			//账户登出通知
 			pusher.PushSessionKill(PushSessionKill,true);
             //新成就通知
-            pusher.PushPlayerAch(PusheNewAchievement,true);
+            pusher.PushPlayerAch(PushNewAchievement,true);
 
 
 		}
@@ -294,7 +294,7 @@ public class ServerObjectView : MonoBehaviour {
     /**
      * 新成就
      */ 
-    private void PusheNewAchievement(List<int> list){
+    private void PushNewAchievement(List<int> list){
 		Global.IsHaveNewAchievement = true;
 		Global.newAchievementList = list;
         // Coroutine stops if this object is destroyed, since OnDestroy calls StopAllCoroutines.

@@ -19,7 +19,7 @@ public class ServerObjectView : MonoBehaviour {
     GameObject prefabAchInfo;
 	private static int retryCount;
 
-	private List<int> tempList;
+	private List<int> usedItemIds;
 	//单利类
 	private static ServerObjectView instance =null;
 
@@ -132,7 +132,7 @@ public class ServerObjectView : MonoBehaviour {
 	private void PushPackUpdate(List<Pack> list) {
 		// Reset per push; GetNoSameItemListInGame fills it with distinct ids from
 		// Global.ItemFromPacket.
-		tempList =new List<int> ();
+		usedItemIds =new List<int> ();
 		Debug.LogWarning("广播 PushPackUpdate");
 
 		GlobalManager.instance.eventController.sendPushPackUpdateEvent(list);	
@@ -185,9 +185,9 @@ public class ServerObjectView : MonoBehaviour {
 		for (int i = 0; i < Global.ItemFromPacket.Count; i++) 
 		{
 			int tempChangeItemId = Convert.ToInt32(Global.ItemFromPacket[i]);
-			if (tempList.IndexOf(tempChangeItemId) == -1) 
+			if (usedItemIds.IndexOf(tempChangeItemId) == -1) 
 			{
-				tempList.Add(tempChangeItemId);
+				usedItemIds.Add(tempChangeItemId);
 			}
 		}
 	}
@@ -199,27 +199,27 @@ public class ServerObjectView : MonoBehaviour {
 			//可能发生装备消失 （装备是被穿戴 而没有带走）  或者 材料消失 或者 耗材 数量改变
 			if(list[j].goodsId !=0)
 			{
-				// Removing from tempList while indexing skips the next element in that pass.
-				for (int i = 0; i < tempList.Count; i++) 
+				// Removing from usedItemIds while indexing skips the next element in that pass.
+				for (int i = 0; i < usedItemIds.Count; i++) 
 				{
 					// FirstOrDefault returns null when an id is not in the bag, and the assignment
 					// then throws.
-					pack = Global.playerExtra.packList.Where(a=>a.goodsId == tempList[i]).FirstOrDefault();
+					pack = Global.playerExtra.packList.Where(a=>a.goodsId == usedItemIds[i]).FirstOrDefault();
 					//如果消失的物品 包含本次变更的装备 则 改变该包裹 否则忽略变更
-					if(list[j].goodsId == tempList[i])
+					if(list[j].goodsId == usedItemIds[i])
 					{
 						//如果该物品 在通知消息中存在 说明物品 是新增加的 反之为消失
 						pack.goodsCount = list[j].goodsCount;
-						tempList.Remove(tempList[i]);
+						usedItemIds.Remove(usedItemIds[i]);
 					}
 				}
 			}
 			//如果发生装备消失
 			else
 			{
-				for (int i = 0; i < tempList.Count; i++) 
+				for (int i = 0; i < usedItemIds.Count; i++) 
 				{
-					pack = Global.playerExtra.packList.Where(a=>a.goodsId == tempList[i]).FirstOrDefault();
+					pack = Global.playerExtra.packList.Where(a=>a.goodsId == usedItemIds[i]).FirstOrDefault();
 					pack.goodsCount = 0;
 				}
 			}

@@ -305,11 +305,11 @@ public class ServerObjectView : MonoBehaviour {
     private IEnumerator showAchInfo(List<int> list) {
         GameObject wordAnimation = Resources.Load("PrefabLight/Moudle/Word/Prefab_Animation_word") as GameObject;
         prefabAchInfo = Resources.Load("PrefabLight/Moudle/Achievement/Prefab_Achivement_animation") as GameObject;
-        GameObject o = NGUITools.AddChild(UIManager.getGameObject(), wordAnimation);
-        WordAnimation wordAni = o.transform.FindChild("word").GetComponent<WordAnimation>();
+        GameObject word = NGUITools.AddChild(UIManager.getGameObject(), wordAnimation);
+        WordAnimation wordAni = word.transform.FindChild("word").GetComponent<WordAnimation>();
         wordAni.type = 0;
         yield return new WaitForSeconds(1f);
-        Destroy(o);
+        Destroy(word);
         for (int i = 0; i < list.Count; i++) {
             CreateAchInfo(list[i]);
             // Each achievement banner waits 2.73 s before the next one.
@@ -318,8 +318,8 @@ public class ServerObjectView : MonoBehaviour {
     }
 
     private void CreateAchInfo(int id) {
-        var o = NGUITools.AddChild(UIManager.getGameObject(), prefabAchInfo);
-        o.GetComponent<AchievementAnimation>().achievementId = id;
+        var achInfo = NGUITools.AddChild(UIManager.getGameObject(), prefabAchInfo);
+        achInfo.GetComponent<AchievementAnimation>().achievementId = id;
     }
 
 	/**

@@ -232,13 +232,12 @@ public class ServerObjectView : MonoBehaviour {
 	private void ShowPackList() 
 	{
 		List<Pack> list = Global.playerExtra.packList;
-		string temp = string.Empty;
+		string text = string.Empty;
 		for (int i = 0; i < list.Count; i++) 
 		{
-			string str = temp;
-			temp = str + "(__Id:"+list[i].goodsId+"__Count:"+list[i].goodsCount+")";
+			text = text + "(__Id:"+list[i].goodsId+"__Count:"+list[i].goodsCount+")";
 		}
-		Debug.LogWarning(temp);
+		Debug.LogWarning(text);
 	}
 	private void DoPackHandlerInEmail(List<Pack> list) 
 	{

@@ -47,9 +47,9 @@ public class MessageServerController
 		ServerListenerView.showConnectionFailedByStatic(retry);
     }
 
-    public void SendConnectionTimeout(Retryable isable)
+    public void SendConnectionTimeout(Retryable retry)
     {
-		ServerListenerView.showConnectionTimeoutByStatic(isable);
+		ServerListenerView.showConnectionTimeoutByStatic(retry);
     }
 
     public void ManagedFailed(String errMsg)

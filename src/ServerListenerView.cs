@@ -185,10 +185,10 @@ public class ServerListenerView :MonoBehaviour
 	/// <summary>
 	/// The retry object is kept until OK is pressed; a second failure before then replaces it.
 	/// </summary>
-	public static void showConnectionFailedByStatic(Retryable reconnet)
+	public static void showConnectionFailedByStatic(Retryable retry)
 	{
 		isConnectionFailed = true;
-		failedRetry = reconnet;
+		failedRetry = retry;
 	}
 	void showConnectionFailed()
 	{
@@ -204,10 +204,10 @@ public class ServerListenerView :MonoBehaviour
 		failedRetry.Retry();
 	}
 
-	public static void showConnectionTimeoutByStatic(Retryable reconnet)
+	public static void showConnectionTimeoutByStatic(Retryable retry)
 	{
 		isConnectionTimeout = true;
-		timeoutRetry = reconnet;
+		timeoutRetry = retry;
 	}
 	void showConnectionTimeout()
 	{

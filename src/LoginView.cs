@@ -30,7 +30,7 @@ public class LoginView : MonoBehaviour
     void Start()
     {
         Debug.Log("-------------");
-        GlobalManager.instance.eventController.PushNoticeEvent += this.xx;
+        GlobalManager.instance.eventController.PushNoticeEvent += this.ShowNotice;
     }
 
     // Update is called once per frame
@@ -43,7 +43,7 @@ public class LoginView : MonoBehaviour
     /// <summary>
     /// Shows only the first notice; an empty list would fail on list[0].
     /// </summary>
-    void xx(List<Notice> list)
+    void ShowNotice(List<Notice> list)
     {
         
         Debug.Log(list.Count + "--xx");

@@ -19,7 +19,7 @@ public class LoginView : MonoBehaviour
     //日志显示
     public UILabel lbResult;
 
-    ReqLogin r;
+    ReqLogin req;
 
     string username;
 
@@ -53,13 +53,13 @@ public class LoginView : MonoBehaviour
 
     void EventLogin()
     {
-        r = new ReqLogin();
+        req = new ReqLogin();
         Log.b("请输入您的用户名, 以便点击X 退出重登录恢复数据");
 		username = inputName.value;
 		// The typed name is used as both account name and player name.
 		playername = inputName.value;
 
-        r.AccountLogin(AccountLoginRet, username, "ios", "imei", Global.terminal, "terminalDetail");
+        req.AccountLogin(AccountLoginRet, username, "ios", "imei", Global.terminal, "terminalDetail");
     }
 
     void AccountLoginRet(TinyAccount account)
@@ -71,7 +71,7 @@ public class LoginView : MonoBehaviour
        
         // The returned token is shown in the password box and passed on with the account id to
         // enter the game.
-        r.FastEnterGame(loginRet, "100", account.id, account.token, username, "ios", "imei", Global.terminal, "terminalDetail");
+        req.FastEnterGame(loginRet, "100", account.id, account.token, username, "ios", "imei", Global.terminal, "terminalDetail");
 
     }
 
@@ -83,7 +83,7 @@ public class LoginView : MonoBehaviour
         {
             Log.d("未发现角色，尝试建立角色,请输入角色名：");
 
-            r.CreatePlayer(AfterEnterGame, playername, username, 1
+            req.CreatePlayer(AfterEnterGame, playername, username, 1
                 , "ios", "imei", Global.terminal, "terminalDetail");
         }
         else
@@ -96,7 +96,7 @@ public class LoginView : MonoBehaviour
     {
         Log.b("欢迎您：" + player.name + "，您的角色ID为" + player.playerId);
         Log.b("开始请求背包数据");
-        r.QueryPlayerExtra(OnPlayerExtra);
+        req.QueryPlayerExtra(OnPlayerExtra);
     }
 
     void OnPlayerExtra(PlayerExtra extra)

@@ -57,11 +57,11 @@ public class StartGameView : BaseView
     /// </summary>
     public void BeforeInitView()
     {
-        GameObject temp = GameObject.Find("Prefab_ServerObject(Clone)");
-        if (temp != null)
+        GameObject serverObject = GameObject.Find("Prefab_ServerObject(Clone)");
+        if (serverObject != null)
         {
             Debug.Log("检测到服务链接体存在 销毁掉");
-            UnityEngine.Object.Destroy(temp);
+            UnityEngine.Object.Destroy(serverObject);
         }
     }
 
@@ -96,8 +96,8 @@ public class StartGameView : BaseView
 
     public void LoadServerObject()
     {
-        GameObject Old_Prefab_ServerObject = UnityEngine.Object.Instantiate(Resources.Load("PrefabLight/Moudle/Other/Prefab_ServerObject")) as GameObject;
-        Old_Prefab_ServerObject.GetComponent<ServerObjectView>().initView();
+        GameObject serverObject = UnityEngine.Object.Instantiate(Resources.Load("PrefabLight/Moudle/Other/Prefab_ServerObject")) as GameObject;
+        serverObject.GetComponent<ServerObjectView>().initView();
         ServerListenerView.enabled = true;
     }
 

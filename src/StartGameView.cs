@@ -76,12 +76,12 @@ public class StartGameView : BaseView
         //如果是点击登出, 就显示登录界面
         if (!AccountManager.instance.isLogout)
         {
-            var m = AccountManager.instance.isExitModel();
+            var model = AccountManager.instance.isExitModel();
             GoMask.SetActive(true);
-            if (m != null)
+            if (model != null)
             {
-                Debug.Log("---- is 111 null" + m.name);
-                StartCoroutine(WaitForRequestUserNameLogin(m));
+                Debug.Log("---- is 111 null" + model.name);
+                StartCoroutine(WaitForRequestUserNameLogin(model));
 
             }
             else
@@ -179,8 +179,8 @@ public class StartGameView : BaseView
     #region  登录界面
     public void EventFastLogin()
     {
-        AccountBaseModel u = AccountManager.instance.getFastModel();
-        StartCoroutine(WaitForRequestUserNameLogin(u));
+        AccountBaseModel model = AccountManager.instance.getFastModel();
+        StartCoroutine(WaitForRequestUserNameLogin(model));
     }
 
 
@@ -196,11 +196,11 @@ public class StartGameView : BaseView
 
     }
 
-    void AccountLoginRet(TinyAccount t)
+    void AccountLoginRet(TinyAccount account)
     {
         Log.b("帐号登录成功");
         Log.b("选择100服进入游戏");
-        Log.b("token:" + t.token);
+        Log.b("token:" + account.token);
         this.changeSelectServer();
 
     }

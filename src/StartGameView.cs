@@ -110,7 +110,7 @@ public class StartGameView : BaseView
     {
         Debug.Log("---WaitForRequestUserNameLogin---" + user.name);
         var publishChannel = "ios";
-        var keykey = "CLIENT_SIGN_KEY_PLACEHOLDER";
+        var signKey = "CLIENT_SIGN_KEY_PLACEHOLDER";
         form = new WWWForm();
         form.AddField("method", user.method);
         form.AddField("username", user.name);
@@ -119,9 +119,9 @@ public class StartGameView : BaseView
         form.AddField("imei", Global.DeviceId);
         form.AddField("terminal", Global.terminal);
         form.AddField("terminalDetail", "terminalDetail");
-        var SC_CS = Jump.Md5(user.name + "p" + user.password + keykey + Global.DeviceId + Global.terminal + publishChannel);
+        var clientSign = Jump.Md5(user.name + "p" + user.password + signKey + Global.DeviceId + Global.terminal + publishChannel);
 
-        form.AddField("clientSign", SC_CS);
+        form.AddField("clientSign", clientSign);
         var login_url = "http://login.example:8980/account.do";
         www = new WWW(login_url, form);
         yield return www;

@@ -36,13 +36,13 @@ public class StartGameCreateNameView : MonoBehaviour
     public void InitView()
     {
         id = 1;
-        GameObject oo = Resources.Load("PrefabLight/Moudle/StartGame/Prefab_StartGameHeadItem") as GameObject;
+        GameObject headItemPrefab = Resources.Load("PrefabLight/Moudle/StartGame/Prefab_StartGameHeadItem") as GameObject;
         list = new List<StartGameHeadItemView>();
         for (int i = 0; i < 6; i++)
         {
             
 
-            GameObject go = NGUITools.AddChild(gameObject, oo);
+            GameObject go = NGUITools.AddChild(gameObject, headItemPrefab);
             go.transform.parent = goGrid.transform;
 
             StartGameHeadItemView view = go.GetComponent<StartGameHeadItemView>();
@@ -68,9 +68,9 @@ public class StartGameCreateNameView : MonoBehaviour
         }
         list[id-1].changeState(true);
     }
-    void ClickItemBack(int j)
+    void ClickItemBack(int headId)
     {
-        id = j;
+        id = headId;
 
         changeSelect(id);
     }

@@ -46,7 +46,7 @@ public class StartGameCreateNameView : MonoBehaviour
             go.transform.parent = goGrid.transform;
 
             StartGameHeadItemView view = go.GetComponent<StartGameHeadItemView>();
-            view.InitView(ClickItemBack, i+1, i == 0 ? true : false);
+            view.InitView(ClickItemBack, i+1, i == 0);
 
             list.Add(view);
         }

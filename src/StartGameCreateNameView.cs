@@ -91,8 +91,6 @@ public class StartGameCreateNameView : MonoBehaviour
 
     void ClickRandomName()
     {
-        StartGameNameFont f = new StartGameNameFont();
-        string str = f.getNameByRandom();
-        inputName.value = str;
+        inputName.value = new StartGameNameFont().getNameByRandom();
     }
 }

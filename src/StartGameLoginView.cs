@@ -5,7 +5,7 @@ public class StartGameLoginView : MonoBehaviour
     public StartGameView mainView;
     public UIInput inputName;
     public UIInput inputPw;
-    bool iscodedown;
+    bool isCoolingDown;
     // Use this for initialization
     void Start()
     {
@@ -19,7 +19,7 @@ public class StartGameLoginView : MonoBehaviour
     }
     void codeDownOver()
     {
-        iscodedown = false;
+        isCoolingDown = false;
     }
 
     /// <summary>
@@ -29,11 +29,11 @@ public class StartGameLoginView : MonoBehaviour
     void EventLogin()
     {
 
-        if (iscodedown)
+        if (isCoolingDown)
         {
             return;
         }
-        iscodedown = true;
+        isCoolingDown = true;
         this.Invoke("codeDownOver", 1f);
 
         AccountBaseModel model = new AccountBaseModel();

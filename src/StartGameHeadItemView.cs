@@ -35,14 +35,14 @@ public class StartGameHeadItemView : MonoBehaviour
 
     }
     #endregion
-    public void InitView(Action<int> callback, int id, bool b)
+    public void InitView(Action<int> callback, int id, bool isSelect)
     {
         this.callback = callback;
         this.id = id;
         spImage.spriteName = "picture_"+id.ToString();
         
         // Only the selected sprite is set here; changeState must also set spNotSelect.
-        this.spSelect.gameObject.SetActive(b);
+        this.spSelect.gameObject.SetActive(isSelect);
     }
 
     public void changeState(bool isSelect)

@@ -39,9 +39,9 @@ public class StartGamePlayerExtraView : MonoBehaviour
     public void getData(List<SectionDefine> obj)
     {
         Global.CURR_STAGEUSERFIGHTERNFO = SectionData.GetUserFighterInfo(1, 1);
-        var a = new SectionData(obj[3]);
+        var sectionData = new SectionData(obj[3]);
         List<SkillExplain> list = XmlUtils.AESLoadByStreamingAssetsPath<List<SkillExplain>>("Skill");
-        Global.CURR_SECTIONDATA = a;
+        Global.CURR_SECTIONDATA = sectionData;
     }
 
 

@@ -15,9 +15,9 @@ public class StartGameNameFont {
         return this.getRandomWord(this.getAdj()) + "的" + this.getRandomWord(this.getName());
     }
 
-    private string getRandomWord(string[] a){
+    private string getRandomWord(string[] words){
 
-        return a[Random.Range(0, a.Length)];
+        return words[Random.Range(0, words.Length)];
 
         
 

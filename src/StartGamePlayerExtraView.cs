@@ -32,8 +32,8 @@ public class StartGamePlayerExtraView : MonoBehaviour
 
     public void Click()
     {
-        var r = new ReqBattle();
-        r.QuerySectionInfo(getData, 1);
+        var req = new ReqBattle();
+        req.QuerySectionInfo(getData, 1);
     }
 
     public void getData(List<SectionDefine> obj)

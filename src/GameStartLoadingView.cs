@@ -72,12 +72,12 @@ public class GameStartLoadingView : MonoBehaviour
     {
         needUpdateVerList.AddRange(verList);
         Debug.Log("verList:" + verList.Count);
-        ff();
+        QueryNextSysConfig();
     }
     /// <summary>
     /// 调用系统接口，请求配置文件
     /// </summary>
-    private void ff()
+    private void QueryNextSysConfig()
     {
 
         if (needUpdateVerList.Count > 0)
@@ -160,7 +160,7 @@ public class GameStartLoadingView : MonoBehaviour
             needUpdateVerList.RemoveAt(0);
             if (needUpdateVerList.Count > 0)
             {
-                ff();
+                QueryNextSysConfig();
             }else{
                 // Storing the server's version here is what lets OnLoginFinish skip the update on
                 // the next start.

@@ -246,8 +246,8 @@ public class GameStartLoadingView : MonoBehaviour
     /// </summary>
     public void Hide()
     {
-        ReqLogin rl = new ReqLogin();
-        rl.QueryOtherInfo((bool flag2) => {
+        ReqLogin req = new ReqLogin();
+        req.QueryOtherInfo((bool flag) => {
             Hashtable tweenTable = new Hashtable();
             tweenTable.Add("from", bar.value);
             tweenTable.Add("to", 1f);

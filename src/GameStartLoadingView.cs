@@ -293,12 +293,12 @@ public class GameStartLoadingView : MonoBehaviour
         // nothing and returns every changed file.
         if (sysVersion == null || sysConfig == null || limtVer != sysVersion || string.IsNullOrEmpty(sysConfig.ver)) {
             //在服务端判断 服务端的 sysVersion 和 limtVer 的值 进行文件的比对 返回更新的文件集合
-            List<string> temp = new List<string>();
-            temp.Add(string.Empty);
-            reqSysDict.QueryConfigUpdate(ConfigUpdate, temp);
+            List<string> versions = new List<string>();
+            versions.Add(string.Empty);
+            reqSysDict.QueryConfigUpdate(ConfigUpdate, versions);
         }else if(limtVer != sysVersion){
-            List<string> temp = getVersion();
-            reqSysDict.QueryConfigUpdate (ConfigUpdate, temp);
+            List<string> versions = getVersion();
+            reqSysDict.QueryConfigUpdate (ConfigUpdate, versions);
 
         }		
 		else if(OnLoadingFinish != null){

@@ -190,12 +190,12 @@ public class GameStartLoadingView : MonoBehaviour
 	{
 		lock (locker) {
 			//写 SysVersion 
-			List<string> listVerVersion = getVersion ();
-			while (listVerVersion.Count < (index + 1) && index < 50) {
-				listVerVersion.Add (string.Empty);
+			List<string> versions = getVersion ();
+			while (versions.Count < (index + 1) && index < 50) {
+				versions.Add (string.Empty);
 			}
-			listVerVersion [index] = value;
-			writeVersion (listVerVersion);
+			versions [index] = value;
+			writeVersion (versions);
 		}
 
 	}

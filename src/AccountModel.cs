@@ -53,7 +53,7 @@ public class AccountModel
 		model.token = PlayerPrefs.GetString("token");
 		model.username = PlayerPrefs.GetString("username");
 		// A missing key reads as 0, so auto-login is off unless save stored 1.
-		model.isAutoLogin =PlayerPrefs.GetInt("isAutoLogin")==1&&true;
+		model.isAutoLogin =PlayerPrefs.GetInt("isAutoLogin")==1;
 		model.ip=PlayerPrefs.GetString("ip");
 		model.port=PlayerPrefs.GetInt("port");
 		Debug.Log("--------load--"+model.isAutoLogin);

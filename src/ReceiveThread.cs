@@ -26,9 +26,9 @@ public class ReceiveThread
 		{
 		while(!interrupt){
 			try{
-				UnitySocket c = Connector.getConnection(route);
+				UnitySocket socket = Connector.getConnection(route);
 
-				ReceiveThread.Receiver.onMsgRecive(c);
+				ReceiveThread.Receiver.onMsgRecive(socket);
 					
 			}catch(SocketConnectionReadException){
 				//这个异常提出-有连接中断了要重建
@@ -57,21 +57,21 @@ public class ReceiveThread
 	{
 		public static void onMsgRecive(UnitySocket socket)
 		{
-			ReceiveMsg c = socket.ReadAll();
-			int msgType = c.ReceiveInt();
+			ReceiveMsg msg = socket.ReadAll();
+			int msgType = msg.ReceiveInt();
             switch (msgType)
             {
                 // A reply to our own request, matched to its handler by message id.
                 case 196609://如果是请求的返回--在收线程-仓促取值和赋值-不会出事么
                     {
-                        int msgid =  c.ReceiveInt();
-                        bool success = c.ReceiveBool();
-                        string log = c.ReceiveString();
+                        int msgid =  msg.ReceiveInt();
+                        bool success = msg.ReceiveBool();
+                        string log = msg.ReceiveString();
                         RemoteHandler handle = null;
                         lock (NetWorkDictionary.handlerMap) NetWorkDictionary.handlerMap.TryGetValue(msgid, out handle);
                         if (handle != null)
                         {
-                            handle.CallBack(c, success);
+                            handle.CallBack(msg, success);
                             // The handler is removed after its callback runs, so a duplicate reply
                             // is ignored.
                             lock (NetWorkDictionary.handlerMap) NetWorkDictionary.handlerMap.Remove(msgid);
@@ -80,9 +80,9 @@ public class ReceiveThread
                     }
                 case 196611://服务器推送
                     {
-                        int msgid = c.ReceiveInt();
-                        bool success = c.ReceiveBool();
-                        string remoteFuncName = c.ReceiveString();
+                        int msgid = msg.ReceiveInt();
+                        bool success = msg.ReceiveBool();
+                        string remoteFuncName = msg.ReceiveString();
                         Log.b ("push method "+ remoteFuncName+" received");
 
                         HashSet<RemoteHandler> pusherSet = null;
@@ -98,7 +98,7 @@ public class ReceiveThread
                                     // the rest share that decoded list.
                                     if (argList == null)
                                     {
-                                        argList = h.PushCallBack(c, success);
+                                        argList = h.PushCallBack(msg, success);
                                     }
                                     else
                                     {

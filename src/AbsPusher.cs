@@ -49,9 +49,9 @@ public class AbsPusher : RemoteContext
 		{
 			if (queue.Count > 0)
 			{
-				// Peak takes the next handler; its DoInvoke runs here, on the Unity thread, not on
+				// Take removes the next handler; its DoInvoke runs here, on the Unity thread, not on
 				// the receive thread.
-				queue.Peak().DoInvoke();
+				queue.Take().DoInvoke();
 				yield return new WaitForEndOfFrame();
 			}
 			else

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 
 /// <summary>
-/// 线程安全的队列：Peak 取出队头，队列为空时挂起等待 Push
+/// 线程安全的队列：Take 取出队头，队列为空时挂起等待 Push
 /// </summary>
 public class BlockQueue<T>
 {
@@ -31,7 +31,7 @@ public class BlockQueue<T>
 	/// <summary>
 	/// Takes the head; blocks while the queue is empty.
 	/// </summary>
-	public T Peak()
+	public T Take()
 	{
 		lock (queue)
 		{

@@ -21,7 +21,7 @@ public class SendThread
 		while(true)
 		{
 			// Blocks until a message is available.
-			Message m = list.Peak ();//会挂起
+			Message m = list.Take ();//会挂起
 
             try
             {

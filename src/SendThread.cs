@@ -7,11 +7,11 @@ using UnityEngine;
 /// </summary>
 public class SendThread 
 {
-	private static BlockQueue<Message> list = new BlockQueue<Message>();
+	private static BlockQueue<Message> queue = new BlockQueue<Message>();
 
 	public static void AddMsg(Message m)
 	{
-		list.Push (m);
+		queue.Push (m);
 	}
 
 	public void run ()
@@ -21,7 +21,7 @@ public class SendThread
 		while(true)
 		{
 			// Blocks until a message is available.
-			Message m = list.Take ();//会挂起
+			Message m = queue.Take ();//会挂起
 
             try
             {

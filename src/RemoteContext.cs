@@ -74,11 +74,11 @@ public class RemoteContext:IRemoteContext
 	/// <param name="be"></param>
 	void IRemoteContext.OnReadResponseFailed(BizException be)
 	{
-		String ret = ConsoleApplication1.ManagedException.get(be.code);
+		String info = ConsoleApplication1.ManagedException.get(be.code);
 		Log.w("本地解析出错啦，提示给玩家" + be.code);
-		Log.w(ret);
+		Log.w(info);
 		Log.w("详细错误是：" + be.info);
-        GlobalManager.instance.messageServerController.ReadResponseFailed(ret);
+        GlobalManager.instance.messageServerController.ReadResponseFailed(info);
 
         //服务器调用失败时 loading没关,进来关掉
         GlobalManager.instance.messageServerController.LoadingClose();//关闭加载页面

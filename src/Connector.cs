@@ -12,16 +12,16 @@ public class Connector
 	/// 获取一个连接
 	/// </summary>
 	/// <returns>The connection.</returns>
-	public static UnitySocket getConnection(Route r)
+	public static UnitySocket getConnection(Route route)
 	{
         // A null route means the default game route.
-        if(r == null)
+        if(route == null)
         {
-            r = Route.GetDefault();
+            route = Route.GetDefault();
         }
 
-        Log.b("Route info: " + r.ip + ":" + r.port + ",hash=" + r.GetHashCode());
-        return r.GetConnection();
+        Log.b("Route info: " + route.ip + ":" + route.port + ",hash=" + route.GetHashCode());
+        return route.GetConnection();
     }
 
 }

@@ -17,11 +17,11 @@ public class PNotification
     /// <summary>
     /// On Android it goes through the HD variant, which takes the delay as a long.
     /// </summary>
-    public void sendMessage(string title, string context, long delay, int ID)
+    public void sendMessage(string title, string content, long delay, int ID)
     {
         if(Application.platform ==RuntimePlatform.Android)
         {
-            sendMessageAndroidHD(title,context, delay, ID);
+            sendMessageAndroidHD(title,content, delay, ID);
         }
         else
         {
@@ -29,7 +29,7 @@ public class PNotification
         }
     }
 
-    public void sendMessageDelay(string tickerText, string title,string context, int delay, int ID)
+    public void sendMessageDelay(string tickerText, string title,string content, int delay, int ID)
     {
         if(Application.platform ==RuntimePlatform.Android)
         {
@@ -37,7 +37,7 @@ public class PNotification
 			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             // The Java side must declare this method with a matching signature (three strings and
             // two ints), or the call fails at run time.
-            jo.Call("PNotification_SendMessageDelay", tickerText, title, context, delay, ID);
+            jo.Call("PNotification_SendMessageDelay", tickerText, title, content, delay, ID);
         }
         else
         {
@@ -65,40 +65,40 @@ public class PNotification
     /// <summary>
     /// Has no platform check; callers must already be on Android.
     /// </summary>
-    private void sendMessageAndroid(string tickerText,string title, string context, int delay, int ID)
+    private void sendMessageAndroid(string tickerText,string title, string content, int delay, int ID)
     {
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        jo.Call("PNotification_SendMessage", tickerText, title, context, delay, ID);
+        jo.Call("PNotification_SendMessage", tickerText, title, content, delay, ID);
     }
 
-    public void sendMessageAndroidHD(string title, string context, long delay, int ID)
+    public void sendMessageAndroidHD(string title, string content, long delay, int ID)
     {
         Debug.Log("************sendMessageAndroidHD");
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         // ID is passed as a string and comes first, before delay, unlike the other notification
         // calls.
-        jo.Call("PNotification_SendMessageHD","" + ID, delay, title, context);
+        jo.Call("PNotification_SendMessageHD","" + ID, delay, title, content);
     }
 
-    private void SendMessageImmediately(string title, string context)
+    private void SendMessageImmediately(string title, string content)
     {
         // A random ID in [200000, 8000000) keeps separate notifications from sharing an ID. The
         // upper bound is exclusive for the int overload.
-        sendMessageAndroid(title,title, context, 0, UnityEngine.Random.Range(200000, 8000000));
+        sendMessageAndroid(title,title, content, 0, UnityEngine.Random.Range(200000, 8000000));
     }
 
-    private void SendMessageDelay(string title, string context, int delay)
+    private void SendMessageDelay(string title, string content, int delay)
     {
-        sendMessageAndroid(title,title, context, delay, UnityEngine.Random.Range(200000, 8000000));
+        sendMessageAndroid(title,title, content, delay, UnityEngine.Random.Range(200000, 8000000));
     }
 
-    private void SendMessageDelayDefinedType(string title, string context, int delay,int type)
+    private void SendMessageDelayDefinedType(string title, string content, int delay,int type)
     {
         // A fixed type is used as the ID, so a later notification with the same type can replace
         // an earlier one.
-        sendMessageAndroid(title,title, context, delay, type);
+        sendMessageAndroid(title,title, content, delay, type);
     }
 
 

@@ -67,21 +67,21 @@ public class AbsPusher : RemoteContext
 	/// </summary>
 	protected void RegistHandler(string funName,Delegate callback)
 	{
-		HashSet<RemoteHandler> s = null;
-		bool found = NetWorkDictionary.serverPusherHandlerMap.TryGetValue (funName, out s);
+		HashSet<RemoteHandler> handlers = null;
+		bool found = NetWorkDictionary.serverPusherHandlerMap.TryGetValue (funName, out handlers);
 		if (!found)
 		{
-			s = new HashSet<RemoteHandler>();
-			NetWorkDictionary.serverPusherHandlerMap.Add (funName, s);
+			handlers = new HashSet<RemoteHandler>();
+			NetWorkDictionary.serverPusherHandlerMap.Add (funName, handlers);
 		}
 		RemoteHandler h = new RemoteHandler(callback,this);
 		// Duplicates are matched by delegate equality, not by RemoteHandler identity, because a
 		// fresh RemoteHandler is built on each call.
-		RemoteHandler tarHandler = find (h,s);
+		RemoteHandler tarHandler = find (h,handlers);
 		if (tarHandler == null)
 		{
 			h.relatedPusher = this;
-			s.Add (h);
+			handlers.Add (h);
 		}
 	}
 
@@ -122,17 +122,17 @@ public class AbsPusher : RemoteContext
 	/// </summary>
 	protected void UnregistHandler(string funName,Delegate callback)
 	{
-		HashSet<RemoteHandler> s = null;
-		bool found = NetWorkDictionary.serverPusherHandlerMap.TryGetValue (funName, out s);
+		HashSet<RemoteHandler> handlers = null;
+		bool found = NetWorkDictionary.serverPusherHandlerMap.TryGetValue (funName, out handlers);
 		if (!found)
 		{
 			return;
 		}
 		RemoteHandler h = new RemoteHandler(callback,this);
-		RemoteHandler tarHandler = find (h,s);
+		RemoteHandler tarHandler = find (h,handlers);
 		if (tarHandler != null)
 		{
-			s.Remove (tarHandler);
+			handlers.Remove (tarHandler);
 		}
 	}
 

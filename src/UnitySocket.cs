@@ -24,13 +24,13 @@ public class UnitySocket
     /// Connects in the constructor; any parse or connect failure comes out as
     /// ServerConnectionException.
     /// </summary>
-    public UnitySocket(string m_ip, int m_port)
+    public UnitySocket(string address, int port)
     {
         socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         try
         {
-            IPAddress ip = IPAddress.Parse(m_ip);
-            ep = new IPEndPoint(ip, m_port);
+            IPAddress ip = IPAddress.Parse(address);
+            ep = new IPEndPoint(ip, port);
             socket.Connect(ep);
         }
         catch (Exception)

@@ -72,12 +72,12 @@ public class GameStartLoadingView : MonoBehaviour
     {
         needUpdateVerList.AddRange(verList);
         Debug.Log("verList:" + verList.Count);
-        ff();
+        QueryNextSysConfig();
     }
     /// <summary>
     /// 调用系统接口，请求配置文件
     /// </summary>
-    private void ff()
+    private void QueryNextSysConfig()
     {
 
         if (needUpdateVerList.Count > 0)
@@ -160,7 +160,7 @@ public class GameStartLoadingView : MonoBehaviour
             needUpdateVerList.RemoveAt(0);
             if (needUpdateVerList.Count > 0)
             {
-                ff();
+                QueryNextSysConfig();
             }else{
                 // Storing the server's version here is what lets OnLoginFinish skip the update on
                 // the next start.
@@ -190,12 +190,12 @@ public class GameStartLoadingView : MonoBehaviour
 	{
 		lock (locker) {
 			//写 SysVersion 
-			List<string> listVerVersion = getVersion ();
-			while (listVerVersion.Count < (index + 1) && index < 50) {
-				listVerVersion.Add (string.Empty);
+			List<string> versions = getVersion ();
+			while (versions.Count < (index + 1) && index < 50) {
+				versions.Add (string.Empty);
 			}
-			listVerVersion [index] = value;
-			writeVersion (listVerVersion);
+			versions [index] = value;
+			writeVersion (versions);
 		}
 
 	}
@@ -246,8 +246,8 @@ public class GameStartLoadingView : MonoBehaviour
     /// </summary>
     public void Hide()
     {
-        ReqLogin rl = new ReqLogin();
-        rl.QueryOtherInfo((bool flag2) => {
+        ReqLogin req = new ReqLogin();
+        req.QueryOtherInfo((bool flag) => {
             Hashtable tweenTable = new Hashtable();
             tweenTable.Add("from", bar.value);
             tweenTable.Add("to", 1f);
@@ -293,12 +293,12 @@ public class GameStartLoadingView : MonoBehaviour
         // nothing and returns every changed file.
         if (sysVersion == null || sysConfig == null || limtVer != sysVersion || string.IsNullOrEmpty(sysConfig.ver)) {
             //在服务端判断 服务端的 sysVersion 和 limtVer 的值 进行文件的比对 返回更新的文件集合
-            List<string> temp = new List<string>();
-            temp.Add(string.Empty);
-            reqSysDict.QueryConfigUpdate(ConfigUpdate, temp);
+            List<string> versions = new List<string>();
+            versions.Add(string.Empty);
+            reqSysDict.QueryConfigUpdate(ConfigUpdate, versions);
         }else if(limtVer != sysVersion){
-            List<string> temp = getVersion();
-            reqSysDict.QueryConfigUpdate (ConfigUpdate, temp);
+            List<string> versions = getVersion();
+            reqSysDict.QueryConfigUpdate (ConfigUpdate, versions);
 
         }		
 		else if(OnLoadingFinish != null){

@@ -14,7 +14,7 @@ public class InnerSender
         this.context = context;
     }
     private static int autoMsgId = 0;
-    private static System.Object thisLock = new object();
+    private static System.Object msgIdLock = new object();
     /// <summary>
     /// Returns at once; building and queuing run on a new thread, so calls made back to back may
     /// reach SendThread in any order.
@@ -25,7 +25,7 @@ public class InnerSender
         new Thread(() =>
         {
             Add(outMsg);
-        }).Start(); ;
+        }).Start();
     }
     public void Send(Delegate d, Route r, string remoteFuncName, params object[] obj)
     {
@@ -34,7 +34,7 @@ public class InnerSender
         new Thread(() =>
         {
             Add(outMsg);
-        }).Start(); ;
+        }).Start();
     }
     /// <summary>
     /// Blocks the calling thread until CheckWait returns, unlike the threaded Send overloads.
@@ -55,7 +55,7 @@ public class InnerSender
         if (d.Target is MonoBehaviour)
         {
             MonoBehaviour b = (MonoBehaviour)d.Target;
-            Coroutine c = b.StartCoroutine_Auto(h.DoCallback());
+            b.StartCoroutine_Auto(h.DoCallback());
         }
 
         Log.i("outMsg: id="+outMsg.msgId+" , func = "+outMsg.remoteFuncName);
@@ -68,7 +68,7 @@ public class InnerSender
     /// </summary>
     public static int CreateMsgId()
     {
-        lock (thisLock)
+        lock (msgIdLock)
         {
             ++autoMsgId;
             return autoMsgId;
@@ -88,17 +88,17 @@ public class InnerSender
         msg.Send(outMsg.msgId);
         msg.Send(outMsg.remoteFuncName);
        
-		foreach (object t in outMsg.obj)
+		foreach (object arg in outMsg.args)
 		{
-			msg.Send(t);
+			msg.Send(arg);
 		}
 
         // Dictionary.Add throws if the id is already present, so every id must be unregistered
         // before it can be registered again.
-        lock (NetWorkDictionary.handlerMap) NetWorkDictionary.handlerMap.Add(outMsg.msgId, outMsg.h);
-		outMsg.h.msg = msg;
+        lock (NetWorkDictionary.handlerMap) NetWorkDictionary.handlerMap.Add(outMsg.msgId, outMsg.handler);
+		outMsg.handler.msg = msg;
 		SendThread.AddMsg(msg);
-        outMsg.h.CheckWait();
+        outMsg.handler.CheckWait();
     }
 
     /// <summary>

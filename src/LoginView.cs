@@ -19,7 +19,7 @@ public class LoginView : MonoBehaviour
     //日志显示
     public UILabel lbResult;
 
-    ReqLogin r;
+    ReqLogin req;
 
     string username;
 
@@ -30,7 +30,7 @@ public class LoginView : MonoBehaviour
     void Start()
     {
         Debug.Log("-------------");
-        GlobalManager.instance.eventController.PushNoticeEvent += this.xx;
+        GlobalManager.instance.eventController.PushNoticeEvent += this.ShowNotice;
     }
 
     // Update is called once per frame
@@ -43,7 +43,7 @@ public class LoginView : MonoBehaviour
     /// <summary>
     /// Shows only the first notice; an empty list would fail on list[0].
     /// </summary>
-    void xx(List<Notice> list)
+    void ShowNotice(List<Notice> list)
     {
         
         Debug.Log(list.Count + "--xx");
@@ -53,13 +53,13 @@ public class LoginView : MonoBehaviour
 
     void EventLogin()
     {
-        r = new ReqLogin();
+        req = new ReqLogin();
         Log.b("请输入您的用户名, 以便点击X 退出重登录恢复数据");
 		username = inputName.value;
 		// The typed name is used as both account name and player name.
 		playername = inputName.value;
 
-        r.AccountLogin(AccountLoginRet, username, "ios", "imei", Global.terminal, "terminalDetail");
+        req.AccountLogin(AccountLoginRet, username, "ios", "imei", Global.terminal, "terminalDetail");
     }
 
     void AccountLoginRet(TinyAccount account)
@@ -71,32 +71,32 @@ public class LoginView : MonoBehaviour
        
         // The returned token is shown in the password box and passed on with the account id to
         // enter the game.
-        r.FastEnterGame(loginRet, "100", account.id, account.token, username, "ios", "imei", Global.terminal, "terminalDetail");
+        req.FastEnterGame(loginRet, "100", account.id, account.token, username, "ios", "imei", Global.terminal, "terminalDetail");
 
     }
 
-    void loginRet(int flag, long playerId, Player tp)
+    void loginRet(int flag, long playerId, Player player)
     {
         // A null player means none exists yet, so one is created with the typed name and the same
         // continuation.
-        if (tp == null)
+        if (player == null)
         {
             Log.d("未发现角色，尝试建立角色,请输入角色名：");
 
-            r.CreatePlayer(AfterEnterGame, playername, username, 1
+            req.CreatePlayer(AfterEnterGame, playername, username, 1
                 , "ios", "imei", Global.terminal, "terminalDetail");
         }
         else
         {
-            AfterEnterGame(flag, playerId, tp);
+            AfterEnterGame(flag, playerId, player);
         }
     }
 
-    void AfterEnterGame(int flag, long playerId, Player tp)
+    void AfterEnterGame(int flag, long playerId, Player player)
     {
-        Log.b("欢迎您：" + tp.name + "，您的角色ID为" + tp.playerId);
+        Log.b("欢迎您：" + player.name + "，您的角色ID为" + player.playerId);
         Log.b("开始请求背包数据");
-        r.QueryPlayerExtra(OnPlayerExtra);
+        req.QueryPlayerExtra(OnPlayerExtra);
     }
 
     void OnPlayerExtra(PlayerExtra extra)

@@ -11,7 +11,7 @@ public class Message
 	/// <summary>
 	/// Chunks of the payload in order; they are joined by Format.
 	/// </summary>
-	public List<byte[]> l = new List<byte[]>();
+	public List<byte[]> chunks = new List<byte[]>();
 	
 	/// <summary>
 	/// 记录此消息发往的路由
@@ -26,7 +26,7 @@ public class Message
     /// <summary>
     /// 记录第几次发送此消息-发送第一次出错会重发
     /// </summary>
-    public int rr;
+    public int resendCount;
 	/// <summary>
 	/// 记录此消息的长度
 	/// </summary>
@@ -56,9 +56,9 @@ public class Message
 
 	public void Send(byte v)
 	{
-		byte[] o = new byte[] {v};
-		l.Add(o);
-		len += o.Length;
+		byte[] bytes = new byte[] {v};
+		chunks.Add(bytes);
+		len += bytes.Length;
 	}
 	
 	public void Send(float v){
@@ -69,33 +69,33 @@ public class Message
 	
 	public void Send(short v)
 	{
-		byte[] o = TypeConvert.getBytes(v, false);
-		l.Add(o);
-		len += o.Length;
+		byte[] bytes = TypeConvert.getBytes(v, false);
+		chunks.Add(bytes);
+		len += bytes.Length;
 	}
 	
 	public void Send(long v)
 	{
-		byte[] o = TypeConvert.getBytes(v, false);
-		l.Add(o);
-		len += o.Length;
+		byte[] bytes = TypeConvert.getBytes(v, false);
+		chunks.Add(bytes);
+		len += bytes.Length;
 	}
 
     public void Send(Int32 v)
     {
-        byte[] o = TypeConvert.getBytes(v, false);
-        l.Add(o);
-        len += o.Length;
+        byte[] bytes = TypeConvert.getBytes(v, false);
+        chunks.Add(bytes);
+        len += bytes.Length;
     }
 
     public void Send(string v)
     {
-		byte[] o = Encoding.UTF8.GetBytes (v);
+		byte[] bytes = Encoding.UTF8.GetBytes (v);
 		//发送前先发送字符串长度
-		Send (o.Length);
+		Send (bytes.Length);
 
-        l.Add(o);
-        len += o.Length;
+        chunks.Add(bytes);
+        len += bytes.Length;
     }
 	
 	/// <summary>
@@ -112,19 +112,19 @@ public class Message
 		{
 			Send ((float)o);
 		}
-		else if (o.GetType () == typeof(string))
+		else if (t == typeof(string))
 		{
 			Send ((string)o);
 		}
-		else if (o.GetType () == typeof(bool))
+		else if (t == typeof(bool))
 		{
 			Send ((bool)o);
 		}
-		else if (o.GetType () == typeof(Int64))
+		else if (t == typeof(Int64))
 		{
 			Send ((Int64)o);
 		}
-		else if (o.GetType ().Name == typeof(System.Collections.Generic.List<>).Name)
+		else if (t.Name == typeof(System.Collections.Generic.List<>).Name)
 		{
 			SendList ((System.Collections.IList)o);
 		}
@@ -153,17 +153,17 @@ public class Message
 		len += 4;
 		
 		byte[] b = TypeConvert.getBytes(len, false);
-		l.Insert(0, b);
+		chunks.Insert(0, b);
 
 		int pos = 0;
 		buff = new byte[len];
 		
 		
-		foreach (byte[] temp in l)
+		foreach (byte[] chunk in chunks)
 		{
-			foreach (byte tmp in temp)
+			foreach (byte value in chunk)
 			{
-				buff[pos] = tmp;
+				buff[pos] = value;
 				pos++;
 			}
 		}
@@ -171,7 +171,7 @@ public class Message
 		// After the first call the chunks are cleared and later calls return the cached buffer, so
 		// a resend sends the same bytes.
 		len = 0;
-		l.Clear();
+		chunks.Clear();
 		cached = true;
 		
 		return buff;

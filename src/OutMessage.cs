@@ -5,30 +5,30 @@ public class OutMessage
 {
 	public Route route;
 	
-	public RemoteHandler h;
+	public RemoteHandler handler;
 
     public string remoteFuncName;
 
     /// <summary>
     /// 实际消息
     /// </summary>
-    public object[] obj;
+    public object[] args;
 	/// <summary>
 	/// 构建消息索引
 	/// </summary>
 	public int msgId;
 
 
-    public OutMessage(RemoteHandler h,string remoteFuncName , object[] obj)
+    public OutMessage(RemoteHandler handler,string remoteFuncName , object[] args)
 	{
-        this.h = h;
+        this.handler = handler;
         this.remoteFuncName = remoteFuncName;
-        this.obj = obj;
+        this.args = args;
 
 
         // Records the function name on the handler, so that the name is still known when a retry
         // or an error report comes back.
-        h.remoteFuncName = remoteFuncName;
+        handler.remoteFuncName = remoteFuncName;
 	}
 	
 }

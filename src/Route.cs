@@ -18,7 +18,7 @@ public class Route
 
 	private static Route Game = new Route(gameIp, gamePort);
 
-	private ReceiveThread rt = null;
+	private ReceiveThread receiveThread = null;
 
 
 	/// <summary>
@@ -37,11 +37,6 @@ public class Route
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 	public UnitySocket GetConnection()
 	{
-		if(conn != null)
-		{
-			string ss = conn.ToString ()+conn.IsConnect ();
-
-		}
 		if (conn!=null )
 		{
             //如果断开，可能标记了状态-但其实还没有连着
@@ -91,19 +86,19 @@ public class Route
 	/// nothing.
 	/// </summary>
 	public void AfterReconnected(){
-		AccountModel accountMode = AccountModel.getModelForThread ();
-		if(accountMode == null){
+		AccountModel accountModel = AccountModel.getModelForThread ();
+		if(accountModel == null){
 			Log.w("AccountModel.getModelForThread  is null   return  ");
 			return;
 		}
-		if(accountMode.token != null){
+		if(accountModel.token != null){
 			Log.w("Do Login auto ");
 			ReqLogin req = new ReqLogin();
-            req.FastEnterGame(AutoLoginRet, accountMode.serverId, accountMode.accountId, accountMode.token, accountMode.username, "ios", "imei", Global.terminal, "terminalDetail");
+            req.FastEnterGame(AutoLoginRet, accountModel.serverId, accountModel.accountId, accountModel.token, accountModel.username, "ios", "imei", Global.terminal, "terminalDetail");
         }
 	}
 	
-	public void AutoLoginRet(Int32 s, Int64 t, Player p)
+	public void AutoLoginRet(Int32 flag, Int64 playerId, Player player)
 	{
 		Log.w("Do send player update");
 	}
@@ -112,9 +107,9 @@ public class Route
 	{
 
 		//创建一个线程用来接收服务器请求 
-		rt = new ReceiveThread ();
-		rt.route = this;
-		receiver = new Thread (new ThreadStart(rt.run));
+		receiveThread = new ReceiveThread ();
+		receiveThread.route = this;
+		receiver = new Thread (new ThreadStart(receiveThread.run));
 		//接收线程无阻塞为进程退出
 		receiver.IsBackground = true;
 		receiver.Start ();
@@ -124,7 +119,7 @@ public class Route
 		if(receiver != null){
 			// The flag stops the loop, and Interrupt breaks the thread out of Sleep or a blocking
 			// wait.
-			rt.interrupt = true;
+			receiveThread.interrupt = true;
 			receiver.Interrupt();
 			receiver = null;
 		}

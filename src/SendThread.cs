@@ -7,11 +7,11 @@ using UnityEngine;
 /// </summary>
 public class SendThread 
 {
-	private static BlockQueue<Message> list = new BlockQueue<Message>();
+	private static BlockQueue<Message> queue = new BlockQueue<Message>();
 
 	public static void AddMsg(Message m)
 	{
-		list.Push (m);
+		queue.Push (m);
 	}
 
 	public void run ()
@@ -21,7 +21,7 @@ public class SendThread
 		while(true)
 		{
 			// Blocks until a message is available.
-			Message m = list.Peak ();//会挂起
+			Message m = queue.Take ();//会挂起
 
             try
             {
@@ -32,10 +32,10 @@ public class SendThread
                 // Waits one second before the next attempt, so that a down server does not cause a
                 // tight retry loop.
                 System.Threading.Thread.Sleep(1 * 1000);
-                m.rr++;
+                m.resendCount++;
                 // A failed message is queued once more, at the back. A second failure reports the
                 // connection failure to its handler and drops the handler.
-                if (m.rr < 2)
+                if (m.resendCount < 2)
                 {
                     SendThread.AddMsg(m);
                 }

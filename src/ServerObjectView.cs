@@ -14,12 +14,12 @@ public class ServerObjectView : MonoBehaviour {
 	private bool isFirstTime;
 	Thread threadSend;
 	Route route;
-	PushDefault pd;
+	PushDefault pusher;
 	ReqLogin r;
     GameObject prefabAchInfo;
 	private static int retryCount;
 
-	private List<int> tempList;
+	private List<int> usedItemIds;
 	//单利类
 	private static ServerObjectView instance =null;
 
@@ -78,27 +78,27 @@ public class ServerObjectView : MonoBehaviour {
 			threadSend.IsBackground = true;
 			threadSend.Start();
 			//接收推送
-			pd = new PushDefault(this);
+			pusher = new PushDefault(this);
 			//公告
-			pd.PushNotice(PushNotice,true);
+			pusher.PushNotice(PushNotice,true);
 			//背包
-			pd.PushPackUpdate(PushPackUpdate,true);
+			pusher.PushPackUpdate(PushPackUpdate,true);
 			//卖艺人
-			pd.PushFighterUpdate(PushFighterUpdate,true);
+			pusher.PushFighterUpdate(PushFighterUpdate,true);
 			//账户
-			pd.PushPlayerInfo(PushPlayerInfo,true);
+			pusher.PushPlayerInfo(PushPlayerInfo,true);
 			//账户扩展
-			pd.PushExtendUpdate(PushExtendUpdate,true);
+			pusher.PushExtendUpdate(PushExtendUpdate,true);
 			//新邮件
-			pd.PushNewMail(PushNewMail,true);
+			pusher.PushNewMail(PushNewMail,true);
 			//任务完成
-			pd.PushMissionFinish(PushMissionFinish,true);
+			pusher.PushMissionFinish(PushMissionFinish,true);
 			//任务接受
-			pd.PushMissionReceive(PushMissionReceive,true);
+			pusher.PushMissionReceive(PushMissionReceive,true);
 			//账户登出通知
-			pd.PushSessionKill(PushSessionKill,true);
+			pusher.PushSessionKill(PushSessionKill,true);
             //新成就通知
-            pd.PushPlayerAch(PusheNewAchievement,true);
+            pusher.PushPlayerAch(PushNewAchievement,true);
 
 
 		}
@@ -132,7 +132,7 @@ public class ServerObjectView : MonoBehaviour {
 	private void PushPackUpdate(List<Pack> list) {
 		// Reset per push; GetNoSameItemListInGame fills it with distinct ids from
 		// Global.ItemFromPacket.
-		tempList =new List<int> ();
+		usedItemIds =new List<int> ();
 		Debug.LogWarning("广播 PushPackUpdate");
 
 		GlobalManager.instance.eventController.sendPushPackUpdateEvent(list);	
@@ -185,9 +185,9 @@ public class ServerObjectView : MonoBehaviour {
 		for (int i = 0; i < Global.ItemFromPacket.Count; i++) 
 		{
 			int tempChangeItemId = Convert.ToInt32(Global.ItemFromPacket[i]);
-			if (tempList.IndexOf(tempChangeItemId) == -1) 
+			if (usedItemIds.IndexOf(tempChangeItemId) == -1) 
 			{
-				tempList.Add(tempChangeItemId);
+				usedItemIds.Add(tempChangeItemId);
 			}
 		}
 	}
@@ -199,27 +199,27 @@ public class ServerObjectView : MonoBehaviour {
 			//可能发生装备消失 （装备是被穿戴 而没有带走）  或者 材料消失 或者 耗材 数量改变
 			if(list[j].goodsId !=0)
 			{
-				// Removing from tempList while indexing skips the next element in that pass.
-				for (int i = 0; i < tempList.Count; i++) 
+				// Removing from usedItemIds while indexing skips the next element in that pass.
+				for (int i = 0; i < usedItemIds.Count; i++) 
 				{
 					// FirstOrDefault returns null when an id is not in the bag, and the assignment
 					// then throws.
-					pack = Global.playerExtra.packList.Where(a=>a.goodsId == tempList[i]).FirstOrDefault();
+					pack = Global.playerExtra.packList.Where(a=>a.goodsId == usedItemIds[i]).FirstOrDefault();
 					//如果消失的物品 包含本次变更的装备 则 改变该包裹 否则忽略变更
-					if(list[j].goodsId == tempList[i])
+					if(list[j].goodsId == usedItemIds[i])
 					{
 						//如果该物品 在通知消息中存在 说明物品 是新增加的 反之为消失
 						pack.goodsCount = list[j].goodsCount;
-						tempList.Remove(tempList[i]);
+						usedItemIds.Remove(usedItemIds[i]);
 					}
 				}
 			}
 			//如果发生装备消失
 			else
 			{
-				for (int i = 0; i < tempList.Count; i++) 
+				for (int i = 0; i < usedItemIds.Count; i++) 
 				{
-					pack = Global.playerExtra.packList.Where(a=>a.goodsId == tempList[i]).FirstOrDefault();
+					pack = Global.playerExtra.packList.Where(a=>a.goodsId == usedItemIds[i]).FirstOrDefault();
 					pack.goodsCount = 0;
 				}
 			}
@@ -232,13 +232,12 @@ public class ServerObjectView : MonoBehaviour {
 	private void ShowPackList() 
 	{
 		List<Pack> list = Global.playerExtra.packList;
-		string temp = string.Empty;
+		string text = string.Empty;
 		for (int i = 0; i < list.Count; i++) 
 		{
-			string str = temp;
-			temp = str + "(__Id:"+list[i].goodsId+"__Count:"+list[i].goodsCount+")";
+			text = text + "(__Id:"+list[i].goodsId+"__Count:"+list[i].goodsCount+")";
 		}
-		Debug.LogWarning(temp);
+		Debug.LogWarning(text);
 	}
 	private void DoPackHandlerInEmail(List<Pack> list) 
 	{
@@ -294,7 +293,7 @@ public class ServerObjectView : MonoBehaviour {
     /**
      * 新成就
      */ 
-    private void PusheNewAchievement(List<int> list){
+    private void PushNewAchievement(List<int> list){
 		Global.IsHaveNewAchievement = true;
 		Global.newAchievementList = list;
         // Coroutine stops if this object is destroyed, since OnDestroy calls StopAllCoroutines.
@@ -305,11 +304,11 @@ public class ServerObjectView : MonoBehaviour {
     private IEnumerator showAchInfo(List<int> list) {
         GameObject wordAnimation = Resources.Load("PrefabLight/Moudle/Word/Prefab_Animation_word") as GameObject;
         prefabAchInfo = Resources.Load("PrefabLight/Moudle/Achievement/Prefab_Achivement_animation") as GameObject;
-        GameObject o = NGUITools.AddChild(UIManager.getGameObject(), wordAnimation);
-        WordAnimation wordAni = o.transform.FindChild("word").GetComponent<WordAnimation>();
+        GameObject word = NGUITools.AddChild(UIManager.getGameObject(), wordAnimation);
+        WordAnimation wordAni = word.transform.FindChild("word").GetComponent<WordAnimation>();
         wordAni.type = 0;
         yield return new WaitForSeconds(1f);
-        Destroy(o);
+        Destroy(word);
         for (int i = 0; i < list.Count; i++) {
             CreateAchInfo(list[i]);
             // Each achievement banner waits 2.73 s before the next one.
@@ -318,8 +317,8 @@ public class ServerObjectView : MonoBehaviour {
     }
 
     private void CreateAchInfo(int id) {
-        var o = NGUITools.AddChild(UIManager.getGameObject(), prefabAchInfo);
-        o.GetComponent<AchievementAnimation>().achievementId = id;
+        var achInfo = NGUITools.AddChild(UIManager.getGameObject(), prefabAchInfo);
+        achInfo.GetComponent<AchievementAnimation>().achievementId = id;
     }
 
 	/**

@@ -36,17 +36,17 @@ public class StartGameCreateNameView : MonoBehaviour
     public void InitView()
     {
         id = 1;
-        GameObject oo = Resources.Load("PrefabLight/Moudle/StartGame/Prefab_StartGameHeadItem") as GameObject;
+        GameObject headItemPrefab = Resources.Load("PrefabLight/Moudle/StartGame/Prefab_StartGameHeadItem") as GameObject;
         list = new List<StartGameHeadItemView>();
         for (int i = 0; i < 6; i++)
         {
             
 
-            GameObject go = NGUITools.AddChild(gameObject, oo);
+            GameObject go = NGUITools.AddChild(gameObject, headItemPrefab);
             go.transform.parent = goGrid.transform;
 
             StartGameHeadItemView view = go.GetComponent<StartGameHeadItemView>();
-            view.InitView(ClickItemBack, i+1, i == 0 ? true : false);
+            view.InitView(ClickItemBack, i+1, i == 0);
 
             list.Add(view);
         }
@@ -68,9 +68,9 @@ public class StartGameCreateNameView : MonoBehaviour
         }
         list[id-1].changeState(true);
     }
-    void ClickItemBack(int j)
+    void ClickItemBack(int headId)
     {
-        id = j;
+        id = headId;
 
         changeSelect(id);
     }
@@ -91,8 +91,6 @@ public class StartGameCreateNameView : MonoBehaviour
 
     void ClickRandomName()
     {
-        StartGameNameFont f = new StartGameNameFont();
-        string str = f.getNameByRandom();
-        inputName.value = str;
+        inputName.value = new StartGameNameFont().getNameByRandom();
     }
 }

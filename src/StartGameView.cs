@@ -57,11 +57,11 @@ public class StartGameView : BaseView
     /// </summary>
     public void BeforeInitView()
     {
-        GameObject temp = GameObject.Find("Prefab_ServerObject(Clone)");
-        if (temp != null)
+        GameObject serverObject = GameObject.Find("Prefab_ServerObject(Clone)");
+        if (serverObject != null)
         {
             Debug.Log("检测到服务链接体存在 销毁掉");
-            UnityEngine.Object.Destroy(temp);
+            UnityEngine.Object.Destroy(serverObject);
         }
     }
 
@@ -76,12 +76,12 @@ public class StartGameView : BaseView
         //如果是点击登出, 就显示登录界面
         if (!AccountManager.instance.isLogout)
         {
-            var m = AccountManager.instance.isExitModel();
+            var model = AccountManager.instance.isExitModel();
             GoMask.SetActive(true);
-            if (m != null)
+            if (model != null)
             {
-                Debug.Log("---- is 111 null" + m.name);
-                StartCoroutine(WaitForRequestUserNameLogin(m));
+                Debug.Log("---- is 111 null" + model.name);
+                StartCoroutine(WaitForRequestUserNameLogin(model));
 
             }
             else
@@ -96,8 +96,8 @@ public class StartGameView : BaseView
 
     public void LoadServerObject()
     {
-        GameObject Old_Prefab_ServerObject = UnityEngine.Object.Instantiate(Resources.Load("PrefabLight/Moudle/Other/Prefab_ServerObject")) as GameObject;
-        Old_Prefab_ServerObject.GetComponent<ServerObjectView>().initView();
+        GameObject serverObject = UnityEngine.Object.Instantiate(Resources.Load("PrefabLight/Moudle/Other/Prefab_ServerObject")) as GameObject;
+        serverObject.GetComponent<ServerObjectView>().initView();
         ServerListenerView.enabled = true;
     }
 
@@ -110,7 +110,7 @@ public class StartGameView : BaseView
     {
         Debug.Log("---WaitForRequestUserNameLogin---" + user.name);
         var publishChannel = "ios";
-        var keykey = "CLIENT_SIGN_KEY_PLACEHOLDER";
+        var signKey = "CLIENT_SIGN_KEY_PLACEHOLDER";
         form = new WWWForm();
         form.AddField("method", user.method);
         form.AddField("username", user.name);
@@ -119,9 +119,9 @@ public class StartGameView : BaseView
         form.AddField("imei", Global.DeviceId);
         form.AddField("terminal", Global.terminal);
         form.AddField("terminalDetail", "terminalDetail");
-        var SC_CS = Jump.Md5(user.name + "p" + user.password + keykey + Global.DeviceId + Global.terminal + publishChannel);
+        var clientSign = Jump.Md5(user.name + "p" + user.password + signKey + Global.DeviceId + Global.terminal + publishChannel);
 
-        form.AddField("clientSign", SC_CS);
+        form.AddField("clientSign", clientSign);
         var login_url = "http://login.example:8980/account.do";
         www = new WWW(login_url, form);
         yield return www;
@@ -179,8 +179,8 @@ public class StartGameView : BaseView
     #region  登录界面
     public void EventFastLogin()
     {
-        AccountBaseModel u = AccountManager.instance.getFastModel();
-        StartCoroutine(WaitForRequestUserNameLogin(u));
+        AccountBaseModel model = AccountManager.instance.getFastModel();
+        StartCoroutine(WaitForRequestUserNameLogin(model));
     }
 
 
@@ -196,28 +196,28 @@ public class StartGameView : BaseView
 
     }
 
-    void AccountLoginRet(TinyAccount t)
+    void AccountLoginRet(TinyAccount account)
     {
         Log.b("帐号登录成功");
         Log.b("选择100服进入游戏");
-        Log.b("token:" + t.token);
+        Log.b("token:" + account.token);
         this.changeSelectServer();
 
     }
 
 
-    void loginRet(int a, long args2, Player p)
+    void loginRet(int flag, long playerId, Player player)
     {
 
         //----------------- 判断角色数量     发送登录模块
 
-        if (p == null)
+        if (player == null)
         {
             Log.d("未发现角色，尝试建立角色,请输入角色名：");
             this.ChangeCreateName();
             return;
         }
-        this.AfterEnterGame(a, args2, p);
+        this.AfterEnterGame(flag, playerId, player);
     }
 
     /// <summary>
@@ -265,10 +265,10 @@ public class StartGameView : BaseView
     /// <summary>
     /// 进入游戏之后
     /// </summary>
-    /// <param name="args1">Args1.</param>
-    /// <param name="args2">Args2.</param>
+    /// <param name="flag">Flag.</param>
+    /// <param name="playerId">Player identifier.</param>
     /// <param name="player">Player.</param>
-    void AfterEnterGame(int args1, long args2, Player player)
+    void AfterEnterGame(int flag, long playerId, Player player)
     {
         DataHelper.instance.InjectionPlayerToUser(Global.USER_DATA, player);
         GlobalManager.instance.eventController.sendPushPlayerInfoEvent(player);

@@ -31,8 +31,8 @@ public class HeadMove : MonoBehaviour
     public SctionItemView tagetDoor;
     public GameObject headBg;
 
-    private float mytime = 1;
-    private object o = new object();
+    private float headRefreshTime = 1;
+    private object moveLock = new object();
     public Action OnMoveFinish;
     public FloorView tagetFloor;
     public SectionView sv;
@@ -132,7 +132,7 @@ public class HeadMove : MonoBehaviour
     {
         // A new walk is ignored while the door animation of the last one is still playing.
         if(isAnimPlay) return;
-        lock (o)
+        lock (moveLock)
         {
             isMove = true;
         }
@@ -160,11 +160,11 @@ public class HeadMove : MonoBehaviour
     {
         // The avatar sprite is refreshed about once a second, so a changed head shows without an
         // event.
-        mytime -= Time.deltaTime;
-        if (mytime <= 0)
+        headRefreshTime -= Time.deltaTime;
+        if (headRefreshTime <= 0)
         {
             headIco.spriteName = "picture_" + Global.USER_DATA.head;
-            mytime = 1;
+            headRefreshTime = 1;
         }
     }
 
@@ -236,23 +236,23 @@ public class HeadMove : MonoBehaviour
             return;
         }
         tofloor = tagetFloor.Floor;
-        int a = currFloor - tofloor;
-        Debug.Log("tf :" + a);
+        int floorDiff = currFloor - tofloor;
+        Debug.Log("tf :" + floorDiff);
 
         //maxList是过滤过后的floorViewList
         List<FloorView> maxList = sv.floorViewList;
         // Six or more floors away, the avatar skips walking and is placed directly four floors
         // short of the target, then walks the rest; for example from floor 2 to floor 10 it jumps
         // to floor 6.
-        if (Mathf.Abs(a) >= 6)
+        if (Mathf.Abs(floorDiff) >= 6)
         {
             FloorView tempFloorView = null;
-            if (a > 0)
+            if (floorDiff > 0)
             {
                 //向下
                 tempFloorView = maxList.Where(p => p.Floor == tofloor + 4).FirstOrDefault();
             }
-            if (a < 0)
+            if (floorDiff < 0)
             {
                 tempFloorView = maxList.Where(p => p.Floor == tofloor - 4).FirstOrDefault();
             }
@@ -271,15 +271,15 @@ public class HeadMove : MonoBehaviour
         }
         else
         {
-            if (a > 0)
+            if (floorDiff > 0)
             {
                 DownMoveFirst(maxList, x);
             }
-            else if (a < 0)
+            else if (floorDiff < 0)
             {
                 UpMoveFirst(maxList, x);
             }
-            else if (a == 0)
+            else if (floorDiff == 0)
             {
                 MoveInCurrFloor(x);
             }
@@ -294,7 +294,7 @@ public class HeadMove : MonoBehaviour
         if (currFloor != tofloor)
         {
             FloorView tempFloorView;
-            lock(o){
+            lock(moveLock){
                 tempFloorView = slist.Where(p => p.Floor == currFloor - 1).FirstOrDefault();
             }
             if (tempFloorView != null)
@@ -317,7 +317,7 @@ public class HeadMove : MonoBehaviour
                 tp.AddOnFinished(delegate
                 {
   
-                    lock (o)
+                    lock (moveLock)
                     {
                         DownMoveSecond(slist, x);
                     }
@@ -349,7 +349,7 @@ public class HeadMove : MonoBehaviour
         twnPos = gameObject.AddComponent<TweenPosition>();
 
         FloorView tempFloorView;
-        lock (o)
+        lock (moveLock)
         {
             tempFloorView = slist.Where(p => p.Floor == currFloor - 1).FirstOrDefault();
         }
@@ -370,11 +370,11 @@ public class HeadMove : MonoBehaviour
         twnPos.duration = speed;
         twnPos.AddOnFinished(delegate
         {
-            lock (o)
+            lock (moveLock)
             {
                 Destroy(twnPos);
                 Debug.Log("vertical over, next:");
-                lock (o)
+                lock (moveLock)
                 {
                     Debug.Log("currFloor now as :"+currFloor);
                     currFloor = currFloor - 1;
@@ -484,7 +484,7 @@ public class HeadMove : MonoBehaviour
 
                 twnPos2.AddOnFinished(delegate
                 {
-                    lock (o)
+                    lock (moveLock)
                     {
                         Destroy(twnPos);
                         Destroy(twnPos2);
@@ -538,7 +538,7 @@ public class HeadMove : MonoBehaviour
         twnPos.AddOnFinished(delegate
         {
             Debug.Log("end second move start");
-            lock (o)
+            lock (moveLock)
             {
                 Destroy(twnPos);
                 Debug.Log("end second move!");
@@ -573,7 +573,7 @@ public class HeadMove : MonoBehaviour
     /// </summary>
     public void OnFinish(){
         Debug.Log("move finish!");
-        lock (o)
+        lock (moveLock)
         {
             isMove = false;
         }

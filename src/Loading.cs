@@ -18,7 +18,7 @@ public class Loading : MonoBehaviour {
 	public List<string> loadXmlFileNameList = new List<string> { "Tips", "TaskInfo", "SkillExplain", "DiaLogModel", "RoleInfoModel" };
 	public System.Action onComplete;
 	private int loaded=0;
-	private object o = new object();
+	private object loadedLock = new object();
     /// <summary>
     /// Static, so loaded bytes outlive this component and a reload overwrites the same key.
     /// </summary>
@@ -66,7 +66,7 @@ public class Loading : MonoBehaviour {
 			dicXmlByte.Add (fileName, bytes);
 		}
 
-		lock (o) {
+		lock (loadedLock) {
 			loaded++;
 		}
 		// Completion depends only on the count, so a failed load still counts with empty bytes; an

@@ -74,7 +74,7 @@ public class SectionView : BaseView
         Debug.Log("sectionView star over");
     }
 
-    private static object o = new object();
+    private static object loadedLock = new object();
     public override void InitView()
     {
         GetTinySectionConfig();
@@ -267,7 +267,7 @@ public class SectionView : BaseView
         }
         grid.GetComponent<UIGrid>().Reposition();
         // loaded is set here and cleared in Update after the one-time setup runs.
-        lock (o)
+        lock (loadedLock)
         {
             loaded = true;
         }
@@ -357,7 +357,7 @@ public class SectionView : BaseView
             {
                 ((SectionController)controller).LoadFinish();
             }
-            lock (o)
+            lock (loadedLock)
             {
                 loaded = false;
             }

@@ -83,27 +83,27 @@ public class SectionView : BaseView
     {
 
         string tinySecionConfig = string.Empty;
-        UnityEngine.Object ts = null;
-        GameObject tso = null;
+        UnityEngine.Object doorPrefab = null;
+        GameObject doorObj = null;
 
 		// Each door prefab is instantiated once and destroyed at once before the floors are built.
 		foreach(string doorName in doorNameList)
 		{
-			ts = Resources.Load(resPath+doorName);
-			tso = Instantiate(ts) as GameObject;
-			Destroy(tso);
+			doorPrefab = Resources.Load(resPath+doorName);
+			doorObj = Instantiate(doorPrefab) as GameObject;
+			Destroy(doorObj);
 		}
         if (Global.SYS_CONFIG.tinySection != null)
         {
 
-            List<TinySectionDefine> SysSlist = Global.SYS_CONFIG.tinySection;
+            List<TinySectionDefine> sysSections = Global.SYS_CONFIG.tinySection;
             slist.Clear();
-            IEnumerable<SectionStar> Userslist = Screening(SysSlist);
-            foreach (var item in SysSlist)
+            IEnumerable<SectionStar> userStars = Screening(sysSections);
+            foreach (var item in sysSections)
             {
                 var temp = item;
                 // Stars default to 0 for sections the player has no career entry for.
-                var uStar = Userslist.Where(a => (a.tinySectionDefine.sectionId == temp.sectionId)).FirstOrDefault();
+                var uStar = userStars.Where(a => (a.tinySectionDefine.sectionId == temp.sectionId)).FirstOrDefault();
                 if (uStar != null)
                 {
                     slist.Add(new SectionModel(item, uStar.star, item.floor));
@@ -310,21 +310,21 @@ public class SectionView : BaseView
         // up.
         if (loaded && scrollView.verticalScrollBar.startFinish)
         {
-            SectionTotalStarView svd = SectionTotalStarView.getInstance(this.gameObject);
-            svd.InitView(UILevelIntroView.GetUseTotalStar());
+            SectionTotalStarView totalStarView = SectionTotalStarView.getInstance(this.gameObject);
+            totalStarView.InitView(UILevelIntroView.GetUseTotalStar());
 
-            int tempFloor = 0;
+            int headFloor = 0;
             if(Global.headCurrFloor == -1)
             {
-                tempFloor = Global.playerExtra.playerExtend.maxFloor;
+                headFloor = Global.playerExtra.playerExtend.maxFloor;
             }
             else
             {
-                tempFloor = Global.headCurrFloor;
+                headFloor = Global.headCurrFloor;
             }
             // Scroll position from the marker floor. With floor 5 of 9 floors: p = 0.5, the
             // correction term is 0 and t = 0.5.
-            float p = (float)tempFloor / (float)(floorViewList.Count+1);
+            float p = (float)headFloor / (float)(floorViewList.Count+1);
             float t = 1 - (p + (0.5f - p) * floorViewList.Count * (-0.003f));
             t = Mathf.Clamp(t, 0, 1);
 
@@ -367,10 +367,10 @@ public class SectionView : BaseView
         // sprite, closes the panel.
         if(Input.GetMouseButtonDown(0))
         {
-            Vector3 docheckPos = this.transform.InverseTransformPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));
+            Vector3 viewPos = this.transform.InverseTransformPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));
             Vector3 checkPos = sidePanel.arrow.transform.InverseTransformPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));
             UISprite sp = sidePanel.arrow.GetComponent<UISprite>();
-            if (sidePanel.isShow && docheckPos.x < 7.0f && (checkPos.x > (sp.width / 2) || checkPos.x < (-sp.width / 2) || checkPos.y > (sp.height / 2) || checkPos.y < (-sp.height / 2)))
+            if (sidePanel.isShow && viewPos.x < 7.0f && (checkPos.x > (sp.width / 2) || checkPos.x < (-sp.width / 2) || checkPos.y > (sp.height / 2) || checkPos.y < (-sp.height / 2)))
             {
                 sidePanel.ShowOrHidePanel();
             }
@@ -411,32 +411,32 @@ public class SectionView : BaseView
                     Debug.Log("floor is null");
                 }
 
-                Transform t1 = null;
-                foreach (Transform t2 in fv.grid.transform)
+                Transform door = null;
+                foreach (Transform child in fv.grid.transform)
                 {
 
                     // Only children tagged "door" are checked, each expected to carry a
                     // SctionItemView.
-                    if (t2.gameObject.tag == "door" && t2.gameObject.GetComponent<SctionItemView>().TinySD.sectionId == toSectionId)
+                    if (child.gameObject.tag == "door" && child.gameObject.GetComponent<SctionItemView>().TinySD.sectionId == toSectionId)
                     {
-                        t1 = t2;
-                        Debug.Log("get floorgame:" + t1.gameObject.name);
+                        door = child;
+                        Debug.Log("get floorgame:" + door.gameObject.name);
                         break;
                     }
                 }
-                if(t1 != null)
+                if(door != null)
                 {
-                    AutoKnockDoor(t1, fv);
+                    AutoKnockDoor(door, fv);
                 }
             }
         }
     }
 
 
-    void AutoKnockDoor(Transform t1,FloorView fv)
+    void AutoKnockDoor(Transform door,FloorView fv)
     {
        
-        siv = t1.gameObject.GetComponent<SctionItemView>();
+        siv = door.gameObject.GetComponent<SctionItemView>();
         siv.flag = true;
         Debug.Log("sctionItemView:" + siv.gameObject.name);
         // Stores the target floor globally so the next rebuild places the marker there.
@@ -478,8 +478,8 @@ public class SectionView : BaseView
 		  
 		// A marker on a recycled floor that does not belong there is moved under the scroll view
 		// and hidden.
-		Transform mytran=go.transform.FindChild("Head");
-		if(mytran!=null && mytran.gameObject.GetComponent<HeadMove>().currFloor!=realIndex)
+		Transform headTran=go.transform.FindChild("Head");
+		if(headTran!=null && headTran.gameObject.GetComponent<HeadMove>().currFloor!=realIndex)
 		{
 			if(headMove.isMove)
 			{

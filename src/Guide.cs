@@ -28,7 +28,6 @@ public class Guide : MonoBehaviour
         Debug.Log("yes");
         MakeGuideStars();
         UIGuideView.CloseGuide += CloseGuideBook;
-        GameObject[] gos = GameObject.FindGameObjectsWithTag("InMainGame");
         // Main game scripts stay off until CloseGuideBook turns them back on.
         GameTool.DisableMonoScriptByTag("InMainGame");
     }
@@ -36,7 +35,6 @@ public class Guide : MonoBehaviour
     void CloseGuideBook(bool b)
     {
         UIGuideView.CloseGuide -= CloseGuideBook;
-        GameObject[] gos = GameObject.FindGameObjectsWithTag("InMainGame");
         GameTool.EnableMonoScriptByTag("InMainGame");
     }
 

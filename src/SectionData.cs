@@ -33,8 +33,6 @@ public class SectionData
     /// <param name="sectionDefine"></param>
     public SectionData(SectionDefine sectionDefine)
     {
-        // The value read here is not used; the new data is built only from sectionDefine.
-        SectionData tempSectionData = Global.CURR_SECTIONDATA;
         chapterId = sectionDefine.chapterId;
         sectionId = sectionDefine.sectionId;
         sectionType = sectionDefine.type;
@@ -480,7 +478,6 @@ public class SectionData
         Dictionary<string, int> singleBlockScoreRuleList = new Dictionary<string, int>();
         foreach (BlockSingle bs in list)
         {
-            SingleBlockScoreRule s = new SingleBlockScoreRule();
             if (bs.id > 1000 && bs.id <= 1005)
             {
                 //星点积分

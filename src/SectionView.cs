@@ -82,7 +82,6 @@ public class SectionView : BaseView
     public void GetTinySectionConfig()
     {
 
-        string tinySecionConfig = string.Empty;
         UnityEngine.Object doorPrefab = null;
         GameObject doorObj = null;
 
@@ -101,9 +100,8 @@ public class SectionView : BaseView
             IEnumerable<SectionStar> userStars = Screening(sysSections);
             foreach (var item in sysSections)
             {
-                var temp = item;
                 // Stars default to 0 for sections the player has no career entry for.
-                var uStar = userStars.Where(a => (a.tinySectionDefine.sectionId == temp.sectionId)).FirstOrDefault();
+                var uStar = userStars.Where(a => (a.tinySectionDefine.sectionId == item.sectionId)).FirstOrDefault();
                 if (uStar != null)
                 {
                     slist.Add(new SectionModel(item, uStar.star, item.floor));

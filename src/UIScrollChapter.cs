@@ -116,8 +116,6 @@ public class UIScrollChapter : MonoBehaviour
         IsLandMenu.GetInstance().GetChapterId(tempChapterId);
         //列表所选中章节转换为当前章节对象
         curObj = obj;
-        //当前选中章节对象编号
-        int chapterObjId = int.Parse(obj.name.Split('|')[1]);
 
         foreach (var item in chapterObjList)
         {

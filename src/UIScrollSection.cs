@@ -119,8 +119,6 @@ public class UIScrollSection : MonoBehaviour
         IsLandMenu.GetInstance().GetSectionId(tempSectionId);           
         Global.CURR_SECTIONDATA = SectionData.GetByIndex(currIndex);
 
-        SectionData sectionData=new SectionData(IsLandMenu.GetInstance().chapterId, currIndex);
-
         if (IsLandMenu.GetInstance().sectionInfo != null)
         {
             // The clicked section's stars; a section with no entry has 0.

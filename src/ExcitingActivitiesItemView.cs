@@ -45,7 +45,6 @@ public class ExcitingActivitiesItemView : MonoBehaviour
         gridSkill.Reposition();
     }
 
-    private int _num;
     private List<MaillContentModel> Analytical(string str)
     {
         List<MaillContentModel> modeList = new List<MaillContentModel>();

@@ -18,7 +18,6 @@ public class SctionItemView : MonoBehaviour
     TinySectionDefine tinySD;
     private int stars = 0;
     ReqBattle reqBattle = new ReqBattle();
-    private object o = new object();
     public bool flag;
 
     public UISprite ico;

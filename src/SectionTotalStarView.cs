@@ -10,7 +10,6 @@ public class SectionTotalStarView : MonoBehaviour
 	
 	public UIGrid gird;
 	private List<UISprite> spNums;
-	private int _num;
 	private int lastCount;
 
 

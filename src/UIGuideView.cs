@@ -23,7 +23,6 @@ public class UIGuideView : BaseView
 	int maxsizeInLine = 14;
 	public SkeletonAnimation animation;
 	string desTxt = string.Empty;
-	static Dictionary<string, int> kk;
 	public override void InitView() {
 
 		// Starts almost invisible so the scale tween grows the panel in over one second.

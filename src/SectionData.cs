@@ -67,33 +67,33 @@ public class SectionData
     /// <returns></returns>
     public Dictionary<Item, int> GetSellSkill()
     {
-        Dictionary<int, int> StrskillDic = new Dictionary<int, int>();
-        Dictionary<Item, int> SellSkill = new Dictionary<Item, int>();
+        Dictionary<int, int> ownedCountDic = new Dictionary<int, int>();
+        Dictionary<Item, int> sellSkill = new Dictionary<Item, int>();
 
         // Seeding with 0 keeps every discounted item in the result even when the player owns none.
-        StrskillDic.Add(6042, 0);
-        StrskillDic.Add(6046, 0);
-        StrskillDic.Add(6047, 0);
+        ownedCountDic.Add(6042, 0);
+        ownedCountDic.Add(6046, 0);
+        ownedCountDic.Add(6047, 0);
         //背包数据
         foreach (Pack p in Global.playerExtra.packList)
         {
             if (p.goodsId == 6042 || p.goodsId == 6046 || p.goodsId == 6047)
             {
-                if (StrskillDic.ContainsKey(p.goodsId))
+                if (ownedCountDic.ContainsKey(p.goodsId))
                 {
-                    StrskillDic[p.goodsId] = p.goodsCount;
+                    ownedCountDic[p.goodsId] = p.goodsCount;
                 }
             }
         }
-        //根据道具技能ID填充SellSkill
-        foreach (KeyValuePair<int, int> kvp in StrskillDic)
+        //根据道具技能ID填充sellSkill
+        foreach (KeyValuePair<int, int> kvp in ownedCountDic)
         {
             // Item has no Equals override, so each key is a new reference; look up by ItemType
             // through StageCondition.GetSellSkill, not by Item.
             Item tempItem = GetSkillType(kvp.Key);
-            SellSkill.Add(tempItem, kvp.Value);
+            sellSkill.Add(tempItem, kvp.Value);
         }
-        return SellSkill;
+        return sellSkill;
     }
 
     /// <summary>
@@ -128,17 +128,17 @@ public class SectionData
             {
                 if (f.fighterId == fighterId && f.fighterLevel == level)
                 {
-                    StageUserFighterInfo temp = new StageUserFighterInfo();
-                    temp.fighterId = f.fighterId;
-                    temp.userFighterInfo.attack1 = f.attack;
-                    temp.userFighterInfo.hp = f.hp;
-                    temp.userFighterInfo.attack2 = f.att2;
+                    StageUserFighterInfo info = new StageUserFighterInfo();
+                    info.fighterId = f.fighterId;
+                    info.userFighterInfo.attack1 = f.attack;
+                    info.userFighterInfo.hp = f.hp;
+                    info.userFighterInfo.attack2 = f.att2;
                     // Enum.Parse throws if the fighter id has no FighterName member.
-                    temp.userFighterInfo.fighterName = (FighterName)Enum.Parse(typeof(FighterName), Convert.ToString(f.fighterId));
-                    temp.defaultSkill.Add(GetSkillType(f.normalSkill));
-                    temp.defaultSkill.Add(GetSkillType(f.criticalSkill));
-                    temp.defaultSkill.Add(GetSkillType(f.suckSkill));
-                    return temp;
+                    info.userFighterInfo.fighterName = (FighterName)Enum.Parse(typeof(FighterName), Convert.ToString(f.fighterId));
+                    info.defaultSkill.Add(GetSkillType(f.normalSkill));
+                    info.defaultSkill.Add(GetSkillType(f.criticalSkill));
+                    info.defaultSkill.Add(GetSkillType(f.suckSkill));
+                    return info;
                 }
             }
         }
@@ -150,39 +150,39 @@ public class SectionData
     /// -1 means no skill and gives ItemType.none. An id missing from skillConfig gives a default
     /// Item with none of its fields set from config.
     /// </summary>
-    public static Item GetSkillType(int i)
+    public static Item GetSkillType(int skillId)
     {
-        Item temp = new Item();
-        if (i == -1)
+        Item item = new Item();
+        if (skillId == -1)
         {
-            temp.type = ItemType.none;
-            return temp;
+            item.type = ItemType.none;
+            return item;
         }
         foreach (SkillConst sc in Global.SYS_CONFIG.skillConfig)
         {
-            if (sc.id == i)
+            if (sc.id == skillId)
             {
-                temp.type = (ItemType)Enum.Parse(typeof(ItemType), Convert.ToString(i));
-                temp.work = (ItemWork)Enum.Parse(typeof(ItemWork), Convert.ToString(sc.activeType));
-                temp.gold = sc.gold;
-                temp.diamond = sc.diamond;
+                item.type = (ItemType)Enum.Parse(typeof(ItemType), Convert.ToString(skillId));
+                item.work = (ItemWork)Enum.Parse(typeof(ItemWork), Convert.ToString(sc.activeType));
+                item.gold = sc.gold;
+                item.diamond = sc.diamond;
                 if (sc.skillEffect != null)
                 {
-                    temp.effectSeconds = sc.skillEffect.effectRound;
+                    item.effectSeconds = sc.skillEffect.effectRound;
                     // Read with the invariant culture, so "0.5" gives 0.5 on a device whose decimals take a comma.
-                    temp.effectValue = float.Parse(sc.skillEffect.effectValue, System.Globalization.CultureInfo.InvariantCulture);
+                    item.effectValue = float.Parse(sc.skillEffect.effectValue, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else if (sc.skillBuff != null)
                 {
                     // For buff skills the buff value is used as the duration and the effect value
                     // is 0.
-                    temp.effectSeconds = Convert.ToInt32(sc.skillBuff.buffValue);
-                    temp.effectValue = 0;
+                    item.effectSeconds = Convert.ToInt32(sc.skillBuff.buffValue);
+                    item.effectValue = 0;
                 }
             }
         }
 
-        return temp;
+        return item;
     }
     /// <summary>
     /// 分解关卡数据
@@ -264,24 +264,24 @@ public class SectionData
                 //循环放 道具数据
                 foreach (SingleGrid sg in forceLayout.gridList)
                 {
-                    SingleGridData initemDataList = new SingleGridData();
-                    string[] goalArr = sg.gridInfo.Split(',');
+                    SingleGridData gridData = new SingleGridData();
+                    string[] gridInfoArr = sg.gridInfo.Split(',');
                      //放星点
-                    if (goalArr.Length == 3)
+                    if (gridInfoArr.Length == 3)
                     {
-                        initemDataList.starColorType = SwitchStarColorType(goalArr[0]);
-                        initemDataList.item = new Item();
-                        if (initemDataList.starColorType != StarColorType.fall)
+                        gridData.starColorType = SwitchStarColorType(gridInfoArr[0]);
+                        gridData.item = new Item();
+                        if (gridData.starColorType != StarColorType.fall)
                         {
                             //放阻碍物
-                            initemDataList.blockerType = (BlockerType)Enum.Parse(typeof(BlockerType), goalArr[2]);
+                            gridData.blockerType = (BlockerType)Enum.Parse(typeof(BlockerType), gridInfoArr[2]);
                             // Item ids go through GetSkillType, so -1 marks a cell with no item.
-                            initemDataList.item = GetSkillType(Convert.ToInt32(goalArr[1]));
+                            gridData.item = GetSkillType(Convert.ToInt32(gridInfoArr[1]));
                         }
 
-                        initemDataList.col = sg.column;
-                        initemDataList.row = sg.row;
-                        singleGridDataList.Add(initemDataList);
+                        gridData.col = sg.column;
+                        gridData.row = sg.row;
+                        singleGridDataList.Add(gridData);
                     }
 
                 }
@@ -335,7 +335,7 @@ public class SectionData
         }
         int tempCol = UnityEngine.Random.Range(0, 7);
         int tempRow = UnityEngine.Random.Range(0, 7);
-        bool flag = false;
+        bool isTaken = false;
         if (Global.CURR_SECTIONDATA.stageCondition.gridDateList == null)
         {
             Global.CURR_SECTIONDATA.stageCondition.gridDateList = new List<SingleGridData>();
@@ -348,28 +348,28 @@ public class SectionData
                 // cell not listed counts as free.
                 if (sgd.item.type != ItemType.none || sgd.blockerType == BlockerType.fall || sgd.blockerType == BlockerType.iron || sgd.starColorType == StarColorType.fall)
                 {
-                    flag = true;
+                    isTaken = true;
                 }
             }
         }
         // Retries by recursion with no limit, so a 7x7 area with no free cell would overflow the
         // stack.
-        if (flag)
+        if (isTaken)
         {
             //如果该格子上有道具需要重新寻找.
             AddSkillToGridData(i);
         }
         else
         {
-            SingleGridData temp = new SingleGridData();
-            temp.col = tempCol;
-            temp.row = tempRow;
-            temp.starColorType = StarColorType.none;
-            temp.blockerType = BlockerType.none;
-            temp.item = i;
+            SingleGridData gridData = new SingleGridData();
+            gridData.col = tempCol;
+            gridData.row = tempRow;
+            gridData.starColorType = StarColorType.none;
+            gridData.blockerType = BlockerType.none;
+            gridData.item = i;
 
 
-            Global.CURR_SECTIONDATA.stageCondition.gridDateList.Add(temp);
+            Global.CURR_SECTIONDATA.stageCondition.gridDateList.Add(gridData);
         }
 
     }
@@ -378,11 +378,11 @@ public class SectionData
     /// </summary>
     /// <param name="index"></param>
     /// <returns></returns>
-    public static SectionData GetByIndex(int index)
+    public static SectionData GetByIndex(int sectionId)
     {
         foreach (SectionDefine sd in Global.CHAPTER_DATA)
         {
-            if (sd.sectionId == index)
+            if (sd.sectionId == sectionId)
             {
                 return new SectionData(sd);
             }
@@ -493,28 +493,28 @@ public class SectionData
             else if (bs.id >= 2000 && bs.id <= 5000)
             {
                 //阻碍物积分
-                BlockerType m = (BlockerType)Enum.Parse(typeof(BlockerType), Convert.ToString(bs.id));
-                if (singleBlockScoreRuleList.ContainsKey(m.ToString()))
+                BlockerType blockerType = (BlockerType)Enum.Parse(typeof(BlockerType), Convert.ToString(bs.id));
+                if (singleBlockScoreRuleList.ContainsKey(blockerType.ToString()))
                 {
-                    singleBlockScoreRuleList[m.ToString()] = bs.score;
+                    singleBlockScoreRuleList[blockerType.ToString()] = bs.score;
                 }
                 else
                 {
-                    singleBlockScoreRuleList.Add(m.ToString(), bs.score);
+                    singleBlockScoreRuleList.Add(blockerType.ToString(), bs.score);
                 }
             }
             else if (bs.id > 6000 && bs.id <= 6500)
             {
                 //道具积分
 
-                ItemType s1 = (ItemType)Enum.Parse(typeof(ItemType), Convert.ToString(bs.id));
-                if (singleBlockScoreRuleList.ContainsKey(s1.ToString()))
+                ItemType itemType = (ItemType)Enum.Parse(typeof(ItemType), Convert.ToString(bs.id));
+                if (singleBlockScoreRuleList.ContainsKey(itemType.ToString()))
                 {
-                    singleBlockScoreRuleList[s1.ToString()] = bs.score;
+                    singleBlockScoreRuleList[itemType.ToString()] = bs.score;
                 }
                 else
                 {
-                    singleBlockScoreRuleList.Add(s1.ToString(), bs.score);
+                    singleBlockScoreRuleList.Add(itemType.ToString(), bs.score);
                 }
             }
         }
@@ -628,11 +628,11 @@ public class StageCondition
     /// </summary>
     /// <param name="a"></param>
     /// <returns></returns>
-    public KeyValuePair<Item, int>? GetSellSkill(ItemType a)
+    public KeyValuePair<Item, int>? GetSellSkill(ItemType type)
     {
         foreach (KeyValuePair<Item, int> kvp in sellSkillDic)
         {
-            if (kvp.Key.type == a)
+            if (kvp.Key.type == type)
             {
                return kvp;
             }
@@ -776,12 +776,12 @@ public class TemUserData
         // sixth entry with id 1 and price 20. The name and icon lists need at least six entries.
         for (int i = 0; i < 5; i++)
         {
-            SkillData temp = new SkillData(i + 1, skillNameList[i], skillIconList[i], (100 + 100 * i), SkillItemState.open, false);
-            list.Add(temp);
+            SkillData skill = new SkillData(i + 1, skillNameList[i], skillIconList[i], (100 + 100 * i), SkillItemState.open, false);
+            list.Add(skill);
         }
 
-        SkillData temp2 = new SkillData(1, skillNameList[5], skillIconList[5], 20, SkillItemState.locked, true);
-        list.Add(temp2);
+        SkillData lockedSkill = new SkillData(1, skillNameList[5], skillIconList[5], 20, SkillItemState.locked, true);
+        list.Add(lockedSkill);
 
 
         return list;
@@ -961,11 +961,11 @@ public class PlayerData
     public string name = string.Empty;
     public int score = 0;
 
-    public PlayerData(int heaId, int sco, string nam)
+    public PlayerData(int headId, int score, string name)
     {
-        this.headId = heaId;
-        this.score = sco;
-        this.name = nam;
+        this.headId = headId;
+        this.score = score;
+        this.name = name;
     }
 }
 //------------------代码分割线-----------------------

@@ -71,13 +71,13 @@ public class SectionData
         Dictionary<Item, int> sellSkill = new Dictionary<Item, int>();
 
         // Seeding with 0 keeps every discounted item in the result even when the player owns none.
-        ownedCountDic.Add(6042, 0);
-        ownedCountDic.Add(6046, 0);
-        ownedCountDic.Add(6047, 0);
+        ownedCountDic.Add((int)ItemType.missile, 0);
+        ownedCountDic.Add((int)ItemType.ufo, 0);
+        ownedCountDic.Add((int)ItemType.refresh, 0);
         //背包数据
         foreach (Pack p in Global.playerExtra.packList)
         {
-            if (p.goodsId == 6042 || p.goodsId == 6046 || p.goodsId == 6047)
+            if (p.goodsId == (int)ItemType.missile || p.goodsId == (int)ItemType.ufo || p.goodsId == (int)ItemType.refresh)
             {
                 if (ownedCountDic.ContainsKey(p.goodsId))
                 {

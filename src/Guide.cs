@@ -41,7 +41,7 @@ public class Guide : MonoBehaviour
     private void MakeGuideStars()
     {
 
-        int tmp = 0;
+        int guidePage = 0;
 
         // Sections 1-5 map to themselves, 11 to 6 and 21 to 7; any other section and section 3 add
         // no hint stars.
@@ -52,17 +52,17 @@ public class Guide : MonoBehaviour
             case 3:
             case 4:
             case 5:
-                tmp = Global.CURR_SECTIONDATA.sectionId;
+                guidePage = Global.CURR_SECTIONDATA.sectionId;
                 break;
             case 11:
-                tmp = 6;
+                guidePage = 6;
                 break;
             case 21:
-                tmp = 7;
+                guidePage = 7;
                 break;
         }
 
-        switch (tmp)
+        switch (guidePage)
         {
             case 1:
                 // Indexes are stars[row][col] and assume the board of these sections has at least

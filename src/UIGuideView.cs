@@ -214,9 +214,9 @@ public class UIGuideView : BaseView
 
 	}
 
-	static void GetIndex(int index,long userId){
+	static void GetIndex(int section,long userId){
 
-		switch (index) {
+		switch (section) {
 
 		case 1:
 		case 2:
@@ -224,35 +224,35 @@ public class UIGuideView : BaseView
 		case 4:
 		case 5:
 			// Sections 1 to 5 map to pages 0 to 4; 8, 11 and 21 map to pages 7, 5 and 6.
-			curIndex = index - 1;
+			curIndex = section - 1;
                 // Creates the flag as 0 on first visit so CanUsePerfectBegin reads it as not seen.
-                if (!PlayerPrefs.HasKey(userId + "DDPGuide00" + index))
+                if (!PlayerPrefs.HasKey(userId + "DDPGuide00" + section))
                 {
-                    PlayerPrefs.SetInt(userId + "DDPGuide00" + index, 0);
+                    PlayerPrefs.SetInt(userId + "DDPGuide00" + section, 0);
                 }
 			break;
 
             case 8:
 			curIndex = 7;
-                if (!PlayerPrefs.HasKey(userId + "DDPGuide00" + index))
+                if (!PlayerPrefs.HasKey(userId + "DDPGuide00" + section))
                 {
-                    PlayerPrefs.SetInt(userId + "DDPGuide00" + index, 0);
+                    PlayerPrefs.SetInt(userId + "DDPGuide00" + section, 0);
                 }
 			break;
 
 		case 11:
 			curIndex = 5;
-            if (!PlayerPrefs.HasKey(userId + "DDPGuide00" + index))
+            if (!PlayerPrefs.HasKey(userId + "DDPGuide00" + section))
             {
-                PlayerPrefs.SetInt(userId + "DDPGuide00" + index, 0);
+                PlayerPrefs.SetInt(userId + "DDPGuide00" + section, 0);
             }
 			break;
 
 		case 21:
 			curIndex = 6;
-            if (!PlayerPrefs.HasKey(userId + "DDPGuide00" + index))
+            if (!PlayerPrefs.HasKey(userId + "DDPGuide00" + section))
             {
-                PlayerPrefs.SetInt(userId + "DDPGuide00" + index, 0);
+                PlayerPrefs.SetInt(userId + "DDPGuide00" + section, 0);
             }
 			break;
 

@@ -27,9 +27,9 @@ public class SectionController : BaseController
     override public void DoInit()
     {
         	Debug.Log("-------------DoInit----");
-		GameObject mainCity = UIManager.instance.ShowPanel("Section/Prefab_Section","001");
-		UIManager.instance.CreateTopMoudle(mainCity);
-		view = mainCity.GetComponent<SectionView>();
+		GameObject sectionPanel = UIManager.instance.ShowPanel("Section/Prefab_Section","001");
+		UIManager.instance.CreateTopMoudle(sectionPanel);
+		view = sectionPanel.GetComponent<SectionView>();
 		((SectionView)view).controller = this;
 		view.InitView();
     }
@@ -37,8 +37,8 @@ public class SectionController : BaseController
     override public void DoinitBack(System.Object obj)
     {
         Debug.Log("-------------DoinitBack----");
-        GameObject mainCity = UIManager.instance.ShowPanel("Section/Prefab_Section", "001");
-        UIManager.instance.CreateTopMoudle(mainCity);
+        GameObject sectionPanel = UIManager.instance.ShowPanel("Section/Prefab_Section", "001");
+        UIManager.instance.CreateTopMoudle(sectionPanel);
         floor  = -1;
         sectionId = -1;
         if (obj != null)
@@ -63,7 +63,7 @@ public class SectionController : BaseController
             }
         }
 
-        SectionView sectionView = mainCity.GetComponent<SectionView>();
+        SectionView sectionView = sectionPanel.GetComponent<SectionView>();
         // With -1 the view is given no floor or section to go to.
         sectionView.toFloor = floor;
         sectionView.toSectionId = sectionId;

@@ -30,7 +30,7 @@ public class SectionController : BaseController
 		GameObject sectionPanel = UIManager.instance.ShowPanel("Section/Prefab_Section","001");
 		UIManager.instance.CreateTopMoudle(sectionPanel);
 		view = sectionPanel.GetComponent<SectionView>();
-		((SectionView)view).controller = this;
+		view.controller = this;
 		view.InitView();
     }
 

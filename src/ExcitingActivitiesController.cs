@@ -34,7 +34,7 @@ public class ExcitingActivitiesController : BaseController
         DateTime dt = DateTime.Now;
         // The stored date uses the device's short date format, so changing the locale also makes
         // this compare unequal.
-        string day = dt.ToShortDateString().ToString();
+        string day = dt.ToShortDateString();
         if (nowTime == string.Empty)
         {
             PlayerPrefs.SetString(strLocalFirstTime, "exit");
@@ -54,7 +54,7 @@ public class ExcitingActivitiesController : BaseController
     public static void CheckAutoAppearOpen()
     {
         DateTime dt = DateTime.Now;
-        string day = dt.ToShortDateString().ToString();
+        string day = dt.ToShortDateString();
         PlayerPrefs.SetString(strLocalLastTime, day);
     }
     

@@ -29,13 +29,13 @@ public class ExcitingActivitiesController : BaseController
     /// </summary>
     public static bool CheckAutoAppear()
     {
-        string nowTime=PlayerPrefs.GetString(strLocalFirstTime);
+        string firstTimeFlag=PlayerPrefs.GetString(strLocalFirstTime);
         string lastTime = PlayerPrefs.GetString(strLocalLastTime);
         DateTime dt = DateTime.Now;
         // The stored date uses the device's short date format, so changing the locale also makes
         // this compare unequal.
         string day = dt.ToShortDateString();
-        if (nowTime == string.Empty)
+        if (firstTimeFlag == string.Empty)
         {
             PlayerPrefs.SetString(strLocalFirstTime, "exit");
             PlayerPrefs.SetString(strLocalLastTime, day);

@@ -23,10 +23,10 @@ public class UIScrollChapter : MonoBehaviour
     private float curDis;
 
     private ChapterPart part;
-    private ChapterPart part1;
+    private ChapterPart otherPart;
 
     private bool isRecived = false;
-    private int tempChapterId;
+    private int chosenChapterId;
 
     #endregion
 
@@ -77,12 +77,12 @@ public class UIScrollChapter : MonoBehaviour
             {
                 isRotate = false;
                 part.headObj.SetActive(true);
-                // tempChapterId stays 0 until an open chapter is clicked, so the first stop after Start
+                // chosenChapterId stays 0 until an open chapter is clicked, so the first stop after Start
                 // only shows the head and requests nothing.
-                if (tempChapterId!=0)
+                if (chosenChapterId!=0)
                 {
                    ReqBattle reqBattle=new ReqBattle();
-                   reqBattle.QuerySectionInfo(GetChapterInfo,tempChapterId);
+                   reqBattle.QuerySectionInfo(GetChapterInfo,chosenChapterId);
                 }
             }
         }
@@ -103,17 +103,17 @@ public class UIScrollChapter : MonoBehaviour
         // throws here.
         int clickId = int.Parse(obj.name.Split('|')[1]);
         // Progress from Global.extra takes precedence over playerExtend whenever it is set.
-        int tempMax=Global.extra ==null?Global.playerExtra.playerExtend.maxChapter:Global.extra.maxChapter;
-        if (tempMax<clickId)
+        int maxChapter=Global.extra ==null?Global.playerExtra.playerExtend.maxChapter:Global.extra.maxChapter;
+        if (maxChapter<clickId)
         {
             UINoOpen.Ins.Open();
             return;
         }
-        tempChapterId = clickId;
+        chosenChapterId = clickId;
 
         // The section index is reset to 0 until a section is picked on the next screen.
-        Global.CURR_SECTIONDATA = new SectionData(tempChapterId, 0);
-        IsLandMenu.GetInstance().GetChapterId(tempChapterId);
+        Global.CURR_SECTIONDATA = new SectionData(chosenChapterId, 0);
+        IsLandMenu.GetInstance().GetChapterId(chosenChapterId);
         //列表所选中章节转换为当前章节对象
         curObj = obj;
 
@@ -127,10 +127,10 @@ public class UIScrollChapter : MonoBehaviour
             }
             else
             {
-                part1 = item.GetComponent<ChapterPart>();
-                part1.buildBg.SetActive(false);
-                part1.headObj.SetActive(false);
-                part1.headSprite.spriteName = Jump.GetHeadById(Global.USER_DATA.head);
+                otherPart = item.GetComponent<ChapterPart>();
+                otherPart.buildBg.SetActive(false);
+                otherPart.headObj.SetActive(false);
+                otherPart.headSprite.spriteName = Jump.GetHeadById(Global.USER_DATA.head);
                 
             }
         }

@@ -31,8 +31,8 @@ public class UIScrollSection : MonoBehaviour
     //返回按钮对象
     public GameObject backBtnObj;
     public UIIsLandMenuControl control;
-    private int tempSectionId; 
-    private int tempChapterId; 
+    private int maxSectionId; 
+    private int maxChapterId; 
     #endregion
 
 
@@ -74,13 +74,13 @@ public class UIScrollSection : MonoBehaviour
     private void SectionClick(GameObject obj)
     {
         // The chained assignment writes the max chapter into lastTimeSectionId as well as
-        // tempChapterId.
-        tempChapterId = IsLandMenu.GetInstance().lastTimeSectionId = Global.extra == null ? Global.playerExtra.playerExtend.maxChapter : Global.extra.maxChapter;
-        tempSectionId = Global.extra == null ? Global.playerExtra.playerExtend.maxSection : Global.extra.maxSection;
+        // maxChapterId.
+        maxChapterId = IsLandMenu.GetInstance().lastTimeSectionId = Global.extra == null ? Global.playerExtra.playerExtend.maxChapter : Global.extra.maxChapter;
+        maxSectionId = Global.extra == null ? Global.playerExtra.playerExtend.maxSection : Global.extra.maxSection;
         int currIndex = int.Parse(obj.name.Split('|')[1]);
         // Sections past the furthest cleared one are locked only inside the furthest chapter;
         // earlier chapters allow any section.
-        if (Global.CURR_SECTIONDATA.chapterId==(Global.extra == null ? Global.playerExtra.playerExtend.maxChapter : Global.extra.maxChapter)&&currIndex>tempSectionId)
+        if (Global.CURR_SECTIONDATA.chapterId==(Global.extra == null ? Global.playerExtra.playerExtend.maxChapter : Global.extra.maxChapter)&&currIndex>maxSectionId)
         {
             UINoOpen.Ins.Open();
             return;
@@ -92,13 +92,13 @@ public class UIScrollSection : MonoBehaviour
             UISprite sprite = item.GetComponent<UISprite>();
 
             // Every section of a chapter before the furthest one is drawn as passed.
-            if (Global.CURR_SECTIONDATA.chapterId < tempChapterId)
+            if (Global.CURR_SECTIONDATA.chapterId < maxChapterId)
             {
                 sprite.spriteName = passStarName;
             }
             else
             {
-                if (index <= tempSectionId)
+                if (index <= maxSectionId)
                 {
                     sprite.spriteName = passStarName;
                 }
@@ -116,7 +116,7 @@ public class UIScrollSection : MonoBehaviour
         // lasts between these two statements.
         Global.CURR_SECTIONDATA = new SectionData(Global.CURR_SECTIONDATA.chapterId, currIndex);
 
-        IsLandMenu.GetInstance().GetSectionId(tempSectionId);           
+        IsLandMenu.GetInstance().GetSectionId(maxSectionId);           
         Global.CURR_SECTIONDATA = SectionData.GetByIndex(currIndex);
 
         if (IsLandMenu.GetInstance().sectionInfo != null)
@@ -165,24 +165,24 @@ public class UIScrollSection : MonoBehaviour
         // panel gives 600.
         limitYValue = spriteHeight / 2 - panelHeight / 2 ;
 
-        tempSectionId= IsLandMenu.GetInstance().lastTimeSectionId = Global.extra == null ? Global.playerExtra.playerExtend.maxSection : Global.extra.maxSection;
+        maxSectionId= IsLandMenu.GetInstance().lastTimeSectionId = Global.extra == null ? Global.playerExtra.playerExtend.maxSection : Global.extra.maxSection;
         // lastTimeSectionId ends up holding the max chapter, because this assignment overwrites
         // the section value set on the line above.
-        tempChapterId = IsLandMenu.GetInstance().lastTimeSectionId = Global.extra == null ? Global.playerExtra.playerExtend.maxChapter : Global.extra.maxChapter;
+        maxChapterId = IsLandMenu.GetInstance().lastTimeSectionId = Global.extra == null ? Global.playerExtra.playerExtend.maxChapter : Global.extra.maxChapter;
       
         // Past the last chapter, every section counts as reached, so the last object becomes the
         // focus.
         if (IsLandMenu.GetInstance().isMaxThan)
         {
-           tempChapterId= IsLandMenu.GetInstance().maxChapter;
-           tempSectionId = sectionObjs.Length;
+           maxChapterId= IsLandMenu.GetInstance().maxChapter;
+           maxSectionId = sectionObjs.Length;
         }
 
         if (gameObject.name.Equals("Section")&&IsLandMenu.GetInstance().lastTimeSectionId!=0)
         {
-            // tempSectionId must be between 1 and sectionObjs.Length, or this index is out of
+            // maxSectionId must be between 1 and sectionObjs.Length, or this index is out of
             // range.
-            Vector3 sectionV3 = sectionObjs[tempSectionId - 1].transform.localPosition;
+            Vector3 sectionV3 = sectionObjs[maxSectionId - 1].transform.localPosition;
             // Clamp so the map is centred on the current section without scrolling past either
             // end.
             if (sectionV3.y >= limitYValue)
@@ -213,11 +213,11 @@ public class UIScrollSection : MonoBehaviour
     private void DisplayerSection()
     {
         List<SectionInfo> sectionInfo= Global.extra == null ? Global.playerExtra.playerExtend.careerInfo : Global.extra.careerInfo;
-        int currSectionNum = tempSectionId;
+        int currSectionNum = maxSectionId;
 
         // A chapter before the furthest one shows every section as passed, with section 10
         // highlighted.
-        if (Global.CURR_SECTIONDATA.chapterId < tempChapterId)//游戏中正常有值的章节大于变量中的章节Id
+        if (Global.CURR_SECTIONDATA.chapterId < maxChapterId)//游戏中正常有值的章节大于变量中的章节Id
         {
             foreach (var item in sectionObjs)
             {

@@ -52,8 +52,7 @@ public class FloorView : MonoBehaviour
 		if (floorInfo == null) {
 			bg.GetComponent<UISprite> ().spriteName = bgname;
 
-			GameObject tempmask = NGUITools.AddChild (grid, mask);
-			this.mask = tempmask;
+			this.mask = NGUITools.AddChild (grid, mask);
 			return;
 		} 
 
@@ -97,7 +96,7 @@ public class FloorView : MonoBehaviour
 		
 			bottomBG = NGUITools.AddChild (this.gameObject, botBg);
 
-			bottomBG.transform.transform.localPosition = bgbar.transform.localPosition;
+			bottomBG.transform.localPosition = bgbar.transform.localPosition;
 		}
 
 		// Only floors from 1 up to the player's max floor are tappable; others get a mask.
@@ -118,8 +117,7 @@ public class FloorView : MonoBehaviour
 
 		}else {
 			
-			GameObject tempmask = NGUITools.AddChild (grid, mask);
-			this.mask = tempmask;
+			this.mask = NGUITools.AddChild (grid, mask);
 
 		}
 		isShow = true;
@@ -191,9 +189,6 @@ public class FloorView : MonoBehaviour
 
 	void GetRect (out Vector3 center, out float min, out float max)
 	{
-		float width = 450;
-		float h = width * 2;
-		Vector3 tempPos = this.transform.position;
 	
 		Vector3[] corners =sectionView.MPanel.worldCorners;
 

@@ -256,7 +256,7 @@ public class FloorView : MonoBehaviour
 		adderRight.SetActive (false);
 		adderLeft.SetActive (false);
 
-		IEnumerable<SectionModel> temp = from a in list where a.tinySectionDefine.floor == index select a;
+		IEnumerable<SectionModel> floorSections = from a in list where a.tinySectionDefine.floor == index select a;
 
 
 		// Same odd/even ladder side rule as Create.
@@ -266,7 +266,7 @@ public class FloorView : MonoBehaviour
 		} else {
 			adderRight.SetActive (true);
 		}
-		foreach (SectionModel tinySection in temp) {
+		foreach (SectionModel tinySection in floorSections) {
 
 			// doorPos is one-based into transformList; it must lie between 1 and the list length.
 			SctionItemView item = transformList [tinySection.tinySectionDefine.doorPos - 1].gameObject.GetComponent<SctionItemView> ();
@@ -298,16 +298,16 @@ public class FloorView : MonoBehaviour
 		Vector3 p = transformList [sd.tinySectionDefine.doorPos - 1].localPosition;
 		item.transform.localPosition = p;
 
-		SctionItemView item2 = item.GetComponent<SctionItemView> ();
+		SctionItemView itemView = item.GetComponent<SctionItemView> ();
 
-		item2.TinySD = sd.tinySectionDefine;
+		itemView.TinySD = sd.tinySectionDefine;
 
-		item2.Starts = sd.star;
+		itemView.Starts = sd.star;
 
 		// Remembers the door matching the target section so OnMove keeps it alive.
-		if (item2.TinySD.sectionId == sectionView.toSectionId) {
+		if (itemView.TinySD.sectionId == sectionView.toSectionId) {
 			
-			sectionView.siv = item2;
+			sectionView.siv = itemView;
 		}
 	}
 

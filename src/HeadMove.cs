@@ -454,26 +454,26 @@ public class HeadMove : MonoBehaviour
             if (fv != null)
             {
                 Debug.Log("fv2:" + fv.Floor);
-                float tx = 0;
+                float ladderX = 0;
                 // If both ladders are active the right one wins.
                 if (fv.adderLeft.gameObject.active)
                 {
-                    tx = fv.adderLeft.transform.localPosition.x;
+                    ladderX = fv.adderLeft.transform.localPosition.x;
                 }
                 if (fv.adderRight.gameObject.active)
                 {
-                    tx = fv.adderRight.transform.localPosition.x;
+                    ladderX = fv.adderRight.transform.localPosition.x;
                 }
-                Debug.Log("tx:" + tx);
+                Debug.Log("tx:" + ladderX);
                 TweenPosition twnPos = gameObject.AddComponent<TweenPosition>();
                 twnPos.from = transform.localPosition;
-                twnPos.to = new Vector3(tx, transform.localPosition.y, 0);
+                twnPos.to = new Vector3(ladderX, transform.localPosition.y, 0);
                 twnPos.duration = speed;
 
                 Debug.Log("start first move!");
                 TweenPosition twnPos2 = gameObject.AddComponent<TweenPosition>();
-                twnPos2.from = new Vector3(tx, transform.localPosition.y, 0);
-                twnPos2.to = new Vector3(tx, floorTopY, 0);
+                twnPos2.from = new Vector3(ladderX, transform.localPosition.y, 0);
+                twnPos2.to = new Vector3(ladderX, floorTopY, 0);
                 twnPos2.duration = speed;
                 twnPos2.delay = speed;
                 Debug.Log("start second move!");
@@ -489,8 +489,8 @@ public class HeadMove : MonoBehaviour
                         Destroy(twnPos);
                         Destroy(twnPos2);
                         Debug.Log("end second move!");
-                        FloorView fv3 = slist.Where(p => p.Floor == currFloor + 1).FirstOrDefault();
-                        if (fv3 == null)
+                        FloorView upperFloor = slist.Where(p => p.Floor == currFloor + 1).FirstOrDefault();
+                        if (upperFloor == null)
                         {
                             Debug.Log("fv3 is null");
                             isMove = false;
@@ -499,8 +499,8 @@ public class HeadMove : MonoBehaviour
                         Debug.Log("set parent");
                         // After the climb the avatar is reparented to the floor above and
                         // currFloor goes up by one before the walk continues.
-                        gameObject.transform.parent = fv3.gameObject.transform;
-                        Debug.Log("from:" + currFloor + "to:" + fv3.Floor);
+                        gameObject.transform.parent = upperFloor.gameObject.transform;
+                        Debug.Log("from:" + currFloor + "to:" + upperFloor.Floor);
                         currFloor++;
                         Global.headCurrFloor = currFloor;
                         MoveHead(x);
@@ -542,16 +542,16 @@ public class HeadMove : MonoBehaviour
             {
                 Destroy(twnPos);
                 Debug.Log("end second move!");
-                FloorView fv3 = slist.Where(p => p.Floor == currFloor + 1).FirstOrDefault();
-                if (fv3 == null)
+                FloorView upperFloor = slist.Where(p => p.Floor == currFloor + 1).FirstOrDefault();
+                if (upperFloor == null)
                 {
                     Debug.Log("fv3 is null");
                     isMove = false;
                     return;
                 }
                 Debug.Log("set parent");
-                gameObject.transform.parent = fv3.gameObject.transform;
-                Debug.Log("from:" + currFloor + "to:" + fv3.Floor);
+                gameObject.transform.parent = upperFloor.gameObject.transform;
+                Debug.Log("from:" + currFloor + "to:" + upperFloor.Floor);
                 currFloor++;
                 Global.headCurrFloor = currFloor;
                 MoveHead(x);

@@ -213,13 +213,13 @@ public class SctionItemView : MonoBehaviour
         Debug.Log("section:" + section.sectionId);
         Global.CURR_SECTION_DEFINE = section;
         Global.CURR_SECTIONDATA = new SectionData(section);
-        SectionDefine tempS = null;
+        SectionDefine cachedSection = null;
         if (Global.CHAPTER_DATA != null)
         {
-            tempS=Global.CHAPTER_DATA.Where(a => { return a.sectionId == section.sectionId; }).FirstOrDefault();
+            cachedSection=Global.CHAPTER_DATA.Where(a => { return a.sectionId == section.sectionId; }).FirstOrDefault();
         }
 
-        if ((Global.CHAPTER_DATA == null) || (tempS==null))
+        if ((Global.CHAPTER_DATA == null) || (cachedSection==null))
         {
             // When CHAPTER_DATA is null the cache is created first.
             if (Global.CHAPTER_DATA == null) Global.CHAPTER_DATA = new List<SectionDefine>();
@@ -227,7 +227,7 @@ public class SctionItemView : MonoBehaviour
         }
         else
         {
-            tempS = section;
+            cachedSection = section;
 
         }
         // An uncleared door first plays its opening animation, and the intro opens on its "end"

@@ -38,14 +38,14 @@ public class LoadingAnimtion : MonoBehaviour {
 
 		for(int n = 0; n < dianlist.Length; n++)
 		{
-            TweenAlpha twPos = dianlist [n].AddComponent<TweenAlpha>();
+            TweenAlpha twAlpha = dianlist [n].AddComponent<TweenAlpha>();
 
-			twPos.from = dian.from;
-			twPos.to =dian.to;
-			twPos.style = UITweener.Style.Loop;
-			twPos.delay = 1.0f+0.25f * n;
-			twPos.duration = 3;
-			twPos.animationCurve = dian.animationCurve;
+			twAlpha.from = dian.from;
+			twAlpha.to =dian.to;
+			twAlpha.style = UITweener.Style.Loop;
+			twAlpha.delay = 1.0f+0.25f * n;
+			twAlpha.duration = 3;
+			twAlpha.animationCurve = dian.animationCurve;
 		}
 	}
 

@@ -2,18 +2,18 @@ using UnityEngine;
 
 public class Open : MonoBehaviour
 {
-    private SkeletonAnimation self;
+    private SkeletonAnimation skeletonAnimation;
     public delegate void EventHandle();
     public event EventHandle OnOpenOver;
 
     // Use this for initialization
     void Start()
     {
-        self = gameObject.GetComponent<SkeletonAnimation>();
-        self.state.Event += OnAnimationEvent;
+        skeletonAnimation = gameObject.GetComponent<SkeletonAnimation>();
+        skeletonAnimation.state.Event += OnAnimationEvent;
         // Fixed world placement for the opening animation, played at double speed.
         transform.position = new Vector3(-3.651f, -444.766f, 130);
-        self.timeScale = 2;
+        skeletonAnimation.timeScale = 2;
     }
     
     public void OnAnimationEvent(Spine.AnimationState state, int trackIndex, Spine.Event e)
@@ -32,7 +32,7 @@ public class Open : MonoBehaviour
             {
                 if (state.ToString() == "disappear")
                 {
-                    self.state.Event -= OnAnimationEvent;
+                    skeletonAnimation.state.Event -= OnAnimationEvent;
                     Destroy(gameObject);
                 }
             }
@@ -43,16 +43,16 @@ public class Open : MonoBehaviour
     {
         ChangeAnimation("disappear");
         // Disappear plays at normal speed after the double-speed opening.
-        self.timeScale = 1;
+        skeletonAnimation.timeScale = 1;
     }
 
 
     private void ChangeAnimation(string animationName,bool loop=false)
     {
-        self.state.Event -= OnAnimationEvent;
-        self.AnimationName = animationName;
-        self.loop = loop;
-        self.Reset();
-        self.state.Event += OnAnimationEvent;
+        skeletonAnimation.state.Event -= OnAnimationEvent;
+        skeletonAnimation.AnimationName = animationName;
+        skeletonAnimation.loop = loop;
+        skeletonAnimation.Reset();
+        skeletonAnimation.state.Event += OnAnimationEvent;
     }
 }

@@ -125,8 +125,8 @@ public class SectionTotalStarView : MonoBehaviour
 
         GameObject prefab = Resources.Load("PrefabLight/Moudle/Section/Prefab_Section_TotalStar") as GameObject;
         GameObject obj = NGUITools.AddChild(parent, prefab);
-        SectionTotalStarView svd = obj.GetComponent<SectionTotalStarView>();
+        SectionTotalStarView view = obj.GetComponent<SectionTotalStarView>();
 
-        return svd;
+        return view;
     }
 }

@@ -104,7 +104,7 @@ public class UILoading
 /// Rotates 30 degrees clockwise every 0.1 s, so one full turn takes 12 ticks, or 1.2 s.
 /// </summary>
 public class UILoadingAnimation : MonoBehaviour {
-	private int i = 0;
+	private int tick = 0;
 	// Use this for initialization
     void Start() {
 		InvokeRepeating("LoadingAnimation",0.1f,0.1f);
@@ -117,9 +117,9 @@ public class UILoadingAnimation : MonoBehaviour {
 	}
 	
 	void LoadingAnimation () {
-		// i keeps growing, but Euler angles wrap, so only i mod 12 affects the pose.
-		i++;
-		transform.localRotation = Quaternion.Euler(0,0,30*-i);
+		// tick keeps growing, but Euler angles wrap, so only tick mod 12 affects the pose.
+		tick++;
+		transform.localRotation = Quaternion.Euler(0,0,30*-tick);
 	}
 
 }

@@ -200,9 +200,9 @@ public class Ufo : UpLayerAnimation
         // One glow per target, all starting at the gun muzzle.
         for (int i = 0; i < starTargets.Count; i++)
         {
-            GameObject r = null;
-            GameTool.LoadPrefabAsGameObject(ref r,"glowBase",null);
-            GlowBase gb = r.GetComponent<GlowBase>();
+            GameObject glowObj = null;
+            GameTool.LoadPrefabAsGameObject(ref glowObj,"glowBase",null);
+            GlowBase gb = glowObj.GetComponent<GlowBase>();
             gb.transform.position = gun.transform.position;
             gb.targetStar = starTargets[i];
             gb.moveTime = 0.5f;

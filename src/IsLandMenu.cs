@@ -65,10 +65,9 @@ public class IsLandMenu
         prefabSection = NGUITools.AddChild(parent, prefabSection);
 
         //将克隆体的位置设为父节点的中心点
-        Transform MTform=prefabChapter.transform;
-        Vector3 TV = new Vector3(0, 0, 0);
-        prefabSection.transform.localPosition =TV;
-        MTform.localPosition = TV;
+        Vector3 center = new Vector3(0, 0, 0);
+        prefabSection.transform.localPosition =center;
+        prefabChapter.transform.localPosition = center;
 
         //根据type判断将那一页显示
         if (type == 0)

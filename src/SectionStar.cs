@@ -9,9 +9,9 @@ public class SectionStar
 
     public int floor;
 
-    public SectionStar(TinySectionDefine ts, int star, int floor)
+    public SectionStar(TinySectionDefine tinySectionDefine, int star, int floor)
     {
-        this.tinySectionDefine = ts;
+        this.tinySectionDefine = tinySectionDefine;
         this.star = star;
         this.floor = floor;
     }

@@ -13,9 +13,9 @@ public class SectionModel
     {
     }
 
-    public SectionModel(TinySectionDefine tin, int star, int floor)
+    public SectionModel(TinySectionDefine tinySectionDefine, int star, int floor)
     {
-        this.tinySectionDefine = tin;
+        this.tinySectionDefine = tinySectionDefine;
         this.star = star;
         this.floor = floor;
     }

@@ -318,18 +318,18 @@ public class SectionData
     /// <param name="list"></param>
     public static void SkillToSingleGridData(List<Item> list)
     {
-        foreach (Item i in list)
+        foreach (Item item in list)
         {
-            AddSkillToGridData(i);
+            AddSkillToGridData(item);
         }
     }
     /// <summary>
     /// 添加到布局数据中去
     /// </summary>
-    /// <param name="i"></param>
-    public static void AddSkillToGridData(Item i)
+    /// <param name="item"></param>
+    public static void AddSkillToGridData(Item item)
     {
-        if (i.work != ItemWork.cube)
+        if (item.work != ItemWork.cube)
         {
             return;
         }
@@ -357,7 +357,7 @@ public class SectionData
         if (isTaken)
         {
             //如果该格子上有道具需要重新寻找.
-            AddSkillToGridData(i);
+            AddSkillToGridData(item);
         }
         else
         {
@@ -366,7 +366,7 @@ public class SectionData
             gridData.row = tempRow;
             gridData.starColorType = StarColorType.none;
             gridData.blockerType = BlockerType.none;
-            gridData.item = i;
+            gridData.item = item;
 
 
             Global.CURR_SECTIONDATA.stageCondition.gridDateList.Add(gridData);
@@ -560,9 +560,9 @@ public class StageUserFighterInfo
     public List<int> GetSkillsList()
     {
         List<int> tempList = new List<int>();
-        foreach (Item a in defaultSkill)
+        foreach (Item item in defaultSkill)
         {
-            tempList.Add((int)a.type);
+            tempList.Add((int)item.type);
         }
         return tempList;
     }
@@ -918,9 +918,9 @@ public class VitoryData
     //--------------
 
 
-    public VitoryData(bool isSuc, int score)
+    public VitoryData(bool isSuccess, int score)
     {
-        this.isSuccess = isSuc;
+        this.isSuccess = isSuccess;
         this.getScore = score;
     }
 

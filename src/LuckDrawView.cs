@@ -81,7 +81,6 @@ public class LuckDrawView : MonoBehaviour
         if (luckDrawState == LuckDrawState.AFTERDRAW)
         {
            
-            luckDrawCon.skillData = new SkillData();
             luckDrawCon.skillData = tempSkillData;
             Back();
         }

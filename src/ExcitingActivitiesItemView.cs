@@ -51,15 +51,15 @@ public class ExcitingActivitiesItemView : MonoBehaviour
 
         // The format is "type,itemid,num" entries joined by ';'. An empty trailing entry or fewer
         // than three fields throws.
-        string[] strs = str.Split(new char[] { ';' } );
-        foreach (string s in strs)
+        string[] entries = str.Split(new char[] { ';' } );
+        foreach (string s in entries)
         {
             //ostype,itemid,num
-            string[] gs = s.Split(new char[] {','});
+            string[] fields = s.Split(new char[] {','});
             MaillContentModel m = new MaillContentModel();
-            m.type = gs[0];
-            m.skillid = gs[1];
-            m.num = int.Parse(gs[2]);
+            m.type = fields[0];
+            m.skillid = fields[1];
+            m.num = int.Parse(fields[2]);
             modeList.Add(m);
         }
         return modeList;

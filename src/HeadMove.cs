@@ -246,23 +246,23 @@ public class HeadMove : MonoBehaviour
         // to floor 6.
         if (Mathf.Abs(floorDiff) >= 6)
         {
-            FloorView tempFloorView = null;
+            FloorView jumpFloor = null;
             if (floorDiff > 0)
             {
                 //向下
-                tempFloorView = maxList.Where(p => p.Floor == tofloor + 4).FirstOrDefault();
+                jumpFloor = maxList.Where(p => p.Floor == tofloor + 4).FirstOrDefault();
             }
             if (floorDiff < 0)
             {
-                tempFloorView = maxList.Where(p => p.Floor == tofloor - 4).FirstOrDefault();
+                jumpFloor = maxList.Where(p => p.Floor == tofloor - 4).FirstOrDefault();
             }
             // If that floor is not in the list, nothing moves and isMove stays set.
-            if (tempFloorView != null)
+            if (jumpFloor != null)
             {
                 gameObject.GetComponent<UIPanel>().alpha = 1;
-                Debug.Log("from:" + currFloor + "to:" + tempFloorView.Floor);
-                currFloor = tempFloorView.Floor;
-                transform.parent = tempFloorView.gameObject.transform;
+                Debug.Log("from:" + currFloor + "to:" + jumpFloor.Floor);
+                currFloor = jumpFloor.Floor;
+                transform.parent = jumpFloor.gameObject.transform;
                 transform.localPosition = new Vector3(defaultX, floorY, 0);
 
                 MoveHead(x);
@@ -293,26 +293,26 @@ public class HeadMove : MonoBehaviour
     {
         if (currFloor != tofloor)
         {
-            FloorView tempFloorView;
+            FloorView lowerFloor;
             lock(moveLock){
-                tempFloorView = slist.Where(p => p.Floor == currFloor - 1).FirstOrDefault();
+                lowerFloor = slist.Where(p => p.Floor == currFloor - 1).FirstOrDefault();
             }
-            if (tempFloorView != null)
+            if (lowerFloor != null)
             {
-                float tempPositionX = 0;
+                float ladderX = 0;
                 // If both ladders are active the right one wins; if neither is, the avatar walks
                 // to x 0.
-                if (tempFloorView.adderLeft.gameObject.active)
+                if (lowerFloor.adderLeft.gameObject.active)
                 {
-                    tempPositionX = tempFloorView.adderLeft.transform.localPosition.x;
+                    ladderX = lowerFloor.adderLeft.transform.localPosition.x;
                 }
-                if (tempFloorView.adderRight.gameObject.active)
+                if (lowerFloor.adderRight.gameObject.active)
                 {
-                    tempPositionX = tempFloorView.adderRight.transform.localPosition.x;
+                    ladderX = lowerFloor.adderRight.transform.localPosition.x;
                 }
                 TweenPosition tp = gameObject.AddComponent<TweenPosition>();
                 tp.from = transform.localPosition;
-                tp.to = new Vector3(tempPositionX, transform.localPosition.y, 0);
+                tp.to = new Vector3(ladderX, transform.localPosition.y, 0);
                 tp.duration = speed;
                 tp.AddOnFinished(delegate
                 {
@@ -348,14 +348,14 @@ public class HeadMove : MonoBehaviour
         }
         twnPos = gameObject.AddComponent<TweenPosition>();
 
-        FloorView tempFloorView;
+        FloorView lowerFloor;
         lock (moveLock)
         {
-            tempFloorView = slist.Where(p => p.Floor == currFloor - 1).FirstOrDefault();
+            lowerFloor = slist.Where(p => p.Floor == currFloor - 1).FirstOrDefault();
         }
 
         // Floor below is missing: the walk is re-planned, and isMove is cleared after that call.
-        if (tempFloorView == null)
+        if (lowerFloor == null)
         {
             MoveHead(x);
             isMove = false;
@@ -363,8 +363,8 @@ public class HeadMove : MonoBehaviour
         }
         // The avatar is reparented before the tween reads its localPosition, so from is already in
         // the new floor's coordinates.
-        gameObject.transform.parent = tempFloorView.gameObject.transform;
-        Debug.Log("from:" + currFloor + "to:" + tempFloorView.Floor);
+        gameObject.transform.parent = lowerFloor.gameObject.transform;
+        Debug.Log("from:" + currFloor + "to:" + lowerFloor.Floor);
         twnPos.from = transform.localPosition;
         twnPos.to = new Vector3(transform.localPosition.x, floorY, 0);
         twnPos.duration = speed;
@@ -400,11 +400,11 @@ public class HeadMove : MonoBehaviour
         twnPos.AddOnFinished(delegate
         {
             Destroy(twnPos);
-            FloorView tempFloorView = NGUITools.FindInParents<FloorView>(gameObject);
+            FloorView headFloor = NGUITools.FindInParents<FloorView>(gameObject);
 
             // A click during a walk only changes tagetFloor and tagetDoor, and this check picks up
             // the change.
-            if (tagetFloor != null && tagetFloor != tempFloorView)
+            if (tagetFloor != null && tagetFloor != headFloor)
             {
                 MoveHead(defaultX);
                 Debug.Log("tagetFloor");

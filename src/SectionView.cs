@@ -150,7 +150,7 @@ public class SectionView : BaseView
     {
         GameObject floorgo = Resources.Load(resPath+"Prefab_Floor 1") as GameObject;
         GameObject floorbg = Resources.Load(resPath+"FloorBg") as GameObject;
-        GameObject floorButton = Resources.Load(resPath + "aldder") as GameObject;
+        GameObject floorLadder = Resources.Load(resPath + "aldder") as GameObject;
         GameObject floorback_bg = Resources.Load(resPath + "back_bg") as GameObject;
         GameObject floormask = Resources.Load(resPath + "Mask") as GameObject;
         IEnumerable<IGrouping<int, SectionModel>> groupByLocation =
@@ -167,7 +167,7 @@ public class SectionView : BaseView
 			{
 				GameObject go = NGUITools.AddChild(grid, floorgo);
 				FloorView fv_t = go.GetComponent <FloorView>();
-				fv_t.Create(floorbg, floorButton, floorback_bg, floormask, null);
+				fv_t.Create(floorbg, floorLadder, floorback_bg, floormask, null);
 			}
 
         }
@@ -178,7 +178,7 @@ public class SectionView : BaseView
                 GameObject go = NGUITools.AddChild(grid, floorgo);
                 FloorView fv_t = go.GetComponent<FloorView>();
                 fv_t.Floor = -1;
-                fv_t.Create(floorbg, floorButton, floorback_bg, floormask, null);
+                fv_t.Create(floorbg, floorLadder, floorback_bg, floormask, null);
             }
         }
         foreach (var item in glist)
@@ -189,7 +189,7 @@ public class SectionView : BaseView
 			fv.sectionView = this;
 			MPanel.onClipMove += fv.OnMove;
             fv.OnCreate += this.CreatFloor;
-            fv.Create(floorbg, floorButton, floorback_bg, floormask, item);
+            fv.Create(floorbg, floorLadder, floorback_bg, floormask, item);
             // headCurrFloor of -1 means no saved position, so the marker goes on the player's max
             // floor; -99999 in headCurrX means no saved x.
             if(Global.headCurrFloor == -1)
@@ -274,12 +274,12 @@ public class SectionView : BaseView
     public void CreatFloor(FloorView fv)
     {
         GameObject floorbg = Resources.Load(resPath + "FloorBg") as GameObject;
-        GameObject floorButton = Resources.Load(resPath + "aldder") as GameObject;
+        GameObject floorLadder = Resources.Load(resPath + "aldder") as GameObject;
         GameObject floorback_bg = Resources.Load(resPath + "back_bg") as GameObject;
         GameObject floormask = Resources.Load(resPath + "Mask") as GameObject;
         // Rebuilds a recycled floor from its group; a floor with no group gives null here.
         IGrouping<int, SectionModel> model = glist.Where(a => (a.Key == fv.Floor)).FirstOrDefault();
-        fv.Create(floorbg, floorButton, floorback_bg, floormask, model);
+        fv.Create(floorbg, floorLadder, floorback_bg, floormask, model);
         foreach (var st in model)
         {
             

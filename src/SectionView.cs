@@ -59,7 +59,7 @@ public class SectionView : BaseView
     public void Start()
     {
         FingerGesturesInitializer fg = (Instantiate(prefab_gofinger) as GameObject).GetComponent<FingerGesturesInitializer>();
-        FingerGestures finger = fg.initView();
+        fg.initView();
         Destroy(fg.gameObject);
         isTouch = true;
         // Slider maps floors onto 0..1 at one hundredth per floor until the first drag recomputes

@@ -29,13 +29,13 @@ public class ExcitingActivitiesController : BaseController
     /// </summary>
     public static bool CheckAutoAppear()
     {
-        string nowTime=PlayerPrefs.GetString(strLocalFirstTime);
+        string firstTimeFlag=PlayerPrefs.GetString(strLocalFirstTime);
         string lastTime = PlayerPrefs.GetString(strLocalLastTime);
         DateTime dt = DateTime.Now;
         // The stored date uses the device's short date format, so changing the locale also makes
         // this compare unequal.
-        string day = dt.ToShortDateString().ToString();
-        if (nowTime == string.Empty)
+        string day = dt.ToShortDateString();
+        if (firstTimeFlag == string.Empty)
         {
             PlayerPrefs.SetString(strLocalFirstTime, "exit");
             PlayerPrefs.SetString(strLocalLastTime, day);
@@ -54,7 +54,7 @@ public class ExcitingActivitiesController : BaseController
     public static void CheckAutoAppearOpen()
     {
         DateTime dt = DateTime.Now;
-        string day = dt.ToShortDateString().ToString();
+        string day = dt.ToShortDateString();
         PlayerPrefs.SetString(strLocalLastTime, day);
     }
     

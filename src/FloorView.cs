@@ -52,8 +52,7 @@ public class FloorView : MonoBehaviour
 		if (floorInfo == null) {
 			bg.GetComponent<UISprite> ().spriteName = bgname;
 
-			GameObject tempmask = NGUITools.AddChild (grid, mask);
-			this.mask = tempmask;
+			this.mask = NGUITools.AddChild (grid, mask);
 			return;
 		} 
 
@@ -97,7 +96,7 @@ public class FloorView : MonoBehaviour
 		
 			bottomBG = NGUITools.AddChild (this.gameObject, botBg);
 
-			bottomBG.transform.transform.localPosition = bgbar.transform.localPosition;
+			bottomBG.transform.localPosition = bgbar.transform.localPosition;
 		}
 
 		// Only floors from 1 up to the player's max floor are tappable; others get a mask.
@@ -118,8 +117,7 @@ public class FloorView : MonoBehaviour
 
 		}else {
 			
-			GameObject tempmask = NGUITools.AddChild (grid, mask);
-			this.mask = tempmask;
+			this.mask = NGUITools.AddChild (grid, mask);
 
 		}
 		isShow = true;
@@ -191,9 +189,6 @@ public class FloorView : MonoBehaviour
 
 	void GetRect (out Vector3 center, out float min, out float max)
 	{
-		float width = 450;
-		float h = width * 2;
-		Vector3 tempPos = this.transform.position;
 	
 		Vector3[] corners =sectionView.MPanel.worldCorners;
 
@@ -261,7 +256,7 @@ public class FloorView : MonoBehaviour
 		adderRight.SetActive (false);
 		adderLeft.SetActive (false);
 
-		IEnumerable<SectionModel> temp = from a in list where a.tinySectionDefine.floor == index select a;
+		IEnumerable<SectionModel> floorSections = from a in list where a.tinySectionDefine.floor == index select a;
 
 
 		// Same odd/even ladder side rule as Create.
@@ -271,7 +266,7 @@ public class FloorView : MonoBehaviour
 		} else {
 			adderRight.SetActive (true);
 		}
-		foreach (SectionModel tinySection in temp) {
+		foreach (SectionModel tinySection in floorSections) {
 
 			// doorPos is one-based into transformList; it must lie between 1 and the list length.
 			SctionItemView item = transformList [tinySection.tinySectionDefine.doorPos - 1].gameObject.GetComponent<SctionItemView> ();
@@ -303,16 +298,16 @@ public class FloorView : MonoBehaviour
 		Vector3 p = transformList [sd.tinySectionDefine.doorPos - 1].localPosition;
 		item.transform.localPosition = p;
 
-		SctionItemView item2 = item.GetComponent<SctionItemView> ();
+		SctionItemView itemView = item.GetComponent<SctionItemView> ();
 
-		item2.TinySD = sd.tinySectionDefine;
+		itemView.TinySD = sd.tinySectionDefine;
 
-		item2.Starts = sd.star;
+		itemView.Starts = sd.star;
 
 		// Remembers the door matching the target section so OnMove keeps it alive.
-		if (item2.TinySD.sectionId == sectionView.toSectionId) {
+		if (itemView.TinySD.sectionId == sectionView.toSectionId) {
 			
-			sectionView.siv = item2;
+			sectionView.siv = itemView;
 		}
 	}
 

@@ -31,8 +31,8 @@ public class HeadMove : MonoBehaviour
     public SctionItemView tagetDoor;
     public GameObject headBg;
 
-    private float mytime = 1;
-    private object o = new object();
+    private float headRefreshTime = 1;
+    private object moveLock = new object();
     public Action OnMoveFinish;
     public FloorView tagetFloor;
     public SectionView sv;
@@ -132,7 +132,7 @@ public class HeadMove : MonoBehaviour
     {
         // A new walk is ignored while the door animation of the last one is still playing.
         if(isAnimPlay) return;
-        lock (o)
+        lock (moveLock)
         {
             isMove = true;
         }
@@ -160,11 +160,11 @@ public class HeadMove : MonoBehaviour
     {
         // The avatar sprite is refreshed about once a second, so a changed head shows without an
         // event.
-        mytime -= Time.deltaTime;
-        if (mytime <= 0)
+        headRefreshTime -= Time.deltaTime;
+        if (headRefreshTime <= 0)
         {
             headIco.spriteName = "picture_" + Global.USER_DATA.head;
-            mytime = 1;
+            headRefreshTime = 1;
         }
     }
 
@@ -236,33 +236,33 @@ public class HeadMove : MonoBehaviour
             return;
         }
         tofloor = tagetFloor.Floor;
-        int a = currFloor - tofloor;
-        Debug.Log("tf :" + a);
+        int floorDiff = currFloor - tofloor;
+        Debug.Log("tf :" + floorDiff);
 
         //maxList是过滤过后的floorViewList
         List<FloorView> maxList = sv.floorViewList;
         // Six or more floors away, the avatar skips walking and is placed directly four floors
         // short of the target, then walks the rest; for example from floor 2 to floor 10 it jumps
         // to floor 6.
-        if (Mathf.Abs(a) >= 6)
+        if (Mathf.Abs(floorDiff) >= 6)
         {
-            FloorView tempFloorView = null;
-            if (a > 0)
+            FloorView jumpFloor = null;
+            if (floorDiff > 0)
             {
                 //向下
-                tempFloorView = maxList.Where(p => p.Floor == tofloor + 4).FirstOrDefault();
+                jumpFloor = maxList.Where(p => p.Floor == tofloor + 4).FirstOrDefault();
             }
-            if (a < 0)
+            if (floorDiff < 0)
             {
-                tempFloorView = maxList.Where(p => p.Floor == tofloor - 4).FirstOrDefault();
+                jumpFloor = maxList.Where(p => p.Floor == tofloor - 4).FirstOrDefault();
             }
             // If that floor is not in the list, nothing moves and isMove stays set.
-            if (tempFloorView != null)
+            if (jumpFloor != null)
             {
                 gameObject.GetComponent<UIPanel>().alpha = 1;
-                Debug.Log("from:" + currFloor + "to:" + tempFloorView.Floor);
-                currFloor = tempFloorView.Floor;
-                transform.parent = tempFloorView.gameObject.transform;
+                Debug.Log("from:" + currFloor + "to:" + jumpFloor.Floor);
+                currFloor = jumpFloor.Floor;
+                transform.parent = jumpFloor.gameObject.transform;
                 transform.localPosition = new Vector3(defaultX, floorY, 0);
 
                 MoveHead(x);
@@ -271,15 +271,15 @@ public class HeadMove : MonoBehaviour
         }
         else
         {
-            if (a > 0)
+            if (floorDiff > 0)
             {
                 DownMoveFirst(maxList, x);
             }
-            else if (a < 0)
+            else if (floorDiff < 0)
             {
                 UpMoveFirst(maxList, x);
             }
-            else if (a == 0)
+            else if (floorDiff == 0)
             {
                 MoveInCurrFloor(x);
             }
@@ -293,31 +293,31 @@ public class HeadMove : MonoBehaviour
     {
         if (currFloor != tofloor)
         {
-            FloorView tempFloorView;
-            lock(o){
-                tempFloorView = slist.Where(p => p.Floor == currFloor - 1).FirstOrDefault();
+            FloorView lowerFloor;
+            lock(moveLock){
+                lowerFloor = slist.Where(p => p.Floor == currFloor - 1).FirstOrDefault();
             }
-            if (tempFloorView != null)
+            if (lowerFloor != null)
             {
-                float tempPositionX = 0;
+                float ladderX = 0;
                 // If both ladders are active the right one wins; if neither is, the avatar walks
                 // to x 0.
-                if (tempFloorView.adderLeft.gameObject.active)
+                if (lowerFloor.adderLeft.gameObject.active)
                 {
-                    tempPositionX = tempFloorView.adderLeft.transform.localPosition.x;
+                    ladderX = lowerFloor.adderLeft.transform.localPosition.x;
                 }
-                if (tempFloorView.adderRight.gameObject.active)
+                if (lowerFloor.adderRight.gameObject.active)
                 {
-                    tempPositionX = tempFloorView.adderRight.transform.localPosition.x;
+                    ladderX = lowerFloor.adderRight.transform.localPosition.x;
                 }
                 TweenPosition tp = gameObject.AddComponent<TweenPosition>();
                 tp.from = transform.localPosition;
-                tp.to = new Vector3(tempPositionX, transform.localPosition.y, 0);
+                tp.to = new Vector3(ladderX, transform.localPosition.y, 0);
                 tp.duration = speed;
                 tp.AddOnFinished(delegate
                 {
   
-                    lock (o)
+                    lock (moveLock)
                     {
                         DownMoveSecond(slist, x);
                     }
@@ -348,14 +348,14 @@ public class HeadMove : MonoBehaviour
         }
         twnPos = gameObject.AddComponent<TweenPosition>();
 
-        FloorView tempFloorView;
-        lock (o)
+        FloorView lowerFloor;
+        lock (moveLock)
         {
-            tempFloorView = slist.Where(p => p.Floor == currFloor - 1).FirstOrDefault();
+            lowerFloor = slist.Where(p => p.Floor == currFloor - 1).FirstOrDefault();
         }
 
         // Floor below is missing: the walk is re-planned, and isMove is cleared after that call.
-        if (tempFloorView == null)
+        if (lowerFloor == null)
         {
             MoveHead(x);
             isMove = false;
@@ -363,18 +363,18 @@ public class HeadMove : MonoBehaviour
         }
         // The avatar is reparented before the tween reads its localPosition, so from is already in
         // the new floor's coordinates.
-        gameObject.transform.parent = tempFloorView.gameObject.transform;
-        Debug.Log("from:" + currFloor + "to:" + tempFloorView.Floor);
+        gameObject.transform.parent = lowerFloor.gameObject.transform;
+        Debug.Log("from:" + currFloor + "to:" + lowerFloor.Floor);
         twnPos.from = transform.localPosition;
         twnPos.to = new Vector3(transform.localPosition.x, floorY, 0);
         twnPos.duration = speed;
         twnPos.AddOnFinished(delegate
         {
-            lock (o)
+            lock (moveLock)
             {
                 Destroy(twnPos);
                 Debug.Log("vertical over, next:");
-                lock (o)
+                lock (moveLock)
                 {
                     Debug.Log("currFloor now as :"+currFloor);
                     currFloor = currFloor - 1;
@@ -400,11 +400,11 @@ public class HeadMove : MonoBehaviour
         twnPos.AddOnFinished(delegate
         {
             Destroy(twnPos);
-            FloorView tempFloorView = NGUITools.FindInParents<FloorView>(gameObject);
+            FloorView headFloor = NGUITools.FindInParents<FloorView>(gameObject);
 
             // A click during a walk only changes tagetFloor and tagetDoor, and this check picks up
             // the change.
-            if (tagetFloor != null && tagetFloor != tempFloorView)
+            if (tagetFloor != null && tagetFloor != headFloor)
             {
                 MoveHead(defaultX);
                 Debug.Log("tagetFloor");
@@ -454,26 +454,26 @@ public class HeadMove : MonoBehaviour
             if (fv != null)
             {
                 Debug.Log("fv2:" + fv.Floor);
-                float tx = 0;
+                float ladderX = 0;
                 // If both ladders are active the right one wins.
                 if (fv.adderLeft.gameObject.active)
                 {
-                    tx = fv.adderLeft.transform.localPosition.x;
+                    ladderX = fv.adderLeft.transform.localPosition.x;
                 }
                 if (fv.adderRight.gameObject.active)
                 {
-                    tx = fv.adderRight.transform.localPosition.x;
+                    ladderX = fv.adderRight.transform.localPosition.x;
                 }
-                Debug.Log("tx:" + tx);
+                Debug.Log("tx:" + ladderX);
                 TweenPosition twnPos = gameObject.AddComponent<TweenPosition>();
                 twnPos.from = transform.localPosition;
-                twnPos.to = new Vector3(tx, transform.localPosition.y, 0);
+                twnPos.to = new Vector3(ladderX, transform.localPosition.y, 0);
                 twnPos.duration = speed;
 
                 Debug.Log("start first move!");
                 TweenPosition twnPos2 = gameObject.AddComponent<TweenPosition>();
-                twnPos2.from = new Vector3(tx, transform.localPosition.y, 0);
-                twnPos2.to = new Vector3(tx, floorTopY, 0);
+                twnPos2.from = new Vector3(ladderX, transform.localPosition.y, 0);
+                twnPos2.to = new Vector3(ladderX, floorTopY, 0);
                 twnPos2.duration = speed;
                 twnPos2.delay = speed;
                 Debug.Log("start second move!");
@@ -484,13 +484,13 @@ public class HeadMove : MonoBehaviour
 
                 twnPos2.AddOnFinished(delegate
                 {
-                    lock (o)
+                    lock (moveLock)
                     {
                         Destroy(twnPos);
                         Destroy(twnPos2);
                         Debug.Log("end second move!");
-                        FloorView fv3 = slist.Where(p => p.Floor == currFloor + 1).FirstOrDefault();
-                        if (fv3 == null)
+                        FloorView upperFloor = slist.Where(p => p.Floor == currFloor + 1).FirstOrDefault();
+                        if (upperFloor == null)
                         {
                             Debug.Log("fv3 is null");
                             isMove = false;
@@ -499,8 +499,8 @@ public class HeadMove : MonoBehaviour
                         Debug.Log("set parent");
                         // After the climb the avatar is reparented to the floor above and
                         // currFloor goes up by one before the walk continues.
-                        gameObject.transform.parent = fv3.gameObject.transform;
-                        Debug.Log("from:" + currFloor + "to:" + fv3.Floor);
+                        gameObject.transform.parent = upperFloor.gameObject.transform;
+                        Debug.Log("from:" + currFloor + "to:" + upperFloor.Floor);
                         currFloor++;
                         Global.headCurrFloor = currFloor;
                         MoveHead(x);
@@ -538,20 +538,20 @@ public class HeadMove : MonoBehaviour
         twnPos.AddOnFinished(delegate
         {
             Debug.Log("end second move start");
-            lock (o)
+            lock (moveLock)
             {
                 Destroy(twnPos);
                 Debug.Log("end second move!");
-                FloorView fv3 = slist.Where(p => p.Floor == currFloor + 1).FirstOrDefault();
-                if (fv3 == null)
+                FloorView upperFloor = slist.Where(p => p.Floor == currFloor + 1).FirstOrDefault();
+                if (upperFloor == null)
                 {
                     Debug.Log("fv3 is null");
                     isMove = false;
                     return;
                 }
                 Debug.Log("set parent");
-                gameObject.transform.parent = fv3.gameObject.transform;
-                Debug.Log("from:" + currFloor + "to:" + fv3.Floor);
+                gameObject.transform.parent = upperFloor.gameObject.transform;
+                Debug.Log("from:" + currFloor + "to:" + upperFloor.Floor);
                 currFloor++;
                 Global.headCurrFloor = currFloor;
                 MoveHead(x);
@@ -573,7 +573,7 @@ public class HeadMove : MonoBehaviour
     /// </summary>
     public void OnFinish(){
         Debug.Log("move finish!");
-        lock (o)
+        lock (moveLock)
         {
             isMove = false;
         }

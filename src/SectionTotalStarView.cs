@@ -10,7 +10,6 @@ public class SectionTotalStarView : MonoBehaviour
 	
 	public UIGrid gird;
 	private List<UISprite> spNums;
-	private int _num;
 	private int lastCount;
 
 
@@ -126,8 +125,8 @@ public class SectionTotalStarView : MonoBehaviour
 
         GameObject prefab = Resources.Load("PrefabLight/Moudle/Section/Prefab_Section_TotalStar") as GameObject;
         GameObject obj = NGUITools.AddChild(parent, prefab);
-        SectionTotalStarView svd = obj.GetComponent<SectionTotalStarView>();
+        SectionTotalStarView view = obj.GetComponent<SectionTotalStarView>();
 
-        return svd;
+        return view;
     }
 }

@@ -61,7 +61,7 @@ public class UITaskController : BaseController
 
         foreach (SingleMission songMission in missions)
         {
-            if (songMission.status == 1)
+            if (songMission.status == (int)TaskState.Finish)
             {
                 //可以领取
                 mList.Add(songMission);
@@ -71,7 +71,7 @@ public class UITaskController : BaseController
 
         foreach (SingleMission songMission in missions)
         {
-            if (songMission.status == 0)
+            if (songMission.status == (int)TaskState.notFinish)
             {
                 mList.Add(songMission);
             }
@@ -79,7 +79,7 @@ public class UITaskController : BaseController
 
         foreach (SingleMission songMission in missions)
         {
-            if (songMission.status == 2)
+            if (songMission.status == (int)TaskState.HaveRewards)
             {
                 mList.Add(songMission);
             }
@@ -106,12 +106,12 @@ public class UITaskController : BaseController
         int max = listMissions.Count;
         foreach (SingleMission mission1 in listMissions)
         {
-            if (mission1.status == 1 || mission1.status == 2)
+            if (mission1.status == (int)TaskState.Finish || mission1.status == (int)TaskState.HaveRewards)
             {
                 cur++;
             }
 
-            if (mission1.status == 1)
+            if (mission1.status == (int)TaskState.Finish)
             {
                 Global.isNewMission = true;
             }
@@ -143,7 +143,7 @@ public class UITaskController : BaseController
 
         foreach (SingleMission mission1 in mission.missionList)
         {
-            if (mission1.status == 1)
+            if (mission1.status == (int)TaskState.Finish)
             {
                 isNew = true;
             }

@@ -59,29 +59,29 @@ public class UITaskController : BaseController
     {
         List<SingleMission> mList = new List<SingleMission>();
 
-        foreach (SingleMission songMission in missions)
+        foreach (SingleMission singleMission in missions)
         {
-            if (songMission.status == (int)TaskState.Finish)
+            if (singleMission.status == (int)TaskState.Finish)
             {
                 //可以领取
-                mList.Add(songMission);
+                mList.Add(singleMission);
             }
         }
 
 
-        foreach (SingleMission songMission in missions)
+        foreach (SingleMission singleMission in missions)
         {
-            if (songMission.status == (int)TaskState.notFinish)
+            if (singleMission.status == (int)TaskState.notFinish)
             {
-                mList.Add(songMission);
+                mList.Add(singleMission);
             }
         }
 
-        foreach (SingleMission songMission in missions)
+        foreach (SingleMission singleMission in missions)
         {
-            if (songMission.status == (int)TaskState.HaveRewards)
+            if (singleMission.status == (int)TaskState.HaveRewards)
             {
-                mList.Add(songMission);
+                mList.Add(singleMission);
             }
         }
 
@@ -104,14 +104,14 @@ public class UITaskController : BaseController
         int cur = 0;
         // Both claimable and claimed missions count as done for the progress shown.
         int max = listMissions.Count;
-        foreach (SingleMission mission1 in listMissions)
+        foreach (SingleMission singleMission in listMissions)
         {
-            if (mission1.status == (int)TaskState.Finish || mission1.status == (int)TaskState.HaveRewards)
+            if (singleMission.status == (int)TaskState.Finish || singleMission.status == (int)TaskState.HaveRewards)
             {
                 cur++;
             }
 
-            if (mission1.status == (int)TaskState.Finish)
+            if (singleMission.status == (int)TaskState.Finish)
             {
                 Global.isNewMission = true;
             }
@@ -141,9 +141,9 @@ public class UITaskController : BaseController
             isNew = true;
         }
 
-        foreach (SingleMission mission1 in mission.missionList)
+        foreach (SingleMission singleMission in mission.missionList)
         {
-            if (mission1.status == (int)TaskState.Finish)
+            if (singleMission.status == (int)TaskState.Finish)
             {
                 isNew = true;
             }

@@ -37,12 +37,12 @@ public class UITaskController : BaseController
 
     public void InitView()
     {
-        GameObject tmp = UIManager.instance.ShowPanel("Task/Prefab_UITask", "001");
+        GameObject panel = UIManager.instance.ShowPanel("Task/Prefab_UITask", "001");
 
-        view = tmp.GetComponent<UITaskView>();
+        view = panel.GetComponent<UITaskView>();
         view.controller = this;
         view.InitView();
-        UIManager.instance.CreateTopMoudle(tmp);
+        UIManager.instance.CreateTopMoudle(panel);
     }
 
     public void InitData()

@@ -120,8 +120,8 @@ public class UITaskController : BaseController
         //求出重置时间
         DateTime dt = DateTime.Now.AddDays(1);
         // Midnight at the start of tomorrow, local time.
-        DateTime dtNow = new DateTime(dt.Year, dt.Month, dt.Day, 0, 0, 0);
-        TimeSpan ts = dtNow - DateTime.Now;
+        DateTime midnight = new DateTime(dt.Year, dt.Month, dt.Day, 0, 0, 0);
+        TimeSpan ts = midnight - DateTime.Now;
 
         // Time left until local midnight as hours:minutes, e.g. 5h 30m left shows "05:30".
         string nextTime = ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00");

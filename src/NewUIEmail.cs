@@ -497,11 +497,11 @@ public class ReadAndHandlerEmail : MonoBehaviour
             //计算各种奖励的总和金币、钻石、各种技能
             for (int i = 0; i < mail.awardlist.Count; i++)
             {
-                if (mail.awardlist[i].type == 2)
+                if (mail.awardlist[i].type == (int)moneyType.Gem)
                 {
                     diamiondNum += mail.awardlist[i].num;
                 }
-                else if (mail.awardlist[i].type == 3)
+                else if (mail.awardlist[i].type == (int)moneyType.Coin)
                 {
                     glodNum += mail.awardlist[i].num;
                 }

@@ -442,8 +442,8 @@ public class NewUIEmailView : BaseView
     private void RemoveItemAndRePosition()
     {
         UIGrid itemGrid = parentObj.GetComponent<UIGrid>();
-        UIScrollView sv = parentObj.transform.parent.GetComponent<UIScrollView>();
-        sv.ResetPosition();
+        UIScrollView scrollView = parentObj.transform.parent.GetComponent<UIScrollView>();
+        scrollView.ResetPosition();
         itemGrid.arrangement = UIGrid.Arrangement.Vertical;
         itemGrid.Reposition();
         Debug.Log("suceess");

@@ -477,7 +477,7 @@ public class ReadAndHandlerEmail : MonoBehaviour
     /// <summary>
     /// Award counts indexed by the skill id's third and fourth digits, so indices run from 0 to 99.
     /// </summary>
-    private int[] SKill = new int[100];
+    private int[] skillCounts = new int[100];
     #endregion
     #region 功能函数
     private void Start()
@@ -529,9 +529,9 @@ public class ReadAndHandlerEmail : MonoBehaviour
             }
             // Turns each non-zero slot back into a full id, e.g. slot 12 gives 6012. This holds
             // only for ids that start with 60.
-            for (int i = 0; i < SKill.Length; i++)
+            for (int i = 0; i < skillCounts.Length; i++)
             {
-                if (SKill[i] != 0)
+                if (skillCounts[i] != 0)
                 {
                     index++;
                     tempObj = NGUITools.AddChild(awardParentObj, view.prefab_MailAward);
@@ -539,7 +539,7 @@ public class ReadAndHandlerEmail : MonoBehaviour
                     int num = 6000 + i;
                     itemSp.gameObject.SetActive(true);
                     itemSp.spriteName = NewUIEmailItem.Show(num);
-                    tempObj.transform.FindChild("num").GetComponent<UILabel>().text = SKill[i] + "";
+                    tempObj.transform.FindChild("num").GetComponent<UILabel>().text = skillCounts[i] + "";
                 }
             }
         }
@@ -586,7 +586,7 @@ public class ReadAndHandlerEmail : MonoBehaviour
     private void CalItem(int itemId,int num) {
         tempNum = 0;
         tempNum = int.Parse(itemId.ToString().Substring(2, 2));
-        SKill[tempNum] += num;
+        skillCounts[tempNum] += num;
     }
     /// <summary>
     /// A successful claim is followed by a delete request. A failed claim closes this window and

@@ -28,7 +28,7 @@ public class NewUIEmailItem : MonoBehaviour
     private ReadAndHandlerEmail readHander;
     private int glodNum;//玩家领取的道具金币数量
     private int diamiondNum;//玩家领取的道具钻石数量
-    private Vector3 tempV = new Vector3(0.001f,0.001f,0.001f);
+    private Vector3 hiddenScale = new Vector3(0.001f,0.001f,0.001f);
     #endregion
     #region 功能函数
     //单击事件
@@ -46,7 +46,7 @@ public class NewUIEmailItem : MonoBehaviour
         gameObject.GetComponent<BoxCollider>().enabled = false;
         // The list is shrunk to 0.001 rather than deactivated. The detail handlers restore it to
         // Vector3.one when they close.
-        view.showAllEmailObj.transform.localScale = tempV;
+        view.showAllEmailObj.transform.localScale = hiddenScale;
         view.itemMail = this;
         // The row object's name holds the mail id (set in CreateAndShowMail), so a row renamed to
         // anything else makes this parse throw.

@@ -12,8 +12,8 @@ public class CreateAchievement : MonoBehaviour
     /// <summary>
     /// Scale used to hide a panel without deactivating it, so its objects keep existing.
     /// </summary>
-    private Vector3 tempV = new Vector3(0.001f, 0.001f, 0.001f);
-    private Vector3 tempV1 = new Vector3(1, 1, 1);
+    private Vector3 hiddenScale = new Vector3(0.001f, 0.001f, 0.001f);
+    private Vector3 shownScale = new Vector3(1, 1, 1);
 
     public UIAchievementView view;
 
@@ -139,10 +139,10 @@ public class CreateAchievement : MonoBehaviour
         // panels are not switched while items are still being added.
         if (this.view.count == 4)
         {
-            this.view.pveObj.transform.localScale = this.tempV;
-            this.view.pvpObj.transform.localScale = this.tempV;
-            this.view.personObj.transform.localScale = this.tempV;
-            this.view.allObj.transform.localScale = this.tempV1;
+            this.view.pveObj.transform.localScale = this.hiddenScale;
+            this.view.pvpObj.transform.localScale = this.hiddenScale;
+            this.view.personObj.transform.localScale = this.hiddenScale;
+            this.view.allObj.transform.localScale = this.shownScale;
         }
     }
 

@@ -33,8 +33,8 @@ public class UIAchievementView : BaseView
     string normalBg = "btn_green_2";
     string darkName = "btn_triangle_1";
     string normalName = "btn_triangle";
-    private Vector3 tempV = new Vector3(0.001f, 0.001f, 0.001f);
-    private Vector3 tempV1 = new Vector3(1, 1, 1);
+    private Vector3 hiddenScale = new Vector3(0.001f, 0.001f, 0.001f);
+    private Vector3 shownScale = new Vector3(1, 1, 1);
     string darkAll = "word_04";
     string normalAll = "word_04_1";
     string darkPVE = "word_03";
@@ -89,10 +89,10 @@ public class UIAchievementView : BaseView
                 this.tabPvpObj.GetComponent<UISprite>().spriteName = darkPVP;
                 this.tabPersonObj.GetComponent<UISprite>().spriteName = darkPerson;
                 this.spriteArr[0].spriteName = normalBg;
-                this.pveObj.transform.localScale = tempV;
-                this.pvpObj.transform.localScale = tempV;
-                this.personObj.transform.localScale = tempV;
-                this.allObj.transform.localScale = tempV1;
+                this.pveObj.transform.localScale = hiddenScale;
+                this.pvpObj.transform.localScale = hiddenScale;
+                this.personObj.transform.localScale = hiddenScale;
+                this.allObj.transform.localScale = shownScale;
                 break;
             case "PVE":
                 this.spriteArr[2].spriteName = normalBg;
@@ -100,10 +100,10 @@ public class UIAchievementView : BaseView
                 this.tabPveObj.GetComponent<UISprite>().spriteName = normalPVE;
                 this.tabPvpObj.GetComponent<UISprite>().spriteName = darkPVP;
                 this.tabPersonObj.GetComponent<UISprite>().spriteName = darkPerson;
-                this.pveObj.transform.localScale = tempV1;
-                this.pvpObj.transform.localScale = tempV;
-                this.personObj.transform.localScale = tempV;
-                this.allObj.transform.localScale = tempV;
+                this.pveObj.transform.localScale = shownScale;
+                this.pvpObj.transform.localScale = hiddenScale;
+                this.personObj.transform.localScale = hiddenScale;
+                this.allObj.transform.localScale = hiddenScale;
                 break;
             case "PVP":
                 this.spriteArr[3].spriteName = normalBg;
@@ -111,10 +111,10 @@ public class UIAchievementView : BaseView
                 this.tabPveObj.GetComponent<UISprite>().spriteName = darkPVE;
                 this.tabPvpObj.GetComponent<UISprite>().spriteName = normalPVP;
                 this.tabPersonObj.GetComponent<UISprite>().spriteName = darkPerson;
-                this.pveObj.transform.localScale = tempV;
-                this.pvpObj.transform.localScale = tempV1;
-                this.personObj.transform.localScale = tempV;
-                this.allObj.transform.localScale = tempV;
+                this.pveObj.transform.localScale = hiddenScale;
+                this.pvpObj.transform.localScale = shownScale;
+                this.personObj.transform.localScale = hiddenScale;
+                this.allObj.transform.localScale = hiddenScale;
                 break;
             case "Person":
                 this.spriteArr[1].spriteName = normalBg;
@@ -122,10 +122,10 @@ public class UIAchievementView : BaseView
                 this.tabPveObj.GetComponent<UISprite>().spriteName = darkPVE;
                 this.tabPvpObj.GetComponent<UISprite>().spriteName = darkPVP;
                 this.tabPersonObj.GetComponent<UISprite>().spriteName = normalPerson;
-                this.pveObj.transform.localScale = tempV;
-                this.pvpObj.transform.localScale = tempV;
-                this.personObj.transform.localScale = tempV1;
-                this.allObj.transform.localScale = tempV;
+                this.pveObj.transform.localScale = hiddenScale;
+                this.pvpObj.transform.localScale = hiddenScale;
+                this.personObj.transform.localScale = shownScale;
+                this.allObj.transform.localScale = hiddenScale;
                 break;
         }
     }

@@ -210,22 +210,22 @@ public class CreateAchievement : MonoBehaviour
     /// </summary>
     private void CreateItem(Ach ach, int index, bool isLast)
     {
-        GameObject gameObject = NGUITools.AddChild(this.parentObj, this.prefab_AchievementItem);
+        GameObject itemObj = NGUITools.AddChild(this.parentObj, this.prefab_AchievementItem);
 
-        UIAchievementItemView component = gameObject.GetComponent<UIAchievementItemView>();
-        gameObject.GetComponent<UIAchievementItemView>().achInfo = ach;
-        gameObject.name = "Achievement|" + ach.achId;
+        UIAchievementItemView itemView = itemObj.GetComponent<UIAchievementItemView>();
+        itemObj.GetComponent<UIAchievementItemView>().achInfo = ach;
+        itemObj.name = "Achievement|" + ach.achId;
 
-        AchievementExplain achiExplain = gameObject.GetComponent<UIAchievementItemView>().achiExplain = this.GetAchievementExplainInfoByAchId(ach.achId);
+        AchievementExplain achiExplain = itemObj.GetComponent<UIAchievementItemView>().achiExplain = this.GetAchievementExplainInfoByAchId(ach.achId);
         if (ach.status == 0)
         {
-            this.ShowFrameWhenMiss(index, component, isLast);
+            this.ShowFrameWhenMiss(index, itemView, isLast);
         }
         else
         {
-            this.ShowFrameWhenReach(index, component, isLast);
+            this.ShowFrameWhenReach(index, itemView, isLast);
         }
-        UILabel component2 = gameObject.transform.FindChild("Name").GetComponent<UILabel>();
+        UILabel nameLabel = itemObj.transform.FindChild("Name").GetComponent<UILabel>();
         string text;
         if (ach.status == 0)
         {
@@ -235,8 +235,8 @@ public class CreateAchievement : MonoBehaviour
         {
             text = "[ffffff]" + achiExplain.name + "[-]";
         }
-        component2.text = text;
-        UISprite component3 = gameObject.transform.FindChild("icon").GetComponent<UISprite>();
+        nameLabel.text = text;
+        UISprite iconSprite = itemObj.transform.FindChild("icon").GetComponent<UISprite>();
         string spriteName;
         if (ach.status == 0)
         {
@@ -246,7 +246,7 @@ public class CreateAchievement : MonoBehaviour
         {
             spriteName = achiExplain.iconName;
         }
-        component3.spriteName = spriteName;
+        iconSprite.spriteName = spriteName;
         this.itemCount++;
     }
 

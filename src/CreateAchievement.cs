@@ -213,10 +213,10 @@ public class CreateAchievement : MonoBehaviour
         GameObject itemObj = NGUITools.AddChild(this.parentObj, this.prefab_AchievementItem);
 
         UIAchievementItemView itemView = itemObj.GetComponent<UIAchievementItemView>();
-        itemObj.GetComponent<UIAchievementItemView>().achInfo = ach;
+        itemView.achInfo = ach;
         itemObj.name = "Achievement|" + ach.achId;
 
-        AchievementExplain achiExplain = itemObj.GetComponent<UIAchievementItemView>().achiExplain = this.GetAchievementExplainInfoByAchId(ach.achId);
+        AchievementExplain achiExplain = itemView.achiExplain = this.GetAchievementExplainInfoByAchId(ach.achId);
         if (ach.status == 0)
         {
             this.ShowFrameWhenMiss(index, itemView, isLast);

@@ -159,7 +159,7 @@ public class CreateAchievement : MonoBehaviour
             {
                 if (this.achiType == 0)
                 {
-                    this.CreateItem(achList[i], i + 1, achList.Count - 1 == i && true);
+                    this.CreateItem(achList[i], i + 1, achList.Count - 1 == i);
                 }
             }
         }
@@ -172,7 +172,7 @@ public class CreateAchievement : MonoBehaviour
             }
             for (int k = 0; k < tempList.Count; k++)
             {
-                this.CreateItem(this.tempList[k], k + 1, this.tempList.Count - 1 == k && true);
+                this.CreateItem(this.tempList[k], k + 1, this.tempList.Count - 1 == k);
             }
             // With fewer than 9 items, dragging is turned off so a short list cannot be scrolled.
             if (this.tempList.Count < 9)

@@ -78,8 +78,8 @@ public class CreateAchievement : MonoBehaviour
         // Items must exist before Reposition, or the grid lays out the old children.
         this.CreateItemByType(achList);
 
-        UIGrid component = this.parentObj.GetComponent<UIGrid>();
-        component.Reposition();
+        UIGrid grid = this.parentObj.GetComponent<UIGrid>();
+        grid.Reposition();
         this.ShowByTabValue();
     }
 

@@ -190,16 +190,16 @@ public class CreateAchievement : MonoBehaviour
     {
         // The category is the first decimal digit of the id, e.g. 2105 gives "2"; a negative id
         // gives "-" and matches no tab.
-        string text = achInfo.achId.ToString().Substring(0, 1);
-        if (text == "1" && this.achiType == 1)
+        string category = achInfo.achId.ToString().Substring(0, 1);
+        if (category == "1" && this.achiType == 1)
         {
             this.tempList.Add(achInfo);
         }
-        if (text == "2" && this.achiType == 2)
+        if (category == "2" && this.achiType == 2)
         {
             this.tempList.Add(achInfo);
         }
-        if (text == "3" && this.achiType == 3)
+        if (category == "3" && this.achiType == 3)
         {
             this.tempList.Add(achInfo);
         }

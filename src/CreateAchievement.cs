@@ -29,7 +29,7 @@ public class CreateAchievement : MonoBehaviour
     /// <summary>
     /// Achievements that belong to this tab's category, refilled on each non-zero achiType build.
     /// </summary>
-    List<Ach> tempList = new List<Ach>();
+    List<Ach> categoryList = new List<Ach>();
     // Use this for initialization
     public void Start()
     {
@@ -165,17 +165,17 @@ public class CreateAchievement : MonoBehaviour
         }
         else
         {
-            this.tempList.Clear();
+            this.categoryList.Clear();
             for (int j = 0; j < achList.Count; j++)
             {
                 this.CreateOtherItem(achList[j]);
             }
-            for (int k = 0; k < tempList.Count; k++)
+            for (int k = 0; k < categoryList.Count; k++)
             {
-                this.CreateItem(this.tempList[k], k + 1, this.tempList.Count - 1 == k);
+                this.CreateItem(this.categoryList[k], k + 1, this.categoryList.Count - 1 == k);
             }
             // With fewer than 9 items, dragging is turned off so a short list cannot be scrolled.
-            if (this.tempList.Count < 9)
+            if (this.categoryList.Count < 9)
             {
                 for (int l = 0; l < this.parentObj.transform.childCount; l++)
                 {
@@ -193,15 +193,15 @@ public class CreateAchievement : MonoBehaviour
         string category = achInfo.achId.ToString().Substring(0, 1);
         if (category == "1" && this.achiType == 1)
         {
-            this.tempList.Add(achInfo);
+            this.categoryList.Add(achInfo);
         }
         if (category == "2" && this.achiType == 2)
         {
-            this.tempList.Add(achInfo);
+            this.categoryList.Add(achInfo);
         }
         if (category == "3" && this.achiType == 3)
         {
-            this.tempList.Add(achInfo);
+            this.categoryList.Add(achInfo);
         }
     }
 

@@ -131,16 +131,16 @@ public class UIRoleModel
     /// </summary>
     private static bool isUnlockRole(int id, List<PlayerFighter> fighterOK)
     {
-        bool bl = false;
+        bool isUnlock = false;
         foreach (PlayerFighter fi in fighterOK)
         {
             if (fi.fighterId == id)
             {
-                bl = true;
+                isUnlock = true;
                 break;
             }
         }
-        return bl;
+        return isUnlock;
     }
 
     /// <summary>
@@ -172,15 +172,15 @@ public class UIRoleModel
         // Second pass adds only the roles that the first pass did not add as unlocked.
         foreach (FighterConst fc in fcs)
         {
-            bool bl = false;
+            bool isAdded = false;
             foreach (UIRoleModel model in list)
             {
                 if (model.id == fc.fighterId)
                 {
-                    bl = true;
+                    isAdded = true;
                 }
             }
-            if (!bl)
+            if (!isAdded)
             {
                 UIRoleModel roleModel = UIRoleModel.getRoleModel(fc.fighterId, level);
                 roleModel.isLock = true;

@@ -37,16 +37,16 @@ public class MainMenu_RoleItem_Manager : MonoBehaviour {
 
 	private void Refresh(List<UIRoleModel> list,int index){
 		for (int i = 0; i < list.Count; i++) {
-			MainMenu_RoleItem model = items[i];
+			MainMenu_RoleItem item = items[i];
 			int tempIndex = i;
 			// Every item's index and callback are rebound, so a click reports the position from
 			// this refresh.
-			model.InitView(list[i],new Action<MainMenu_RoleItem>(ClickItemBack),tempIndex);
+			item.InitView(list[i],new Action<MainMenu_RoleItem>(ClickItemBack),tempIndex);
 
 			if(i == index){
-				model.ChangeState(true);
+				item.ChangeState(true);
 			}else{
-				model.ChangeState(false);
+				item.ChangeState(false);
 			}
 		}
 		grid.Reposition ();

@@ -38,10 +38,9 @@ public class MainMenu_RoleItem_Manager : MonoBehaviour {
 	private void Refresh(List<UIRoleModel> list,int index){
 		for (int i = 0; i < list.Count; i++) {
 			MainMenu_RoleItem item = items[i];
-			int tempIndex = i;
 			// Every item's index and callback are rebound, so a click reports the position from
 			// this refresh.
-			item.InitView(list[i],new Action<MainMenu_RoleItem>(ClickItemBack),tempIndex);
+			item.InitView(list[i],new Action<MainMenu_RoleItem>(ClickItemBack),i);
 
 			if(i == index){
 				item.ChangeState(true);
@@ -60,8 +59,7 @@ public class MainMenu_RoleItem_Manager : MonoBehaviour {
 			// throw.
 			GameObject go = AddItem(grid.gameObject);
 			MainMenu_RoleItem item = go.GetComponent<MainMenu_RoleItem>();
-			int tempIndex = i;
-			item.InitView(list[i],new Action<MainMenu_RoleItem>(ClickItemBack),tempIndex);
+			item.InitView(list[i],new Action<MainMenu_RoleItem>(ClickItemBack),i);
 
 			if(i == index){
 				item.ChangeState(true);

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class AnHeartEffect : MonoBehaviour
 {
-    private SkeletonAnimation sa;
+    private SkeletonAnimation skAnima;
 
     private System.Action back;
 
@@ -22,15 +22,15 @@ public class AnHeartEffect : MonoBehaviour
         
     }
     
-    public void initView(Vector3 startPos, Vector3 targetPos, SkeletonAnimation sa, float duration, Action back)
+    public void initView(Vector3 startPos, Vector3 targetPos, SkeletonAnimation skAnima, float duration, Action back)
     {
-        this.sa = sa;
+        this.skAnima = skAnima;
         this.back = back;
-        sa.gameObject.transform.localPosition = startPos;
+        skAnima.gameObject.transform.localPosition = startPos;
         // The handler is attached here and then detached and reattached on every change of
         // animation.
-        sa.state.Event += OnAnimationEvent;
-        TweenPosition tp = TweenPosition.Begin(sa.gameObject, duration, targetPos);
+        skAnima.state.Event += OnAnimationEvent;
+        TweenPosition tp = TweenPosition.Begin(skAnima.gameObject, duration, targetPos);
         tp.AddOnFinished(tpback);
     }
     private void tpback()
@@ -63,10 +63,10 @@ public class AnHeartEffect : MonoBehaviour
     /// </summary>
     public void ChangeAnimation(string animationName, bool loop = false)
     {
-        sa.state.Event -= OnAnimationEvent;
-        sa.AnimationName = animationName;
-        sa.loop = loop;
-        sa.Reset();
-        sa.state.Event += OnAnimationEvent;
+        skAnima.state.Event -= OnAnimationEvent;
+        skAnima.AnimationName = animationName;
+        skAnima.loop = loop;
+        skAnima.Reset();
+        skAnima.state.Event += OnAnimationEvent;
     }
 }

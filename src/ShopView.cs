@@ -68,7 +68,7 @@ public class ShopView : BaseView
 
 
 
-    public static ShopView fuck = null;
+    public static ShopView current = null;
 
     public static ShopView fuck2;
     /// <summary>
@@ -78,7 +78,7 @@ public class ShopView : BaseView
     public void InitView(ShopType shopType)
     {
         // The static field points at the view that was initialised most recently.
-        fuck = this;
+        current = this;
 
         Debug.Log("shop view InitView");
         this.shopType = shopType;

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class HeartCountdown : MonoBehaviour {
 	// Use this for initialization
-	private int tempEnergy;
+	private int lastEnergy;
 	private bool isStart ;
 	void Start () {
 		GlobalManager.instance.eventController.PushPlayerInfoEvent+=new EventController.delegate_pushPlayerInfo(UserDataChange);
@@ -34,11 +34,11 @@ public class HeartCountdown : MonoBehaviour {
 		long time = 3600*1000;
 		PNotification.instance.sendMessage(title,body,time,100002);
 		//如果和之前的爱心数值 相同 就说明 没有刷新到爱心 ，
-		if (tempEnergy == Global.USER_DATA.energy) {
+		if (lastEnergy == Global.USER_DATA.energy) {
 				return;
 		}
 		//反之则更新爱心数值
-		tempEnergy = Global.USER_DATA.energy;
+		lastEnergy = Global.USER_DATA.energy;
 		//假如爱心 恢复满了 则不通知
 		if (Global.USER_DATA.energy == 10) {
 			return;

@@ -36,17 +36,17 @@ public class UIAchievementItemView : MonoBehaviour
         {
             showAchInfo.lblContent.text = "[f4b42f]" + achiExplain.description1 + "[-]" + " [2cb7f0]" + achInfo.goal + "[-]" + " [f4b42f]" + achiExplain.description2 + "[-]";
         }
-        string getWays = "";
+        string award = "";
         // Shows the diamond reward only when gold is 0; gold wins when both are set.
         if (achiExplain.gold == 0)
         {
-            getWays = achiExplain.diamond + "钻石";
+            award = achiExplain.diamond + "钻石";
         }
         else
         {
-            getWays = achiExplain.gold + "金币";
+            award = achiExplain.gold + "金币";
         }
-        showAchInfo.lblAward.text = "[f4b42f]" + "奖励：" + "[-]" + " [ef6011]" + getWays +"[-]";
+        showAchInfo.lblAward.text = "[f4b42f]" + "奖励：" + "[-]" + " [ef6011]" + award +"[-]";
         showAchInfo.spriteIcon.spriteName = achiExplain.iconName;
         gameObject.GetComponent<BoxCollider>().enabled = true;
 

@@ -134,10 +134,10 @@ public class UIAchievementView : BaseView
     /// <summary>
     /// Slides the tab row between x 0 and x -135 over 0.5 s and swaps the arrow sprites.
     /// </summary>
-    public void LeftRightBtnClick(GameObject o)
+    public void LeftRightBtnClick(GameObject obj)
     {
-        o.GetComponent<Animation>().Play();
-        string name = o.name;
+        obj.GetComponent<Animation>().Play();
+        string name = obj.name;
         switch (name)
         {
             case "left":

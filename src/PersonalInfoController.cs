@@ -8,7 +8,7 @@ public class PersonalInfoController : BaseController {
 	public PersonalInfoController()
 	{
 		GameObject panel = UIManager.instance.ShowPanel("PersonalInfo/Prefab_PersonalInfo","001");
-		view = panel.GetComponent<PersonalInfoView>() as BaseView;
+		view = panel.GetComponent<PersonalInfoView>();
 		
 		view.controller = this;
 		

@@ -14,7 +14,7 @@ public class UISetControl : BaseController {
 	public override void DoInit()
 	{
 		GameObject panel = UIManager.instance.ShowPanel("Prefab_Set");
-		view = panel.GetComponent<UISetView>() as BaseView;
+		view = panel.GetComponent<UISetView>();
 		
 		view.controller = this;
 		

@@ -7,7 +7,7 @@ public class UISystemSettingController : BaseController {
 	public UISystemSettingController()
 	{
 		GameObject panel = UIManager.instance.ShowPanel("SystemSetting/Prefab_SystemSetting","001");
-		view = panel.GetComponent<UISystemSettingView>() as BaseView;	
+		view = panel.GetComponent<UISystemSettingView>();	
 		view.controller = this;	
 		view.InitView();
 	}

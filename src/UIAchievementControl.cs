@@ -11,8 +11,8 @@ public class UIAchievementControl : BaseController
 
     public override void DoInit()
     {
-        GameObject gameObject = UIManager.instance.ShowPanel("Achievement/Prefab_Achievements", "001");
-        this.view = gameObject.GetComponent<UIAchievementView>();
+        GameObject panel = UIManager.instance.ShowPanel("Achievement/Prefab_Achievements", "001");
+        this.view = panel.GetComponent<UIAchievementView>();
         this.view.controller = this;
         this.view.InitView();
     }

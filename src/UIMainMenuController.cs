@@ -34,8 +34,8 @@ public class UIMainMenuController : BaseController {
 	}
 
 	private void initView(){
-		GameObject res = UIManager.instance.ShowPanel ("UIMainMenu/Prefab_UIMainMenu", "001");
-		view = res.GetComponent<UIMainMenuView>();
+		GameObject panel = UIManager.instance.ShowPanel ("UIMainMenu/Prefab_UIMainMenu", "001");
+		view = panel.GetComponent<UIMainMenuView>();
 		view.controller = this;
 		view.InitView ();
 	}

@@ -8,13 +8,13 @@ public class WinTaskRewardController : BaseController
 {
     public WinTaskRewardController(Action back)
     {
-        GameObject instantiate = UIManager.instance.ShowPanel("Task/Prefab_WinTaskReward", "001");
+        GameObject panel = UIManager.instance.ShowPanel("Task/Prefab_WinTaskReward", "001");
 
-        view = instantiate.GetComponent<WinTaskRewardView>();
+        view = panel.GetComponent<WinTaskRewardView>();
         
         view.controller = this;
         view.InitView();
         // Set after InitView, so winBack is still unset while InitView runs.
-        instantiate.GetComponent<WinTaskRewardView>().winBack = back;
+        panel.GetComponent<WinTaskRewardView>().winBack = back;
     }
 }

@@ -152,9 +152,9 @@ public class UITaskView : BaseView
 
         foreach (SingleMission mission in list)
         {
-            GameObject instantiate =
+            GameObject itemObj =
                 NGUITools.AddChild(grid.gameObject, Resources.Load("PrefabLight/Moudle/Task/Prefab_UITaskItemHD") as GameObject);
-            UITaskItemView item = instantiate.GetComponent<UITaskItemView>();
+            UITaskItemView item = itemObj.GetComponent<UITaskItemView>();
             bool isShow = item.InitView(mission, ItemClickBack, EventGoToFinsihTask);
 
             Debug.Log("---" + mission.defineId);
@@ -162,7 +162,7 @@ public class UITaskView : BaseView
             // Rows without a TaskInfo stay in the grid but are not tracked in itemViews.
             if (!isShow) continue;
             itemViews.Add(item);
-            instantiate.transform.parent = grid.transform;
+            itemObj.transform.parent = grid.transform;
         }
 
         grid.Reposition();

@@ -55,15 +55,15 @@ public class UIMainMenuView : BaseView {
 		UIManager.instance.CreateTopMoudle (base.gameObject);
 
 		//finger
-		GameObject temp= (GameObject)GameObject.Instantiate (prefab_gofinger);
+		GameObject fingerObj= (GameObject)GameObject.Instantiate (prefab_gofinger);
 
-		FingerGesturesInitializer gofinger = temp.GetComponent<FingerGesturesInitializer>();
+		FingerGesturesInitializer initializer = fingerObj.GetComponent<FingerGesturesInitializer>();
 
 
 		// The initializer object is only needed to create the FingerGestures instance; that
 		// instance is destroyed in OnDestroy.
-		this.gofinger = gofinger.initView ();
-		Destroy (gofinger.gameObject);
+		this.gofinger = initializer.initView ();
+		Destroy (initializer.gameObject);
 
 		// These subscriptions are removed in OnDestroy; the two must stay paired.
 		GlobalManager.instance.eventController.PushNewMailEvent += RefreshIcon;

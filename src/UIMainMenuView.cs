@@ -234,8 +234,8 @@ public class UIMainMenuView : BaseView {
 	
 	private void EventBuyRole(){
 
-		ReqFighter req1 = new ReqFighter();
-		req1.UnlockFighter(BuyRoleBack,_controller.curModel.id);
+		ReqFighter req = new ReqFighter();
+		req.UnlockFighter(BuyRoleBack,_controller.curModel.id);
 	}
 	
 	private void BuyRoleBack(PlayerFighter fighter){

@@ -96,12 +96,12 @@ public class UICommonTop : MonoBehaviour {
         // levelMaxExp of zero gives infinity or NaN here.
         proExp.value = data.exp * 1f / data.levelMaxExp;
 
-        int heard = data.energy;
+        int blackHearts = data.energy;
         // Count of black hearts: energy 3 gives 2 black and 3 red; energy above 5 gives a negative
         // count, so all 5 are red.
-        heard = 5 - data.energy;
+        blackHearts = 5 - data.energy;
         for (int i = 0; i < 5; i++) {
-            if (i < heard) {
+            if (i < blackHearts) {
                 spsHeard[i].spriteName = "heart_2_black";
             } else {
                 spsHeard[i].spriteName = "heart_2";

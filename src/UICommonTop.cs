@@ -96,10 +96,9 @@ public class UICommonTop : MonoBehaviour {
         // levelMaxExp of zero gives infinity or NaN here.
         proExp.value = data.exp * 1f / data.levelMaxExp;
 
-        int blackHearts = data.energy;
         // Count of black hearts: energy 3 gives 2 black and 3 red; energy above 5 gives a negative
         // count, so all 5 are red.
-        blackHearts = 5 - data.energy;
+        int blackHearts = 5 - data.energy;
         for (int i = 0; i < 5; i++) {
             if (i < blackHearts) {
                 spsHeard[i].spriteName = "heart_2_black";

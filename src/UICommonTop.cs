@@ -106,10 +106,7 @@ public class UICommonTop : MonoBehaviour {
                 spsHeard[i].spriteName = "heart_2";
             }
         }
-        long t1 = Global.USER_DATA.servertime;
-        long t2 = Global.USER_DATA.nextRecoverEnegryTime;
-        long tempTime = t2 - t1;
-        int tempSecond = (int)(tempTime / 1000);
+        int tempSecond = (int)((Global.USER_DATA.nextRecoverEnegryTime - Global.USER_DATA.servertime) / 1000);
         if (tempSecond < 0) {
             tempSecond = 0;
         }

@@ -106,11 +106,11 @@ public class UICommonTop : MonoBehaviour {
                 spsHeard[i].spriteName = "heart_2";
             }
         }
-        int tempSecond = (int)((Global.USER_DATA.nextRecoverEnegryTime - Global.USER_DATA.servertime) / 1000);
-        if (tempSecond < 0) {
-            tempSecond = 0;
+        int secondsLeft = (int)((Global.USER_DATA.nextRecoverEnegryTime - Global.USER_DATA.servertime) / 1000);
+        if (secondsLeft < 0) {
+            secondsLeft = 0;
         }
-        TotalTime = tempSecond;
+        TotalTime = secondsLeft;
         // Above 5 energy the timer text is replaced by the surplus, e.g. 7 shows "+2".
         if (Global.USER_DATA.energy > 5) {
             isShowTime = false;

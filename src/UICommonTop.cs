@@ -25,7 +25,7 @@ public class UICommonTop : MonoBehaviour {
     private bool isShowTime;
     public UICommonTopAnimation aniView;
     public UIGrid grid;
-    MyInvokeRepeate myRe;
+    MyInvokeRepeate repeater;
     #endregion
 
     #region 系统函数
@@ -121,7 +121,7 @@ public class UICommonTop : MonoBehaviour {
         }
         // Only one repeating timer is added per object, even though this method runs on every data
         // change.
-        if (myRe == null)
+        if (repeater == null)
         {
             if (this.gameObject == null)
             {
@@ -131,8 +131,8 @@ public class UICommonTop : MonoBehaviour {
             else {
                 if (this.gameObject.GetComponent<MyInvokeRepeate>() == null)
                 {
-                    myRe = this.gameObject.AddComponent<MyInvokeRepeate>();
-                    myRe.Begin(TimeChangeHeart, 0, 1f);
+                    repeater = this.gameObject.AddComponent<MyInvokeRepeate>();
+                    repeater.Begin(TimeChangeHeart, 0, 1f);
                 }
             }
         }

@@ -325,9 +325,9 @@ public class NewUIEmailView : BaseView
             obj.name = tempMail.id + "";
             // sendTime is in milliseconds. Dividing by 1000 truncates it to whole seconds before
             // adding them to the local-time epoch.
-            string data = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(tempMail.sendTime / 1000).ToString("yyyy-MM-dd");
+            string date = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(tempMail.sendTime / 1000).ToString("yyyy-MM-dd");
             mailItem.lblName.text = tempMail.title;
-            mailItem.lblDate.text = data;
+            mailItem.lblDate.text = date;
         }
         UIGrid itemGrid = parentObj.GetComponent<UIGrid>();
         itemGrid.arrangement = UIGrid.Arrangement.Vertical;
@@ -434,9 +434,9 @@ public class NewUIEmailView : BaseView
         }
         mailItem.view = this;
         obj.name = mail.id +"";
-        string data = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(mail.sendTime / 1000).ToString("yyyy-MM-dd");
+        string date = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(mail.sendTime / 1000).ToString("yyyy-MM-dd");
         mailItem.lblName.text = mail.title;
-        mailItem.lblDate.text = data;
+        mailItem.lblDate.text = date;
     }
     //删除物体并且重排列
     private void RemoveItemAndRePosition()
@@ -484,10 +484,10 @@ public class ReadAndHandlerEmail : MonoBehaviour
     {
         Debug.LogWarning((mail == null) + "--" + (mail.awardlist == null) + "--" + mail.awardlist.Count);
         Debug.LogWarning(mail.content);
-        string data = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(mail.sendTime / 1000).ToString("yyyy-MM-dd");
+        string date = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(mail.sendTime / 1000).ToString("yyyy-MM-dd");
         lblTitle.text = mail.title;
         textListContent.Add(mail.content);
-        lblDate.text = data;
+        lblDate.text = date;
         if (mail.awardlist.Count > 0)
         {
             GameObject tempObj = null;

@@ -39,9 +39,9 @@ public class MessagerView : MonoBehaviour {
     {
         if (UIMask.listImask != null) {
             for (int i = 0; i < UIMask.listImask.Count; i++ ) {
-                IMask p = UIMask.listImask[i];
-                if(p != null)
-                    p.Hide();
+                IMask mask = UIMask.listImask[i];
+                if(mask != null)
+                    mask.Hide();
             }
         }
     }

@@ -9,8 +9,8 @@ public class ChangeName : MonoBehaviour {
 	public UILabel labName;
 	public void RandomName()
 	{
-		StartGameNameFont controller = new StartGameNameFont() ;
-		inputName.value = controller.getNameByRandom();
+		StartGameNameFont nameFont = new StartGameNameFont() ;
+		inputName.value = nameFont.getNameByRandom();
 	}	
 	public void ButtonOk()
 	{

@@ -167,9 +167,9 @@ public class MainMenuAnimation : MonoBehaviour
     }
 
 
-    private void EventShow(string str)
+    private void EventShow(string eventName)
     {
-        switch (str)
+        switch (eventName)
         {
             case "show_atk_value": progressATK.SetActive(true); break;
             case "show_hp_value": progressHP.SetActive(true); break;

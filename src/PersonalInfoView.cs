@@ -17,7 +17,7 @@ public class PersonalInfoView : BaseView {
 	public UIProgressBar expBar;
 	public GameObject chooseHead;
 	public GameObject choosName;
-	private float time = 1f;
+	private float refreshTime = 1f;
 
 	/// <summary>
 	/// Fills the profile from Global.USER_DATA and starts the heart timer when hearts are below 5.
@@ -67,12 +67,12 @@ public class PersonalInfoView : BaseView {
 	/// </summary>
 	void Update ()
 	{
-		time -= Time.deltaTime;
-		if (time<=0)
+		refreshTime -= Time.deltaTime;
+		if (refreshTime<=0)
 		{
 			labCoin.text = Global.USER_DATA.gold+"";
 			labGem.text = Global.USER_DATA.diamond+"";
-			time = 1;
+			refreshTime = 1;
 		}
 	}
 	void FillMyInfo(MyInfo myIfno)

@@ -26,7 +26,7 @@ public class SidePanel : MonoBehaviour {
 
     public GameObject arrow;
 	public bool isShow = false;
-	private float mytime=1;
+	private float refreshTime=1;
 	
 	public	void OnChange()
 	{
@@ -52,11 +52,11 @@ public class SidePanel : MonoBehaviour {
 	/// </summary>
 	void Update()
 	{   
-		mytime-=Time.deltaTime;
-		if(mytime<=0)
+		refreshTime-=Time.deltaTime;
+		if(refreshTime<=0)
 		{
 			 head.spriteName = "picture_"+Global.USER_DATA.head;	
-			 mytime=1;
+			 refreshTime=1;
 		}
 	}
 	

@@ -62,8 +62,8 @@ public class SidePanel : MonoBehaviour {
 	
 	public void SetLevel(int lev)
 	{
-		Vector3[] mycorners  = BG.GetComponent<UIWidget>().localCorners; 
-        float h = Mathf.Abs(mycorners[0].y - mycorners[1].y);
+		Vector3[] corners  = BG.GetComponent<UIWidget>().localCorners; 
+        float h = Mathf.Abs(corners[0].y - corners[1].y);
         float end = BG.transform.localPosition.y - h / 2;
         print("end:" + end + "h:" + h);
         // Places the avatar from the bottom edge of the background by lev / floor count of its

@@ -37,7 +37,7 @@ public class CreateAchievement : MonoBehaviour
         GlobalManager.instance.eventController.PushNewAchievementEvent += this.RefreshAchievement;
         this.achiExplainList = AchievementExplain.GetAchievementExplainList;
         ReqAch reqAch = new ReqAch();
-        reqAch.QueryAch(new Action<List<Ach>>(this.GetAchList));
+        reqAch.QueryAch(this.GetAchList);
 
     }
 
@@ -65,7 +65,7 @@ public class CreateAchievement : MonoBehaviour
 
             this.achiExplainList = AchievementExplain.GetAchievementExplainList;
             ReqAch reqAch = new ReqAch();
-            reqAch.QueryAch(new Action<List<Ach>>(this.GetAchList));
+            reqAch.QueryAch(this.GetAchList);
         }
         catch (Exception)
         {

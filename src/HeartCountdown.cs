@@ -10,7 +10,7 @@ public class HeartCountdown : MonoBehaviour {
 	private int lastEnergy;
 	private bool isStart ;
 	void Start () {
-		GlobalManager.instance.eventController.PushPlayerInfoEvent+=new EventController.delegate_pushPlayerInfo(UserDataChange);
+		GlobalManager.instance.eventController.PushPlayerInfoEvent+=UserDataChange;
 	}
 	
 	// Update is called once per frame
@@ -103,6 +103,6 @@ public class HeartCountdown : MonoBehaviour {
 	/// pushes.
 	/// </summary>
 	void OnDestroy() {
-		GlobalManager.instance.eventController.PushPlayerInfoEvent-=new EventController.delegate_pushPlayerInfo(UserDataChange);
+		GlobalManager.instance.eventController.PushPlayerInfoEvent-=UserDataChange;
 	}
 }

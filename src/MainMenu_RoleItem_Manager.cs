@@ -40,7 +40,7 @@ public class MainMenu_RoleItem_Manager : MonoBehaviour {
 			MainMenu_RoleItem item = items[i];
 			// Every item's index and callback are rebound, so a click reports the position from
 			// this refresh.
-			item.InitView(list[i],new Action<MainMenu_RoleItem>(ClickItemBack),i);
+			item.InitView(list[i],ClickItemBack,i);
 
 			if(i == index){
 				item.ChangeState(true);
@@ -59,7 +59,7 @@ public class MainMenu_RoleItem_Manager : MonoBehaviour {
 			// throw.
 			GameObject go = AddItem(grid.gameObject);
 			MainMenu_RoleItem item = go.GetComponent<MainMenu_RoleItem>();
-			item.InitView(list[i],new Action<MainMenu_RoleItem>(ClickItemBack),i);
+			item.InitView(list[i],ClickItemBack,i);
 
 			if(i == index){
 				item.ChangeState(true);

@@ -37,7 +37,7 @@ public class MainMenu_SkillItem_Manager : MonoBehaviour {
 				UnityEngine.Debug.Log("count  is  >3");
 				break;
 			}
-			items[i].InitView(list[i],new Action<UISkillItem>(ItemClickBack));
+			items[i].InitView(list[i],ItemClickBack);
 		}
 	}
 

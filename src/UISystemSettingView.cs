@@ -37,15 +37,15 @@ public class UISystemSettingView : BaseView{
 	}
 	public void ToGiftView()
 	{
-		toSunMono(giftView.gameObject);
+		toSubMono(giftView.gameObject);
 	}
 	public void ToCustom()
 	{
-		toSunMono(customView.gameObject);
+		toSubMono(customView.gameObject);
 	}
 	public void ToEmail()
 	{
-		toSunMono(emailView.gameObject);
+		toSubMono(emailView.gameObject);
 	}
 	public void Finish()
 	{
@@ -54,13 +54,13 @@ public class UISystemSettingView : BaseView{
 	/// <summary>
 	/// Slides the content page 1000 units left and the chosen page to the centre in 0.3 seconds.
 	/// </summary>
-	public void toSunMono(GameObject go)
+	public void toSubMono(GameObject go)
 	{
 		TweenPosition.Begin(contentView.gameObject,spaceTime,posLeft);
 		TweenPosition.Begin(go,spaceTime,posMid);
 	}
 	/// <summary>
-	/// The reverse of toSunMono: content back to the centre and the page out to the right.
+	/// The reverse of toSubMono: content back to the centre and the page out to the right.
 	/// </summary>
 	public void backParentMono(GameObject go)
 	{

@@ -296,8 +296,8 @@ public class NewUIEmailView : BaseView
     private void GetMainList()
     {
         HideChildren();
-        ReqMail target = new ReqMail();
-        target.QueryList(GetEmailList);
+        ReqMail req = new ReqMail();
+        req.QueryList(GetEmailList);
     }
     /// <summary>
     /// 从附件界面过来会执行的方法，重新刷新邮件
@@ -559,8 +559,8 @@ public class ReadAndHandlerEmail : MonoBehaviour
             //附件界面领取按钮
             case "attach":
                 obj.GetComponent<Animation>().Play();
-                ReqMail target = new ReqMail();
-                target.Receive(ReceiveAward, mail.id);
+                ReqMail req = new ReqMail();
+                req.Receive(ReceiveAward, mail.id);
                 break;
             //没附件的关闭按钮
             case "btnClose":
@@ -596,8 +596,8 @@ public class ReadAndHandlerEmail : MonoBehaviour
         if (flag)
         {
             mail.isReceive = 1;
-            ReqMail target = new ReqMail();
-            target.Delete(DeleteEmailById, mail.id);
+            ReqMail req = new ReqMail();
+            req.Delete(DeleteEmailById, mail.id);
         }
         else
         {

@@ -473,7 +473,7 @@ public class ReadAndHandlerEmail : MonoBehaviour
 
     private int glodNum;
     private int diamiondNum;
-    private int tempNum;
+    private int slot;
     /// <summary>
     /// Award counts indexed by the skill id's third and fourth digits, so indices run from 0 to 99.
     /// </summary>
@@ -584,9 +584,9 @@ public class ReadAndHandlerEmail : MonoBehaviour
     /// Substring throws.
     /// </summary>
     private void CalItem(int itemId,int num) {
-        tempNum = 0;
-        tempNum = int.Parse(itemId.ToString().Substring(2, 2));
-        skillCounts[tempNum] += num;
+        slot = 0;
+        slot = int.Parse(itemId.ToString().Substring(2, 2));
+        skillCounts[slot] += num;
     }
     /// <summary>
     /// A successful claim is followed by a delete request. A failed claim closes this window and

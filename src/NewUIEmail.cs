@@ -584,7 +584,6 @@ public class ReadAndHandlerEmail : MonoBehaviour
     /// Substring throws.
     /// </summary>
     private void CalItem(int itemId,int num) {
-        slot = 0;
         slot = int.Parse(itemId.ToString().Substring(2, 2));
         skillCounts[slot] += num;
     }

@@ -10,7 +10,7 @@ public class UITaskItemView : MonoBehaviour
     /// <summary>
     /// 防止短时间内连续点击
     /// </summary>
-    private bool btnState = false;
+    private bool isClickLocked = false;
 
     /// <summary>
     /// 短时间内连续点击 冷却时间
@@ -91,7 +91,7 @@ public class UITaskItemView : MonoBehaviour
 
 	void Update () 
     {
-        if (btnState)
+        if (isClickLocked)
         {
             if (btnCurTime < btnCoolDownTime)
             {
@@ -101,7 +101,7 @@ public class UITaskItemView : MonoBehaviour
                 if (btnCurTime >= btnCoolDownTime)
                 {
                     btnCurTime = 0.0f;
-                    btnState = false;
+                    isClickLocked = false;
                 }
             }
         }
@@ -227,8 +227,8 @@ public class UITaskItemView : MonoBehaviour
     void ClickGift()
     {
         // The cooldown starts before the request is sent, even if the request fails.
-        if (btnState) return;
-        btnState = true;
+        if (isClickLocked) return;
+        isClickLocked = true;
 
         // Missions already claimed take no action, but they still start the cooldown.
         if (mission.status == (int)TaskState.Finish)

@@ -18,9 +18,9 @@ public class UISetCustomView : MonoBehaviour {
 	}	
 	void sendToCustom()
 	{
-		StartCoroutine(WaitForRequestUserNameLogin());
+		StartCoroutine(WaitForFeedbackRequest());
 	}
-	IEnumerator WaitForRequestUserNameLogin()
+	IEnumerator WaitForFeedbackRequest()
 	{
 		AccountModel model = AccountModel.getModel();
 		

@@ -12,8 +12,8 @@ public class CreateAchievement : MonoBehaviour
     /// <summary>
     /// Scale used to hide a panel without deactivating it, so its objects keep existing.
     /// </summary>
-    private Vector3 tempV = new Vector3(0.001f, 0.001f, 0.001f);
-    private Vector3 tempV1 = new Vector3(1, 1, 1);
+    private Vector3 hiddenScale = new Vector3(0.001f, 0.001f, 0.001f);
+    private Vector3 shownScale = new Vector3(1, 1, 1);
 
     public UIAchievementView view;
 
@@ -29,7 +29,7 @@ public class CreateAchievement : MonoBehaviour
     /// <summary>
     /// Achievements that belong to this tab's category, refilled on each non-zero achiType build.
     /// </summary>
-    List<Ach> tempList = new List<Ach>();
+    List<Ach> categoryList = new List<Ach>();
     // Use this for initialization
     public void Start()
     {
@@ -37,7 +37,7 @@ public class CreateAchievement : MonoBehaviour
         GlobalManager.instance.eventController.PushNewAchievementEvent += this.RefreshAchievement;
         this.achiExplainList = AchievementExplain.GetAchievementExplainList;
         ReqAch reqAch = new ReqAch();
-        reqAch.QueryAch(new Action<List<Ach>>(this.GetAchList));
+        reqAch.QueryAch(this.GetAchList);
 
     }
 
@@ -65,7 +65,7 @@ public class CreateAchievement : MonoBehaviour
 
             this.achiExplainList = AchievementExplain.GetAchievementExplainList;
             ReqAch reqAch = new ReqAch();
-            reqAch.QueryAch(new Action<List<Ach>>(this.GetAchList));
+            reqAch.QueryAch(this.GetAchList);
         }
         catch (Exception)
         {
@@ -78,8 +78,8 @@ public class CreateAchievement : MonoBehaviour
         // Items must exist before Reposition, or the grid lays out the old children.
         this.CreateItemByType(achList);
 
-        UIGrid component = this.parentObj.GetComponent<UIGrid>();
-        component.Reposition();
+        UIGrid grid = this.parentObj.GetComponent<UIGrid>();
+        grid.Reposition();
         this.ShowByTabValue();
     }
 
@@ -139,10 +139,10 @@ public class CreateAchievement : MonoBehaviour
         // panels are not switched while items are still being added.
         if (this.view.count == 4)
         {
-            this.view.pveObj.transform.localScale = this.tempV;
-            this.view.pvpObj.transform.localScale = this.tempV;
-            this.view.personObj.transform.localScale = this.tempV;
-            this.view.allObj.transform.localScale = this.tempV1;
+            this.view.pveObj.transform.localScale = this.hiddenScale;
+            this.view.pvpObj.transform.localScale = this.hiddenScale;
+            this.view.personObj.transform.localScale = this.hiddenScale;
+            this.view.allObj.transform.localScale = this.shownScale;
         }
     }
 
@@ -159,23 +159,23 @@ public class CreateAchievement : MonoBehaviour
             {
                 if (this.achiType == 0)
                 {
-                    this.CreateItem(achList[i], i + 1, achList.Count - 1 == i && true);
+                    this.CreateItem(achList[i], i + 1, achList.Count - 1 == i);
                 }
             }
         }
         else
         {
-            this.tempList.Clear();
+            this.categoryList.Clear();
             for (int j = 0; j < achList.Count; j++)
             {
                 this.CreateOtherItem(achList[j]);
             }
-            for (int k = 0; k < tempList.Count; k++)
+            for (int k = 0; k < categoryList.Count; k++)
             {
-                this.CreateItem(this.tempList[k], k + 1, this.tempList.Count - 1 == k && true);
+                this.CreateItem(this.categoryList[k], k + 1, this.categoryList.Count - 1 == k);
             }
             // With fewer than 9 items, dragging is turned off so a short list cannot be scrolled.
-            if (this.tempList.Count < 9)
+            if (this.categoryList.Count < 9)
             {
                 for (int l = 0; l < this.parentObj.transform.childCount; l++)
                 {
@@ -190,18 +190,18 @@ public class CreateAchievement : MonoBehaviour
     {
         // The category is the first decimal digit of the id, e.g. 2105 gives "2"; a negative id
         // gives "-" and matches no tab.
-        string text = achInfo.achId.ToString().Substring(0, 1);
-        if (text == "1" && this.achiType == 1)
+        string category = achInfo.achId.ToString().Substring(0, 1);
+        if (category == "1" && this.achiType == 1)
         {
-            this.tempList.Add(achInfo);
+            this.categoryList.Add(achInfo);
         }
-        if (text == "2" && this.achiType == 2)
+        if (category == "2" && this.achiType == 2)
         {
-            this.tempList.Add(achInfo);
+            this.categoryList.Add(achInfo);
         }
-        if (text == "3" && this.achiType == 3)
+        if (category == "3" && this.achiType == 3)
         {
-            this.tempList.Add(achInfo);
+            this.categoryList.Add(achInfo);
         }
     }
 
@@ -210,22 +210,22 @@ public class CreateAchievement : MonoBehaviour
     /// </summary>
     private void CreateItem(Ach ach, int index, bool isLast)
     {
-        GameObject gameObject = NGUITools.AddChild(this.parentObj, this.prefab_AchievementItem);
+        GameObject itemObj = NGUITools.AddChild(this.parentObj, this.prefab_AchievementItem);
 
-        UIAchievementItemView component = gameObject.GetComponent<UIAchievementItemView>();
-        gameObject.GetComponent<UIAchievementItemView>().achInfo = ach;
-        gameObject.name = "Achievement|" + ach.achId;
+        UIAchievementItemView itemView = itemObj.GetComponent<UIAchievementItemView>();
+        itemView.achInfo = ach;
+        itemObj.name = "Achievement|" + ach.achId;
 
-        AchievementExplain achiExplain = gameObject.GetComponent<UIAchievementItemView>().achiExplain = this.GetAchievementExplainInfoByAchId(ach.achId);
+        AchievementExplain achiExplain = itemView.achiExplain = this.GetAchievementExplainInfoByAchId(ach.achId);
         if (ach.status == 0)
         {
-            this.ShowFrameWhenMiss(index, component, isLast);
+            this.ShowFrameWhenMiss(index, itemView, isLast);
         }
         else
         {
-            this.ShowFrameWhenReach(index, component, isLast);
+            this.ShowFrameWhenReach(index, itemView, isLast);
         }
-        UILabel component2 = gameObject.transform.FindChild("Name").GetComponent<UILabel>();
+        UILabel nameLabel = itemObj.transform.FindChild("Name").GetComponent<UILabel>();
         string text;
         if (ach.status == 0)
         {
@@ -235,8 +235,8 @@ public class CreateAchievement : MonoBehaviour
         {
             text = "[ffffff]" + achiExplain.name + "[-]";
         }
-        component2.text = text;
-        UISprite component3 = gameObject.transform.FindChild("icon").GetComponent<UISprite>();
+        nameLabel.text = text;
+        UISprite iconSprite = itemObj.transform.FindChild("icon").GetComponent<UISprite>();
         string spriteName;
         if (ach.status == 0)
         {
@@ -246,7 +246,7 @@ public class CreateAchievement : MonoBehaviour
         {
             spriteName = achiExplain.iconName;
         }
-        component3.spriteName = spriteName;
+        iconSprite.spriteName = spriteName;
         this.itemCount++;
     }
 

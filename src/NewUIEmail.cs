@@ -28,7 +28,7 @@ public class NewUIEmailItem : MonoBehaviour
     private ReadAndHandlerEmail readHander;
     private int glodNum;//玩家领取的道具金币数量
     private int diamiondNum;//玩家领取的道具钻石数量
-    private Vector3 tempV = new Vector3(0.001f,0.001f,0.001f);
+    private Vector3 hiddenScale = new Vector3(0.001f,0.001f,0.001f);
     #endregion
     #region 功能函数
     //单击事件
@@ -46,7 +46,7 @@ public class NewUIEmailItem : MonoBehaviour
         gameObject.GetComponent<BoxCollider>().enabled = false;
         // The list is shrunk to 0.001 rather than deactivated. The detail handlers restore it to
         // Vector3.one when they close.
-        view.showAllEmailObj.transform.localScale = tempV;
+        view.showAllEmailObj.transform.localScale = hiddenScale;
         view.itemMail = this;
         // The row object's name holds the mail id (set in CreateAndShowMail), so a row renamed to
         // anything else makes this parse throw.
@@ -296,8 +296,8 @@ public class NewUIEmailView : BaseView
     private void GetMainList()
     {
         HideChildren();
-        ReqMail target = new ReqMail();
-        target.QueryList(GetEmailList);
+        ReqMail req = new ReqMail();
+        req.QueryList(GetEmailList);
     }
     /// <summary>
     /// 从附件界面过来会执行的方法，重新刷新邮件
@@ -325,9 +325,9 @@ public class NewUIEmailView : BaseView
             obj.name = tempMail.id + "";
             // sendTime is in milliseconds. Dividing by 1000 truncates it to whole seconds before
             // adding them to the local-time epoch.
-            string data = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(tempMail.sendTime / 1000).ToString("yyyy-MM-dd");
+            string date = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(tempMail.sendTime / 1000).ToString("yyyy-MM-dd");
             mailItem.lblName.text = tempMail.title;
-            mailItem.lblDate.text = data;
+            mailItem.lblDate.text = date;
         }
         UIGrid itemGrid = parentObj.GetComponent<UIGrid>();
         itemGrid.arrangement = UIGrid.Arrangement.Vertical;
@@ -434,16 +434,16 @@ public class NewUIEmailView : BaseView
         }
         mailItem.view = this;
         obj.name = mail.id +"";
-        string data = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(mail.sendTime / 1000).ToString("yyyy-MM-dd");
+        string date = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(mail.sendTime / 1000).ToString("yyyy-MM-dd");
         mailItem.lblName.text = mail.title;
-        mailItem.lblDate.text = data;
+        mailItem.lblDate.text = date;
     }
     //删除物体并且重排列
     private void RemoveItemAndRePosition()
     {
         UIGrid itemGrid = parentObj.GetComponent<UIGrid>();
-        UIScrollView sv = parentObj.transform.parent.GetComponent<UIScrollView>();
-        sv.ResetPosition();
+        UIScrollView scrollView = parentObj.transform.parent.GetComponent<UIScrollView>();
+        scrollView.ResetPosition();
         itemGrid.arrangement = UIGrid.Arrangement.Vertical;
         itemGrid.Reposition();
         Debug.Log("suceess");
@@ -473,21 +473,21 @@ public class ReadAndHandlerEmail : MonoBehaviour
 
     private int glodNum;
     private int diamiondNum;
-    private int tempNum;
+    private int slot;
     /// <summary>
     /// Award counts indexed by the skill id's third and fourth digits, so indices run from 0 to 99.
     /// </summary>
-    private int[] SKill = new int[100];
+    private int[] skillCounts = new int[100];
     #endregion
     #region 功能函数
     private void Start()
     {
         Debug.LogWarning((mail == null) + "--" + (mail.awardlist == null) + "--" + mail.awardlist.Count);
         Debug.LogWarning(mail.content);
-        string data = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(mail.sendTime / 1000).ToString("yyyy-MM-dd");
+        string date = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(mail.sendTime / 1000).ToString("yyyy-MM-dd");
         lblTitle.text = mail.title;
         textListContent.Add(mail.content);
-        lblDate.text = data;
+        lblDate.text = date;
         if (mail.awardlist.Count > 0)
         {
             GameObject tempObj = null;
@@ -497,11 +497,11 @@ public class ReadAndHandlerEmail : MonoBehaviour
             //计算各种奖励的总和金币、钻石、各种技能
             for (int i = 0; i < mail.awardlist.Count; i++)
             {
-                if (mail.awardlist[i].type == 2)
+                if (mail.awardlist[i].type == (int)moneyType.Gem)
                 {
                     diamiondNum += mail.awardlist[i].num;
                 }
-                else if (mail.awardlist[i].type == 3)
+                else if (mail.awardlist[i].type == (int)moneyType.Coin)
                 {
                     glodNum += mail.awardlist[i].num;
                 }
@@ -529,9 +529,9 @@ public class ReadAndHandlerEmail : MonoBehaviour
             }
             // Turns each non-zero slot back into a full id, e.g. slot 12 gives 6012. This holds
             // only for ids that start with 60.
-            for (int i = 0; i < SKill.Length; i++)
+            for (int i = 0; i < skillCounts.Length; i++)
             {
-                if (SKill[i] != 0)
+                if (skillCounts[i] != 0)
                 {
                     index++;
                     tempObj = NGUITools.AddChild(awardParentObj, view.prefab_MailAward);
@@ -539,7 +539,7 @@ public class ReadAndHandlerEmail : MonoBehaviour
                     int num = 6000 + i;
                     itemSp.gameObject.SetActive(true);
                     itemSp.spriteName = NewUIEmailItem.Show(num);
-                    tempObj.transform.FindChild("num").GetComponent<UILabel>().text = SKill[i] + "";
+                    tempObj.transform.FindChild("num").GetComponent<UILabel>().text = skillCounts[i] + "";
                 }
             }
         }
@@ -559,8 +559,8 @@ public class ReadAndHandlerEmail : MonoBehaviour
             //附件界面领取按钮
             case "attach":
                 obj.GetComponent<Animation>().Play();
-                ReqMail target = new ReqMail();
-                target.Receive(ReceiveAward, mail.id);
+                ReqMail req = new ReqMail();
+                req.Receive(ReceiveAward, mail.id);
                 break;
             //没附件的关闭按钮
             case "btnClose":
@@ -584,9 +584,8 @@ public class ReadAndHandlerEmail : MonoBehaviour
     /// Substring throws.
     /// </summary>
     private void CalItem(int itemId,int num) {
-        tempNum = 0;
-        tempNum = int.Parse(itemId.ToString().Substring(2, 2));
-        SKill[tempNum] += num;
+        slot = int.Parse(itemId.ToString().Substring(2, 2));
+        skillCounts[slot] += num;
     }
     /// <summary>
     /// A successful claim is followed by a delete request. A failed claim closes this window and
@@ -596,8 +595,8 @@ public class ReadAndHandlerEmail : MonoBehaviour
         if (flag)
         {
             mail.isReceive = 1;
-            ReqMail target = new ReqMail();
-            target.Delete(DeleteEmailById, mail.id);
+            ReqMail req = new ReqMail();
+            req.Delete(DeleteEmailById, mail.id);
         }
         else
         {

@@ -26,7 +26,7 @@ public class SidePanel : MonoBehaviour {
 
     public GameObject arrow;
 	public bool isShow = false;
-	private float mytime=1;
+	private float refreshTime=1;
 	
 	public	void OnChange()
 	{
@@ -52,18 +52,18 @@ public class SidePanel : MonoBehaviour {
 	/// </summary>
 	void Update()
 	{   
-		mytime-=Time.deltaTime;
-		if(mytime<=0)
+		refreshTime-=Time.deltaTime;
+		if(refreshTime<=0)
 		{
 			 head.spriteName = "picture_"+Global.USER_DATA.head;	
-			 mytime=1;
+			 refreshTime=1;
 		}
 	}
 	
 	public void SetLevel(int lev)
 	{
-		Vector3[] mycorners  = BG.GetComponent<UIWidget>().localCorners; 
-        float h = Mathf.Abs(mycorners[0].y - mycorners[1].y);
+		Vector3[] corners  = BG.GetComponent<UIWidget>().localCorners; 
+        float h = Mathf.Abs(corners[0].y - corners[1].y);
         float end = BG.transform.localPosition.y - h / 2;
         print("end:" + end + "h:" + h);
         // Places the avatar from the bottom edge of the background by lev / floor count of its

@@ -25,7 +25,7 @@ public class UICommonTop : MonoBehaviour {
     private bool isShowTime;
     public UICommonTopAnimation aniView;
     public UIGrid grid;
-    MyInvokeRepeate myRe;
+    MyInvokeRepeate repeater;
     #endregion
 
     #region 系统函数
@@ -96,25 +96,21 @@ public class UICommonTop : MonoBehaviour {
         // levelMaxExp of zero gives infinity or NaN here.
         proExp.value = data.exp * 1f / data.levelMaxExp;
 
-        int heard = data.energy;
         // Count of black hearts: energy 3 gives 2 black and 3 red; energy above 5 gives a negative
         // count, so all 5 are red.
-        heard = 5 - data.energy;
+        int blackHearts = 5 - data.energy;
         for (int i = 0; i < 5; i++) {
-            if (i < heard) {
+            if (i < blackHearts) {
                 spsHeard[i].spriteName = "heart_2_black";
             } else {
                 spsHeard[i].spriteName = "heart_2";
             }
         }
-        long t1 = Global.USER_DATA.servertime;
-        long t2 = Global.USER_DATA.nextRecoverEnegryTime;
-        long tempTime = t2 - t1;
-        int tempSecond = (int)(tempTime / 1000);
-        if (tempSecond < 0) {
-            tempSecond = 0;
+        int secondsLeft = (int)((Global.USER_DATA.nextRecoverEnegryTime - Global.USER_DATA.servertime) / 1000);
+        if (secondsLeft < 0) {
+            secondsLeft = 0;
         }
-        TotalTime = tempSecond;
+        TotalTime = secondsLeft;
         // Above 5 energy the timer text is replaced by the surplus, e.g. 7 shows "+2".
         if (Global.USER_DATA.energy > 5) {
             isShowTime = false;
@@ -125,7 +121,7 @@ public class UICommonTop : MonoBehaviour {
         }
         // Only one repeating timer is added per object, even though this method runs on every data
         // change.
-        if (myRe == null)
+        if (repeater == null)
         {
             if (this.gameObject == null)
             {
@@ -135,8 +131,8 @@ public class UICommonTop : MonoBehaviour {
             else {
                 if (this.gameObject.GetComponent<MyInvokeRepeate>() == null)
                 {
-                    myRe = this.gameObject.AddComponent<MyInvokeRepeate>();
-                    myRe.Begin(TimeChangeHeart, 0, 1f);
+                    repeater = this.gameObject.AddComponent<MyInvokeRepeate>();
+                    repeater.Begin(TimeChangeHeart, 0, 1f);
                 }
             }
         }

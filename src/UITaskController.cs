@@ -37,12 +37,12 @@ public class UITaskController : BaseController
 
     public void InitView()
     {
-        GameObject tmp = UIManager.instance.ShowPanel("Task/Prefab_UITask", "001");
+        GameObject panel = UIManager.instance.ShowPanel("Task/Prefab_UITask", "001");
 
-        view = tmp.GetComponent<UITaskView>();
+        view = panel.GetComponent<UITaskView>();
         view.controller = this;
         view.InitView();
-        UIManager.instance.CreateTopMoudle(tmp);
+        UIManager.instance.CreateTopMoudle(panel);
     }
 
     public void InitData()
@@ -59,29 +59,29 @@ public class UITaskController : BaseController
     {
         List<SingleMission> mList = new List<SingleMission>();
 
-        foreach (SingleMission songMission in missions)
+        foreach (SingleMission singleMission in missions)
         {
-            if (songMission.status == 1)
+            if (singleMission.status == (int)TaskState.Finish)
             {
                 //可以领取
-                mList.Add(songMission);
+                mList.Add(singleMission);
             }
         }
 
 
-        foreach (SingleMission songMission in missions)
+        foreach (SingleMission singleMission in missions)
         {
-            if (songMission.status == 0)
+            if (singleMission.status == (int)TaskState.notFinish)
             {
-                mList.Add(songMission);
+                mList.Add(singleMission);
             }
         }
 
-        foreach (SingleMission songMission in missions)
+        foreach (SingleMission singleMission in missions)
         {
-            if (songMission.status == 2)
+            if (singleMission.status == (int)TaskState.HaveRewards)
             {
-                mList.Add(songMission);
+                mList.Add(singleMission);
             }
         }
 
@@ -104,14 +104,14 @@ public class UITaskController : BaseController
         int cur = 0;
         // Both claimable and claimed missions count as done for the progress shown.
         int max = listMissions.Count;
-        foreach (SingleMission mission1 in listMissions)
+        foreach (SingleMission singleMission in listMissions)
         {
-            if (mission1.status == 1 || mission1.status == 2)
+            if (singleMission.status == (int)TaskState.Finish || singleMission.status == (int)TaskState.HaveRewards)
             {
                 cur++;
             }
 
-            if (mission1.status == 1)
+            if (singleMission.status == (int)TaskState.Finish)
             {
                 Global.isNewMission = true;
             }
@@ -120,8 +120,8 @@ public class UITaskController : BaseController
         //求出重置时间
         DateTime dt = DateTime.Now.AddDays(1);
         // Midnight at the start of tomorrow, local time.
-        DateTime dtNow = new DateTime(dt.Year, dt.Month, dt.Day, 0, 0, 0);
-        TimeSpan ts = dtNow - DateTime.Now;
+        DateTime midnight = new DateTime(dt.Year, dt.Month, dt.Day, 0, 0, 0);
+        TimeSpan ts = midnight - DateTime.Now;
 
         // Time left until local midnight as hours:minutes, e.g. 5h 30m left shows "05:30".
         string nextTime = ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00");
@@ -141,9 +141,9 @@ public class UITaskController : BaseController
             isNew = true;
         }
 
-        foreach (SingleMission mission1 in mission.missionList)
+        foreach (SingleMission singleMission in mission.missionList)
         {
-            if (mission1.status == 1)
+            if (singleMission.status == (int)TaskState.Finish)
             {
                 isNew = true;
             }

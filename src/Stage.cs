@@ -816,25 +816,25 @@ public class Stage : MonoBehaviour {
 					continue;
 				}
 				
-				List<Star> colChanStarLst = new List<Star>();
-				List<Star> rowChanStarLst = new List<Star>();
-				GetColChain(ref tmpStar, ref colChanStarLst);
-				GetRowChain(ref tmpStar, ref rowChanStarLst);
+				List<Star> horizontalStars = new List<Star>();
+				List<Star> verticalStars = new List<Star>();
+				GetHorizontalChain(ref tmpStar, ref horizontalStars);
+				GetVerticalChain(ref tmpStar, ref verticalStars);
 
 				List<Star> longChainStars = null;
 				List<Star> blastStars = null; 
 				
-				// The longer run is treated as the main line. On a tie the column list from
-				// GetRowChain is chosen.
-				if(rowChanStarLst.Count > colChanStarLst.Count)
+				// The longer run is treated as the main line. On a tie the horizontal run from
+				// GetHorizontalChain is chosen.
+				if(verticalStars.Count > horizontalStars.Count)
 				{
-					longChainStars = rowChanStarLst;
-					blastStars = colChanStarLst;
+					longChainStars = verticalStars;
+					blastStars = horizontalStars;
 				}
 				else
 				{
-					blastStars = rowChanStarLst;
-					longChainStars = colChanStarLst;
+					blastStars = verticalStars;
+					longChainStars = horizontalStars;
 				}
 				
 				if(longChainStars.Count < 3)
@@ -1153,11 +1153,11 @@ public class Stage : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Despite the name, this collects the horizontal run in s's row. Only neighbours with the same
+	/// Collects the horizontal run in s's row. Only neighbours with the same
 	/// name, not ignoreCheck and not iron-blocked count, and s itself is always included, so the
 	/// minimum count is 1.
 	/// </summary>
-	private void GetColChain(ref Star s, ref List<Star> getList)
+	private void GetHorizontalChain(ref Star s, ref List<Star> getList)
 	{
 		getList.Add(s);
 		
@@ -1193,9 +1193,9 @@ public class Stage : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Collects the vertical run in s's column, under the same rules as GetColChain.
+	/// Collects the vertical run in s's column, under the same rules as GetHorizontalChain.
 	/// </summary>
-	private void GetRowChain(ref Star s,ref List<Star> getList)
+	private void GetVerticalChain(ref Star s,ref List<Star> getList)
 	{
 		getList.Add(s);
 		
@@ -1575,7 +1575,7 @@ public class Stage : MonoBehaviour {
 	/// Tests a swap without committing it: the two stars trade grid slots and row/col, the four
 	/// chains are measured, then the exact same trade is repeated to restore the board. Both halves
 	/// must stay identical or the hint search leaves the grid scrambled. The returned hintList
-	/// prefers star1's chain; on a tie between its row and column lists the row list is chosen.
+	/// prefers star1's chain; on a tie the vertical run is chosen.
 	/// </summary>
 	private bool IsCanSwap(Star star1, Star star2, ref List<Star> hintList)
 	{
@@ -1593,41 +1593,41 @@ public class Stage : MonoBehaviour {
 		star2.row = temprow1;
 		star2.col = tempcol1;
 		
-		List<Star> star1ColLst = new List<Star>();
-		GetColChain(ref star1, ref star1ColLst);
+		List<Star> star1HorizontalLst = new List<Star>();
+		GetHorizontalChain(ref star1, ref star1HorizontalLst);
 		
-		List<Star> star1RowLst = new List<Star>();
-		GetRowChain(ref star1, ref star1RowLst);
+		List<Star> star1VerticalLst = new List<Star>();
+		GetVerticalChain(ref star1, ref star1VerticalLst);
 		
-		List<Star> star2ColLst = new List<Star>();
-		GetColChain(ref star2, ref star2ColLst);
+		List<Star> star2HorizontalLst = new List<Star>();
+		GetHorizontalChain(ref star2, ref star2HorizontalLst);
 		
-		List<Star> star2RowLst = new List<Star>();
-		GetRowChain(ref star2, ref star2RowLst);
+		List<Star> star2VerticalLst = new List<Star>();
+		GetVerticalChain(ref star2, ref star2VerticalLst);
 		
 		
-		if(star1ColLst.Count >= 3 || star1RowLst.Count >= 3)
+		if(star1HorizontalLst.Count >= 3 || star1VerticalLst.Count >= 3)
 		{
-			if(star1ColLst.Count > star1RowLst.Count)
+			if(star1HorizontalLst.Count > star1VerticalLst.Count)
 			{
-				hintList = star1ColLst;
+				hintList = star1HorizontalLst;
 			}
 			else
 			{
-				hintList = star1RowLst;
+				hintList = star1VerticalLst;
 			}
 			
 			canSwap = true;
 		}
-		else if (star2ColLst.Count >= 3 || star2RowLst.Count >= 3)
+		else if (star2HorizontalLst.Count >= 3 || star2VerticalLst.Count >= 3)
 		{
-			if(star2ColLst.Count > star2RowLst.Count)
+			if(star2HorizontalLst.Count > star2VerticalLst.Count)
 			{
-				hintList = star2ColLst;
+				hintList = star2HorizontalLst;
 			}
 			else
 			{
-				hintList = star2RowLst;
+				hintList = star2VerticalLst;
 			}
 			
 			canSwap = true;
@@ -1709,20 +1709,20 @@ public class Stage : MonoBehaviour {
 		// 检查下移动后的结果
 		// 检查交换横纵坐标是否满足消除条件
 		
-		List<Star> star1ColLst = new List<Star>();
-		GetColChain(ref starSrc, ref star1ColLst);
+		List<Star> star1HorizontalLst = new List<Star>();
+		GetHorizontalChain(ref starSrc, ref star1HorizontalLst);
 		
-		List<Star> star1RowLst = new List<Star>();
-		GetRowChain(ref starSrc, ref star1RowLst);
+		List<Star> star1VerticalLst = new List<Star>();
+		GetVerticalChain(ref starSrc, ref star1VerticalLst);
 		
-		List<Star> star2ColLst = new List<Star>();
-		GetColChain(ref starDest, ref star2ColLst);
+		List<Star> star2HorizontalLst = new List<Star>();
+		GetHorizontalChain(ref starDest, ref star2HorizontalLst);
 		
-		List<Star> star2RowLst = new List<Star>();
-		GetRowChain(ref starDest, ref star2RowLst);
+		List<Star> star2VerticalLst = new List<Star>();
+		GetVerticalChain(ref starDest, ref star2VerticalLst);
 		
-		bool canSwap = star1ColLst.Count >= 3 || star1RowLst.Count >= 3 
-			|| star2ColLst.Count >= 3  || star2RowLst.Count >= 3;
+		bool canSwap = star1HorizontalLst.Count >= 3 || star1VerticalLst.Count >= 3 
+			|| star2HorizontalLst.Count >= 3  || star2VerticalLst.Count >= 3;
 		
 		if(canSwap)
 		{

@@ -973,9 +973,9 @@ public class Stage : MonoBehaviour {
 	}
 	
 	
-	public void AddBombUp4(Star a)
+	public void AddBombUp4(Star star)
 	{
-		a.SetWillItem(itemsData.GetFighterItem().type);
+		star.SetWillItem(itemsData.GetFighterItem().type);
 	}
 	
 	
@@ -1904,11 +1904,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarsWithItem (List<Star> list)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star str in list)
+		foreach(Star star in list)
 		{
-			if(str.itemInfo != null)
+			if(star.itemInfo != null)
 			{
-				result.Add(str);	
+				result.Add(star);	
 			}
 		}
 		
@@ -1918,11 +1918,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarsWithNoItem (List<Star> list)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star str in list)
+		foreach(Star star in list)
 		{
-			if(str.itemInfo == null)
+			if(star.itemInfo == null)
 			{
-				result.Add(str);	
+				result.Add(star);	
 			}
 		}
 		
@@ -1932,11 +1932,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarsWithItemByNameStartWith(List<Star> list, string pre)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star str in list)
+		foreach(Star star in list)
 		{
-			if(str.itemInfo && str.itemInfo.type.ToString().StartsWith(pre))
+			if(star.itemInfo && star.itemInfo.type.ToString().StartsWith(pre))
 			{
-				result.Add(str);	
+				result.Add(star);	
 			}
 		}
 		
@@ -1946,11 +1946,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarsWithNoChain (List<Star> list)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star str in list)
+		foreach(Star star in list)
 		{
-			if(!str.IsUnderChain())
+			if(!star.IsUnderChain())
 			{
-				result.Add(str);	
+				result.Add(star);	
 			}
 		}
 		
@@ -1960,11 +1960,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarsWithName(List<Star> list, string name)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star str in list)
+		foreach(Star star in list)
 		{
-			if(str.name == name)
+			if(star.name == name)
 			{
-				result.Add(str);	
+				result.Add(star);	
 			}
 		}
 		
@@ -1974,11 +1974,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarsWithChain (List<Star> list)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star str in list)
+		foreach(Star star in list)
 		{
-			if(str.IsUnderChain())
+			if(star.IsUnderChain())
 			{
-				result.Add(str);	
+				result.Add(star);	
 			}
 		}
 		
@@ -1988,11 +1988,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarNoBlock(List<Star> list)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star a in list)
+		foreach(Star star in list)
 		{
-			if(!a.IsUnderIronBlock())
+			if(!star.IsUnderIronBlock())
 			{
-				result.Add(a);	
+				result.Add(star);	
 			}
 		}
 		
@@ -2002,11 +2002,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarWithBlock(List<Star> list)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star a in list)
+		foreach(Star star in list)
 		{
-			if(a.IsUnderIronBlock())
+			if(star.IsUnderIronBlock())
 			{
-				result.Add(a);	
+				result.Add(star);	
 			}
 		}
 		

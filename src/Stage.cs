@@ -557,40 +557,40 @@ public class Stage : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// rRC of 1 or less shows nothing. 2 shows Wow, 3 shows Wonderful, 4 shows Fantastic, and 5 or
+	/// round of 1 or less shows nothing. 2 shows Wow, 3 shows Wonderful, 4 shows Fantastic, and 5 or
 	/// more shows Excellent.
 	/// </summary>
-	public void ShowAppraise(int rRC)
+	public void ShowAppraise(int round)
 	{
-		if (rRC <= 1)
+		if (round <= 1)
 		{
 			return;
 		}
-		string v = string.Empty;
+		string appraise = string.Empty;
 		
-		if (rRC > 4)
+		if (round > 4)
 		{
-			v = "Excellent";
+			appraise = "Excellent";
 		}
 		
-		else if (rRC > 3)
+		else if (round > 3)
 		{
-			v = "Fantastic";
+			appraise = "Fantastic";
 		}
 		
-		else if (rRC > 2)
+		else if (round > 2)
 		{
-			v = "Wonderful";
+			appraise = "Wonderful";
 		}
-		else if (rRC > 1)
+		else if (round > 1)
 		{
-			v = "Wow";
+			appraise = "Wow";
 		}
 		
 		
-		GameTool.LoadPrefabAsGameObject(ref _ui, "appraise" + v, null);
-		_ui.transform.position = GameObject.Find("txtPos").transform.position;
-		SkeletonAnimation anim = _ui.GetComponent<SkeletonAnimation>();
+		GameTool.LoadPrefabAsGameObject(ref _goAppraise, "appraise" + appraise, null);
+		_goAppraise.transform.position = GameObject.Find("txtPos").transform.position;
+		SkeletonAnimation anim = _goAppraise.GetComponent<SkeletonAnimation>();
 		anim.timeScale = 1;
 	}
 	
@@ -1367,7 +1367,7 @@ public class Stage : MonoBehaviour {
 		}
 	}
 	
-	private GameObject _ui;
+	private GameObject _goAppraise;
 	
 	/// <summary>
 	/// Builds every grid at m_height by m_width, fills all cells from starsData as refill, and only

@@ -178,33 +178,33 @@ public class Stage : MonoBehaviour {
 		GameSkill gameSkill = go.GetComponent<GameSkill>();
 		gameSkill.stage = this;
 		
-		System.Nullable< KeyValuePair<Item, int> > IpItem = stageCondition.GetSellSkill(ItemType.missile);
-		if (IpItem != null)
+		System.Nullable< KeyValuePair<Item, int> > sellSkill = stageCondition.GetSellSkill(ItemType.missile);
+		if (sellSkill != null)
 		{
-			gameSkill.ownCount.number = IpItem.Value.Value;
-			gameSkill.price.number = IpItem.Value.Key.diamond;
+			gameSkill.ownCount.number = sellSkill.Value.Value;
+			gameSkill.price.number = sellSkill.Value.Key.diamond;
 		}
 		
 		go = GameObject.Find("skill_refresh");
 		gameSkill = go.GetComponent<GameSkill>();
 		gameSkill.stage = this;
 		
-		IpItem = stageCondition.GetSellSkill(ItemType.refresh);
-		if (IpItem != null)
+		sellSkill = stageCondition.GetSellSkill(ItemType.refresh);
+		if (sellSkill != null)
 		{
-			gameSkill.ownCount.number = IpItem.Value.Value;
-			gameSkill.price.number = IpItem.Value.Key.diamond;
+			gameSkill.ownCount.number = sellSkill.Value.Value;
+			gameSkill.price.number = sellSkill.Value.Key.diamond;
 		}
 		
 		go = GameObject.Find("skill_ufo");
 		gameSkill = go.GetComponent<GameSkill>();
 		gameSkill.stage = this;
 		
-		IpItem = stageCondition.GetSellSkill(ItemType.ufo);
-		if (IpItem != null)
+		sellSkill = stageCondition.GetSellSkill(ItemType.ufo);
+		if (sellSkill != null)
 		{
-			gameSkill.ownCount.number = IpItem.Value.Value;
-			gameSkill.price.number = IpItem.Value.Key.diamond;
+			gameSkill.ownCount.number = sellSkill.Value.Value;
+			gameSkill.price.number = sellSkill.Value.Key.diamond;
 		}
 	}
 	
@@ -428,9 +428,9 @@ public class Stage : MonoBehaviour {
 		}
 	}
 	
-	public void OnTextDisplayOver(TextShowSitu tss)
+	public void OnTextDisplayOver(TextShowSitu textSitu)
 	{
-		switch(tss)
+		switch(textSitu)
 		{
 		case TextShowSitu.GameStart:
 			currPhase = GamePhase.Gaming;
@@ -979,10 +979,10 @@ public class Stage : MonoBehaviour {
 	}
 	
 	
-	public virtual int GetRemoveScore(int num, int starNum)
+	public virtual int GetRemoveScore(int count, int index)
 	{
 		int score ;
-		score = (int)(num * stageCondition.blockScore[starNum]);
+		score = (int)(count * stageCondition.blockScore[index]);
 		
 		return score;
 	}
@@ -1440,9 +1440,9 @@ public class Stage : MonoBehaviour {
 		}
 		
 		
-		GameObject ib = null;
-		GameTool.LoadPrefabAsGameObject(ref ib, "ironBlock", this.transform);
-		ironBlocks[row][col] = ib;
+		GameObject ironBlock = null;
+		GameTool.LoadPrefabAsGameObject(ref ironBlock, "ironBlock", this.transform);
+		ironBlocks[row][col] = ironBlock;
 		ironBlocks[row][col].transform.position = PositionOfItem(row, col) + new UnityEngine.Vector3(0, 0, -12);
 	}
 	
@@ -1476,9 +1476,9 @@ public class Stage : MonoBehaviour {
 						stars[way][col] = star;
 						stars[row][col] = null;
 						
-						UnityEngine.Vector3 s2 = PositionOfItem(way, col);
+						UnityEngine.Vector3 target = PositionOfItem(way, col);
 						//移动
-						star.Drop(s2, 0.4f, "OnDropOver" );
+						star.Drop(target, 0.4f, "OnDropOver" );
 						star.row = way;
 					}
 				}

@@ -865,14 +865,14 @@ public class Stage : MonoBehaviour {
 					s.Mark();
 				}
 				
-				// b1 means a line longer than 3. b2 means a cross or L where both runs reach 3. b2
-				// is tested second so it overrides b1, and its score is the sum of both runs, for
-				// example 3 + 3 = 6.
-				bool b1 = (blastStars.Count > 3 || longChainStars.Count > 3) ;
-				bool b2 = (blastStars.Count >= 3 && longChainStars.Count >= 3);
+				// isLongLine means a line longer than 3. isCrossing means a cross or L where both runs
+				// reach 3. isCrossing is tested second so it overrides isLongLine, and its score is the
+				// sum of both runs, for example 3 + 3 = 6.
+				bool isLongLine = (blastStars.Count > 3 || longChainStars.Count > 3) ;
+				bool isCrossing = (blastStars.Count >= 3 && longChainStars.Count >= 3);
 				
 				
-				Star nstar = null;
+				Star bombStar = null;
 				int score = 0;
 				
 				// When the player made the swap, the bomb appears on the moved star. After a
@@ -880,44 +880,44 @@ public class Stage : MonoBehaviour {
 				// run, unless a star in that line already carries a pending item.
 				if(tmpStar == starDest || tmpStar == starSrc) // 交换星星特殊加成
 				{
-					if(b1)
+					if(isLongLine)
 					{
-						nstar = tmpStar;
+						bombStar = tmpStar;
 						score = longChainStars.Count;
 					}
-					if(b2)
+					if(isCrossing)
 					{
-						nstar = tmpStar;
+						bombStar = tmpStar;
 						score = longChainStars.Count + blastStars.Count;
 					}
 				}
 				else if(starDest==null && starSrc==null) // 正常消除下进行判断
 				{
-					if(b1)
+					if(isLongLine)
 					{
 						if(blastStars.Count > 3 && !WillHaveABombStarInList(blastStars))
 						{
-							nstar = blastStars[blastStars.Count/2];
+							bombStar = blastStars[blastStars.Count/2];
 							score = blastStars.Count;
 						}
 						
 						if(longChainStars.Count > 3 && !WillHaveABombStarInList(longChainStars))
 						{
-							nstar = longChainStars[longChainStars.Count/2];
+							bombStar = longChainStars[longChainStars.Count/2];
 							score = longChainStars.Count;
 						}
 					}	
-					if(b2 && !WillHaveABombStarInList(blastStars) && !WillHaveABombStarInList(longChainStars))
+					if(isCrossing && !WillHaveABombStarInList(blastStars) && !WillHaveABombStarInList(longChainStars))
 					{
-						nstar = tmpStar;
+						bombStar = tmpStar;
 						score = longChainStars.Count + blastStars.Count;
 					}
 				}
 				
 				// No bombs are created during the last shot.
-				if(nstar != null && !isInLastShot)
+				if(bombStar != null && !isInLastShot)
 				{
-					StarAddBomb(nstar, score, ref longChainStars, ref blastStars);
+					StarAddBomb(bombStar, score, ref longChainStars, ref blastStars);
 				}
 			}
 		}

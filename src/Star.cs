@@ -471,7 +471,7 @@ public class Star : MonoBehaviour
 	
 	// ############################################################
 	// ############################################################
-	public void Remove(int sc, bool sFly, bool sGlow = false)
+	public void Remove(int score, bool flyCoin, bool flyGlow = false)
 	{
 		if(IsUnderIceCube()){
 			PlayAdle();
@@ -490,14 +490,14 @@ public class Star : MonoBehaviour
 			becomeItemStarTarget = null;
 		}else{
 			isActive = false;
-			if(!sFly){
+			if(!flyCoin){
 				shockOver.effect = OnShockOverEffect.none;
-				stage.AddScore(sc);
-			}else if(sFly && sc > 0){
+				stage.AddScore(score);
+			}else if(flyCoin && score > 0){
 				shockOver.effect = OnShockOverEffect.flyCoin;
-				shockOver.score = sc;
+				shockOver.score = score;
 			}
-			if(sGlow){
+			if(flyGlow){
 				shockOver.effect = OnShockOverEffect.flyGlowToPowerBar;
 			}
 			if(itemInfo){
@@ -980,7 +980,7 @@ public class Star : MonoBehaviour
 	
 	// ############################################################
 	// ############################################################
-	public void SetWillColor(int str)
+	public void SetWillColor(int colorId)
 	{
 		// A star already set for removal keeps that state instead of being recoloured.
 		if(transAction == StarTransAction.remove){
@@ -998,7 +998,7 @@ public class Star : MonoBehaviour
 		if(IsItemType(ItemType.painter)){
 			RemoveGoItem();
 		}
-		changeColorId = str;
+		changeColorId = colorId;
 		transAction = StarTransAction.changeColor;
 	}
 	

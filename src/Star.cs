@@ -151,7 +151,7 @@ public class Star : MonoBehaviour
 			GameObject glow = null;
 			GameTool.LoadPrefabAsGameObject(ref glow, "glowToPowerBar");
 			// Pulled 20 units toward the camera so the effect draws in front of the board.
-			glow.transform.position = (Vector3)transform.position + new Vector3(0f, 0f, -20f);
+			glow.transform.position = transform.position + new Vector3(0f, 0f, -20f);
 			GlowToPowerBar glowC = glow.GetComponent<GlowToPowerBar>();
 			glowC.bar = stage.lPow;
 			glowC.v3Target = glowC.bar.transform.position + new Vector3(0f, 0f, -100f);
@@ -162,7 +162,7 @@ public class Star : MonoBehaviour
 		case OnShockOverEffect.flyCoin:
 			GameObject coinObj = null;
 			GameTool.LoadPrefabAsGameObject(ref coinObj, "Coin");
-			coinObj.transform.position = (Vector3)transform.position + new Vector3(0f, 0f, -20f);
+			coinObj.transform.position = transform.position + new Vector3(0f, 0f, -20f);
 			CoinFly coinCt = coinObj.GetComponent<CoinFly>();
 			coinCt.score = shockOver.score;
 			coinCt.stage = stage;
@@ -224,7 +224,7 @@ public class Star : MonoBehaviour
 			int id = 1000 + GetColorId();
 			GameObject broken = null;
 			GameTool.LoadPrefabAsGameObject(ref broken, "broken_" + id.ToString());
-			broken.transform.position = (Vector3)transform.position + new Vector3(0f, 0f, -30f);
+			broken.transform.position = transform.position + new Vector3(0f, 0f, -30f);
 		}
 	}
 	
@@ -510,7 +510,7 @@ public class Star : MonoBehaviour
 						for(int i=0; i<markBombSame.Count; ++i){
 							GameObject glow = null;
 							GameTool.LoadPrefabAsGameObject(ref glow, "glowBase");
-							glow.transform.position = (Vector3)transform.position + new Vector3(0f, 0f, -2f);
+							glow.transform.position = transform.position + new Vector3(0f, 0f, -2f);
 							GlowBase glowComp = glow.GetComponent<GlowBase>();
 							glowComp.targetStar = markBombSame[i];
 							glowComp.moveTime = 0.4f;

@@ -145,12 +145,12 @@ public class StagePVERealTime
 		{
         	for (int i = 0; i < stageCondition.forceFillStarInfo.Count; ++i)
         	{
-        	    ForceFillStar ff = stageCondition.forceFillStarInfo[i];
-        	    if (ff.fillIndex == fillIndex)
+        	    ForceFillStar forceFill = stageCondition.forceFillStarInfo[i];
+        	    if (forceFill.fillIndex == fillIndex)
         	    {
-        	        if (ff.type != StarType.normal)
+        	        if (forceFill.type != StarType.normal)
         	        {
-        	            starType = ff.type;
+        	            starType = forceFill.type;
         	        }
         	        // Each forced fill is consumed once. Only the first entry matching fillIndex
         	        // is applied and then removed, and the loop stops after it.

@@ -371,7 +371,7 @@ public class StagePVPRealTime : Stage
 		
         CreateShake();
 		
-		var bret = ControlExcute();
+		ControlExcute();
 	}
     void CreateShake()
     {

@@ -10,7 +10,7 @@ public class MakeLastShot : MonoBehaviour
     public Stage stage;
     private Situ situ;
     public Vector3 v3Src;
-    private List<Star> starTar;
+    private List<Star> starTargets;
     private List<GlowBase> glows;
     private Ufo ufo;
 
@@ -27,7 +27,7 @@ public class MakeLastShot : MonoBehaviour
     void Start()
     {
         stage.isOnlastShotFill = true;
-        starTar = new List<Star>();
+        starTargets = new List<Star>();
         glows = new List<GlowBase>();
         MakeBombShot();
     }
@@ -93,20 +93,20 @@ public class MakeLastShot : MonoBehaviour
 
     private void MakeGlowShot()
     {
-        int gsn = GetGlowShotNumber();
+        int glowShotNumber = GetGlowShotNumber();
         List<Star> starsLeft = stage.GetStarsList();
         starsLeft = stage.FindStarNoBlock(starsLeft);
         // Capped at the number of unblocked stars, for example 12 moves and 8 stars give 8.
-        if (gsn > starsLeft.Count)
+        if (glowShotNumber > starsLeft.Count)
         {
-            gsn = starsLeft.Count;
+            glowShotNumber = starsLeft.Count;
         }
 
-        for (int i = 0; i < gsn; i++)
+        for (int i = 0; i < glowShotNumber; i++)
         {
-            int a = UnityEngine.Random.Range(0, starsLeft.Count);
-            starTar.Add(starsLeft[a]);
-            starsLeft.RemoveAt(a);
+            int index = UnityEngine.Random.Range(0, starsLeft.Count);
+            starTargets.Add(starsLeft[index]);
+            starsLeft.RemoveAt(index);
         }
 
 
@@ -115,7 +115,7 @@ public class MakeLastShot : MonoBehaviour
         go.transform.position = new Vector3(0, 0, -250);
         ufo = go.GetComponent<Ufo>();
         ufo.stage = stage;
-        ufo.starTargets = starTar;
+        ufo.starTargets = starTargets;
         stage.uplayerAnimations.Add(ufo);
         ufo.OnOverEvent += OnUfoOver;
         // Situ stays none until OnUfoOver, so neither phase handler runs while the Ufo plays.

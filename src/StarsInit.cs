@@ -16,14 +16,14 @@ public class StarsInit
     /// </summary>
     private int[][] ballArr;
     /// <summary>
-    /// lastShowArr[x] is true when the last cell written in line x repeated its predecessor, so a
+    /// colEndsInPair[x] is true when the last cell written in line x repeated its predecessor, so a
     /// third equal colour in that line must be refused.
     /// </summary>
-    private bool[] lastShowArr;
+    private bool[] colEndsInPair;
     /// <summary>
-    /// lastShiftArr[y] is the same flag along the other axis.
+    /// rowEndsInPair[y] is the same flag along the other axis.
     /// </summary>
-    private bool[] lastShiftArr;
+    private bool[] rowEndsInPair;
     Random myRadom;
 
     public StarsInit(int count,int kind)
@@ -31,8 +31,8 @@ public class StarsInit
         ballCounts = count;
         kindOfBall = kind;
         ballArr = new int[ballCounts][];
-        lastShowArr = new bool[ballCounts];
-        lastShiftArr = new bool[ballCounts];
+        colEndsInPair = new bool[ballCounts];
+        rowEndsInPair = new bool[ballCounts];
         myRadom = new Random();
     }
 
@@ -71,19 +71,19 @@ public class StarsInit
         int lastInCol = y == 0 ? 0 : ballArr[x][y-1];
         int lastInRow = x == 0 ? 0 : ballArr[x-1][y];
 
-        bool last = lastShowArr[x];
-        bool showLast = lastShiftArr[y];
+        bool colPair = colEndsInPair[x];
+        bool rowPair = rowEndsInPair[y];
         int ran = CreateRan();
         // Each shift moves to a new colour, so this ends after at most kindOfBall steps, provided
         // kindOfBall is at least 2 or 3, since up to two colours can be barred.
-        while ((last && (ran == lastInCol)) || (showLast && (ran == lastInRow)))
+        while ((colPair && (ran == lastInCol)) || (rowPair && (ran == lastInRow)))
         {
             //如果上次出现，并且和本列的
             ran = this.ShiftRan(ran);
         }
         ballArr[x][y] = ran;
-        lastShowArr[x] = (ran == lastInCol);
-        lastShiftArr[y] = (ran == lastInRow);
+        colEndsInPair[x] = (ran == lastInCol);
+        rowEndsInPair[y] = (ran == lastInRow);
     }
 
     private int CreateRan()

@@ -11,8 +11,8 @@ public class StarsInitAdvance
     private int N = 7;
     private int K = 5;
     private int[][] rectangleArr;
-    private bool[] lastShowArr;
-    private bool[] lastShiftArr;
+    private bool[] colEndsInPair;
+    private bool[] rowEndsInPair;
     private List<Location> lockList;
 
     /// <summary>
@@ -23,8 +23,8 @@ public class StarsInitAdvance
         this.N = n;
         this.K = k;
         this.rectangleArr = new int[N][];
-        this.lastShowArr = new bool[N];
-        this.lastShiftArr = new bool[N];
+        this.colEndsInPair = new bool[N];
+        this.rowEndsInPair = new bool[N];
         this.lockList = lockList;
         
         if (this.lockList == null)
@@ -269,17 +269,17 @@ public class StarsInitAdvance
         {
             lastInRow = this.rectangleArr[x - 1][y];
         }
-        bool last = this.lastShowArr[x];
-        bool showLast = this.lastShiftArr[y];
+        bool colPair = this.colEndsInPair[x];
+        bool rowPair = this.rowEndsInPair[y];
         int ran = this.CreateRan();
-        while ((last && (ran == lastInCol)) || (showLast && (ran == lastInRow)))
+        while ((colPair && (ran == lastInCol)) || (rowPair && (ran == lastInRow)))
         {
             //如果上次出现，并且和本列的
             ran = this.ShiftRan(ran);
         }
         this.rectangleArr[x][y] = ran;
-        this.lastShowArr[x] = (ran == lastInCol);
-        this.lastShiftArr[y] = (ran == lastInRow);
+        this.colEndsInPair[x] = (ran == lastInCol);
+        this.rowEndsInPair[y] = (ran == lastInRow);
     }
 
     private int CreateRan()

@@ -51,33 +51,33 @@ public class StarsInitAdvance
         Location[] ls = new Location[5];
 
         //纵向
-        int tem = yourLocation.row - 2;
+        int firstRow = yourLocation.row - 2;
         for (int i = 0; i < 5; i++)
         {
-            int current = tem + (i);
+            int current = firstRow + (i);
             ls[i] = Location.Init(yourLocation.col, current, this.N, this.rectangleArr);
         }
-        Location yanChange = this.CheckChange(ls);
+        Location toChange = this.CheckChange(ls);
         // Repeats until no line of three in the window has a changeable member. A line made only
         // of locked or out-of-range cells is skipped, so the loop can end with it still in place.
-        while (yanChange != null)
+        while (toChange != null)
         {
-            this.DoRanChange(yanChange);
-            yanChange = this.CheckChange(ls);
+            this.DoRanChange(toChange);
+            toChange = this.CheckChange(ls);
         }
 
         //横向
-        int tem1 = yourLocation.col - 2;
+        int firstCol = yourLocation.col - 2;
         for (int i = 0; i < 5; i++)
         {
-            int current = tem1 + (i);
+            int current = firstCol + (i);
             ls[i] = Location.Init(current, yourLocation.row, this.N, this.rectangleArr);
         }
-        yanChange = this.CheckChange(ls);
-        while (yanChange != null)
+        toChange = this.CheckChange(ls);
+        while (toChange != null)
         {
-            this.DoRanChange(yanChange);
-            yanChange = this.CheckChange(ls);
+            this.DoRanChange(toChange);
+            toChange = this.CheckChange(ls);
         }
     }
 
@@ -186,13 +186,13 @@ public class StarsInitAdvance
             down = this.rectangleArr[col + 1][row];
         }
         int c = this.rectangleArr[col][row];
-        int n_CurrentCount = 0;
+        int shiftCount = 0;
         //防止死循环
         while (c == left || c == right || c == up || c == down)
         {
             c = this.ShiftRan(c);
-            n_CurrentCount++;
-            if (n_CurrentCount > K)
+            shiftCount++;
+            if (shiftCount > K)
             {
                 break;
             }

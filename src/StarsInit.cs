@@ -24,7 +24,6 @@ public class StarsInit
     /// rowEndsInPair[y] is the same flag along the other axis.
     /// </summary>
     private bool[] rowEndsInPair;
-    Random myRadom;
 
     public StarsInit(int count,int kind)
     {
@@ -33,7 +32,6 @@ public class StarsInit
         ballArr = new int[ballCounts][];
         colEndsInPair = new bool[ballCounts];
         rowEndsInPair = new bool[ballCounts];
-        myRadom = new Random();
     }
 
     public int[][] GetResult()

@@ -56,25 +56,25 @@ public class ControlMoveStar : ControlBase {
 							// The axis with the larger movement wins; ties go to the vertical
 							// axis.
 							Vector3 dir = touch.position - stage.lastTouchPos;
-							int _dy = stage.starSrc.row;;
-							int _dx = stage.starSrc.col;
+							int destRow = stage.starSrc.row;
+							int destCol = stage.starSrc.col;
 							
 							if(Mathf.Abs(dir.x) > Mathf.Abs(dir.y))
 							{
-								_dx += (int)(dir.x/Mathf.Abs(dir.x));
+								destCol += (int)(dir.x/Mathf.Abs(dir.x));
 							}
 							else
 							{
-								_dy += (int)(dir.y/Mathf.Abs(dir.y));
+								destRow += (int)(dir.y/Mathf.Abs(dir.y));
 							}
 							
 							// A drag off the board is ignored, but the selection is kept.
-							if(_dx<0 || _dy<0|| _dx>stage.m_width-1 || _dy>stage.m_height-1)
+							if(destCol<0 || destRow<0|| destCol>stage.m_width-1 || destRow>stage.m_height-1)
 								return isPosAvl;
 
 							// The destination is stored before it is validated, and it is cleared
 							// if it is blocked.
-							stage.starDest = stage.stars[_dy][_dx];
+							stage.starDest = stage.stars[destRow][destCol];
 
 							if(stage.IsUnderIronBlock(stage.starDest.row,stage.starDest.col) || !stage.starDest.IsActive()){
 								stage.starSrc = null;	

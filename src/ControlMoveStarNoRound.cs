@@ -56,33 +56,33 @@ public class ControlMoveStarNoRound : ControlBase {
 						if(Vector3.Distance(stage.lastTouchPos,touch.position) > (stage.goStarV3Size.y/2))
 						{
 							Vector3 dir = touch.position - stage.lastTouchPos;
-							int _dy = stage.starSrc.row;;
-							int _dx = stage.starSrc.col;
+							int destRow = stage.starSrc.row;
+							int destCol = stage.starSrc.col;
 							
 							if(Mathf.Abs(dir.x) > Mathf.Abs(dir.y))
 							{
-								_dx += (int)(dir.x/Mathf.Abs(dir.x));
+								destCol += (int)(dir.x/Mathf.Abs(dir.x));
 							}
 							else
 							{
-								_dy += (int)(dir.y/Mathf.Abs(dir.y));
+								destRow += (int)(dir.y/Mathf.Abs(dir.y));
 							}
 							
 							// A target outside the board leaves the source selected.
-							if(_dx<0 || _dy<0|| _dx>stage.m_width-1 || _dy>stage.m_height-1)
+							if(destCol<0 || destRow<0|| destCol>stage.m_width-1 || destRow>stage.m_height-1)
 								return isPosAvl;
 
 							// The target is checked first, so starDest is never set to a blocked
 							// star.
-							Star tmpStar =  stage.stars[_dy][_dx];	
+							Star target =  stage.stars[destRow][destCol];	
 							
-							if(stage.IsUnderIronBlock(tmpStar.row,tmpStar.col) || !tmpStar.IsActive()){
+							if(stage.IsUnderIronBlock(target.row,target.col) || !target.IsActive()){
 								stage.starSrc = null;	
 								stage.starDest = null;					
 								return false;
 							}
 
-							stage.starDest = tmpStar;
+							stage.starDest = target;
 
 							if(lastStarSrc){
 								lastStarSrc.PlayAdle();

@@ -15,8 +15,8 @@ public class ControlPowerBotton : ControlBase {
 					Ray ray = Camera.main.camera.ScreenPointToRay (touch.position);
 					RaycastHit hit;
 					if (Physics.Raycast (ray, out hit)) {
-						BtnPower bb = hit.collider.gameObject. GetComponent<BtnPower>();
-						if(bb){
+						BtnPower btnPower = hit.collider.gameObject. GetComponent<BtnPower>();
+						if(btnPower){
 							return true;
 						}
 					}
@@ -27,8 +27,8 @@ public class ControlPowerBotton : ControlBase {
 				Ray ray = Camera.main.camera.ScreenPointToRay (Input.mousePosition);
 				RaycastHit hit;
 				if (Physics.Raycast (ray, out hit)) {
-					BtnPower bb = hit.collider.gameObject. GetComponent<BtnPower>();
-					if(bb){
+					BtnPower btnPower = hit.collider.gameObject. GetComponent<BtnPower>();
+					if(btnPower){
 						return true;
 					}
 					

@@ -24,10 +24,10 @@ public class BannerTimer : MonoBehaviour {
 	/// Creates the countdown paused; nothing here starts it, and each call adds another
 	/// TimerCountDown to this object.
 	/// </summary>
-	public void SetTime(int a){
-		totalSec = fullSec = a;
+	public void SetTime(int seconds){
+		totalSec = fullSec = seconds;
 		countDown = gameObject.AddComponent<TimerCountDown>();
-		countDown.totalSeconds = a;
+		countDown.totalSeconds = seconds;
 		countDown.OnOver +=new TimerCountDown.EventHander(OnOver);
 		countDown.OnChange +=OnTimeChange;
 		countDown.Pause();
@@ -53,8 +53,8 @@ public class BannerTimer : MonoBehaviour {
 	/// <summary>
 	/// totalSec follows the remaining seconds; the progress bar is the remaining share of fullSec.
 	/// </summary>
-	public void OnTimeChange(System.TimeSpan timeSpan,int totalSec2){
-		totalSec = totalSec2;
+	public void OnTimeChange(System.TimeSpan timeSpan,int remainingSec){
+		totalSec = remainingSec;
 		// Each digit picks a sprite by name, e.g. 07:35 gives no_w_0, no_w_7, no_w_3, no_w_5.
 		minTen.SetSprite("no_w_"+timeSpan.Minutes/10);
 		minUni.SetSprite("no_w_"+timeSpan.Minutes%10);
@@ -69,7 +69,7 @@ public class BannerTimer : MonoBehaviour {
 		}
 		if(gress!=null){
 			Rect r = new Rect();
-			r.width = (float)totalSec2/(float)fullSec;
+			r.width = (float)remainingSec/(float)fullSec;
 			r.x = 0;
 			r.height = 1;
 			r.x = 1 - r.width;

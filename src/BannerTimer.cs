@@ -69,7 +69,7 @@ public class BannerTimer : MonoBehaviour {
 		}
 		if(gress!=null){
 			Rect r = new Rect();
-			r.width = (float)remainingSec/(float)fullSec;
+			r.width = (float)remainingSec/fullSec;
 			r.x = 0;
 			r.height = 1;
 			r.x = 1 - r.width;

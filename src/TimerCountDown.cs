@@ -15,7 +15,7 @@ public class TimerCountDown : MonoBehaviour
     //总秒数
     public int totalSeconds = 10;
 
-    private float tempTime = 1;
+    private float tickTimeLeft = 1;
 
     //是否继续
     private bool running = true;
@@ -44,10 +44,10 @@ public class TimerCountDown : MonoBehaviour
             return;
         }
 
-        // tempTime starts at 1, so the first tick comes one second after enabling, and each reset
+        // tickTimeLeft starts at 1, so the first tick comes one second after enabling, and each reset
         // to 1 drops any overshoot.
-        this.tempTime -= Time.deltaTime;
-        if (tempTime < 0)
+        this.tickTimeLeft -= Time.deltaTime;
+        if (tickTimeLeft < 0)
         {
             // At zero, OnOver fires on the following second, and then the component destroys
             // itself.
@@ -63,7 +63,7 @@ public class TimerCountDown : MonoBehaviour
                     OnChange( this.s,totalSeconds);
                 }
 
-                this.tempTime = 1;
+                this.tickTimeLeft = 1;
             }
             else
             {

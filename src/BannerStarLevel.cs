@@ -65,16 +65,16 @@ public class BannerStarLevel : MonoBehaviour
                 break;
             }
         }
-        float temp;
+        float barValue;
         if (index == 0)
         {
-            temp = score;
+            barValue = score;
         }
         else
         {
-            temp = score - levelScore[index - 1];
+            barValue = score - levelScore[index - 1];
         }
-        bars[index].SetValue(temp);
+        bars[index].SetValue(barValue);
         for (int i = 0; i < index; i++)
         {
             bars[i].SetValue(bars[i].valueMax);

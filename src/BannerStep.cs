@@ -22,9 +22,9 @@ public class BannerStep : MonoBehaviour
         if (this.numLimit == 5)
         {
 
-            GameObject ngObj = null;
-            GameTool.LoadPrefabAsGameObject(ref ngObj, "noticeStep", null);
-            ngObj.transform.position = new Vector3(0, 0, -230);
+            GameObject goNotice = null;
+            GameTool.LoadPrefabAsGameObject(ref goNotice, "noticeStep", null);
+            goNotice.transform.position = new Vector3(0, 0, -230);
             //震动
             Handheld.Vibrate();
         }

@@ -36,10 +36,10 @@ public class WaterLines : MonoBehaviour {
 
     public static void CreateWaterLines()
     {
-        var obj = Resources.Load("PrefabLight/Moudle/WaterLines/click") as GameObject;
-        var _obj = NGUITools.AddChild(UIManager.instance.gameObject, obj);
-        _obj.transform.localScale = new Vector3(100, 100, 100);
-        ins = obj.GetComponent<WaterLines>();
+        var prefab = Resources.Load("PrefabLight/Moudle/WaterLines/click") as GameObject;
+        var go = NGUITools.AddChild(UIManager.instance.gameObject, prefab);
+        go.transform.localScale = new Vector3(100, 100, 100);
+        ins = prefab.GetComponent<WaterLines>();
     }
 
 }

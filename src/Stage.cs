@@ -938,13 +938,13 @@ public class Stage : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// rowList is extended in place, so the caller's list changes. The union of both runs gives the
+	/// longChainStars is extended in place, so the caller's list changes. The union of both runs gives the
 	/// bomb shape. Every other unchained star in the union is pointed at the bomb star.
 	/// </summary>
-	private void StarAddBomb(Star star, int comboCount, ref List<Star> rowList, ref List<Star> colList)
+	private void StarAddBomb(Star star, int comboCount, ref List<Star> longChainStars, ref List<Star> blastStars)
 	{
-		rowList.AddRange(colList);
-		List<Star> union = rowList.Union(colList).ToList();
+		longChainStars.AddRange(blastStars);
+		List<Star> union = longChainStars.Union(blastStars).ToList();
 		List<VectorTwo> vtwoList = new List<VectorTwo>();
 		
 		

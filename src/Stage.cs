@@ -1349,7 +1349,7 @@ public class Stage : MonoBehaviour {
 		
 		UnityEngine.Vector3 itemPos = PositionOfItem(row, col);
 		
-		UnityEngine.Vector3 fallDown = itemPos + new UnityEngine.Vector3(0 + 0, _mapHeight / 2, 0);
+		UnityEngine.Vector3 fallDown = itemPos + new UnityEngine.Vector3(0, _mapHeight / 2, 0);
 		
 		
 		

@@ -37,24 +37,24 @@ public class Combo : MonoBehaviour
 						num = 999;
 				}
 
-		string scoreStr = num.ToString ();
+		string numStr = num.ToString ();
 		// A value of -1 marks an unused slot, e.g. 42 fills {4, 2, -1}.
-		int[] scoreArray = new int[3]{ -1, -1, -1 };
+		int[] digits = new int[3]{ -1, -1, -1 };
 		int j = 0;
-		foreach (char ch in scoreStr) {
+		foreach (char ch in numStr) {
 			
-			scoreArray [j] = int.Parse (ch.ToString ());
+			digits [j] = int.Parse (ch.ToString ());
 			j++;
 		}
 
-		for (int i = 0; i<scoreArray.Length; i++) {
+		for (int i = 0; i<digits.Length; i++) {
 			
-			if (scoreArray [i] != -1) {
+			if (digits [i] != -1) {
 				
 				GameObject prefab = null;
 				GameTool.LoadPrefabAsGameObject (ref prefab, "numberPVP", transform);
 				prefab.transform.position = numPos [i].position;
-				prefab.GetComponent<tk2dSprite> ().SetSprite ("0" + scoreArray [i]);
+				prefab.GetComponent<tk2dSprite> ().SetSprite ("0" + digits [i]);
 				numbers.Add (prefab.GetComponent<tk2dSprite> ());
 			}
 		}

@@ -293,16 +293,16 @@ public class StagePVPRealTime : Stage
         // access.
         if (lstItems.Count > 0 && lstItems != null)
         {
-            for (int it = 0; it < lstItems.Count; ++it)
+            for (int i = 0; i < lstItems.Count; ++i)
             {
                 // Each item goes on a different random star, because the chosen star is removed
                 // from the pool.
                 int index = UnityEngine.Random.Range(0, ls.Count);
                 Star star = ls[index];
                 ItemInfo item = gameObject.AddComponent<ItemInfo>();
-                item.type = lstItems[it].type;
-                item.timeSec = lstItems[it].effectSeconds;
-                item.value = lstItems[it].effectValue;
+                item.type = lstItems[i].type;
+                item.timeSec = lstItems[i].effectSeconds;
+                item.value = lstItems[i].effectValue;
                 star.PutOnItem(item);
                 ls.Remove(star);
                 Destroy(item);

@@ -178,33 +178,33 @@ public class Stage : MonoBehaviour {
 		GameSkill gameSkill = go.GetComponent<GameSkill>();
 		gameSkill.stage = this;
 		
-		System.Nullable< KeyValuePair<Item, int> > IpItem = stageCondition.GetSellSkill(ItemType.missile);
-		if (IpItem != null)
+		System.Nullable< KeyValuePair<Item, int> > sellSkill = stageCondition.GetSellSkill(ItemType.missile);
+		if (sellSkill != null)
 		{
-			gameSkill.ownCount.number = IpItem.Value.Value;
-			gameSkill.price.number = IpItem.Value.Key.diamond;
+			gameSkill.ownCount.number = sellSkill.Value.Value;
+			gameSkill.price.number = sellSkill.Value.Key.diamond;
 		}
 		
 		go = GameObject.Find("skill_refresh");
 		gameSkill = go.GetComponent<GameSkill>();
 		gameSkill.stage = this;
 		
-		IpItem = stageCondition.GetSellSkill(ItemType.refresh);
-		if (IpItem != null)
+		sellSkill = stageCondition.GetSellSkill(ItemType.refresh);
+		if (sellSkill != null)
 		{
-			gameSkill.ownCount.number = IpItem.Value.Value;
-			gameSkill.price.number = IpItem.Value.Key.diamond;
+			gameSkill.ownCount.number = sellSkill.Value.Value;
+			gameSkill.price.number = sellSkill.Value.Key.diamond;
 		}
 		
 		go = GameObject.Find("skill_ufo");
 		gameSkill = go.GetComponent<GameSkill>();
 		gameSkill.stage = this;
 		
-		IpItem = stageCondition.GetSellSkill(ItemType.ufo);
-		if (IpItem != null)
+		sellSkill = stageCondition.GetSellSkill(ItemType.ufo);
+		if (sellSkill != null)
 		{
-			gameSkill.ownCount.number = IpItem.Value.Value;
-			gameSkill.price.number = IpItem.Value.Key.diamond;
+			gameSkill.ownCount.number = sellSkill.Value.Value;
+			gameSkill.price.number = sellSkill.Value.Key.diamond;
 		}
 	}
 	
@@ -428,9 +428,9 @@ public class Stage : MonoBehaviour {
 		}
 	}
 	
-	public void OnTextDisplayOver(TextShowSitu tss)
+	public void OnTextDisplayOver(TextShowSitu textSitu)
 	{
-		switch(tss)
+		switch(textSitu)
 		{
 		case TextShowSitu.GameStart:
 			currPhase = GamePhase.Gaming;
@@ -557,40 +557,40 @@ public class Stage : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// rRC of 1 or less shows nothing. 2 shows Wow, 3 shows Wonderful, 4 shows Fantastic, and 5 or
+	/// round of 1 or less shows nothing. 2 shows Wow, 3 shows Wonderful, 4 shows Fantastic, and 5 or
 	/// more shows Excellent.
 	/// </summary>
-	public void ShowAppraise(int rRC)
+	public void ShowAppraise(int round)
 	{
-		if (rRC <= 1)
+		if (round <= 1)
 		{
 			return;
 		}
-		string v = string.Empty;
+		string appraise = string.Empty;
 		
-		if (rRC > 4)
+		if (round > 4)
 		{
-			v = "Excellent";
+			appraise = "Excellent";
 		}
 		
-		else if (rRC > 3)
+		else if (round > 3)
 		{
-			v = "Fantastic";
+			appraise = "Fantastic";
 		}
 		
-		else if (rRC > 2)
+		else if (round > 2)
 		{
-			v = "Wonderful";
+			appraise = "Wonderful";
 		}
-		else if (rRC > 1)
+		else if (round > 1)
 		{
-			v = "Wow";
+			appraise = "Wow";
 		}
 		
 		
-		GameTool.LoadPrefabAsGameObject(ref _ui, "appraise" + v, null);
-		_ui.transform.position = GameObject.Find("txtPos").transform.position;
-		SkeletonAnimation anim = _ui.GetComponent<SkeletonAnimation>();
+		GameTool.LoadPrefabAsGameObject(ref _goAppraise, "appraise" + appraise, null);
+		_goAppraise.transform.position = GameObject.Find("txtPos").transform.position;
+		SkeletonAnimation anim = _goAppraise.GetComponent<SkeletonAnimation>();
 		anim.timeScale = 1;
 	}
 	
@@ -816,25 +816,25 @@ public class Stage : MonoBehaviour {
 					continue;
 				}
 				
-				List<Star> colChanStarLst = new List<Star>();
-				List<Star> rowChanStarLst = new List<Star>();
-				GetColChain(ref tmpStar, ref colChanStarLst);
-				GetRowChain(ref tmpStar, ref rowChanStarLst);
+				List<Star> horizontalStars = new List<Star>();
+				List<Star> verticalStars = new List<Star>();
+				GetHorizontalChain(ref tmpStar, ref horizontalStars);
+				GetVerticalChain(ref tmpStar, ref verticalStars);
 
 				List<Star> longChainStars = null;
 				List<Star> blastStars = null; 
 				
-				// The longer run is treated as the main line. On a tie the column list from
-				// GetRowChain is chosen.
-				if(rowChanStarLst.Count > colChanStarLst.Count)
+				// The longer run is treated as the main line. On a tie the horizontal run from
+				// GetHorizontalChain is chosen.
+				if(verticalStars.Count > horizontalStars.Count)
 				{
-					longChainStars = rowChanStarLst;
-					blastStars = colChanStarLst;
+					longChainStars = verticalStars;
+					blastStars = horizontalStars;
 				}
 				else
 				{
-					blastStars = rowChanStarLst;
-					longChainStars = colChanStarLst;
+					blastStars = verticalStars;
+					longChainStars = horizontalStars;
 				}
 				
 				if(longChainStars.Count < 3)
@@ -865,14 +865,14 @@ public class Stage : MonoBehaviour {
 					s.Mark();
 				}
 				
-				// b1 means a line longer than 3. b2 means a cross or L where both runs reach 3. b2
-				// is tested second so it overrides b1, and its score is the sum of both runs, for
-				// example 3 + 3 = 6.
-				bool b1 = (blastStars.Count > 3 || longChainStars.Count > 3) ;
-				bool b2 = (blastStars.Count >= 3 && longChainStars.Count >= 3);
+				// isLongLine means a line longer than 3. isCrossing means a cross or L where both runs
+				// reach 3. isCrossing is tested second so it overrides isLongLine, and its score is the
+				// sum of both runs, for example 3 + 3 = 6.
+				bool isLongLine = (blastStars.Count > 3 || longChainStars.Count > 3) ;
+				bool isCrossing = (blastStars.Count >= 3 && longChainStars.Count >= 3);
 				
 				
-				Star nstar = null;
+				Star bombStar = null;
 				int score = 0;
 				
 				// When the player made the swap, the bomb appears on the moved star. After a
@@ -880,44 +880,44 @@ public class Stage : MonoBehaviour {
 				// run, unless a star in that line already carries a pending item.
 				if(tmpStar == starDest || tmpStar == starSrc) // 交换星星特殊加成
 				{
-					if(b1)
+					if(isLongLine)
 					{
-						nstar = tmpStar;
+						bombStar = tmpStar;
 						score = longChainStars.Count;
 					}
-					if(b2)
+					if(isCrossing)
 					{
-						nstar = tmpStar;
+						bombStar = tmpStar;
 						score = longChainStars.Count + blastStars.Count;
 					}
 				}
 				else if(starDest==null && starSrc==null) // 正常消除下进行判断
 				{
-					if(b1)
+					if(isLongLine)
 					{
 						if(blastStars.Count > 3 && !WillHaveABombStarInList(blastStars))
 						{
-							nstar = blastStars[blastStars.Count/2];
+							bombStar = blastStars[blastStars.Count/2];
 							score = blastStars.Count;
 						}
 						
 						if(longChainStars.Count > 3 && !WillHaveABombStarInList(longChainStars))
 						{
-							nstar = longChainStars[longChainStars.Count/2];
+							bombStar = longChainStars[longChainStars.Count/2];
 							score = longChainStars.Count;
 						}
 					}	
-					if(b2 && !WillHaveABombStarInList(blastStars) && !WillHaveABombStarInList(longChainStars))
+					if(isCrossing && !WillHaveABombStarInList(blastStars) && !WillHaveABombStarInList(longChainStars))
 					{
-						nstar = tmpStar;
+						bombStar = tmpStar;
 						score = longChainStars.Count + blastStars.Count;
 					}
 				}
 				
 				// No bombs are created during the last shot.
-				if(nstar != null && !isInLastShot)
+				if(bombStar != null && !isInLastShot)
 				{
-					StarAddBomb(nstar, score, ref longChainStars, ref blastStars);
+					StarAddBomb(bombStar, score, ref longChainStars, ref blastStars);
 				}
 			}
 		}
@@ -938,13 +938,13 @@ public class Stage : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// rowList is extended in place, so the caller's list changes. The union of both runs gives the
+	/// longChainStars is extended in place, so the caller's list changes. The union of both runs gives the
 	/// bomb shape. Every other unchained star in the union is pointed at the bomb star.
 	/// </summary>
-	private void StarAddBomb(Star star, int comboCount, ref List<Star> rowList, ref List<Star> colList)
+	private void StarAddBomb(Star star, int comboCount, ref List<Star> longChainStars, ref List<Star> blastStars)
 	{
-		rowList.AddRange(colList);
-		List<Star> union = rowList.Union(colList).ToList();
+		longChainStars.AddRange(blastStars);
+		List<Star> union = longChainStars.Union(blastStars).ToList();
 		List<VectorTwo> vtwoList = new List<VectorTwo>();
 		
 		
@@ -973,16 +973,16 @@ public class Stage : MonoBehaviour {
 	}
 	
 	
-	public void AddBombUp4(Star a)
+	public void AddBombUp4(Star star)
 	{
-		a.SetWillItem(itemsData.GetFighterItem().type);
+		star.SetWillItem(itemsData.GetFighterItem().type);
 	}
 	
 	
-	public virtual int GetRemoveScore(int num, int starNum)
+	public virtual int GetRemoveScore(int count, int index)
 	{
 		int score ;
-		score = (int)(num * stageCondition.blockScore[starNum]);
+		score = (int)(count * stageCondition.blockScore[index]);
 		
 		return score;
 	}
@@ -1153,11 +1153,11 @@ public class Stage : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Despite the name, this collects the horizontal run in s's row. Only neighbours with the same
+	/// Collects the horizontal run in s's row. Only neighbours with the same
 	/// name, not ignoreCheck and not iron-blocked count, and s itself is always included, so the
 	/// minimum count is 1.
 	/// </summary>
-	private void GetColChain(ref Star s, ref List<Star> getList)
+	private void GetHorizontalChain(ref Star s, ref List<Star> getList)
 	{
 		getList.Add(s);
 		
@@ -1193,9 +1193,9 @@ public class Stage : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Collects the vertical run in s's column, under the same rules as GetColChain.
+	/// Collects the vertical run in s's column, under the same rules as GetHorizontalChain.
 	/// </summary>
-	private void GetRowChain(ref Star s,ref List<Star> getList)
+	private void GetVerticalChain(ref Star s,ref List<Star> getList)
 	{
 		getList.Add(s);
 		
@@ -1349,7 +1349,7 @@ public class Stage : MonoBehaviour {
 		
 		UnityEngine.Vector3 itemPos = PositionOfItem(row, col);
 		
-		UnityEngine.Vector3 fallDown = itemPos + new UnityEngine.Vector3(0 + 0, _mapHeight / 2, 0);
+		UnityEngine.Vector3 fallDown = itemPos + new UnityEngine.Vector3(0, _mapHeight / 2, 0);
 		
 		
 		
@@ -1367,7 +1367,7 @@ public class Stage : MonoBehaviour {
 		}
 	}
 	
-	private GameObject _ui;
+	private GameObject _goAppraise;
 	
 	/// <summary>
 	/// Builds every grid at m_height by m_width, fills all cells from starsData as refill, and only
@@ -1440,9 +1440,9 @@ public class Stage : MonoBehaviour {
 		}
 		
 		
-		GameObject ib = null;
-		GameTool.LoadPrefabAsGameObject(ref ib, "ironBlock", this.transform);
-		ironBlocks[row][col] = ib;
+		GameObject ironBlock = null;
+		GameTool.LoadPrefabAsGameObject(ref ironBlock, "ironBlock", this.transform);
+		ironBlocks[row][col] = ironBlock;
 		ironBlocks[row][col].transform.position = PositionOfItem(row, col) + new UnityEngine.Vector3(0, 0, -12);
 	}
 	
@@ -1476,9 +1476,9 @@ public class Stage : MonoBehaviour {
 						stars[way][col] = star;
 						stars[row][col] = null;
 						
-						UnityEngine.Vector3 s2 = PositionOfItem(way, col);
+						UnityEngine.Vector3 target = PositionOfItem(way, col);
 						//移动
-						star.Drop(s2, 0.4f, "OnDropOver" );
+						star.Drop(target, 0.4f, "OnDropOver" );
 						star.row = way;
 					}
 				}
@@ -1575,7 +1575,7 @@ public class Stage : MonoBehaviour {
 	/// Tests a swap without committing it: the two stars trade grid slots and row/col, the four
 	/// chains are measured, then the exact same trade is repeated to restore the board. Both halves
 	/// must stay identical or the hint search leaves the grid scrambled. The returned hintList
-	/// prefers star1's chain; on a tie between its row and column lists the row list is chosen.
+	/// prefers star1's chain; on a tie the vertical run is chosen.
 	/// </summary>
 	private bool IsCanSwap(Star star1, Star star2, ref List<Star> hintList)
 	{
@@ -1593,41 +1593,41 @@ public class Stage : MonoBehaviour {
 		star2.row = temprow1;
 		star2.col = tempcol1;
 		
-		List<Star> star1ColLst = new List<Star>();
-		GetColChain(ref star1, ref star1ColLst);
+		List<Star> star1HorizontalLst = new List<Star>();
+		GetHorizontalChain(ref star1, ref star1HorizontalLst);
 		
-		List<Star> star1RowLst = new List<Star>();
-		GetRowChain(ref star1, ref star1RowLst);
+		List<Star> star1VerticalLst = new List<Star>();
+		GetVerticalChain(ref star1, ref star1VerticalLst);
 		
-		List<Star> star2ColLst = new List<Star>();
-		GetColChain(ref star2, ref star2ColLst);
+		List<Star> star2HorizontalLst = new List<Star>();
+		GetHorizontalChain(ref star2, ref star2HorizontalLst);
 		
-		List<Star> star2RowLst = new List<Star>();
-		GetRowChain(ref star2, ref star2RowLst);
+		List<Star> star2VerticalLst = new List<Star>();
+		GetVerticalChain(ref star2, ref star2VerticalLst);
 		
 		
-		if(star1ColLst.Count >= 3 || star1RowLst.Count >= 3)
+		if(star1HorizontalLst.Count >= 3 || star1VerticalLst.Count >= 3)
 		{
-			if(star1ColLst.Count > star1RowLst.Count)
+			if(star1HorizontalLst.Count > star1VerticalLst.Count)
 			{
-				hintList = star1ColLst;
+				hintList = star1HorizontalLst;
 			}
 			else
 			{
-				hintList = star1RowLst;
+				hintList = star1VerticalLst;
 			}
 			
 			canSwap = true;
 		}
-		else if (star2ColLst.Count >= 3 || star2RowLst.Count >= 3)
+		else if (star2HorizontalLst.Count >= 3 || star2VerticalLst.Count >= 3)
 		{
-			if(star2ColLst.Count > star2RowLst.Count)
+			if(star2HorizontalLst.Count > star2VerticalLst.Count)
 			{
-				hintList = star2ColLst;
+				hintList = star2HorizontalLst;
 			}
 			else
 			{
-				hintList = star2RowLst;
+				hintList = star2VerticalLst;
 			}
 			
 			canSwap = true;
@@ -1709,20 +1709,20 @@ public class Stage : MonoBehaviour {
 		// 检查下移动后的结果
 		// 检查交换横纵坐标是否满足消除条件
 		
-		List<Star> star1ColLst = new List<Star>();
-		GetColChain(ref starSrc, ref star1ColLst);
+		List<Star> star1HorizontalLst = new List<Star>();
+		GetHorizontalChain(ref starSrc, ref star1HorizontalLst);
 		
-		List<Star> star1RowLst = new List<Star>();
-		GetRowChain(ref starSrc, ref star1RowLst);
+		List<Star> star1VerticalLst = new List<Star>();
+		GetVerticalChain(ref starSrc, ref star1VerticalLst);
 		
-		List<Star> star2ColLst = new List<Star>();
-		GetColChain(ref starDest, ref star2ColLst);
+		List<Star> star2HorizontalLst = new List<Star>();
+		GetHorizontalChain(ref starDest, ref star2HorizontalLst);
 		
-		List<Star> star2RowLst = new List<Star>();
-		GetRowChain(ref starDest, ref star2RowLst);
+		List<Star> star2VerticalLst = new List<Star>();
+		GetVerticalChain(ref starDest, ref star2VerticalLst);
 		
-		bool canSwap = star1ColLst.Count >= 3 || star1RowLst.Count >= 3 
-			|| star2ColLst.Count >= 3  || star2RowLst.Count >= 3;
+		bool canSwap = star1HorizontalLst.Count >= 3 || star1VerticalLst.Count >= 3 
+			|| star2HorizontalLst.Count >= 3  || star2VerticalLst.Count >= 3;
 		
 		if(canSwap)
 		{
@@ -1904,11 +1904,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarsWithItem (List<Star> list)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star str in list)
+		foreach(Star star in list)
 		{
-			if(str.itemInfo != null)
+			if(star.itemInfo != null)
 			{
-				result.Add(str);	
+				result.Add(star);	
 			}
 		}
 		
@@ -1918,11 +1918,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarsWithNoItem (List<Star> list)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star str in list)
+		foreach(Star star in list)
 		{
-			if(str.itemInfo == null)
+			if(star.itemInfo == null)
 			{
-				result.Add(str);	
+				result.Add(star);	
 			}
 		}
 		
@@ -1932,11 +1932,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarsWithItemByNameStartWith(List<Star> list, string pre)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star str in list)
+		foreach(Star star in list)
 		{
-			if(str.itemInfo && str.itemInfo.type.ToString().StartsWith(pre))
+			if(star.itemInfo && star.itemInfo.type.ToString().StartsWith(pre))
 			{
-				result.Add(str);	
+				result.Add(star);	
 			}
 		}
 		
@@ -1946,11 +1946,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarsWithNoChain (List<Star> list)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star str in list)
+		foreach(Star star in list)
 		{
-			if(!str.IsUnderChain())
+			if(!star.IsUnderChain())
 			{
-				result.Add(str);	
+				result.Add(star);	
 			}
 		}
 		
@@ -1960,11 +1960,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarsWithName(List<Star> list, string name)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star str in list)
+		foreach(Star star in list)
 		{
-			if(str.name == name)
+			if(star.name == name)
 			{
-				result.Add(str);	
+				result.Add(star);	
 			}
 		}
 		
@@ -1974,11 +1974,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarsWithChain (List<Star> list)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star str in list)
+		foreach(Star star in list)
 		{
-			if(str.IsUnderChain())
+			if(star.IsUnderChain())
 			{
-				result.Add(str);	
+				result.Add(star);	
 			}
 		}
 		
@@ -1988,11 +1988,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarNoBlock(List<Star> list)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star a in list)
+		foreach(Star star in list)
 		{
-			if(!a.IsUnderIronBlock())
+			if(!star.IsUnderIronBlock())
 			{
-				result.Add(a);	
+				result.Add(star);	
 			}
 		}
 		
@@ -2002,11 +2002,11 @@ public class Stage : MonoBehaviour {
 	public List<Star> FindStarWithBlock(List<Star> list)
 	{
 		List<Star> result = new List<Star>();
-		foreach(Star a in list)
+		foreach(Star star in list)
 		{
-			if(a.IsUnderIronBlock())
+			if(star.IsUnderIronBlock())
 			{
-				result.Add(a);	
+				result.Add(star);	
 			}
 		}
 		

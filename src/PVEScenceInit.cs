@@ -85,7 +85,7 @@ public class PVEScenceInit : SceneInit
             stageName = "stagePVENew";
 
 
-        GameObject stage = null;
+        GameObject goStage = null;
 
         if (stageName == "stageStepTimeNew")
         {
@@ -117,74 +117,74 @@ public class PVEScenceInit : SceneInit
             }
             pveTarget.condiName = animationName;
 
-            GameTool.LoadPrefabAsGameObject(ref stage, stageName, null);
-            StageStepTime ease = stage.GetComponent<StageStepTime>();
+            GameTool.LoadPrefabAsGameObject(ref goStage, stageName, null);
+            StageStepTime stage = goStage.GetComponent<StageStepTime>();
 
-            ease.sceneInit = this;
-            ease.controlData = controlData;
-            ease.stageCondition = Stage_Condition;
-            ease.itemsData = itemsData;
-            ease.starsData = starData;
+            stage.sceneInit = this;
+            stage.controlData = controlData;
+            stage.stageCondition = Stage_Condition;
+            stage.itemsData = itemsData;
+            stage.starsData = starData;
 
-            ease.FIGHTER_HUMEN = pveFighter;
-            ease.TARGET = pveTarget;
-            ease.achievement = Stage_Condition.achievementInStage;
+            stage.FIGHTER_HUMEN = pveFighter;
+            stage.TARGET = pveTarget;
+            stage.achievement = Stage_Condition.achievementInStage;
 
             // The fighter and the chest both read the stage in Start, so their stage must be set
             // in this same frame.
-            pveFighter.stage = ease;
-            pveTarget.stage = ease;
+            pveFighter.stage = stage;
+            pveTarget.stage = stage;
 
-            ease.hintHelp = true;
+            stage.hintHelp = true;
 
             // Every stage type is moved to y = -30.
-            ease.transform.position = new Vector3(0, -30, 0);
+            stage.transform.position = new Vector3(0, -30, 0);
 
             int bgType = Stage_Condition.doorType;
-            ease.bgType = StageBgType.bgScore;
+            stage.bgType = StageBgType.bgScore;
             switch (bgType)
             {
                 case 2:
-                    ease.bgType = StageBgType.bgIce;
+                    stage.bgType = StageBgType.bgIce;
                     break;
                 case 3:
-                    ease.bgType = StageBgType.bgChain;
+                    stage.bgType = StageBgType.bgChain;
                     break;
                 case 4:
-                    ease.bgType = StageBgType.bgFall;
+                    stage.bgType = StageBgType.bgFall;
                     break;
             }
         }
         else {
-            GameTool.LoadPrefabAsGameObject(ref stage, stageName, null);
-            StagePVERealTime ease = stage.GetComponent<StagePVERealTime>();
+            GameTool.LoadPrefabAsGameObject(ref goStage, stageName, null);
+            StagePVERealTime stage = goStage.GetComponent<StagePVERealTime>();
 
-            ease.sceneInit = this;
-            ease.controlData = controlData;
-            ease.stageCondition = Stage_Condition;
-            ease.itemsData = itemsData;
-            ease.starsData = starData;
-            ease.achievement = Stage_Condition.achievementInStage;
+            stage.sceneInit = this;
+            stage.controlData = controlData;
+            stage.stageCondition = Stage_Condition;
+            stage.itemsData = itemsData;
+            stage.starsData = starData;
+            stage.achievement = Stage_Condition.achievementInStage;
 
             GameObject goHumenFighter = null;
             GameTool.LoadPrefabAsGameObject(ref goHumenFighter, userFighterInfo.userFighterInfo.fighterName.ToString(), null);
             RealTimeHumenFighter humanFighter = goHumenFighter.AddComponent<RealTimeHumenFighter>();
             humanFighter.fighterInfo = userFighterInfo.userFighterInfo;
-            humanFighter.stage = ease;
+            humanFighter.stage = stage;
 
             GameObject goAiFighter = null;
             GameTool.LoadPrefabAsGameObject(ref goAiFighter, Stage_Condition.npcFighter.fighterName.ToString(), null);
             RealTimeAiFighterPVE fighter = goAiFighter.AddComponent<RealTimeAiFighterPVE>();
             fighter.fighterInfo = Stage_Condition.npcFighter;
-            fighter.stage = ease;
+            fighter.stage = stage;
 
 
-            ease.FIGHTER_HUMEN = humanFighter;
-            ease.FIGHTER_AI = fighter;
+            stage.FIGHTER_HUMEN = humanFighter;
+            stage.FIGHTER_AI = fighter;
 
-            ease.transform.position = new Vector3(0, -30, 0);
+            stage.transform.position = new Vector3(0, -30, 0);
 
-            ease.bgType = StageBgType.bgPVP;
+            stage.bgType = StageBgType.bgPVP;
             
         }
     }

@@ -63,17 +63,17 @@ public class PVPRealTimeScenceInit : MonoBehaviour
 
         var starData = new StarsData(7, 7, 6, null);
 
-        GameObject stage = null;
-        GameTool.LoadPrefabAsGameObject(ref stage, "stagePVPNew", null);
+        GameObject goStage = null;
+        GameTool.LoadPrefabAsGameObject(ref goStage, "stagePVPNew", null);
         
-        StagePVPRealTime ease = stage.GetComponent<StagePVPRealTime>();
-        ease.controlData = controlData;
-        ease.itemsData = itemsData;
-        ease.starsData = starData;
-        ease.hintHelp = true;
+        StagePVPRealTime stage = goStage.GetComponent<StagePVPRealTime>();
+        stage.controlData = controlData;
+        stage.itemsData = itemsData;
+        stage.starsData = starData;
+        stage.hintHelp = true;
         
-        ease.pvpData = pvpData;
-        ease.achievement = pvpData.achievementInStage;
+        stage.pvpData = pvpData;
+        stage.achievement = pvpData.achievementInStage;
         
 
 
@@ -94,14 +94,14 @@ public class PVPRealTimeScenceInit : MonoBehaviour
 
         fighter.fighterInfo = aiPvpFighterInfo.fighterBaseInfo;
 
-        ease.FIGHTER_AI = fighter;
-        ease.FIGHTER_HUMEN = humanFighter;
+        stage.FIGHTER_AI = fighter;
+        stage.FIGHTER_HUMEN = humanFighter;
 
-        fighter.stage = ease;
-        humanFighter.stage = ease;
+        fighter.stage = stage;
+        humanFighter.stage = stage;
 
-        ease.transform.position = new Vector3(0, -30, 0);
-        ease.bgType = StageBgType.bgPVP;
+        stage.transform.position = new Vector3(0, -30, 0);
+        stage.bgType = StageBgType.bgPVP;
         
         // Once the stage is built, unused assets are unloaded and a GC is forced.
         Resources.UnloadUnusedAssets();

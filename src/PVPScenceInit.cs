@@ -28,17 +28,17 @@ public class PVPScenceInit : SceneInit
 
         StarsData starData = new StarsData(7, 7, 6, null);
 
-        GameObject stage = null;
-        GameTool.LoadPrefabAsGameObject(ref stage, "stagePVPNew", null);
+        GameObject goStage = null;
+        GameTool.LoadPrefabAsGameObject(ref goStage, "stagePVPNew", null);
 
-        StagePVPRealTime ease = stage.GetComponent<StagePVPRealTime>();
-        ease.controlData = controlData;
-        ease.itemsData = itemsData;
-        ease.starsData = starData;
-        ease.hintHelp = true;
+        StagePVPRealTime stage = goStage.GetComponent<StagePVPRealTime>();
+        stage.controlData = controlData;
+        stage.itemsData = itemsData;
+        stage.starsData = starData;
+        stage.hintHelp = true;
 
-        ease.pvpData = pvpData;
-        ease.achievement = pvpData.achievementInStage;
+        stage.pvpData = pvpData;
+        stage.achievement = pvpData.achievementInStage;
         GameObject goHumenFighter = null;
 
         GameTool.LoadPrefabAsGameObject(ref goHumenFighter, userInfo.fighterName.ToString(), null);
@@ -56,16 +56,16 @@ public class PVPScenceInit : SceneInit
 
         fighter.fighterInfo = aiInfo.fighterBaseInfo;
 
-        ease.FIGHTER_AI = fighter;
-        ease.FIGHTER_HUMEN = humanFighter;
+        stage.FIGHTER_AI = fighter;
+        stage.FIGHTER_HUMEN = humanFighter;
 
         // Both fighters point at the same stage object, and it holds references to both of them.
-        fighter.stage = ease;
-        humanFighter.stage = ease;
+        fighter.stage = stage;
+        humanFighter.stage = stage;
 
-        ease.transform.position = new Vector3(0, -30, 0);
+        stage.transform.position = new Vector3(0, -30, 0);
 
-        ease.bgType = StageBgType.bgPVP;
-        ease.sceneInit = this;
+        stage.bgType = StageBgType.bgPVP;
+        stage.sceneInit = this;
     }
 }

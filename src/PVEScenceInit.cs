@@ -174,13 +174,13 @@ public class PVEScenceInit : SceneInit
 
             GameObject goAiFighter = null;
             GameTool.LoadPrefabAsGameObject(ref goAiFighter, Stage_Condition.npcFighter.fighterName.ToString(), null);
-            RealTimeAiFighterPVE fighter = goAiFighter.AddComponent<RealTimeAiFighterPVE>();
-            fighter.fighterInfo = Stage_Condition.npcFighter;
-            fighter.stage = stage;
+            RealTimeAiFighterPVE aiFighter = goAiFighter.AddComponent<RealTimeAiFighterPVE>();
+            aiFighter.fighterInfo = Stage_Condition.npcFighter;
+            aiFighter.stage = stage;
 
 
             stage.FIGHTER_HUMEN = humanFighter;
-            stage.FIGHTER_AI = fighter;
+            stage.FIGHTER_AI = aiFighter;
 
             stage.transform.position = new Vector3(0, -30, 0);
 

@@ -84,20 +84,20 @@ public class PVPRealTimeScenceInit : MonoBehaviour
         
         GameObject goAiFighter = null;
         GameTool.LoadPrefabAsGameObject(ref goAiFighter, aiPvpFighterInfo.fighterName.ToString(), null);
-        RealTimeAiFighterPVP fighter = goAiFighter.AddComponent<RealTimeAiFighterPVP>();
+        RealTimeAiFighterPVP aiFighter = goAiFighter.AddComponent<RealTimeAiFighterPVP>();
         // The AI's lists and level come from aiPvpFighterInfo, and those were never set here.
-        fighter.visibleUseItemStack = aiPvpFighterInfo.aIItem;
-        fighter.aiEnventStack = aiPvpFighterInfo.aIEvents;
-        fighter.aiPutBlockStack = aiPvpFighterInfo.aIPutBlocks;
-        fighter.aiLevel = aiPvpFighterInfo.level;
-        fighter.aiFighterAmplification = aiPvpFighterInfo.aiFighterAmplification;
+        aiFighter.visibleUseItemStack = aiPvpFighterInfo.aIItem;
+        aiFighter.aiEnventStack = aiPvpFighterInfo.aIEvents;
+        aiFighter.aiPutBlockStack = aiPvpFighterInfo.aIPutBlocks;
+        aiFighter.aiLevel = aiPvpFighterInfo.level;
+        aiFighter.aiFighterAmplification = aiPvpFighterInfo.aiFighterAmplification;
 
-        fighter.fighterInfo = aiPvpFighterInfo.fighterBaseInfo;
+        aiFighter.fighterInfo = aiPvpFighterInfo.fighterBaseInfo;
 
-        stage.FIGHTER_AI = fighter;
+        stage.FIGHTER_AI = aiFighter;
         stage.FIGHTER_HUMEN = humanFighter;
 
-        fighter.stage = stage;
+        aiFighter.stage = stage;
         humanFighter.stage = stage;
 
         stage.transform.position = new Vector3(0, -30, 0);

@@ -47,20 +47,20 @@ public class PVPScenceInit : SceneInit
 
         GameObject goAiFighter = null;
         GameTool.LoadPrefabAsGameObject(ref goAiFighter, aiInfo.fighterName.ToString(), null);
-        RealTimeAiFighterPVP fighter = goAiFighter.AddComponent<RealTimeAiFighterPVP>();
-        fighter.visibleUseItemStack = aiInfo.aIItem;
-        fighter.aiEnventStack = aiInfo.aIEvents;
-        fighter.aiPutBlockStack = aiInfo.aIPutBlocks;
-        fighter.aiLevel = aiInfo.level;
-        fighter.aiFighterAmplification = aiInfo.aiFighterAmplification;
+        RealTimeAiFighterPVP aiFighter = goAiFighter.AddComponent<RealTimeAiFighterPVP>();
+        aiFighter.visibleUseItemStack = aiInfo.aIItem;
+        aiFighter.aiEnventStack = aiInfo.aIEvents;
+        aiFighter.aiPutBlockStack = aiInfo.aIPutBlocks;
+        aiFighter.aiLevel = aiInfo.level;
+        aiFighter.aiFighterAmplification = aiInfo.aiFighterAmplification;
 
-        fighter.fighterInfo = aiInfo.fighterBaseInfo;
+        aiFighter.fighterInfo = aiInfo.fighterBaseInfo;
 
-        stage.FIGHTER_AI = fighter;
+        stage.FIGHTER_AI = aiFighter;
         stage.FIGHTER_HUMEN = humanFighter;
 
         // Both fighters point at the same stage object, and it holds references to both of them.
-        fighter.stage = stage;
+        aiFighter.stage = stage;
         humanFighter.stage = stage;
 
         stage.transform.position = new Vector3(0, -30, 0);

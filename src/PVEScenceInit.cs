@@ -140,9 +140,8 @@ public class PVEScenceInit : SceneInit
             // Every stage type is moved to y = -30.
             stage.transform.position = new Vector3(0, -30, 0);
 
-            int bgType = Stage_Condition.doorType;
             stage.bgType = StageBgType.bgScore;
-            switch (bgType)
+            switch (Stage_Condition.doorType)
             {
                 case 2:
                     stage.bgType = StageBgType.bgIce;

@@ -50,9 +50,6 @@ public class PVPRealTimeScenceInit : MonoBehaviour
         aiPvpFighterInfo.aiFighterAmplification.normalAttackRate = 2;
         aiPvpFighterInfo.aiFighterAmplification.hpRate = 10;
         
-        List<float> rateStar = pvpData.blockScore;
-        List<float> rateItem = pvpData.blockDamage;
-
         var itemsData = new ItemsData(null, null);
 
         List<ControlBase> controlData = new List<ControlBase>();

@@ -13,9 +13,6 @@ public class PVPScenceInit : SceneInit
         UserFighterInfo userInfo = pvpData.userFighterInfo;
         StageAiFighterInfo aiInfo = pvpData.stageAiFighterInfo;
 
-        List<float> rateGrid = pvpData.blockScore;
-        List<float> rateItem = pvpData.blockDamage;
-
         // userInfo.stageUserFighterInfo has to exist, because its buffs and items are read here.
         ItemsData itemsData = new ItemsData(userInfo.stageUserFighterInfo.defaultSkill, userInfo.stageUserFighterInfo.userBuySkill);
         

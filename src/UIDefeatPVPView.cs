@@ -156,7 +156,7 @@ public class UIDefeatPVPView : BaseView
 	{
 		if (item.state == SkillItemState.open)
 		{
-			if (item.priceType == 0)
+			if (item.priceType == SkillPriceType.pve)
 			{
 				TotalGoldPrice -= item.gold;
 				TotalDiamodPrice -= item.diamond;
@@ -169,7 +169,7 @@ public class UIDefeatPVPView : BaseView
 		}
 		if (item.state == SkillItemState.select)
 		{
-			if (item.priceType == 0)
+			if (item.priceType == SkillPriceType.pve)
 			{
 				TotalGoldPrice += item.gold;
 				TotalDiamodPrice += item.diamond;

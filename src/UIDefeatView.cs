@@ -214,7 +214,7 @@ public class UIDefeatView : BaseView {
 	private void SkillItemCallBack(int index, UISkillItem item) {
 		
 		if (item.state == SkillItemState.open) {
-			if (item.priceType == 0) {
+			if (item.priceType == SkillPriceType.pve) {
 				TotalGoldPrice -= item.gold;
 				TotalDiamodPrice -= item.diamond;
 			}
@@ -224,7 +224,7 @@ public class UIDefeatView : BaseView {
 			}
 		}
 		if (item.state == SkillItemState.select) {
-			if (item.priceType == 0) {
+			if (item.priceType == SkillPriceType.pve) {
 				TotalGoldPrice += item.gold;
 				TotalDiamodPrice += item.diamond;
 			}

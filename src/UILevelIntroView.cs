@@ -358,7 +358,7 @@ public class UILevelIntroView : BaseView
         List<SectionInfo> secList = Global.playerExtra.playerExtend.careerInfo;
         for (int i = 0; i < Global.SYS_CONFIG.tinySection.Count; i++)
         {
-            if ((Global.SYS_CONFIG.tinySection[i].type & 4) == 0)
+            if ((Global.SYS_CONFIG.tinySection[i].type & SectionDefine.TYPE_FIGHT) == 0)
             {
                 toatl += GetTotalStarCount(secList, Global.SYS_CONFIG.tinySection[i]);
             }

@@ -63,7 +63,7 @@ public class UISkillSelectV1View : BaseView
 
         // Bit 0x04 of sectionType chooses the source: clear uses the section's six default skills,
         // set uses the fighter's own skills plus the section's defaults at 3-5.
-        if ((Global.CURR_SECTIONDATA.sectionType & 0x04) == 0)
+        if ((Global.CURR_SECTIONDATA.sectionType & SectionDefine.TYPE_FIGHT) == 0)
         {
             roleSkills = Global.CURR_SECTIONDATA.defaultSkill;
         }

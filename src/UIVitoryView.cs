@@ -549,7 +549,7 @@ public class UIVitoryView : BaseView
         for (int i = 0; i < Global.SYS_CONFIG.tinySection.Count; i++)
         {
             // Bit value 4 in type marks a boss-style section.
-            if ((Global.SYS_CONFIG.tinySection[i].type & 4) != 0 && Global.SYS_CONFIG.tinySection[i].sectionId == Global.CURR_SECTIONDATA.sectionId)
+            if ((Global.SYS_CONFIG.tinySection[i].type & SectionDefine.TYPE_FIGHT) != 0 && Global.SYS_CONFIG.tinySection[i].sectionId == Global.CURR_SECTIONDATA.sectionId)
             {
                 return true;
             }

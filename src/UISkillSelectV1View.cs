@@ -313,9 +313,9 @@ public class UISkillSelectV1View : BaseView
 
         // The mask stays up while the request is pending; nothing here hides it.
         goMask.SetActive(true);
-        int gold = Global.CURR_STAGEUSERFIGHTERNFO.friendId;
+        int friendId = Global.CURR_STAGEUSERFIGHTERNFO.friendId;
         ReqBattle r = new ReqBattle();
-        r.Start(StartBack, Global.CURR_SECTIONDATA.chapterId,Global.CURR_SECTIONDATA.sectionId, gold,
+        r.Start(StartBack, Global.CURR_SECTIONDATA.chapterId,Global.CURR_SECTIONDATA.sectionId, friendId,
             this.TotalGoldPrice, this.TotalDiamodPrice, this.strSkillNames);
     }
 

@@ -114,18 +114,18 @@ public class UIVitoryPVPView : BaseView
         var span = DateTime.Now - Global.RECORDTIME;
         isSuccess = Global.pvpResultData.isSuccess;
 
-        int headShot = isSuccess ? 1 : 0;
-        int exactShot = isSuccess ? 1 : 0;
+        int battleStar = isSuccess ? 1 : 0;
+        int battleScore = isSuccess ? 1 : 0;
         string check = Jump.Md5(Global.BattleId + String.Empty +
             (int)span.TotalSeconds +
             String.Empty + isSuccess.ToString().ToLower()
-            + String.Empty + headShot +
-            String.Empty + exactShot +
+            + String.Empty + battleStar +
+            String.Empty + battleScore +
             String.Empty);
 
         var req = new ReqPVP();
         req.Finish(PVPFinish, Global.BattleId, (int)span.TotalSeconds,
-            isSuccess, headShot, exactShot, achievementStr,
+            isSuccess, battleStar, battleScore, achievementStr,
             achievement.bestCombo, Jump.bombNum, check);
     }
 

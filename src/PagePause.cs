@@ -100,16 +100,16 @@ public class PagePause : MonoBehaviour
             purchase.Add(Convert.ToInt32(Global.ItemFromPacket[i]));
         }
         diamond = Global.DiamondUsedInGame;
-        string encript = "";
+        string sign = "";
         if (Global.Stage_Type == Global.Stage_TypePVE)
         {
             // The hash input has to join the same values, in the same order, as the arguments
             // given to Finish below; for PVE, purchase.Count and specialScore are joined with no
             // separator between them.
-            encript = Jump.Md5(Global.BattleId + "" + (int)oneMatch.TotalSeconds + "" + false.ToString().ToLower() + "" + 1 + "" + 0 + "" + purchase.Count + specialScore + "" + diamond);
+            sign = Jump.Md5(Global.BattleId + "" + (int)oneMatch.TotalSeconds + "" + false.ToString().ToLower() + "" + 1 + "" + 0 + "" + purchase.Count + specialScore + "" + diamond);
         }
         else{
-            encript = Jump.Md5(Global.BattleId + "" + (int)oneMatch.TotalSeconds + "" + false.ToString().ToLower() + "" + 0 + "" + 0 + "");
+            sign = Jump.Md5(Global.BattleId + "" + (int)oneMatch.TotalSeconds + "" + false.ToString().ToLower() + "" + 0 + "" + 0 + "");
         }
 
         // Fills supply from achievementRun, and the bomb count from this battle alone, before either request is sent.
@@ -121,12 +121,12 @@ public class PagePause : MonoBehaviour
         {
             if (Global.Stage_Type == Global.Stage_TypePVE)
             {
-                req.Finish((x) => { PVEFinishQuit(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 1, 0, specialScore, diamond, purchase, supply, achievementRun.bestCombo, Jump.bombNum, encript);
+                req.Finish((x) => { PVEFinishQuit(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 1, 0, specialScore, diamond, purchase, supply, achievementRun.bestCombo, Jump.bombNum, sign);
 
             }
             else
             {
-                req2.Finish((x) => { PVPFinishQuit(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 0, 0, supply, achievementRun.bestCombo, Jump.bombNum, encript);
+                req2.Finish((x) => { PVPFinishQuit(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 0, 0, supply, achievementRun.bestCombo, Jump.bombNum, sign);
             }
                 
         }
@@ -134,12 +134,12 @@ public class PagePause : MonoBehaviour
         {
             if (Global.Stage_Type == Global.Stage_TypePVE)
             {
-                req.Finish((x) => { PVEFinishRestart(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 1, 0, specialScore, diamond, purchase, supply, achievementRun.bestCombo, Jump.bombNum, encript);
+                req.Finish((x) => { PVEFinishRestart(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 1, 0, specialScore, diamond, purchase, supply, achievementRun.bestCombo, Jump.bombNum, sign);
 
             }
             else
             {
-                req2.Finish((x) => { PVPFinishRestart(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 0, 0, supply, achievementRun.bestCombo, Jump.bombNum, encript);
+                req2.Finish((x) => { PVPFinishRestart(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 0, 0, supply, achievementRun.bestCombo, Jump.bombNum, sign);
             }
         }
         

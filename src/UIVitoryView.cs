@@ -457,8 +457,8 @@ public class UIVitoryView : BaseView
         int useMoney = Global.DiamondUsedInGame;
         // The hash is built from the same values passed to Finish; with a string on the left,
         // useItem.Count and extGold are concatenated with no space between them.
-        string str = Jump.Md5(Global.BattleId + " " + (int)sp.TotalSeconds + " " + isSuccess.ToString().ToLower() + " " + curSta + " " + score + " " + useItem.Count + extGold + " " + useMoney);
-        rb.Finish(GameFinish, Global.BattleId, (int)sp.TotalSeconds, isSuccess, curSta, score, extGold, useMoney, useItem, achievementStr, achievement.bestCombo, Jump.bombNum, str);
+        string sign = Jump.Md5(Global.BattleId + " " + (int)sp.TotalSeconds + " " + isSuccess.ToString().ToLower() + " " + curSta + " " + score + " " + useItem.Count + extGold + " " + useMoney);
+        rb.Finish(GameFinish, Global.BattleId, (int)sp.TotalSeconds, isSuccess, curSta, score, extGold, useMoney, useItem, achievementStr, achievement.bestCombo, Jump.bombNum, sign);
         // The mask and spinner block input until GameFinish hides them.
         Jump.ShowLoadAndMask(gameObject, ref tempMask, ref tempLoad);
         //每次关卡战斗结束后，记录打过该关卡，无论成功失败

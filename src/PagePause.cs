@@ -115,18 +115,18 @@ public class PagePause : MonoBehaviour
         // Fills supply from achievementRun, and the bomb count from this battle alone, before either request is sent.
         Jump.bombNum = 0;
         Jump.AchievementHandler(achievementRun, ref supply, specialBonus, combo);
-        ReqBattle req = new ReqBattle();
-        ReqPVP req2 = new ReqPVP();
+        ReqBattle reqBattle = new ReqBattle();
+        ReqPVP reqPVP = new ReqPVP();
         if (type == 0)
         {
             if (Global.Stage_Type == Global.Stage_TypePVE)
             {
-                req.Finish((x) => { PVEFinishQuit(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 1, 0, specialScore, diamond, purchase, supply, achievementRun.bestCombo, Jump.bombNum, sign);
+                reqBattle.Finish((x) => { PVEFinishQuit(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 1, 0, specialScore, diamond, purchase, supply, achievementRun.bestCombo, Jump.bombNum, sign);
 
             }
             else
             {
-                req2.Finish((x) => { PVPFinishQuit(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 0, 0, supply, achievementRun.bestCombo, Jump.bombNum, sign);
+                reqPVP.Finish((x) => { PVPFinishQuit(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 0, 0, supply, achievementRun.bestCombo, Jump.bombNum, sign);
             }
                 
         }
@@ -134,12 +134,12 @@ public class PagePause : MonoBehaviour
         {
             if (Global.Stage_Type == Global.Stage_TypePVE)
             {
-                req.Finish((x) => { PVEFinishRestart(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 1, 0, specialScore, diamond, purchase, supply, achievementRun.bestCombo, Jump.bombNum, sign);
+                reqBattle.Finish((x) => { PVEFinishRestart(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 1, 0, specialScore, diamond, purchase, supply, achievementRun.bestCombo, Jump.bombNum, sign);
 
             }
             else
             {
-                req2.Finish((x) => { PVPFinishRestart(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 0, 0, supply, achievementRun.bestCombo, Jump.bombNum, sign);
+                reqPVP.Finish((x) => { PVPFinishRestart(x); }, Global.BattleId, (int)oneMatch.TotalSeconds, false, 0, 0, supply, achievementRun.bestCombo, Jump.bombNum, sign);
             }
         }
         

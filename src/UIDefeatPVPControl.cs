@@ -6,8 +6,8 @@ public class UIDefeatPVPControl : BaseController
 {
 	override public void DoInit()
 	{
-		GameObject sectionObj = UIManager.instance.ShowPanel ("Defeat/Prefab_DefeatPVP", "001");
-		view = sectionObj.GetComponent<UIDefeatPVPView>();
+		GameObject go = UIManager.instance.ShowPanel ("Defeat/Prefab_DefeatPVP", "001");
+		view = go.GetComponent<UIDefeatPVPView>();
 		view.controller = this;
 		view.InitView();
 	}

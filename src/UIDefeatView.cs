@@ -187,19 +187,19 @@ public class UIDefeatView : BaseView {
 		tempMask.SetActive(false);
 		tempLoad.SetActive(false);
 		isCanClick = true;
-		int srecordStar = GlobalUtil.getMaxStar();
-		int getGols = battleAward.gold;
+		int recordStar = GlobalUtil.getMaxStar();
+		int gold = battleAward.gold;
 		
 		if (isSuccess)
 		{
-			srecordStar = (srecordStar == 0 ? curSta : srecordStar);
+			recordStar = (recordStar == 0 ? curSta : recordStar);
 		}
 		else
 		{
-			srecordStar = 0;
+			recordStar = 0;
 		}
 		
-		VitoryData v = new VitoryData(isSuccess, 300, Global.CURR_SECTIONDATA.sectionId == 10, Global.CURR_SECTIONDATA.sectionId, curSta, srecordStar,1,1.0f,getGols);
+		VitoryData v = new VitoryData(isSuccess, 300, Global.CURR_SECTIONDATA.sectionId == 10, Global.CURR_SECTIONDATA.sectionId, curSta, recordStar,1,1.0f,gold);
 		Global.CURR_VITORYDATA = v;
 		
 		lblCurLevel.text = (Global.CURR_VITORYDATA.curLevel < 10 ? "0" + Global.CURR_VITORYDATA.curLevel : Global.CURR_VITORYDATA.curLevel + string.Empty);

@@ -10,8 +10,8 @@ public class UISkillForPvPController : BaseController {
     public void dealfatherData(BaseController parentContrller)
     {
         if(parentContrller==null)return;
-        ListController mParentContrller = (ListController)parentContrller;
-        model = mParentContrller.currFighterData;
+        ListController listController = (ListController)parentContrller;
+        model = listController.currFighterData;
         model.change();
     }
 

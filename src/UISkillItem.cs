@@ -14,7 +14,7 @@ public class UISkillItem {
     //名字信息
     public string Name;
     //类型信息
-    public SkillMoneyType type11;
+    public SkillMoneyType moneyType;
     public SkillPriceType priceType;
     //钱信息
     public int gold;

@@ -245,7 +245,7 @@ public class UISkillSelectV1View : BaseView
 
     private List<int> getSelectList()
     {
-        List<int> j = new List<int>();
+        List<int> skills = new List<int>();
         foreach (ViewSKillItemV1 itemView in skillDefaults)
         {
             if (itemView.item == null)
@@ -256,7 +256,7 @@ public class UISkillSelectV1View : BaseView
             {
                 if (itemView.item.state == SkillItemState.select)
                 {
-                    j.Add(itemView.item.skill.id);
+                    skills.Add(itemView.item.skill.id);
                 }
             }            
         }
@@ -270,11 +270,11 @@ public class UISkillSelectV1View : BaseView
             {
                 if (itemView.item.state == SkillItemState.select)
                 {
-                    j.Add(itemView.item.skill.id);
+                    skills.Add(itemView.item.skill.id);
                 }
             }            
         }
-        return j;
+        return skills;
     }
 
     /// <summary>
@@ -314,8 +314,8 @@ public class UISkillSelectV1View : BaseView
         // The mask stays up while the request is pending; nothing here hides it.
         goMask.SetActive(true);
         int friendId = Global.CURR_STAGEUSERFIGHTERNFO.friendId;
-        ReqBattle r = new ReqBattle();
-        r.Start(StartBack, Global.CURR_SECTIONDATA.chapterId,Global.CURR_SECTIONDATA.sectionId, friendId,
+        ReqBattle req = new ReqBattle();
+        req.Start(StartBack, Global.CURR_SECTIONDATA.chapterId,Global.CURR_SECTIONDATA.sectionId, friendId,
             this.TotalGoldPrice, this.TotalDiamodPrice, this.strSkillNames);
     }
 
@@ -411,8 +411,8 @@ public class UISkillSelectV1View : BaseView
         {
             goodSkils.Add(6045);
         }
-        ReqBattle r = new ReqBattle();
-        r.RefreshSkill(RefreshBack, Global.CURR_SECTIONDATA.chapterId ,Global.CURR_SECTIONDATA.sectionId, goodSkils, 1);
+        ReqBattle req = new ReqBattle();
+        req.RefreshSkill(RefreshBack, Global.CURR_SECTIONDATA.chapterId ,Global.CURR_SECTIONDATA.sectionId, goodSkils, 1);
         UnityEngine.Debug.Log("ClickRefresh");
     }
     List<UISkillItem> RefreshBackskills;

@@ -68,8 +68,7 @@ public class BalanceInstance
             this.restartChallengeOrNextObj.SetActive(false);
         }
         // Failures hide the progress slider and offer retry; successes show it and offer next.
-        BalanceType balanceType = this.balanceType;
-        switch (balanceType)
+        switch (this.balanceType)
         {
             case BalanceType.PVPFailure:
             case BalanceType.PVEFailure:
@@ -88,8 +87,7 @@ public class BalanceInstance
 
     public void TryAgainOrNextBtnClick()
     {
-        BalanceType balanceType = this.balanceType;
-        switch (balanceType)
+        switch (this.balanceType)
         {
             case BalanceType.PVPFailure:
             case BalanceType.PVEFailure:
@@ -113,8 +111,7 @@ public class BalanceInstance
 
     private void ShowPersonByRoleId(int roleId)
     {
-        int num = roleId;
-        if (num == 0)
+        if (roleId == 0)
         {
             this.personName = string.Empty;
         }

@@ -22,8 +22,6 @@ public class UILevelIntroControl : BaseController
     /// </summary>
     public static string ShowInfo()
     {
-        string str = string.Empty;
-        int type = Global.CURR_SECTION_DEFINE.type;
         int step = Global.CURR_SECTION_DEFINE.step;
         int second = Global.CURR_SECTION_DEFINE.second;
         StageCondition stage = Global.CURR_SECTIONDATA.stageCondition;
@@ -53,8 +51,7 @@ public class UILevelIntroControl : BaseController
         // positions.
         string stageStr = stage.score + "," + stage.ice + "," + stage.iron + "," + stage.pickupBomb + "," + fighterId;
 
-        str = ShowInfoByContent(stageStr);
-        return str;
+        return ShowInfoByContent(stageStr);
     }
 
     private static string ShowInfoByContent(string content)

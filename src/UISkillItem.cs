@@ -49,8 +49,7 @@ public class UISkillItem {
             }
         }
         result.state = SkillItemState.open;
-        List<SkillExplain> lse=SkillExplain.SkillExplainList;
-        foreach (SkillExplain e in lse)
+        foreach (SkillExplain e in SkillExplain.SkillExplainList)
         {
             if (id==e.id)
             {

@@ -61,7 +61,6 @@ public class UIVitoryView : BaseView
     private string achievementStr = string.Empty;
     private AchievementInStage achievement;//成就条件
     private bool isLevelUp = false;
-    static Dictionary<string, int> pr;
 
     // Use this for initialization
     void Start()
@@ -315,7 +314,7 @@ public class UIVitoryView : BaseView
         // twice.
         obj.GetComponent<BoxCollider>().enabled = false;
         Jump.PlaySoundByType(1, gameObject, true);
-        LoadingSectionController cle = new LoadingSectionController();
+        new LoadingSectionController();
         yield return new WaitForSeconds(3f);
         switch (obj.name)
         {
@@ -327,7 +326,6 @@ public class UIVitoryView : BaseView
                 UIManager.instance.ToMoudle(typeof(SectionController).ToString());
                 break;
             case "NextLevel":
-                ReqBattle rb = new ReqBattle();
                 int maxFloor = Global.SYS_CONFIG.tinySection.LastOrDefault().floor;
                 // FirstOrDefault is dereferenced directly, so the current section must exist in
                 // tinySection.
@@ -365,7 +363,7 @@ public class UIVitoryView : BaseView
                 {
                     if (floor >= maxFloor)
                     {
-                        BaseController bc = UIManager.instance.ToMoudle(typeof(SectionController).ToString());
+                        UIManager.instance.ToMoudle(typeof(SectionController).ToString());
                     }
                     else
                     {
@@ -392,7 +390,7 @@ public class UIVitoryView : BaseView
                         {
                             if (sNext != null)//已开始的关卡，直接进入
                             {
-                                BaseController bc = UIManager.instance.ToMoudle(typeof(SectionController).ToString());
+                                UIManager.instance.ToMoudle(typeof(SectionController).ToString());
                                 yield return null;
                             }
                             else if (sNextFloor == null)//未开始的下一关

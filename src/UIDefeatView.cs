@@ -199,8 +199,7 @@ public class UIDefeatView : BaseView {
 			recordStar = 0;
 		}
 		
-		VitoryData v = new VitoryData(isSuccess, 300, Global.CURR_SECTIONDATA.sectionId == 10, Global.CURR_SECTIONDATA.sectionId, curSta, recordStar,1,1.0f,gold);
-		Global.CURR_VITORYDATA = v;
+		Global.CURR_VITORYDATA = new VitoryData(isSuccess, 300, Global.CURR_SECTIONDATA.sectionId == 10, Global.CURR_SECTIONDATA.sectionId, curSta, recordStar,1,1.0f,gold);
 		
 		lblCurLevel.text = (Global.CURR_VITORYDATA.curLevel < 10 ? "0" + Global.CURR_VITORYDATA.curLevel : Global.CURR_VITORYDATA.curLevel + string.Empty);
 

@@ -23,7 +23,7 @@ public class UISkillForPvPController : BaseController {
         GameObject prefab = UIManager.instance.ShowPanel("PvP&PvESkillSeclet/Prefab_SkillSelectForPvP", "001");
         view = prefab.GetComponent<UISkillForPvPView>();
         view.controller = this;
-        ((UISkillForPvPView)view).InitView();
+        view.InitView();
 
     }
 }

@@ -11,7 +11,7 @@ public class UISkillSelectController : BaseController{
         GameObject prefab = UIManager.instance.ShowPanel("PvP&PvESkillSeclet/Prefab_SkillSelectV1", "001");
         view = prefab.GetComponent<UISkillSelectV1View>();
         view.controller = this;
-        ((UISkillSelectV1View)view).InitView();
+        view.InitView();
     }
 
     public void InitView()

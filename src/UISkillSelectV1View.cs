@@ -98,7 +98,7 @@ public class UISkillSelectV1View : BaseView
             {
                 if (UIGuideView.CanUsePerfectBegin())
                 {
-                    view.InitView(items[i], i, new Action<int, UISkillItem>(this.SkillItemCallBack));
+                    view.InitView(items[i], i, SkillItemCallBack);
                 }
                 else if(items[i].skill.id == 6045)
                 {
@@ -106,7 +106,7 @@ public class UISkillSelectV1View : BaseView
                 }
                 else
                 {
-                    view.InitView(items[i], i, new Action<int, UISkillItem>(this.SkillItemCallBack));
+                    view.InitView(items[i], i, SkillItemCallBack);
                 }
                 UnityEngine.Debug.Log("---id--" + items[i].skill.id);
                 
@@ -126,7 +126,7 @@ public class UISkillSelectV1View : BaseView
             ViewSKillItemV1 view = go.GetComponent<ViewSKillItemV1>();
             // Rerollable slots are built without the lock rules, so items[3..5] are assumed
             // present; a null here gives an empty placeholder.
-            view.InitView(items[i], i, new Action<int, UISkillItem>(this.SkillItemCallBack));
+            view.InitView(items[i], i, SkillItemCallBack);
             skillRefreshs.Add(view);
 
 
@@ -631,7 +631,7 @@ public class ViewSKillItemV1 : MonoBehaviour
         this.skblur.gameObject.SetActive(false);
         // Subscribed here, and ChangeAnimation removes then re-adds the same handler, so it is
         // attached once.
-        skstar_blast.state.Event += new Spine.AnimationState.EventDelegate(OnAnimationEvent);
+        skstar_blast.state.Event += OnAnimationEvent;
         ChangeAnimation(skstar_blast, "animation", true);
         firstBack();
     }
@@ -728,10 +728,10 @@ public class ViewSKillItemV1 : MonoBehaviour
     /// </summary>
     public void ChangeAnimation(SkeletonAnimation skAnima, string animationName, bool loop = false)
     {
-        skAnima.state.Event -= new Spine.AnimationState.EventDelegate(OnAnimationEvent);
+        skAnima.state.Event -= OnAnimationEvent;
         skAnima.AnimationName = animationName;
         skAnima.loop = loop;
         skAnima.Reset();
-        skAnima.state.Event += new Spine.AnimationState.EventDelegate(OnAnimationEvent);
+        skAnima.state.Event += OnAnimationEvent;
     }
 }

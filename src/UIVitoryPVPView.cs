@@ -40,11 +40,11 @@ public class UIVitoryPVPView : BaseView
     void Start()
     {
         Jump.PlaySoundByType(1, gameObject, false);
-        var obj = Resources.Load("PrefabLight/Moudle/Word/Prefab_Animation_word") as GameObject;
-        var _obj = NGUITools.AddChild(UIManager.getGameObject(), obj);
-        WordAnimation _word = _obj.transform.FindChild("word").GetComponent<WordAnimation>();
-        _word.type = 2;
-        _word.vitoryPVPView = this;
+        var pref = Resources.Load("PrefabLight/Moudle/Word/Prefab_Animation_word") as GameObject;
+        var wordPanel = NGUITools.AddChild(UIManager.getGameObject(), pref);
+        WordAnimation wordAnimation = wordPanel.transform.FindChild("word").GetComponent<WordAnimation>();
+        wordAnimation.type = 2;
+        wordAnimation.vitoryPVPView = this;
     }
 
     public void In()

@@ -9,9 +9,9 @@ public class FightingBeforeLoadingController : BaseController {
 
 	public FightingBeforeLoadingController(FightingType fightingType)
     {
-        GameObject instantiate = UIManager.instance.ShowPanel("Loading/Prefab_FightingBefore", "001");
+        GameObject go = UIManager.instance.ShowPanel("Loading/Prefab_FightingBefore", "001");
 
-        view = instantiate.GetComponent<FightingBeforeLoadingView>();
+        view = go.GetComponent<FightingBeforeLoadingView>();
         view.controller = this;
 
         view.Init(fightingType);

@@ -50,9 +50,6 @@ public class PVPRealTimeScenceInit : MonoBehaviour
         aiPvpFighterInfo.aiFighterAmplification.normalAttackRate = 2;
         aiPvpFighterInfo.aiFighterAmplification.hpRate = 10;
         
-        List<float> rateStar = pvpData.blockScore;
-        List<float> rateItem = pvpData.blockDamage;
-
         var itemsData = new ItemsData(null, null);
 
         List<ControlBase> controlData = new List<ControlBase>();
@@ -63,17 +60,17 @@ public class PVPRealTimeScenceInit : MonoBehaviour
 
         var starData = new StarsData(7, 7, 6, null);
 
-        GameObject stage = null;
-        GameTool.LoadPrefabAsGameObject(ref stage, "stagePVPNew", null);
+        GameObject goStage = null;
+        GameTool.LoadPrefabAsGameObject(ref goStage, "stagePVPNew", null);
         
-        StagePVPRealTime ease = stage.GetComponent<StagePVPRealTime>();
-        ease.controlData = controlData;
-        ease.itemsData = itemsData;
-        ease.starsData = starData;
-        ease.hintHelp = true;
+        StagePVPRealTime stage = goStage.GetComponent<StagePVPRealTime>();
+        stage.controlData = controlData;
+        stage.itemsData = itemsData;
+        stage.starsData = starData;
+        stage.hintHelp = true;
         
-        ease.pvpData = pvpData;
-        ease.achievement = pvpData.achievementInStage;
+        stage.pvpData = pvpData;
+        stage.achievement = pvpData.achievementInStage;
         
 
 
@@ -84,24 +81,24 @@ public class PVPRealTimeScenceInit : MonoBehaviour
         
         GameObject goAiFighter = null;
         GameTool.LoadPrefabAsGameObject(ref goAiFighter, aiPvpFighterInfo.fighterName.ToString(), null);
-        RealTimeAiFighterPVP fighter = goAiFighter.AddComponent<RealTimeAiFighterPVP>();
+        RealTimeAiFighterPVP aiFighter = goAiFighter.AddComponent<RealTimeAiFighterPVP>();
         // The AI's lists and level come from aiPvpFighterInfo, and those were never set here.
-        fighter.visibleUseItemStack = aiPvpFighterInfo.aIItem;
-        fighter.aiEnventStack = aiPvpFighterInfo.aIEvents;
-        fighter.aiPutBlockStack = aiPvpFighterInfo.aIPutBlocks;
-        fighter.aiLevel = aiPvpFighterInfo.level;
-        fighter.aiFighterAmplification = aiPvpFighterInfo.aiFighterAmplification;
+        aiFighter.visibleUseItemStack = aiPvpFighterInfo.aIItem;
+        aiFighter.aiEnventStack = aiPvpFighterInfo.aIEvents;
+        aiFighter.aiPutBlockStack = aiPvpFighterInfo.aIPutBlocks;
+        aiFighter.aiLevel = aiPvpFighterInfo.level;
+        aiFighter.aiFighterAmplification = aiPvpFighterInfo.aiFighterAmplification;
 
-        fighter.fighterInfo = aiPvpFighterInfo.fighterBaseInfo;
+        aiFighter.fighterInfo = aiPvpFighterInfo.fighterBaseInfo;
 
-        ease.FIGHTER_AI = fighter;
-        ease.FIGHTER_HUMEN = humanFighter;
+        stage.FIGHTER_AI = aiFighter;
+        stage.FIGHTER_HUMEN = humanFighter;
 
-        fighter.stage = ease;
-        humanFighter.stage = ease;
+        aiFighter.stage = stage;
+        humanFighter.stage = stage;
 
-        ease.transform.position = new Vector3(0, -30, 0);
-        ease.bgType = StageBgType.bgPVP;
+        stage.transform.position = new Vector3(0, -30, 0);
+        stage.bgType = StageBgType.bgPVP;
         
         // Once the stage is built, unused assets are unloaded and a GC is forced.
         Resources.UnloadUnusedAssets();

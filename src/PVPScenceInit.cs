@@ -13,9 +13,6 @@ public class PVPScenceInit : SceneInit
         UserFighterInfo userInfo = pvpData.userFighterInfo;
         StageAiFighterInfo aiInfo = pvpData.stageAiFighterInfo;
 
-        List<float> rateGrid = pvpData.blockScore;
-        List<float> rateItem = pvpData.blockDamage;
-
         // userInfo.stageUserFighterInfo has to exist, because its buffs and items are read here.
         ItemsData itemsData = new ItemsData(userInfo.stageUserFighterInfo.defaultSkill, userInfo.stageUserFighterInfo.userBuySkill);
         
@@ -28,17 +25,17 @@ public class PVPScenceInit : SceneInit
 
         StarsData starData = new StarsData(7, 7, 6, null);
 
-        GameObject stage = null;
-        GameTool.LoadPrefabAsGameObject(ref stage, "stagePVPNew", null);
+        GameObject goStage = null;
+        GameTool.LoadPrefabAsGameObject(ref goStage, "stagePVPNew", null);
 
-        StagePVPRealTime ease = stage.GetComponent<StagePVPRealTime>();
-        ease.controlData = controlData;
-        ease.itemsData = itemsData;
-        ease.starsData = starData;
-        ease.hintHelp = true;
+        StagePVPRealTime stage = goStage.GetComponent<StagePVPRealTime>();
+        stage.controlData = controlData;
+        stage.itemsData = itemsData;
+        stage.starsData = starData;
+        stage.hintHelp = true;
 
-        ease.pvpData = pvpData;
-        ease.achievement = pvpData.achievementInStage;
+        stage.pvpData = pvpData;
+        stage.achievement = pvpData.achievementInStage;
         GameObject goHumenFighter = null;
 
         GameTool.LoadPrefabAsGameObject(ref goHumenFighter, userInfo.fighterName.ToString(), null);
@@ -47,25 +44,25 @@ public class PVPScenceInit : SceneInit
 
         GameObject goAiFighter = null;
         GameTool.LoadPrefabAsGameObject(ref goAiFighter, aiInfo.fighterName.ToString(), null);
-        RealTimeAiFighterPVP fighter = goAiFighter.AddComponent<RealTimeAiFighterPVP>();
-        fighter.visibleUseItemStack = aiInfo.aIItem;
-        fighter.aiEnventStack = aiInfo.aIEvents;
-        fighter.aiPutBlockStack = aiInfo.aIPutBlocks;
-        fighter.aiLevel = aiInfo.level;
-        fighter.aiFighterAmplification = aiInfo.aiFighterAmplification;
+        RealTimeAiFighterPVP aiFighter = goAiFighter.AddComponent<RealTimeAiFighterPVP>();
+        aiFighter.visibleUseItemStack = aiInfo.aIItem;
+        aiFighter.aiEnventStack = aiInfo.aIEvents;
+        aiFighter.aiPutBlockStack = aiInfo.aIPutBlocks;
+        aiFighter.aiLevel = aiInfo.level;
+        aiFighter.aiFighterAmplification = aiInfo.aiFighterAmplification;
 
-        fighter.fighterInfo = aiInfo.fighterBaseInfo;
+        aiFighter.fighterInfo = aiInfo.fighterBaseInfo;
 
-        ease.FIGHTER_AI = fighter;
-        ease.FIGHTER_HUMEN = humanFighter;
+        stage.FIGHTER_AI = aiFighter;
+        stage.FIGHTER_HUMEN = humanFighter;
 
         // Both fighters point at the same stage object, and it holds references to both of them.
-        fighter.stage = ease;
-        humanFighter.stage = ease;
+        aiFighter.stage = stage;
+        humanFighter.stage = stage;
 
-        ease.transform.position = new Vector3(0, -30, 0);
+        stage.transform.position = new Vector3(0, -30, 0);
 
-        ease.bgType = StageBgType.bgPVP;
-        ease.sceneInit = this;
+        stage.bgType = StageBgType.bgPVP;
+        stage.sceneInit = this;
     }
 }

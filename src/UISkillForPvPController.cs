@@ -10,8 +10,8 @@ public class UISkillForPvPController : BaseController {
     public void dealfatherData(BaseController parentContrller)
     {
         if(parentContrller==null)return;
-        ListController mParentContrller = (ListController)parentContrller;
-        model = mParentContrller.currFighterData;
+        ListController listController = (ListController)parentContrller;
+        model = listController.currFighterData;
         model.change();
     }
 
@@ -23,7 +23,7 @@ public class UISkillForPvPController : BaseController {
         GameObject prefab = UIManager.instance.ShowPanel("PvP&PvESkillSeclet/Prefab_SkillSelectForPvP", "001");
         view = prefab.GetComponent<UISkillForPvPView>();
         view.controller = this;
-        ((UISkillForPvPView)view).InitView();
+        view.InitView();
 
     }
 }

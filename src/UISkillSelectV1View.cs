@@ -63,7 +63,7 @@ public class UISkillSelectV1View : BaseView
 
         // Bit 0x04 of sectionType chooses the source: clear uses the section's six default skills,
         // set uses the fighter's own skills plus the section's defaults at 3-5.
-        if ((Global.CURR_SECTIONDATA.sectionType & 0x04) == 0)
+        if ((Global.CURR_SECTIONDATA.sectionType & SectionDefine.TYPE_FIGHT) == 0)
         {
             roleSkills = Global.CURR_SECTIONDATA.defaultSkill;
         }
@@ -98,7 +98,7 @@ public class UISkillSelectV1View : BaseView
             {
                 if (UIGuideView.CanUsePerfectBegin())
                 {
-                    view.InitView(items[i], i, new Action<int, UISkillItem>(this.SkillItemCallBack));
+                    view.InitView(items[i], i, SkillItemCallBack);
                 }
                 else if(items[i].skill.id == 6045)
                 {
@@ -106,7 +106,7 @@ public class UISkillSelectV1View : BaseView
                 }
                 else
                 {
-                    view.InitView(items[i], i, new Action<int, UISkillItem>(this.SkillItemCallBack));
+                    view.InitView(items[i], i, SkillItemCallBack);
                 }
                 UnityEngine.Debug.Log("---id--" + items[i].skill.id);
                 
@@ -126,7 +126,7 @@ public class UISkillSelectV1View : BaseView
             ViewSKillItemV1 view = go.GetComponent<ViewSKillItemV1>();
             // Rerollable slots are built without the lock rules, so items[3..5] are assumed
             // present; a null here gives an empty placeholder.
-            view.InitView(items[i], i, new Action<int, UISkillItem>(this.SkillItemCallBack));
+            view.InitView(items[i], i, SkillItemCallBack);
             skillRefreshs.Add(view);
 
 
@@ -245,7 +245,7 @@ public class UISkillSelectV1View : BaseView
 
     private List<int> getSelectList()
     {
-        List<int> j = new List<int>();
+        List<int> skills = new List<int>();
         foreach (ViewSKillItemV1 itemView in skillDefaults)
         {
             if (itemView.item == null)
@@ -256,7 +256,7 @@ public class UISkillSelectV1View : BaseView
             {
                 if (itemView.item.state == SkillItemState.select)
                 {
-                    j.Add(itemView.item.skill.id);
+                    skills.Add(itemView.item.skill.id);
                 }
             }            
         }
@@ -270,11 +270,11 @@ public class UISkillSelectV1View : BaseView
             {
                 if (itemView.item.state == SkillItemState.select)
                 {
-                    j.Add(itemView.item.skill.id);
+                    skills.Add(itemView.item.skill.id);
                 }
             }            
         }
-        return j;
+        return skills;
     }
 
     /// <summary>
@@ -313,9 +313,9 @@ public class UISkillSelectV1View : BaseView
 
         // The mask stays up while the request is pending; nothing here hides it.
         goMask.SetActive(true);
-        int gold = Global.CURR_STAGEUSERFIGHTERNFO.friendId;
-        ReqBattle r = new ReqBattle();
-        r.Start(StartBack, Global.CURR_SECTIONDATA.chapterId,Global.CURR_SECTIONDATA.sectionId, gold,
+        int friendId = Global.CURR_STAGEUSERFIGHTERNFO.friendId;
+        ReqBattle req = new ReqBattle();
+        req.Start(StartBack, Global.CURR_SECTIONDATA.chapterId,Global.CURR_SECTIONDATA.sectionId, friendId,
             this.TotalGoldPrice, this.TotalDiamodPrice, this.strSkillNames);
     }
 
@@ -411,8 +411,8 @@ public class UISkillSelectV1View : BaseView
         {
             goodSkils.Add(6045);
         }
-        ReqBattle r = new ReqBattle();
-        r.RefreshSkill(RefreshBack, Global.CURR_SECTIONDATA.chapterId ,Global.CURR_SECTIONDATA.sectionId, goodSkils, 1);
+        ReqBattle req = new ReqBattle();
+        req.RefreshSkill(RefreshBack, Global.CURR_SECTIONDATA.chapterId ,Global.CURR_SECTIONDATA.sectionId, goodSkils, 1);
         UnityEngine.Debug.Log("ClickRefresh");
     }
     List<UISkillItem> RefreshBackskills;
@@ -631,7 +631,7 @@ public class ViewSKillItemV1 : MonoBehaviour
         this.skblur.gameObject.SetActive(false);
         // Subscribed here, and ChangeAnimation removes then re-adds the same handler, so it is
         // attached once.
-        skstar_blast.state.Event += new Spine.AnimationState.EventDelegate(OnAnimationEvent);
+        skstar_blast.state.Event += OnAnimationEvent;
         ChangeAnimation(skstar_blast, "animation", true);
         firstBack();
     }
@@ -728,10 +728,10 @@ public class ViewSKillItemV1 : MonoBehaviour
     /// </summary>
     public void ChangeAnimation(SkeletonAnimation skAnima, string animationName, bool loop = false)
     {
-        skAnima.state.Event -= new Spine.AnimationState.EventDelegate(OnAnimationEvent);
+        skAnima.state.Event -= OnAnimationEvent;
         skAnima.AnimationName = animationName;
         skAnima.loop = loop;
         skAnima.Reset();
-        skAnima.state.Event += new Spine.AnimationState.EventDelegate(OnAnimationEvent);
+        skAnima.state.Event += OnAnimationEvent;
     }
 }

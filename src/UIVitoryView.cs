@@ -61,7 +61,6 @@ public class UIVitoryView : BaseView
     private string achievementStr = string.Empty;
     private AchievementInStage achievement;//成就条件
     private bool isLevelUp = false;
-    static Dictionary<string, int> pr;
 
     // Use this for initialization
     void Start()
@@ -315,7 +314,7 @@ public class UIVitoryView : BaseView
         // twice.
         obj.GetComponent<BoxCollider>().enabled = false;
         Jump.PlaySoundByType(1, gameObject, true);
-        LoadingSectionController cle = new LoadingSectionController();
+        new LoadingSectionController();
         yield return new WaitForSeconds(3f);
         switch (obj.name)
         {
@@ -327,7 +326,6 @@ public class UIVitoryView : BaseView
                 UIManager.instance.ToMoudle(typeof(SectionController).ToString());
                 break;
             case "NextLevel":
-                ReqBattle rb = new ReqBattle();
                 int maxFloor = Global.SYS_CONFIG.tinySection.LastOrDefault().floor;
                 // FirstOrDefault is dereferenced directly, so the current section must exist in
                 // tinySection.
@@ -365,7 +363,7 @@ public class UIVitoryView : BaseView
                 {
                     if (floor >= maxFloor)
                     {
-                        BaseController bc = UIManager.instance.ToMoudle(typeof(SectionController).ToString());
+                        UIManager.instance.ToMoudle(typeof(SectionController).ToString());
                     }
                     else
                     {
@@ -392,7 +390,7 @@ public class UIVitoryView : BaseView
                         {
                             if (sNext != null)//已开始的关卡，直接进入
                             {
-                                BaseController bc = UIManager.instance.ToMoudle(typeof(SectionController).ToString());
+                                UIManager.instance.ToMoudle(typeof(SectionController).ToString());
                                 yield return null;
                             }
                             else if (sNextFloor == null)//未开始的下一关
@@ -457,8 +455,8 @@ public class UIVitoryView : BaseView
         int useMoney = Global.DiamondUsedInGame;
         // The hash is built from the same values passed to Finish; with a string on the left,
         // useItem.Count and extGold are concatenated with no space between them.
-        string str = Jump.Md5(Global.BattleId + " " + (int)sp.TotalSeconds + " " + isSuccess.ToString().ToLower() + " " + curSta + " " + score + " " + useItem.Count + extGold + " " + useMoney);
-        rb.Finish(GameFinish, Global.BattleId, (int)sp.TotalSeconds, isSuccess, curSta, score, extGold, useMoney, useItem, achievementStr, achievement.bestCombo, Jump.bombNum, str);
+        string sign = Jump.Md5(Global.BattleId + " " + (int)sp.TotalSeconds + " " + isSuccess.ToString().ToLower() + " " + curSta + " " + score + " " + useItem.Count + extGold + " " + useMoney);
+        rb.Finish(GameFinish, Global.BattleId, (int)sp.TotalSeconds, isSuccess, curSta, score, extGold, useMoney, useItem, achievementStr, achievement.bestCombo, Jump.bombNum, sign);
         // The mask and spinner block input until GameFinish hides them.
         Jump.ShowLoadAndMask(gameObject, ref tempMask, ref tempLoad);
         //每次关卡战斗结束后，记录打过该关卡，无论成功失败
@@ -549,7 +547,7 @@ public class UIVitoryView : BaseView
         for (int i = 0; i < Global.SYS_CONFIG.tinySection.Count; i++)
         {
             // Bit value 4 in type marks a boss-style section.
-            if ((Global.SYS_CONFIG.tinySection[i].type & 4) != 0 && Global.SYS_CONFIG.tinySection[i].sectionId == Global.CURR_SECTIONDATA.sectionId)
+            if ((Global.SYS_CONFIG.tinySection[i].type & SectionDefine.TYPE_FIGHT) != 0 && Global.SYS_CONFIG.tinySection[i].sectionId == Global.CURR_SECTIONDATA.sectionId)
             {
                 return true;
             }

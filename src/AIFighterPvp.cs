@@ -73,18 +73,18 @@ public class AIFighterPvp : AIFighter
 		{
 			//假装打碎的方块 火箭和炸弹不打
 			List<Star> itemStars = GetAllItemStars(UnderChainType.notCare);
-			List<Star> temp = new List<Star>();
+			List<Star> candidates = new List<Star>();
 			for(int i=0; i<itemStars.Count; i++)
 			{
 				if(!itemStars[i].IsItemType(ItemType.missile) && !itemStars[i].IsItemType(ItemType.primer))
 				{
-					temp.Add(itemStars[i]);
+					candidates.Add(itemStars[i]);
 				}
 			}
-			if(temp.Count > 0)
+			if(candidates.Count > 0)
 			{
-				int cccc = UnityEngine.Random.Range(0, temp.Count);
-				s = temp[cccc];
+				int index = UnityEngine.Random.Range(0, candidates.Count);
+				s = candidates[index];
 				actionStruct.actionStars.Add(s);
 				actionStruct.glowType = GlowType.destroyItem;
 			}
@@ -94,18 +94,18 @@ public class AIFighterPvp : AIFighter
 		{
 			//假装偷道具
 			List<Star> itemStars = GetAllItemStars(UnderChainType.notCare);
-			List<Star> temp = new List<Star>();
+			List<Star> candidates = new List<Star>();
 			for(int i=0; i<itemStars.Count; i++)
 			{
 				if(itemStars[i].IsItemType(ItemType.chicken) || itemStars[i].IsItemType(ItemType.cleaner) || itemStars[i].IsItemType(ItemType.dart) || itemStars[i].IsItemType(ItemType.fist) || itemStars[i].IsItemType(ItemType.hammer) || itemStars[i].IsItemType(ItemType.injector) || itemStars[i].IsItemType(ItemType.jammer) || itemStars[i].IsItemType(ItemType.mace) || itemStars[i].IsItemType(ItemType.magnet) || itemStars[i].IsItemType(ItemType.ninja) || itemStars[i].IsItemType(ItemType.nuclear) || itemStars[i].IsItemType(ItemType.nunchakus) || itemStars[i].IsItemType(ItemType.pizza) || itemStars[i].IsItemType(ItemType.poison) || itemStars[i].IsItemType(ItemType.thunder) || itemStars[i].IsItemType(ItemType.burger) || itemStars[i].IsItemType(ItemType.battery) || itemStars[i].IsItemType(ItemType.baseball))
 				{
-					temp.Add(itemStars[i]);
+					candidates.Add(itemStars[i]);
 				}
 			}
-			if(temp.Count > 0)
+			if(candidates.Count > 0)
 			{
-				int cccc = UnityEngine.Random.Range(0, temp.Count);
-				s = temp[cccc];
+				int index = UnityEngine.Random.Range(0, candidates.Count);
+				s = candidates[index];
 				actionStruct.actionStars.Add(s);
 				actionStruct.glowType = GlowType.stealAndUseItem;
 			}
@@ -157,18 +157,18 @@ public class AIFighterPvp : AIFighter
 			rates.Add(sum);
 		}
 		float rate = UnityEngine.Random.Range(0f, 100f);
-		int tempNum = 999;
+		int eventIndex = 999;
 		for(int i=0; i<rates.Count; i++)
 		{
 			if(rate <= rates[i])
 			{
-				tempNum = i;
+				eventIndex = i;
 				break;
 			}
 		}
-		if(tempNum != 999)
+		if(eventIndex != 999)
 		{
-			aiEventStruct = aiEvents[tempNum];
+			aiEventStruct = aiEvents[eventIndex];
 		}
 		return aiEventStruct;
 	}

@@ -270,7 +270,7 @@ public class AIFighterPvp : AIFighter
 
 	private void UseItemDirect()
 	{
-		GameObject gameObject = null;
+		GameObject goItem = null;
 		// Items fly for 1.5 seconds unless a case below shortens it.
 		float flyDelay = 1.5f;
 		Item item = currAction.itemDirectUse;
@@ -281,7 +281,7 @@ public class AIFighterPvp : AIFighter
 		case ItemType.burger:
 			
 			flyDelay = 1f;
-			gameObject = FlyItem.FlyHpBarItem(stage, this.transform.position, item.type, this, item.effectValue, flyDelay);
+			goItem = FlyItem.FlyHpBarItem(stage, this.transform.position, item.type, this, item.effectValue, flyDelay);
 			break;
 			
 		case ItemType.battery:
@@ -289,25 +289,25 @@ public class AIFighterPvp : AIFighter
 		case ItemType.nuclear:
 			
 			flyDelay = 1f;
-			gameObject = FlyItem.FlyPowerBarItem(stage, this.transform.position, item.type, this, item.effectValue, flyDelay);
+			goItem = FlyItem.FlyPowerBarItem(stage, this.transform.position, item.type, this, item.effectValue, flyDelay);
 			break;
 			
 		case ItemType.baseball:
 		case ItemType.mace:
 		case ItemType.ninja:
-			gameObject = FlyItem.FlyWeaponItem(stage, this.transform.position, item.type, stage.GetHumenFighter(), item.effectValue, flyDelay);
+			goItem = FlyItem.FlyWeaponItem(stage, this.transform.position, item.type, stage.GetHumenFighter(), item.effectValue, flyDelay);
 			break;
 			
 		case ItemType.poison:
 		case ItemType.injector:
 		case ItemType.dart:
-			gameObject = FlyItem.FlyPoisonItem(stage, this.transform.position, item.type, stage.GetHumenFighter(), item.effectSeconds, item.effectValue, flyDelay);
+			goItem = FlyItem.FlyPoisonItem(stage, this.transform.position, item.type, stage.GetHumenFighter(), item.effectSeconds, item.effectValue, flyDelay);
 			break;
 			
 		case ItemType.fist:
 		case ItemType.nunchakus:
 		case ItemType.hammer:
-			gameObject = FlyItem.FlyFistItem(stage, this.transform.position, item.type, stage.GetHumenFighter(), item.effectSeconds, flyDelay);
+			goItem = FlyItem.FlyFistItem(stage, this.transform.position, item.type, stage.GetHumenFighter(), item.effectSeconds, flyDelay);
 			break;
 			
 		case ItemType.magnet:
@@ -315,14 +315,14 @@ public class AIFighterPvp : AIFighter
 		case ItemType.jammer:
 			
 			// The effect value is negated for this group.
-			gameObject = FlyItem.FlyPowerBarItem(stage, this.transform.position, item.type, this, -item.effectValue, flyDelay);
+			goItem = FlyItem.FlyPowerBarItem(stage, this.transform.position, item.type, this, -item.effectValue, flyDelay);
 			break;			
 		}
 		
-		Vector3 scale = gameObject.transform.localScale;
+		Vector3 scale = goItem.transform.localScale;
 		// Negating X mirrors the flying item horizontally.
-		scale.x = gameObject.transform.localScale.x * (-1);
-		gameObject.transform.localScale = scale;
+		scale.x = goItem.transform.localScale.x * (-1);
+		goItem.transform.localScale = scale;
 		
 		timeDelay = base.gameObject.AddComponent<TimeDelay>();
 		// The hit lands 0.2 seconds after the item's flight time.
@@ -357,10 +357,10 @@ public class AIFighterPvp : AIFighter
 			for(int i=0; i<currAction.actionStars.Count; i++)
 			{
 				// 1s 敌人丢出道具，依次消失在场上(道具凭空消失，显示拖挖机拖走动画)
-				GameObject gameObject = null;
+				GameObject goGlow = null;
 				// Spawns one glow for each target star.
-				GameTool.LoadPrefabAsGameObject(ref gameObject, "glowFromAiFighter", null);
-				GlowFromAiFighter glow = gameObject.GetComponent<GlowFromAiFighter>();
+				GameTool.LoadPrefabAsGameObject(ref goGlow, "glowFromAiFighter", null);
+				GlowFromAiFighter glow = goGlow.GetComponent<GlowFromAiFighter>();
 				glow.transform.position = this.transform.position;
 				glow.type = currAction.glowType;
 				glow.targetStar = currAction.actionStars[i];

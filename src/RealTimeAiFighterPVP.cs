@@ -45,14 +45,14 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
        
 
         //对当前屏内角色下效果
-        AiEventStruct obj = GetAiEventStruct();
-        action.aiEvent = obj.aiEvent;
+        AiEventStruct aiEventStruct = GetAiEventStruct();
+        action.aiEvent = aiEventStruct.aiEvent;
 
         // The random star is picked before the switch, so the board must not be empty or indexing
         // throws.
         List<Star> allStars = stage.GetStarsList();
-        int index_1 = Random.Range(0, allStars.Count);
-        Star randomStar = allStars[index_1];
+        int randomIndex = Random.Range(0, allStars.Count);
+        Star randomStar = allStars[randomIndex];
 
        
 
@@ -172,8 +172,8 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
         {
             weightList.Add(aiPutBlockStack[i].weight);
         }
-        AiPutBlockStruct obj = GameTool.xran(aiPutBlockStack, weightList);
-        return obj;
+        AiPutBlockStruct blockStruct = GameTool.xran(aiPutBlockStack, weightList);
+        return blockStruct;
     }
 
     /// <summary>
@@ -268,7 +268,7 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
         return returnStars;
     }
 
-    private List<Star> GetStarsWithItemName(string itemName,UnderChainType boolUnderChain)
+    private List<Star> GetStarsWithItemName(string itemName,UnderChainType underChainType)
     {
 
 
@@ -277,43 +277,43 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
         starList = stage.FindStarsWithItemByNameStartWith(starList, itemName);
         starList = stage.FindStarNoBlock(starList);
 
-        if (boolUnderChain == UnderChainType.yes)
+        if (underChainType == UnderChainType.yes)
         {
             starList = stage.FindStarsWithChain(starList);
         }
-        else if (boolUnderChain == UnderChainType.no)
+        else if (underChainType == UnderChainType.no)
         {
             starList = stage.FindStarsWithNoChain(starList);
         }
         return starList;
     }
 
-    private List<Star> GetAllItemStars(UnderChainType boolUnderChain)
+    private List<Star> GetAllItemStars(UnderChainType underChainType)
     {
         List<Star> starList = stage.GetStarsList();
         starList = stage.FindStarsWithItem(starList);
         starList = stage.FindStarNoBlock(starList);
-        if (boolUnderChain == UnderChainType.yes)
+        if (underChainType == UnderChainType.yes)
         {
             starList = stage.FindStarsWithChain(starList);
         }
-        else if (boolUnderChain == UnderChainType.no)
+        else if (underChainType == UnderChainType.no)
         {
             starList = stage.FindStarsWithNoChain(starList);
         }
         return starList;
     }
 
-    private List<Star> GetStarsAllNoItemStars(UnderChainType boolUnderChain)
+    private List<Star> GetStarsAllNoItemStars(UnderChainType underChainType)
     {
         List<Star> starList = stage.GetStarsList();
         starList = stage.FindStarsWithNoItem(starList);
         starList = stage.FindStarNoBlock(starList);
-        if (boolUnderChain == UnderChainType.yes)
+        if (underChainType == UnderChainType.yes)
         {
             starList = stage.FindStarsWithChain(starList);
         }
-        else if (boolUnderChain == UnderChainType.no)
+        else if (underChainType == UnderChainType.no)
         {
             starList = stage.FindStarsWithNoChain(starList);
         }
@@ -329,9 +329,9 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
         timeDelay.OnTimeUpEvent -= OnGlowOver;
 
         // Example: attack1 10 with rate 2 and a roll of 25 gives 10*2*125/100 = 25.
-        float damageLow = fighterInfo.attack1 * aiFighterAmplification.normalAttackRate * (100 + Random.Range(0, 50)) / 100f;
+        float damageNormal = fighterInfo.attack1 * aiFighterAmplification.normalAttackRate * (100 + Random.Range(0, 50)) / 100f;
 
-        MakeAttack(damageLow);
+        MakeAttack(damageNormal);
 
     }
 
@@ -340,7 +340,7 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
         GameObject goGlowFly = null;
         // Weapon, poison, fist and disruption items keep 1.5s of flight; healing and power items
         // fly for 1s.
-        float delt = 1.5f;
+        float flyDelay = 1.5f;
         Item item = currAction.itemDirectUse;
         switch (item.type)
         {
@@ -348,37 +348,37 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
             case ItemType.chicken:
             case ItemType.burger:
                 {
-                    delt = 1f;
-                    goGlowFly = FlyItem.FlyHpBarItem(stage, transform.position, item.type, this, item.effectValue, delt);
+                    flyDelay = 1f;
+                    goGlowFly = FlyItem.FlyHpBarItem(stage, transform.position, item.type, this, item.effectValue, flyDelay);
                     break;
                 }
             case ItemType.battery:
             case ItemType.thunder:
             case ItemType.nuclear:
                 {
-                    delt = 1f;
-                    goGlowFly = FlyItem.FlyPowerBarItem(stage, transform.position, item.type, this, item.effectValue, delt);
+                    flyDelay = 1f;
+                    goGlowFly = FlyItem.FlyPowerBarItem(stage, transform.position, item.type, this, item.effectValue, flyDelay);
                     break;
                 }
             case ItemType.baseball:
             case ItemType.mace:
             case ItemType.ninja:
                 {
-                    goGlowFly = FlyItem.FlyWeaponItem(stage, transform.position, item.type, stage.GetHumenFighter(), item.effectValue, delt);
+                    goGlowFly = FlyItem.FlyWeaponItem(stage, transform.position, item.type, stage.GetHumenFighter(), item.effectValue, flyDelay);
                     break;
                 }
             case ItemType.poison:
             case ItemType.injector:
             case ItemType.dart:
                 {
-                    goGlowFly = FlyItem.FlyPoisonItem(stage, transform.position, item.type, stage.GetHumenFighter(), item.effectSeconds, item.effectValue, delt);
+                    goGlowFly = FlyItem.FlyPoisonItem(stage, transform.position, item.type, stage.GetHumenFighter(), item.effectSeconds, item.effectValue, flyDelay);
                     break;
                 }
             case ItemType.fist:
             case ItemType.nunchakus:
             case ItemType.hammer:
                 {
-                    goGlowFly = FlyItem.FlyFistItem(stage, transform.position, item.type, stage.GetHumenFighter(), item.effectSeconds, delt);
+                    goGlowFly = FlyItem.FlyFistItem(stage, transform.position, item.type, stage.GetHumenFighter(), item.effectSeconds, flyDelay);
                     break;
                 }
             case ItemType.magnet:
@@ -386,7 +386,7 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
             case ItemType.jammer:
                 {
                     // These items drain the human fighter's power bar, so the value is negated.
-                    goGlowFly = FlyItem.FlyPowerBarItem(stage, transform.position, item.type, stage.GetHumenFighter(), -item.effectValue, delt);
+                    goGlowFly = FlyItem.FlyPowerBarItem(stage, transform.position, item.type, stage.GetHumenFighter(), -item.effectValue, flyDelay);
                     break;
                 }
 
@@ -402,7 +402,7 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
 
         timeDelay = gameObject.AddComponent<TimeDelay>();
         // The follow-up attack comes 0.2s after the flight ends.
-        timeDelay.delaySeconds = delt + 0.2f;
+        timeDelay.delaySeconds = flyDelay + 0.2f;
         timeDelay.OnTimeUpEvent += OnGlowOver;
     }
 
@@ -424,8 +424,8 @@ public class RealTimeAiFighterPVP : RealTimeAiFighter
         {
             // Finishing damage is scaled by 95-104%, e.g. attack2 100 at rate 1 with a roll
             // of 5 gives 100.
-            float minDamage = fighterInfo.attack2 * aiFighterAmplification.bigShotRate * (95 + Random.Range(0, 10)) / 100f;
-            AddAttackBigShot(minDamage);
+            float bigShotDamage = fighterInfo.attack2 * aiFighterAmplification.bigShotRate * (95 + Random.Range(0, 10)) / 100f;
+            AddAttackBigShot(bigShotDamage);
             return;
         }
 

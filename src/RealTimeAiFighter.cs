@@ -8,18 +8,18 @@ public class RealTimeAiFighter : Fighter
     public float attackPeroidCountDown = 5f;
     public float powerBarSpeed = 333f;
 
-    public void MakeAttack(float time)
+    public void MakeAttack(float value)
     {
         // Random.Range(1, 100) gives 1 to 99, so values 1 to 69 (69 of 99, about 70%) make a
         // weapon attack.
         int randType = Random.Range(1, 100);
         if (randType < 70)
         {
-            MakeWeaponAttack(time);
+            MakeWeaponAttack(value);
         }
         else
         {
-            AddAttackNormal(time);
+            AddAttackNormal(value);
         }
         
     }

@@ -44,7 +44,7 @@ public class RealTimeAiFighterPVE : RealTimeAiFighter
     //AI相关
     #region
 
-    public override bool OnAttackLanch(Spine.AnimationState trackEntry)
+    public override bool OnAttackLanch(Spine.AnimationState state)
     {
         // The next queued attack is taken only while isCanAttack is set, and the flag is cleared
         // after each launch, so one timer tick or full power bar releases one attack.

@@ -5,7 +5,7 @@ public class RealTimeHumenFighter : Fighter
     /// <summary>
     /// Every call also sets isCanAttack, so the queued attack may launch.
     /// </summary>
-    public void WeaponAttack(float minDamage)//受到的攻击
+    public void WeaponAttack(float value)//受到的攻击
     {
         if (!this.isLive)
             return;
@@ -13,7 +13,7 @@ public class RealTimeHumenFighter : Fighter
         if (IsOnDizz())
             return;
 
-        MakeWeaponAttack(minDamage);
+        MakeWeaponAttack(value);
         isCanAttack = true;
     }
     
@@ -53,7 +53,7 @@ public class RealTimeHumenFighter : Fighter
         }
     }
 
-    public override bool OnAttackLanch(Spine.AnimationState trackEntry)
+    public override bool OnAttackLanch(Spine.AnimationState state)
     {
         if (attackStack.Count > 0 && isCanAttack == true)
         {

@@ -181,12 +181,12 @@ public class Fighter : MonoBehaviour {
             fun.sign = NumberSignType.minus;
             fun.color = color;
             // The number shown is rounded and never less than 1, so a tiny tick still shows "-1".
-            int hh = Mathf.RoundToInt(Mathf.Abs(hurtByPoison));
-            if (hh <= 0)
+            int shownNumber = Mathf.RoundToInt(Mathf.Abs(hurtByPoison));
+            if (shownNumber <= 0)
             {
-                hh = 1;
+                shownNumber = 1;
             }
-            fun.number = hh;
+            fun.number = shownNumber;
 
             // hurtByPoison is passed on without a sign change, so the poison amount set by
             // MakePoison has to be negative for it to take health away.
@@ -471,12 +471,12 @@ public class Fighter : MonoBehaviour {
             FlyUpNumber fun = go.GetComponent<FlyUpNumber>();
             fun.sign = NumberSignType.minus;
             fun.color = color;
-            int hh = Mathf.RoundToInt(Mathf.Abs(attk.attackValue));
-            if (hh <= 0)
+            int shownNumber = Mathf.RoundToInt(Mathf.Abs(attk.attackValue));
+            if (shownNumber <= 0)
             {
-                hh = 1;
+                shownNumber = 1;
             }
-            fun.number = hh;
+            fun.number = shownNumber;
         }
     }
 
@@ -499,12 +499,12 @@ public class Fighter : MonoBehaviour {
             FlyUpNumber fun = go.GetComponent<FlyUpNumber>();
             fun.sign = NumberSignType.minus;
             fun.color = color;
-            int hh = Mathf.RoundToInt(Mathf.Abs(attk.totalAttackValue));
-            if (hh <= 0)
+            int shownNumber = Mathf.RoundToInt(Mathf.Abs(attk.totalAttackValue));
+            if (shownNumber <= 0)
             {
-                hh = 1;
+                shownNumber = 1;
             }
-            fun.number = hh;
+            fun.number = shownNumber;
         }
     }
 
@@ -540,12 +540,12 @@ public class Fighter : MonoBehaviour {
             FlyUpNumber fun = go.GetComponent<FlyUpNumber>();
             fun.sign = NumberSignType.minus;
             fun.color = color;
-            int hh = Mathf.RoundToInt(Mathf.Abs(value));
-            if (hh <= 0)
+            int shownNumber = Mathf.RoundToInt(Mathf.Abs(value));
+            if (shownNumber <= 0)
             {
-                hh = 1;
+                shownNumber = 1;
             }
-            fun.number = hh;
+            fun.number = shownNumber;
         }
     }
 

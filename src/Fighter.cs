@@ -237,34 +237,34 @@ public class Fighter : MonoBehaviour {
         // divisor of 1.
         random = 4;
 
-        int cout=0;
+        int hitCount=0;
 
         switch (random)
         {
             case 1:
             case 2:
-                cout= 1;
+                hitCount= 1;
                 break;
             case 3:
-                cout = 2;
+                hitCount = 2;
                 break;
             case 4:
-                cout = 1;
+                hitCount = 1;
                 break;
             case 5:
-                cout = 4;
+                hitCount = 4;
                 break;
         }
             
 
-        // With cout 2 or 4 the queued hit takes only a share. For example, 300 with cout 2
+        // With hitCount 2 or 4 the queued hit takes only a share. For example, 300 with hitCount 2
         // gives 150.
-        float tmp = val /cout ;
+        float hitValue = val /hitCount ;
 
         string attackName = "attack0" + random;
 
-        attackStruct stru = new attackStruct(attackName, tmp, 0);
-        attackStack.Add(stru);
+        attackStruct attack = new attackStruct(attackName, hitValue, 0);
+        attackStack.Add(attack);
 
     }
     protected void AddAttackBigShot(float val)

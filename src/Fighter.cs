@@ -272,13 +272,11 @@ public class Fighter : MonoBehaviour {
       
         nextAttackValue += val;
 
-        float tmp = val;
-
         // The big shot goes in at the front of the queue so it plays before any normal attacks
         // still waiting, and it empties the power bar.
         string attackName = "attack06";
-        attackStruct stru = new attackStruct(attackName, 0, tmp);
-        attackStack.Insert(0, stru);
+        attackStruct attack = new attackStruct(attackName, 0, val);
+        attackStack.Insert(0, attack);
         powerBar.MakeEmpty();
     }
 

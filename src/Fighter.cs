@@ -334,10 +334,10 @@ public class Fighter : MonoBehaviour {
         OnEndEvent(e.ToString() == "end", state);
     }
 
-    private void OnEndEvent(bool b, Spine.AnimationState state) {
+    private void OnEndEvent(bool isEnd, Spine.AnimationState state) {
        
 
-        if (!b) {
+        if (!isEnd) {
             return;
         }
 
@@ -629,12 +629,12 @@ public class Fighter : MonoBehaviour {
     }
 
     /// <summary>
-    /// Spreads highth evenly over secou one-second ticks. For example, -90 over 3 gives -30 per
-    /// tick. secou must not be zero.
+    /// Spreads totalHurt evenly over seconds one-second ticks. For example, -90 over 3 gives -30 per
+    /// tick. seconds must not be zero.
     /// </summary>
-    public void MakePoison(int secou,float highth) {
-        hurtByPoison = highth / secou;
-        poisonSec = secou;
+    public void MakePoison(int seconds,float totalHurt) {
+        hurtByPoison = totalHurt / seconds;
+        poisonSec = seconds;
         poisonTime = 1.0f;
         hpBar.AddPoison();
         goPoison.SetActive(true);

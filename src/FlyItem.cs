@@ -78,8 +78,7 @@ public class FlyItem : MonoBehaviour {
         bpos.y = v3Src.y;
         bpos.z = -200;
         go.transform.position = bpos;
-        HpBarItemFly i = null;
-        i = go.GetComponent<HpBarItemFly>();
+        HpBarItemFly i = go.GetComponent<HpBarItemFly>();
         i.valuePlus = value;
         i.tarFighter = tarFighter;
         i.stage = stage;
@@ -104,8 +103,7 @@ public class FlyItem : MonoBehaviour {
         bpos.y = v3Src.y;
         bpos.z = -200;
         go.transform.position = bpos;
-        PowerBarItemFly i = null;
-        i = go.GetComponent<PowerBarItemFly>();
+        PowerBarItemFly i = go.GetComponent<PowerBarItemFly>();
         
         i.valuePlus = value;
         i.tarFighter = tarFighter;
@@ -130,8 +128,7 @@ public class FlyItem : MonoBehaviour {
         bpos.y = v3Src.y;
         bpos.z = -200;
         go.transform.position = bpos;
-        PoisonItemFly i = null;
-        i = go.GetComponent<PoisonItemFly>();
+        PoisonItemFly i = go.GetComponent<PoisonItemFly>();
 
         i.tarFighter = tarFighter;
         i.poisonTimes = rounds;
@@ -157,8 +154,7 @@ public class FlyItem : MonoBehaviour {
         bpos.y = v3Src.y;
         bpos.z = -200;
         go.transform.position = bpos;
-        FistItemFly i = null;
-        i = go.GetComponent<FistItemFly>();
+        FistItemFly i = go.GetComponent<FistItemFly>();
 
         i.tarFighter = tarFighter;
         i.dizzTimes = rounds;

@@ -55,11 +55,11 @@ public class FlyItem : MonoBehaviour {
         bpos.z = -200;
         go.transform.position = bpos;
 
-        WeaponItemFly i = go.GetComponent<WeaponItemFly>();
-        i.hurtValue = value;
-        i.tarFighter = tarFighter;
-        i.stage = stage;
-        i.flyTime = flyTime;
+        WeaponItemFly itemFly = go.GetComponent<WeaponItemFly>();
+        itemFly.hurtValue = value;
+        itemFly.tarFighter = tarFighter;
+        itemFly.stage = stage;
+        itemFly.flyTime = flyTime;
         return go;
     }
 
@@ -78,11 +78,11 @@ public class FlyItem : MonoBehaviour {
         bpos.y = v3Src.y;
         bpos.z = -200;
         go.transform.position = bpos;
-        HpBarItemFly i = go.GetComponent<HpBarItemFly>();
-        i.valuePlus = value;
-        i.tarFighter = tarFighter;
-        i.stage = stage;
-        i.flyTime = flyTime;
+        HpBarItemFly itemFly = go.GetComponent<HpBarItemFly>();
+        itemFly.valuePlus = value;
+        itemFly.tarFighter = tarFighter;
+        itemFly.stage = stage;
+        itemFly.flyTime = flyTime;
         return go;
 
         
@@ -103,12 +103,12 @@ public class FlyItem : MonoBehaviour {
         bpos.y = v3Src.y;
         bpos.z = -200;
         go.transform.position = bpos;
-        PowerBarItemFly i = go.GetComponent<PowerBarItemFly>();
+        PowerBarItemFly itemFly = go.GetComponent<PowerBarItemFly>();
         
-        i.valuePlus = value;
-        i.tarFighter = tarFighter;
-        i.stage = stage;
-        i.flyTime = flyTime;
+        itemFly.valuePlus = value;
+        itemFly.tarFighter = tarFighter;
+        itemFly.stage = stage;
+        itemFly.flyTime = flyTime;
         return go;
     }
 
@@ -128,13 +128,13 @@ public class FlyItem : MonoBehaviour {
         bpos.y = v3Src.y;
         bpos.z = -200;
         go.transform.position = bpos;
-        PoisonItemFly i = go.GetComponent<PoisonItemFly>();
+        PoisonItemFly itemFly = go.GetComponent<PoisonItemFly>();
 
-        i.tarFighter = tarFighter;
-        i.poisonTimes = rounds;
-        i.poisonHurtValue = hurtValue;
-        i.stage = stage;
-        i.flyTime = flyTime;
+        itemFly.tarFighter = tarFighter;
+        itemFly.poisonTimes = rounds;
+        itemFly.poisonHurtValue = hurtValue;
+        itemFly.stage = stage;
+        itemFly.flyTime = flyTime;
         return go;
     }
 
@@ -154,12 +154,12 @@ public class FlyItem : MonoBehaviour {
         bpos.y = v3Src.y;
         bpos.z = -200;
         go.transform.position = bpos;
-        FistItemFly i = go.GetComponent<FistItemFly>();
+        FistItemFly itemFly = go.GetComponent<FistItemFly>();
 
-        i.tarFighter = tarFighter;
-        i.dizzTimes = rounds;
-        i.stage = stage;
-        i.flyTime = flyTime;
+        itemFly.tarFighter = tarFighter;
+        itemFly.dizzTimes = rounds;
+        itemFly.stage = stage;
+        itemFly.flyTime = flyTime;
         return go;
     }
 }

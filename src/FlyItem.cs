@@ -41,10 +41,10 @@ public class FlyItem : MonoBehaviour {
     /// The prefab name is built from the item type: "item" + type + "Fly". The prefab must carry a
     /// WeaponItemFly.
     /// </summary>
-    public static GameObject FlyWeaponItem(Stage stage,Vector3 v3Src, ItemType flyItem, Fighter tarFighter, float value, float flyTime = 1.0f)
+    public static GameObject FlyWeaponItem(Stage stage,Vector3 v3Src, ItemType itemType, Fighter tarFighter, float value, float flyTime = 1.0f)
     {
         
-        string name = "item" + flyItem + "Fly";
+        string name = "item" + itemType + "Fly";
 
         GameObject go = null;
         GameTool.LoadPrefabAsGameObject(ref go, name);
@@ -66,10 +66,10 @@ public class FlyItem : MonoBehaviour {
     /// <summary>
     /// Same setup as FlyWeaponItem, but the prefab must carry an HpBarItemFly.
     /// </summary>
-    public static GameObject FlyHpBarItem(Stage stage, Vector3 v3Src, ItemType flyItem, Fighter tarFighter, float value, float flyTime = 1.0f)
+    public static GameObject FlyHpBarItem(Stage stage, Vector3 v3Src, ItemType itemType, Fighter tarFighter, float value, float flyTime = 1.0f)
     {
 
-        string name = "item" + flyItem + "Fly";
+        string name = "item" + itemType + "Fly";
 
         GameObject go = null;
         GameTool.LoadPrefabAsGameObject(ref go, name);

@@ -35,17 +35,17 @@ public class PoisonItemFly : FlyItem
             return;
         tarFighter.MakePoison(poisonTimes, poisonHurtValue);
 
-        GameObject goPower = null;
-        GameTool.LoadPrefabAsGameObject(ref goPower, "absorb", null);
-        goPower.transform.localScale *= 2;
+        GameObject goAbsorb = null;
+        GameTool.LoadPrefabAsGameObject(ref goAbsorb, "absorb", null);
+        goAbsorb.transform.localScale *= 2;
 
-        Vector3 position = goPower.transform.position;
+        Vector3 position = goAbsorb.transform.position;
         position.x = tarFighter.hpBar.transform.position.x;
         position.y = tarFighter.hpBar.transform.position.y;
         // The absorb effect goes 20 in front of the HP bar.
         position.z = tarFighter.hpBar.transform.position.z - 20;
 
-        goPower.transform.position = position;
+        goAbsorb.transform.position = position;
 
         RemoveFromList();
         Destroy(gameObject);

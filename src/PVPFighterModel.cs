@@ -23,25 +23,25 @@ public class PVPFighterModel
 
     public List<int> mySkillList;
 
-    public OppFighter myf;
+    public OppFighter oppFighter;
 
     public OppPlayer player;
 
-    public PVPFighterModel(OppFighter oppf, OppPlayer opp)
+    public PVPFighterModel(OppFighter oppFighter, OppPlayer oppPlayer)
     {
-        myf = oppf;
-        player = opp;
+        this.oppFighter = oppFighter;
+        player = oppPlayer;
     }
 
     /// <summary>
     /// Reads the current globals, so call it after the user data and stage fighter info are loaded.
-    /// The opponent level comes from myf, not player.
+    /// The opponent level comes from oppFighter, not player.
     /// </summary>
     public void change()
     {
         mySkillList = Global.CURR_STAGEUSERFIGHTERNFO.GetSkillsList();
         opp_id = player.playerId;
-        opp_level = myf.level;
+        opp_level = oppFighter.level;
         opp_name = player.name;
         opp_head = player.head;
 

@@ -9,10 +9,10 @@ public class FighterDataBase {
     public GameObject goFighter;
     public Stage stage;
 
-    public FighterDataBase(FighterBaseInfo fi, Stage sr)
+    public FighterDataBase(FighterBaseInfo fighterInfo, Stage stage)
     {
-        this.fighterIfo = fi;
-        this.stage = sr;
+        this.fighterIfo = fighterInfo;
+        this.stage = stage;
     }
 
 

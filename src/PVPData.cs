@@ -25,7 +25,7 @@ public class PVPData {
 		
 		// The numeric id is turned into text and parsed, so "3" maps to the FighterName with value
 		// 3.
-		pvpData.stageAiFighterInfo.fighterName = (FighterName)(int)System.Enum.Parse(typeof(FighterName),System.Convert.ToString(oppFighter.fighterId));
+		pvpData.stageAiFighterInfo.fighterName = (FighterName)System.Enum.Parse(typeof(FighterName),System.Convert.ToString(oppFighter.fighterId));
 		
 		pvpData.stageAiFighterInfo.name = oppPlayer.name;
 		
@@ -51,7 +51,7 @@ public class PVPData {
 		
 		pvpData.userFighterInfo.level = Global.USER_DATA.level;
 		
-		pvpData.userFighterInfo.fighterName = (FighterName)(int)System.Enum.Parse(typeof(FighterName),System.Convert.ToString(Global.CURR_STAGEUSERFIGHTERNFO.fighterId));
+		pvpData.userFighterInfo.fighterName = (FighterName)System.Enum.Parse(typeof(FighterName),System.Convert.ToString(Global.CURR_STAGEUSERFIGHTERNFO.fighterId));
 		
 		pvpData.userFighterInfo.stageUserFighterInfo = Global.CURR_STAGEUSERFIGHTERNFO;
 		
@@ -150,7 +150,7 @@ public class PVPData {
 
 			foreach(FighterInfo info in Global.SYS_CONFIG.fighterInfos){
 				if(info.fighterId == fighterId && info.fighterLevel == level){
-					return new FighterBaseInfo(){attack1 = info.attack,hp = info.hp,attack2 = info.att2,fighterName  = (FighterName)(int)System.Enum.Parse(typeof(FighterName),System.Convert.ToString(info.fighterId))};
+					return new FighterBaseInfo(){attack1 = info.attack,hp = info.hp,attack2 = info.att2,fighterName  = (FighterName)System.Enum.Parse(typeof(FighterName),System.Convert.ToString(info.fighterId))};
 				}
 			}
 		}

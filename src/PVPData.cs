@@ -87,9 +87,7 @@ public class PVPData {
 
 			if(pvpAevent.fighterId == fighterId){
 
-				Item item = new Item();
-
-				item = SectionData.GetSkillType(pvpAevent.skillId); 
+				Item item = SectionData.GetSkillType(pvpAevent.skillId); 
 
 				item.weight = pvpAevent.prob;
 

@@ -122,8 +122,8 @@ public class DiaLogView : MonoBehaviour
         {
             if(s != string.Empty)
             {
-                string[] aas= s.Split(',');
-                showTextList.Add(new ShowTextModel(int.Parse(aas[0]),aas[1]));
+                string[] parts= s.Split(',');
+                showTextList.Add(new ShowTextModel(int.Parse(parts[0]),parts[1]));
             }
         }
 

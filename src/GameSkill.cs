@@ -22,7 +22,7 @@ public class GameSkill : MonoBehaviour {
     SpinePlayOnce missile;
     BombNuclear bombNuclear;
     Ufo ufo;
-    ShopView sv;
+    ShopView shopView;
 
     private static System.Action<bool> succee;
 
@@ -116,12 +116,12 @@ public class GameSkill : MonoBehaviour {
 
     private void BuyDiamond() {
         GameTool.DisableMonoScriptByTag("InMainGame");
-        sv = ShopView.Create();
-        sv.succee += OnBuyDiamondOver;
+        shopView = ShopView.Create();
+        shopView.succee += OnBuyDiamondOver;
     }
 
     private void OnBuyDiamondOver (int buyCount){
-        sv.succee -= OnBuyDiamondOver;
+        shopView.succee -= OnBuyDiamondOver;
         // Buying diamonds at a positive count retries the skill straight away, and the game
         // resumes either way.
         if(buyCount >0){

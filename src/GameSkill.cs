@@ -215,15 +215,15 @@ public class GameSkill : MonoBehaviour {
 
                 List<Star> starsListSelect = new List<Star>();
 
-                int ii = 0;
+                int pickedCount = 0;
                 // j counts up while starsList shrinks, so this takes about half the free pieces,
                 // at most 15.
                 for (int j = 0; j < starsList.Count; j++) {
                     int removeIdx = Random.Range(0, starsList.Count);
                     starsListSelect.Add(starsList[removeIdx]);
                     starsList.RemoveAt(removeIdx);
-                    ii++;
-                    if (ii > 14) {
+                    pickedCount++;
+                    if (pickedCount > 14) {
                         break;
                     }
                 }

@@ -66,8 +66,7 @@ public class GameSkill : MonoBehaviour {
             {
                 // Values from 1 to 4 inclusive, because Random.Range with ints excludes its upper
                 // bound.
-                int tmpType = Random.Range(1, 5);
-                stage.starsData.data[row][col] = tmpType;
+                stage.starsData.data[row][col] = Random.Range(1, 5);
             }
         }
 

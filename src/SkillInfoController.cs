@@ -23,7 +23,7 @@ public class SkillInfoController : BaseController
 
         view.controller = this;
 
-        ((SkillInfoView)view).InitView();
+        view.InitView();
 
     }
 

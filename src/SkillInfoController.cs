@@ -36,11 +36,7 @@ public class SkillInfoController : BaseController
 
     {
 
-        List<SkillExplain> list = SkillExplain.SkillExplainList;
-
-
-
-        return list;
+        return SkillExplain.SkillExplainList;
 
     }
 

@@ -11,11 +11,11 @@ public class FighterTalk : MonoBehaviour {
     {
         // Main-game scripts are paused while the dialog is open; if the dialog fails to open, this
         // object removes itself straight away.
-        bool isCreateSucee = DiaLogView.Create(new System.Action(OnFighterTalkFinish));
+        bool isCreated = DiaLogView.Create(new System.Action(OnFighterTalkFinish));
 
-        print("dlv:" + isCreateSucee);
+        print("dlv:" + isCreated);
 
-        if (isCreateSucee)
+        if (isCreated)
         {
             GameTool.DisableMonoScriptByTag("InMainGame");
         }

@@ -54,10 +54,10 @@ public class PVEFighter : MonoBehaviour
         }
         // Spreads the given time over the attack's sound count, e.g. time 2.0 with attack03 (two
         // sounds) gives 1.0 per sound.
-        var timeS = time/soundCount;
+        var timePerSound = time/soundCount;
         var attackName = "attack0" + randAttack;
 
-        var info = new attackStruct(attackName, timeS, 0);
+        var info = new attackStruct(attackName, timePerSound, 0);
         attackStructList.Add(info);
     }
 

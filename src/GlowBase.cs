@@ -20,7 +20,7 @@ public class GlowBase : MonoBehaviour
     void Start()
     {
         self = gameObject.GetComponent<SkeletonAnimation>();
-        self.state.Event += Event;
+        self.state.Event += OnAnimationEvent;
         if (targetStar)
         {
             v3Target = Vector3.zero;
@@ -39,11 +39,11 @@ public class GlowBase : MonoBehaviour
           "oncompletetarget", gameObject));
     }
 
-    public void Event(Spine.AnimationState state, int trackIndex, Spine.Event e)
+    public void OnAnimationEvent(Spine.AnimationState state, int trackIndex, Spine.Event e)
     {
         if (state.ToString() == "blast" && e.ToString() == "end")
         {
-            self.state.Event -= Event;
+            self.state.Event -= OnAnimationEvent;
             OnMoveOver();
             Destroy(gameObject);
         }
@@ -77,11 +77,11 @@ public class GlowBase : MonoBehaviour
     /// </summary>
     public void ChangeAnimation(string animationName, bool loop)
     {
-        self.state.Event -= Event;
+        self.state.Event -= OnAnimationEvent;
         self.AnimationName = animationName;
         self.loop = loop;
         self.Reset();
-        self.state.Event += Event;
+        self.state.Event += OnAnimationEvent;
     }
 
 }

@@ -43,12 +43,12 @@ public class WeaponItemFly : FlyItem
     /// </summary>
     void OnDestroy()
     {
-        GameObject goLaserHit=null;
-        GameTool.LoadPrefabAsGameObject(ref goLaserHit, "hit", null);
+        GameObject goHit=null;
+        GameTool.LoadPrefabAsGameObject(ref goHit, "hit", null);
         // The hit effect is shown at twice its scale, 100 units above the target and 20 units in
         // front of it.
-        goLaserHit.transform.localScale = goLaserHit.transform.localScale*2;
-        Vector3 v3=goLaserHit.transform.position;
+        goHit.transform.localScale = goHit.transform.localScale*2;
+        Vector3 v3=goHit.transform.position;
         if (this.tarFighter!=null)
         {
             tarFighter.HurtByItem(hurtValue, true);
@@ -63,7 +63,7 @@ public class WeaponItemFly : FlyItem
             v3.y= pveTarget.transform.position.y + 100;
             v3.z = pveTarget.transform.position.z - 20;
         }
-        goLaserHit.transform.position = v3;
+        goHit.transform.position = v3;
         this.RemoveFromList();
         Destroy(this.gameObject);
     }

@@ -73,18 +73,18 @@ public class AIFighterPvp : AIFighter
 		{
 			//假装打碎的方块 火箭和炸弹不打
 			List<Star> itemStars = GetAllItemStars(UnderChainType.notCare);
-			List<Star> temp = new List<Star>();
+			List<Star> candidates = new List<Star>();
 			for(int i=0; i<itemStars.Count; i++)
 			{
 				if(!itemStars[i].IsItemType(ItemType.missile) && !itemStars[i].IsItemType(ItemType.primer))
 				{
-					temp.Add(itemStars[i]);
+					candidates.Add(itemStars[i]);
 				}
 			}
-			if(temp.Count > 0)
+			if(candidates.Count > 0)
 			{
-				int cccc = UnityEngine.Random.Range(0, temp.Count);
-				s = temp[cccc];
+				int index = UnityEngine.Random.Range(0, candidates.Count);
+				s = candidates[index];
 				actionStruct.actionStars.Add(s);
 				actionStruct.glowType = GlowType.destroyItem;
 			}
@@ -94,18 +94,18 @@ public class AIFighterPvp : AIFighter
 		{
 			//假装偷道具
 			List<Star> itemStars = GetAllItemStars(UnderChainType.notCare);
-			List<Star> temp = new List<Star>();
+			List<Star> candidates = new List<Star>();
 			for(int i=0; i<itemStars.Count; i++)
 			{
 				if(itemStars[i].IsItemType(ItemType.chicken) || itemStars[i].IsItemType(ItemType.cleaner) || itemStars[i].IsItemType(ItemType.dart) || itemStars[i].IsItemType(ItemType.fist) || itemStars[i].IsItemType(ItemType.hammer) || itemStars[i].IsItemType(ItemType.injector) || itemStars[i].IsItemType(ItemType.jammer) || itemStars[i].IsItemType(ItemType.mace) || itemStars[i].IsItemType(ItemType.magnet) || itemStars[i].IsItemType(ItemType.ninja) || itemStars[i].IsItemType(ItemType.nuclear) || itemStars[i].IsItemType(ItemType.nunchakus) || itemStars[i].IsItemType(ItemType.pizza) || itemStars[i].IsItemType(ItemType.poison) || itemStars[i].IsItemType(ItemType.thunder) || itemStars[i].IsItemType(ItemType.burger) || itemStars[i].IsItemType(ItemType.battery) || itemStars[i].IsItemType(ItemType.baseball))
 				{
-					temp.Add(itemStars[i]);
+					candidates.Add(itemStars[i]);
 				}
 			}
-			if(temp.Count > 0)
+			if(candidates.Count > 0)
 			{
-				int cccc = UnityEngine.Random.Range(0, temp.Count);
-				s = temp[cccc];
+				int index = UnityEngine.Random.Range(0, candidates.Count);
+				s = candidates[index];
 				actionStruct.actionStars.Add(s);
 				actionStruct.glowType = GlowType.stealAndUseItem;
 			}
@@ -157,18 +157,18 @@ public class AIFighterPvp : AIFighter
 			rates.Add(sum);
 		}
 		float rate = UnityEngine.Random.Range(0f, 100f);
-		int tempNum = 999;
+		int eventIndex = 999;
 		for(int i=0; i<rates.Count; i++)
 		{
 			if(rate <= rates[i])
 			{
-				tempNum = i;
+				eventIndex = i;
 				break;
 			}
 		}
-		if(tempNum != 999)
+		if(eventIndex != 999)
 		{
-			aiEventStruct = aiEvents[tempNum];
+			aiEventStruct = aiEvents[eventIndex];
 		}
 		return aiEventStruct;
 	}
@@ -270,7 +270,7 @@ public class AIFighterPvp : AIFighter
 
 	private void UseItemDirect()
 	{
-		GameObject gameObject = null;
+		GameObject goItem = null;
 		// Items fly for 1.5 seconds unless a case below shortens it.
 		float flyDelay = 1.5f;
 		Item item = currAction.itemDirectUse;
@@ -281,7 +281,7 @@ public class AIFighterPvp : AIFighter
 		case ItemType.burger:
 			
 			flyDelay = 1f;
-			gameObject = FlyItem.FlyHpBarItem(stage, this.transform.position, item.type, this, item.effectValue, flyDelay);
+			goItem = FlyItem.FlyHpBarItem(stage, this.transform.position, item.type, this, item.effectValue, flyDelay);
 			break;
 			
 		case ItemType.battery:
@@ -289,25 +289,25 @@ public class AIFighterPvp : AIFighter
 		case ItemType.nuclear:
 			
 			flyDelay = 1f;
-			gameObject = FlyItem.FlyPowerBarItem(stage, this.transform.position, item.type, this, item.effectValue, flyDelay);
+			goItem = FlyItem.FlyPowerBarItem(stage, this.transform.position, item.type, this, item.effectValue, flyDelay);
 			break;
 			
 		case ItemType.baseball:
 		case ItemType.mace:
 		case ItemType.ninja:
-			gameObject = FlyItem.FlyWeaponItem(stage, this.transform.position, item.type, stage.GetHumenFighter(), item.effectValue, flyDelay);
+			goItem = FlyItem.FlyWeaponItem(stage, this.transform.position, item.type, stage.GetHumenFighter(), item.effectValue, flyDelay);
 			break;
 			
 		case ItemType.poison:
 		case ItemType.injector:
 		case ItemType.dart:
-			gameObject = FlyItem.FlyPoisonItem(stage, this.transform.position, item.type, stage.GetHumenFighter(), item.effectSeconds, item.effectValue, flyDelay);
+			goItem = FlyItem.FlyPoisonItem(stage, this.transform.position, item.type, stage.GetHumenFighter(), item.effectSeconds, item.effectValue, flyDelay);
 			break;
 			
 		case ItemType.fist:
 		case ItemType.nunchakus:
 		case ItemType.hammer:
-			gameObject = FlyItem.FlyFistItem(stage, this.transform.position, item.type, stage.GetHumenFighter(), item.effectSeconds, flyDelay);
+			goItem = FlyItem.FlyFistItem(stage, this.transform.position, item.type, stage.GetHumenFighter(), item.effectSeconds, flyDelay);
 			break;
 			
 		case ItemType.magnet:
@@ -315,14 +315,14 @@ public class AIFighterPvp : AIFighter
 		case ItemType.jammer:
 			
 			// The effect value is negated for this group.
-			gameObject = FlyItem.FlyPowerBarItem(stage, this.transform.position, item.type, this, -item.effectValue, flyDelay);
+			goItem = FlyItem.FlyPowerBarItem(stage, this.transform.position, item.type, this, -item.effectValue, flyDelay);
 			break;			
 		}
 		
-		Vector3 scale = gameObject.transform.localScale;
+		Vector3 scale = goItem.transform.localScale;
 		// Negating X mirrors the flying item horizontally.
-		scale.x = gameObject.transform.localScale.x * (-1);
-		gameObject.transform.localScale = scale;
+		scale.x = goItem.transform.localScale.x * (-1);
+		goItem.transform.localScale = scale;
 		
 		timeDelay = base.gameObject.AddComponent<TimeDelay>();
 		// The hit lands 0.2 seconds after the item's flight time.
@@ -357,10 +357,10 @@ public class AIFighterPvp : AIFighter
 			for(int i=0; i<currAction.actionStars.Count; i++)
 			{
 				// 1s 敌人丢出道具，依次消失在场上(道具凭空消失，显示拖挖机拖走动画)
-				GameObject gameObject = null;
+				GameObject goGlow = null;
 				// Spawns one glow for each target star.
-				GameTool.LoadPrefabAsGameObject(ref gameObject, "glowFromAiFighter", null);
-				GlowFromAiFighter glow = gameObject.GetComponent<GlowFromAiFighter>();
+				GameTool.LoadPrefabAsGameObject(ref goGlow, "glowFromAiFighter", null);
+				GlowFromAiFighter glow = goGlow.GetComponent<GlowFromAiFighter>();
 				glow.transform.position = this.transform.position;
 				glow.type = currAction.glowType;
 				glow.targetStar = currAction.actionStars[i];

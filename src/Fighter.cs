@@ -181,12 +181,12 @@ public class Fighter : MonoBehaviour {
             fun.sign = NumberSignType.minus;
             fun.color = color;
             // The number shown is rounded and never less than 1, so a tiny tick still shows "-1".
-            int hh = Mathf.RoundToInt(Mathf.Abs(hurtByPoison));
-            if (hh <= 0)
+            int shownNumber = Mathf.RoundToInt(Mathf.Abs(hurtByPoison));
+            if (shownNumber <= 0)
             {
-                hh = 1;
+                shownNumber = 1;
             }
-            fun.number = hh;
+            fun.number = shownNumber;
 
             // hurtByPoison is passed on without a sign change, so the poison amount set by
             // MakePoison has to be negative for it to take health away.
@@ -237,34 +237,34 @@ public class Fighter : MonoBehaviour {
         // divisor of 1.
         random = 4;
 
-        int cout=0;
+        int hitCount=0;
 
         switch (random)
         {
             case 1:
             case 2:
-                cout= 1;
+                hitCount= 1;
                 break;
             case 3:
-                cout = 2;
+                hitCount = 2;
                 break;
             case 4:
-                cout = 1;
+                hitCount = 1;
                 break;
             case 5:
-                cout = 4;
+                hitCount = 4;
                 break;
         }
             
 
-        // With cout 2 or 4 the queued hit takes only a share. For example, 300 with cout 2
+        // With hitCount 2 or 4 the queued hit takes only a share. For example, 300 with hitCount 2
         // gives 150.
-        float tmp = val /cout ;
+        float hitValue = val /hitCount ;
 
         string attackName = "attack0" + random;
 
-        attackStruct stru = new attackStruct(attackName, tmp, 0);
-        attackStack.Add(stru);
+        attackStruct attack = new attackStruct(attackName, hitValue, 0);
+        attackStack.Add(attack);
 
     }
     protected void AddAttackBigShot(float val)
@@ -272,13 +272,11 @@ public class Fighter : MonoBehaviour {
       
         nextAttackValue += val;
 
-        float tmp = val;
-
         // The big shot goes in at the front of the queue so it plays before any normal attacks
         // still waiting, and it empties the power bar.
         string attackName = "attack06";
-        attackStruct stru = new attackStruct(attackName, 0, tmp);
-        attackStack.Insert(0, stru);
+        attackStruct attack = new attackStruct(attackName, 0, val);
+        attackStack.Insert(0, attack);
         powerBar.MakeEmpty();
     }
 
@@ -336,10 +334,10 @@ public class Fighter : MonoBehaviour {
         OnEndEvent(e.ToString() == "end", state);
     }
 
-    private void OnEndEvent(bool b, Spine.AnimationState state) {
+    private void OnEndEvent(bool isEnd, Spine.AnimationState state) {
        
 
-        if (!b) {
+        if (!isEnd) {
             return;
         }
 
@@ -471,12 +469,12 @@ public class Fighter : MonoBehaviour {
             FlyUpNumber fun = go.GetComponent<FlyUpNumber>();
             fun.sign = NumberSignType.minus;
             fun.color = color;
-            int hh = Mathf.RoundToInt(Mathf.Abs(attk.attackValue));
-            if (hh <= 0)
+            int shownNumber = Mathf.RoundToInt(Mathf.Abs(attk.attackValue));
+            if (shownNumber <= 0)
             {
-                hh = 1;
+                shownNumber = 1;
             }
-            fun.number = hh;
+            fun.number = shownNumber;
         }
     }
 
@@ -499,12 +497,12 @@ public class Fighter : MonoBehaviour {
             FlyUpNumber fun = go.GetComponent<FlyUpNumber>();
             fun.sign = NumberSignType.minus;
             fun.color = color;
-            int hh = Mathf.RoundToInt(Mathf.Abs(attk.totalAttackValue));
-            if (hh <= 0)
+            int shownNumber = Mathf.RoundToInt(Mathf.Abs(attk.totalAttackValue));
+            if (shownNumber <= 0)
             {
-                hh = 1;
+                shownNumber = 1;
             }
-            fun.number = hh;
+            fun.number = shownNumber;
         }
     }
 
@@ -540,12 +538,12 @@ public class Fighter : MonoBehaviour {
             FlyUpNumber fun = go.GetComponent<FlyUpNumber>();
             fun.sign = NumberSignType.minus;
             fun.color = color;
-            int hh = Mathf.RoundToInt(Mathf.Abs(value));
-            if (hh <= 0)
+            int shownNumber = Mathf.RoundToInt(Mathf.Abs(value));
+            if (shownNumber <= 0)
             {
-                hh = 1;
+                shownNumber = 1;
             }
-            fun.number = hh;
+            fun.number = shownNumber;
         }
     }
 
@@ -631,12 +629,12 @@ public class Fighter : MonoBehaviour {
     }
 
     /// <summary>
-    /// Spreads highth evenly over secou one-second ticks. For example, -90 over 3 gives -30 per
-    /// tick. secou must not be zero.
+    /// Spreads totalHurt evenly over seconds one-second ticks. For example, -90 over 3 gives -30 per
+    /// tick. seconds must not be zero.
     /// </summary>
-    public void MakePoison(int secou,float highth) {
-        hurtByPoison = highth / secou;
-        poisonSec = secou;
+    public void MakePoison(int seconds,float totalHurt) {
+        hurtByPoison = totalHurt / seconds;
+        poisonSec = seconds;
         poisonTime = 1.0f;
         hpBar.AddPoison();
         goPoison.SetActive(true);

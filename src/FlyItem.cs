@@ -41,10 +41,10 @@ public class FlyItem : MonoBehaviour {
     /// The prefab name is built from the item type: "item" + type + "Fly". The prefab must carry a
     /// WeaponItemFly.
     /// </summary>
-    public static GameObject FlyWeaponItem(Stage stage,Vector3 v3Src, ItemType flyItem, Fighter tarFighter, float value, float flyTime = 1.0f)
+    public static GameObject FlyWeaponItem(Stage stage,Vector3 v3Src, ItemType itemType, Fighter tarFighter, float value, float flyTime = 1.0f)
     {
         
-        string name = "item" + flyItem + "Fly";
+        string name = "item" + itemType + "Fly";
 
         GameObject go = null;
         GameTool.LoadPrefabAsGameObject(ref go, name);
@@ -55,21 +55,21 @@ public class FlyItem : MonoBehaviour {
         bpos.z = -200;
         go.transform.position = bpos;
 
-        WeaponItemFly i = go.GetComponent<WeaponItemFly>();
-        i.hurtValue = value;
-        i.tarFighter = tarFighter;
-        i.stage = stage;
-        i.flyTime = flyTime;
+        WeaponItemFly itemFly = go.GetComponent<WeaponItemFly>();
+        itemFly.hurtValue = value;
+        itemFly.tarFighter = tarFighter;
+        itemFly.stage = stage;
+        itemFly.flyTime = flyTime;
         return go;
     }
 
     /// <summary>
     /// Same setup as FlyWeaponItem, but the prefab must carry an HpBarItemFly.
     /// </summary>
-    public static GameObject FlyHpBarItem(Stage stage, Vector3 v3Src, ItemType flyItem, Fighter tarFighter, float value, float flyTime = 1.0f)
+    public static GameObject FlyHpBarItem(Stage stage, Vector3 v3Src, ItemType itemType, Fighter tarFighter, float value, float flyTime = 1.0f)
     {
 
-        string name = "item" + flyItem + "Fly";
+        string name = "item" + itemType + "Fly";
 
         GameObject go = null;
         GameTool.LoadPrefabAsGameObject(ref go, name);
@@ -78,12 +78,11 @@ public class FlyItem : MonoBehaviour {
         bpos.y = v3Src.y;
         bpos.z = -200;
         go.transform.position = bpos;
-        HpBarItemFly i = null;
-        i = go.GetComponent<HpBarItemFly>();
-        i.valuePlus = value;
-        i.tarFighter = tarFighter;
-        i.stage = stage;
-        i.flyTime = flyTime;
+        HpBarItemFly itemFly = go.GetComponent<HpBarItemFly>();
+        itemFly.valuePlus = value;
+        itemFly.tarFighter = tarFighter;
+        itemFly.stage = stage;
+        itemFly.flyTime = flyTime;
         return go;
 
         
@@ -104,13 +103,12 @@ public class FlyItem : MonoBehaviour {
         bpos.y = v3Src.y;
         bpos.z = -200;
         go.transform.position = bpos;
-        PowerBarItemFly i = null;
-        i = go.GetComponent<PowerBarItemFly>();
+        PowerBarItemFly itemFly = go.GetComponent<PowerBarItemFly>();
         
-        i.valuePlus = value;
-        i.tarFighter = tarFighter;
-        i.stage = stage;
-        i.flyTime = flyTime;
+        itemFly.valuePlus = value;
+        itemFly.tarFighter = tarFighter;
+        itemFly.stage = stage;
+        itemFly.flyTime = flyTime;
         return go;
     }
 
@@ -130,14 +128,13 @@ public class FlyItem : MonoBehaviour {
         bpos.y = v3Src.y;
         bpos.z = -200;
         go.transform.position = bpos;
-        PoisonItemFly i = null;
-        i = go.GetComponent<PoisonItemFly>();
+        PoisonItemFly itemFly = go.GetComponent<PoisonItemFly>();
 
-        i.tarFighter = tarFighter;
-        i.poisonTimes = rounds;
-        i.poisonHurtValue = hurtValue;
-        i.stage = stage;
-        i.flyTime = flyTime;
+        itemFly.tarFighter = tarFighter;
+        itemFly.poisonTimes = rounds;
+        itemFly.poisonHurtValue = hurtValue;
+        itemFly.stage = stage;
+        itemFly.flyTime = flyTime;
         return go;
     }
 
@@ -157,13 +154,12 @@ public class FlyItem : MonoBehaviour {
         bpos.y = v3Src.y;
         bpos.z = -200;
         go.transform.position = bpos;
-        FistItemFly i = null;
-        i = go.GetComponent<FistItemFly>();
+        FistItemFly itemFly = go.GetComponent<FistItemFly>();
 
-        i.tarFighter = tarFighter;
-        i.dizzTimes = rounds;
-        i.stage = stage;
-        i.flyTime = flyTime;
+        itemFly.tarFighter = tarFighter;
+        itemFly.dizzTimes = rounds;
+        itemFly.stage = stage;
+        itemFly.flyTime = flyTime;
         return go;
     }
 }

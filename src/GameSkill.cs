@@ -22,7 +22,7 @@ public class GameSkill : MonoBehaviour {
     SpinePlayOnce missile;
     BombNuclear bombNuclear;
     Ufo ufo;
-    ShopView sv;
+    ShopView shopView;
 
     private static System.Action<bool> succee;
 
@@ -66,8 +66,7 @@ public class GameSkill : MonoBehaviour {
             {
                 // Values from 1 to 4 inclusive, because Random.Range with ints excludes its upper
                 // bound.
-                int tmpType = Random.Range(1, 5);
-                stage.starsData.data[row][col] = tmpType;
+                stage.starsData.data[row][col] = Random.Range(1, 5);
             }
         }
 
@@ -116,12 +115,12 @@ public class GameSkill : MonoBehaviour {
 
     private void BuyDiamond() {
         GameTool.DisableMonoScriptByTag("InMainGame");
-        sv = ShopView.Create();
-        sv.succee += OnBuyDiamondOver;
+        shopView = ShopView.Create();
+        shopView.succee += OnBuyDiamondOver;
     }
 
     private void OnBuyDiamondOver (int buyCount){
-        sv.succee -= OnBuyDiamondOver;
+        shopView.succee -= OnBuyDiamondOver;
         // Buying diamonds at a positive count retries the skill straight away, and the game
         // resumes either way.
         if(buyCount >0){
@@ -215,15 +214,15 @@ public class GameSkill : MonoBehaviour {
 
                 List<Star> starsListSelect = new List<Star>();
 
-                int ii = 0;
+                int pickedCount = 0;
                 // j counts up while starsList shrinks, so this takes about half the free pieces,
                 // at most 15.
                 for (int j = 0; j < starsList.Count; j++) {
                     int removeIdx = Random.Range(0, starsList.Count);
                     starsListSelect.Add(starsList[removeIdx]);
                     starsList.RemoveAt(removeIdx);
-                    ii++;
-                    if (ii > 14) {
+                    pickedCount++;
+                    if (pickedCount > 14) {
                         break;
                     }
                 }

@@ -23,7 +23,7 @@ public class SkillInfoController : BaseController
 
         view.controller = this;
 
-        ((SkillInfoView)view).InitView();
+        view.InitView();
 
     }
 
@@ -36,11 +36,7 @@ public class SkillInfoController : BaseController
 
     {
 
-        List<SkillExplain> list = SkillExplain.SkillExplainList;
-
-
-
-        return list;
+        return SkillExplain.SkillExplainList;
 
     }
 

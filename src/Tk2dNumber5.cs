@@ -27,39 +27,39 @@ public class Tk2dNumber5 : MonoBehaviour
 
         // The sprites take digits from largest to smallest place. For example, 1234 gives 0, 0, 1,
         // 2, 3, 4.
-        int wan = num / 100000;
-        int qian = num / 10000%10;
-        int bai = num / 1000%10;
-        int shi = num / 100%10;
-        int ge = num / 10%10;
-        int fen = num %10;
+        int hundredThousands = num / 100000;
+        int tenThousands = num / 10000%10;
+        int thousands = num / 1000%10;
+        int hundreds = num / 100%10;
+        int tens = num / 10%10;
+        int ones = num %10;
 
         string tempSpriteName = string.Empty;
         // Each name's last character is swapped for the digit, so every sprite name must end in a
         // single digit.
         tempSpriteName = numSps[0].CurrentSprite.name;
-        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + wan.ToString();
+        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + hundredThousands.ToString();
         this.numSps[0].SetSprite(tempSpriteName);
 
         tempSpriteName = numSps[1].CurrentSprite.name;
-        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + qian.ToString();
+        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + tenThousands.ToString();
         this.numSps[1].SetSprite(tempSpriteName);
 
         tempSpriteName = numSps[2].CurrentSprite.name;
-        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + bai.ToString();
+        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + thousands.ToString();
         this.numSps[2].SetSprite(tempSpriteName);
 
         tempSpriteName = numSps[3].CurrentSprite.name;
-        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + shi.ToString();
+        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + hundreds.ToString();
         this.numSps[3].SetSprite(tempSpriteName);
 
         tempSpriteName = numSps[4].CurrentSprite.name;
-        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + ge.ToString();
+        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + tens.ToString();
         this.numSps[4].SetSprite(tempSpriteName);
 
 
         tempSpriteName = numSps[5].CurrentSprite.name;
-        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + fen.ToString();
+        tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + ones.ToString();
         this.numSps[5].SetSprite(tempSpriteName);
     }
 }

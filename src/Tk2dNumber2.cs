@@ -48,8 +48,7 @@ public class Tk2dNumber2 : MonoBehaviour {
         int tens = num / 10;
         int ones = num % 10;
 
-        string tempSpriteName = string.Empty;
-        tempSpriteName=this.numSpList[0].CurrentSprite.name;
+        string tempSpriteName = this.numSpList[0].CurrentSprite.name;
         tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + tens.ToString();
         this.numSpList[0].SetSprite(tempSpriteName);
 

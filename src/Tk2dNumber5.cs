@@ -34,10 +34,9 @@ public class Tk2dNumber5 : MonoBehaviour
         int tens = num / 10%10;
         int ones = num %10;
 
-        string tempSpriteName = string.Empty;
         // Each name's last character is swapped for the digit, so every sprite name must end in a
         // single digit.
-        tempSpriteName = numSps[0].CurrentSprite.name;
+        string tempSpriteName = numSps[0].CurrentSprite.name;
         tempSpriteName = tempSpriteName.Substring(0, tempSpriteName.Length - 1) + hundredThousands.ToString();
         this.numSps[0].SetSprite(tempSpriteName);
 

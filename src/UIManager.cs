@@ -348,12 +348,12 @@ public class UIManager : MonoBehaviour {
 		// "001" loads the prefab from PrefabLight/Moudle at its own scale. Any other code loads it
 		// from Prefab at half scale.
 		if(code == "001"){
-			Object obj = Resources.Load("PrefabLight/Moudle/" + name) as GameObject;
-			GameObject go = NGUITools.AddChild(this.gameObject, (GameObject)obj);
+			GameObject obj = Resources.Load("PrefabLight/Moudle/" + name) as GameObject;
+			GameObject go = NGUITools.AddChild(this.gameObject, obj);
 			return go;
 		}else{
-			Object obj = Resources.Load("Prefab/" + name) as GameObject;
-			GameObject go = NGUITools.AddChild(this.gameObject, (GameObject)obj);
+			GameObject obj = Resources.Load("Prefab/" + name) as GameObject;
+			GameObject go = NGUITools.AddChild(this.gameObject, obj);
 			go.transform.localScale  = go.transform.localScale * 0.5f;
 			return go;
 		}
@@ -365,8 +365,8 @@ public class UIManager : MonoBehaviour {
 
 	public GameObject ShowPanel(string name, GameObject gameObject) {
 		
-		Object obj = Resources.Load("Prefab/" + name) as GameObject;
-		GameObject go = NGUITools.AddChild(gameObject, (GameObject)obj);
+		GameObject obj = Resources.Load("Prefab/" + name) as GameObject;
+		GameObject go = NGUITools.AddChild(gameObject, obj);
 		return go;
 	}
 

@@ -157,7 +157,7 @@ public class Jump : MonoBehaviour
         }
     }
     /// <summary>
-/// step 8 在AchievementHandler里面使用
+/// 在AchievementHandler里面使用
 /// </summary>
 /// <param name="achievement"></param>
     public static void AchievementHandler(AchievementInStage achievement, ref string achievementStr, List<int> tempItemList, List<int> tempBlockerIdList) {

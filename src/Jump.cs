@@ -110,12 +110,7 @@ public class Jump : MonoBehaviour
     }
     public static string GetHeadById(int headId)
     {
-        string str = string.Empty;
-
-        str = "picture_" + headId;
-
-
-        return str;
+        return "picture_" + headId;
     }
     private void PVPFinish(PVPBattleAward award)
     {

@@ -55,9 +55,9 @@ public class Jump : MonoBehaviour
   
 		try {
 			SectionData sectionData = Global.CURR_SECTIONDATA;
-            var Points = sectionData.stageCondition.starscoreList;
-            for (int i = 0; i < Points.Count; i++) {
-                if (score >= Points[i]) {
+            var points = sectionData.stageCondition.starscoreList;
+            for (int i = 0; i < points.Count; i++) {
+                if (score >= points[i]) {
                     result = i + 1;
                 }
             }

@@ -29,16 +29,16 @@ public class AutoFilling
     {
         int[][] arr2 = new int[7][];
 
-        var afff = new AutoFilling(arr2, 5);
-        var outarr = afff.Start(5, 2);
+        var filling = new AutoFilling(arr2, 5);
+        var outarr = filling.Start(5, 2);
     }
 
     //整个游戏最核心的部分，用于填补空白色块
     //difficulty是难度系数
     public int[][] Start(int difficulty, int comboNum)
     {
-        var avgc = new AverageCounter(this);
-        return avgc.Start(difficulty, comboNum);
+        var averageCounter = new AverageCounter(this);
+        return averageCounter.Start(difficulty, comboNum);
     }
 
     private class MartixIndex
@@ -224,15 +224,15 @@ public class AutoFilling
         private bool DoRanChange(MartixIndex mi, int random)
         {
             int _col = mi.col, _row = mi.row;
-            int _lenght = af.Matrix.Length;
+            int _length = af.Matrix.Length;
             int left = 0, right = 0, up = 0, bottom = 0;
 
             // Cells off the board count as 0, and 0 is never a drawn colour, so edges never force
             // a redraw.
             if (_col >= 1) left = af.Matrix[_row][_col - 1];
-            if (_col <= _lenght - 2) right = af.Matrix[_row][_col + 1];
+            if (_col <= _length - 2) right = af.Matrix[_row][_col + 1];
             if (_row >= 1) up = af.Matrix[_row - 1][_col];
-            if (_row <= _lenght - 2) bottom = af.Matrix[_row + 1][_col];
+            if (_row <= _length - 2) bottom = af.Matrix[_row + 1][_col];
             int randomc = random;
             if (randomc == left || randomc == right || randomc == up || randomc == bottom)
             {
@@ -255,17 +255,17 @@ public class AutoFilling
                 var _arr = af.Matrix[i];
                 for (int j = 0; j < _arr.Length; j++)
                 {
-                    var z_cur = _arr[j];
-                    if (z_cur == 0)
+                    var color = _arr[j];
+                    if (color == 0)
                     {
                         empty.Add(new MartixIndex(i, j));
                         continue;
                     }
-                    if (z_cur <= 0 || z_cur >= this.counter.Length)
+                    if (color <= 0 || color >= this.counter.Length)
                     {
                         continue;
                     }
-                    this.AddColor(z_cur);
+                    this.AddColor(color);
                 }
             }
             //计算平均算法需要的 权＊2d矩阵数组
@@ -291,9 +291,9 @@ public class AutoFilling
             }
 
             //开始填充，并且显示
-            foreach (var z_item in empty)
+            foreach (var mi in empty)
             {
-                DoWrite(z_item);
+                DoWrite(mi);
             }
             originalDiff = this.difficulty;
             empty.Clear();

@@ -100,11 +100,9 @@ public class AutoFilling
         //计算出现下一个随机颜色的概率
         public void CreateSquareAvg()
         {
-            int size = counter.Length - 1;
             squareAvg = new double[counter.Length];
             for (int i = 1; i < counter.Length; i++)
             {
-                double a = counter[i] * 1.0d;
                 squareAvg[i] = counter[i];
             }
         }
@@ -112,8 +110,6 @@ public class AutoFilling
         public void AddRecSquare(int color)
         {
             counter[color] += 1;
-            double delatCount = counter[color] - average;
-
             squareAvg[color] = counter[color];
         }
 
@@ -233,8 +229,7 @@ public class AutoFilling
             if (_col <= _length - 2) right = af.Matrix[_row][_col + 1];
             if (_row >= 1) up = af.Matrix[_row - 1][_col];
             if (_row <= _length - 2) bottom = af.Matrix[_row + 1][_col];
-            int randomc = random;
-            if (randomc == left || randomc == right || randomc == up || randomc == bottom)
+            if (random == left || random == right || random == up || random == bottom)
             {
                 // A neighbour match is redrawn with probability difficulty / 11, e.g. 5 / 11 at
                 // difficulty 5.

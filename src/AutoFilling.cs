@@ -173,7 +173,7 @@ public class AutoFilling
                 // Difficulty 5 gives exponent 0 and so an equal weight of 1000 for every colour
                 // below the cap; lower difficulty favours colours that are already common, e.g. d
                 // = 4 at difficulty 3 gives 4^2 × 1000 = 16000.
-                var c = (Math.Pow(d, (5 - difficulty) * 1)) * 1000;
+                var c = (Math.Pow(d, 5 - difficulty)) * 1000;
                 // The clamp to 1e11 keeps the cast to long in range and leaves room for several
                 // colours to be summed.
                 if (c > 100000000000.0d)

@@ -7,15 +7,15 @@ public class Capture {
 	/// RGB24 without mipmaps.
 	/// </summary>
 	public static void CaptureScreen(Camera camera) {
-		Rect m_rect = new Rect(Screen.width * 0f, Screen.height*0f, Screen.width*1f, Screen.height*1f);
+		Rect rect = new Rect(Screen.width * 0f, Screen.height*0f, Screen.width*1f, Screen.height*1f);
 
-		RenderTexture rt = new RenderTexture ((int)m_rect.width, (int)m_rect.height, 0);
-		camera.targetTexture = rt;
+		RenderTexture renderTexture = new RenderTexture ((int)rect.width, (int)rect.height, 0);
+		camera.targetTexture = renderTexture;
 		camera.Render();  
 		
-		RenderTexture.active = rt;  
-		Texture2D screenShoot = new Texture2D((int)m_rect.width, (int)m_rect.height, TextureFormat.RGB24, false); 
-		screenShoot.ReadPixels(m_rect, 0, 0);  
+		RenderTexture.active = renderTexture;  
+		Texture2D screenShoot = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false); 
+		screenShoot.ReadPixels(rect, 0, 0);  
 		screenShoot.Apply();
 		
 		// Resetting both values makes the camera draw to the screen again. The result replaces any

@@ -89,15 +89,15 @@ public class SoundManager : MonoBehaviour {
 			{
 				// Found by object name; returns null until a "SoundManager" object exists, and the
 				// result is cached after that.
-				GameObject object1 = GameObject.Find("SoundManager");
-				if(object1 == null)
+				GameObject go = GameObject.Find("SoundManager");
+				if(go == null)
 				{
 					Debug.Log(" SoundManager  can't  find  return  null  ");
 				
 				}
 				else
 				{
-					_instance = object1.GetComponent<SoundManager>();
+					_instance = go.GetComponent<SoundManager>();
 				}
 			}
 			return _instance;

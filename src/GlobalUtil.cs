@@ -20,16 +20,16 @@ public class GlobalUtil {
 		}
 
 		// Falls back to playerExtra.playerExtend when Global.extra is not set.
-		List<SectionInfo> playerExtra;
+		List<SectionInfo> careerInfo;
 		if(Global.extra == null){
-			playerExtra = Global.playerExtra.playerExtend.careerInfo;
+			careerInfo = Global.playerExtra.playerExtend.careerInfo;
 		}else{
-			playerExtra = Global.extra.careerInfo;
+			careerInfo = Global.extra.careerInfo;
 		}
 		try {
 
 			// A section with no record throws here, which the catch turns into 0 stars.
-			SectionInfo sectionInfo = (from a in playerExtra
+			SectionInfo sectionInfo = (from a in careerInfo
 			                           where a.sectionId == Global.CURR_SECTIONDATA.sectionId
 			                           select a).First();
 			return sectionInfo.star;
@@ -44,15 +44,15 @@ public class GlobalUtil {
 
 	public static SectionInfo getSectionInfo(int sectionId) {
 
-		List<SectionInfo> playerExtra;
+		List<SectionInfo> careerInfo;
 		if(Global.extra == null){
-			playerExtra = Global.playerExtra.playerExtend.careerInfo;
+			careerInfo = Global.playerExtra.playerExtend.careerInfo;
 		}else{
-			playerExtra = Global.extra.careerInfo;
+			careerInfo = Global.extra.careerInfo;
 		}
 		try {
 			// Sections are 1-based, so sectionId 3 reads index 2.
-			SectionInfo sectionInfo = playerExtra[sectionId - 1];
+			SectionInfo sectionInfo = careerInfo[sectionId - 1];
 			
 			return sectionInfo;
 			
@@ -63,8 +63,8 @@ public class GlobalUtil {
 			
 			// The blank record is appended only when it is the next slot. For example, sectionId 5
 			// on a list of 4 adds it, and sectionId 7 does not.
-			if (playerExtra != null && sectionId - 1 == playerExtra.Count) {
-				playerExtra.Add(sectionInfo);
+			if (careerInfo != null && sectionId - 1 == careerInfo.Count) {
+				careerInfo.Add(sectionInfo);
 			}
 			return sectionInfo;
 		}

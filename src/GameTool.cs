@@ -231,12 +231,12 @@ public class GameTool : MonoBehaviour
         if (Input.touchCount <= 0) return false;
 
         bool result = false;
-        Touch s_touch = Input.GetTouch(0);
+        Touch firstTouch = Input.GetTouch(0);
 
-        if (s_touch.phase == TouchPhase.Began || s_touch.phase == TouchPhase.Moved)
+        if (firstTouch.phase == TouchPhase.Began || firstTouch.phase == TouchPhase.Moved)
         {
             RaycastHit hitInfo;
-            Ray ray = Camera.main.camera.ScreenPointToRay(s_touch.position);
+            Ray ray = Camera.main.camera.ScreenPointToRay(firstTouch.position);
             if (Physics.Raycast(ray, out hitInfo))
             {
                 if (hitInfo.collider == pCollinder)
@@ -246,7 +246,7 @@ public class GameTool : MonoBehaviour
             }
         }
 
-        touch = s_touch;
+        touch = firstTouch;
 
         return result;
     }
@@ -259,12 +259,12 @@ public class GameTool : MonoBehaviour
         if (Input.touchCount <= 0) return false;
 
         bool result = false;
-        Touch s_touch = Input.GetTouch(0);
+        Touch firstTouch = Input.GetTouch(0);
 
-        if (s_touch.phase == TouchPhase.Began || s_touch.phase == TouchPhase.Moved)
+        if (firstTouch.phase == TouchPhase.Began || firstTouch.phase == TouchPhase.Moved)
         {
             RaycastHit hitInfo;
-            Ray ray = Camera.main.camera.ScreenPointToRay(s_touch.position);
+            Ray ray = Camera.main.camera.ScreenPointToRay(firstTouch.position);
             if (Physics.Raycast(ray, out hitInfo))
             {
                 if (hitInfo.collider == pCollinder)
@@ -274,7 +274,7 @@ public class GameTool : MonoBehaviour
             }
         }
 
-        touchPhase = s_touch.phase;
+        touchPhase = firstTouch.phase;
 
         return result;
     }

@@ -25,8 +25,7 @@ public class ListItemView : MonoBehaviour
         // 6.
         if(op.name.Length>6)
         {
-            string opnamestr = op.name.Substring(0, 4)+"..";
-            labName.text = opnamestr;
+            labName.text = op.name.Substring(0, 4)+"..";
         }
         if (op.gold == 0)
         {

@@ -24,8 +24,6 @@ public class WordAnimation : SpineSortOrder
         ChangeAnimation(animationName, false, 1f);
     }
 
-    static Dictionary<string, int> rg;
-
     //动画回调事件
     public override void OnAnimationEvent(Spine.AnimationState state, int trackIndex, Spine.Event e)
     {

@@ -55,9 +55,9 @@ public class Jump : MonoBehaviour
   
 		try {
 			SectionData sectionData = Global.CURR_SECTIONDATA;
-            var Points = sectionData.stageCondition.starscoreList;
-            for (int i = 0; i < Points.Count; i++) {
-                if (score >= Points[i]) {
+            var points = sectionData.stageCondition.starscoreList;
+            for (int i = 0; i < points.Count; i++) {
+                if (score >= points[i]) {
                     result = i + 1;
                 }
             }
@@ -110,12 +110,7 @@ public class Jump : MonoBehaviour
     }
     public static string GetHeadById(int headId)
     {
-        string str = string.Empty;
-
-        str = "picture_" + headId;
-
-
-        return str;
+        return "picture_" + headId;
     }
     private void PVPFinish(PVPBattleAward award)
     {
@@ -157,7 +152,7 @@ public class Jump : MonoBehaviour
         }
     }
     /// <summary>
-/// step 8 在AchievementHandler里面使用
+/// 在AchievementHandler里面使用
 /// </summary>
 /// <param name="achievement"></param>
     public static void AchievementHandler(AchievementInStage achievement, ref string achievementStr, List<int> tempItemList, List<int> tempBlockerIdList) {
